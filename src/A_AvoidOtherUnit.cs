@@ -1,0 +1,17 @@
+using BehaviorDesigner.Runtime.Tasks;
+using Gameplay.AI;
+using Gameplay.BT.Variables;
+
+public class A_AvoidOtherUnit : Action
+{
+    public SharedBattleData BattleData;
+
+    public override TaskStatus OnUpdate()
+    {
+        // A unit already moving is left alone, and the task still reports Success so the tree
+        // never stalls here.
+        if (BattleData.Value.Owner.statusData.isMoveing) return TaskStatus.Success;
+        AIUtils.TryAvoidOtherUnit(BattleData.Value.Owner);
+        return TaskStatus.Success;
+    }
+}

@@ -1,0 +1,13 @@
+namespace Gameplay.LegionPve
+{
+    /// <summary>
+    /// None is 0, the default.
+    /// </summary>
+    public enum E_ChessBattleShow
+    {
+        None,
+        Full,
+        Half,
+        Dead,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Gameplay
+{
+    public enum ModuleActionRequestType
+    {
+        LoadModule,
+        ReloadModule,
+        UnloadModule
+    } // enum ModuleActionRequestType
+}

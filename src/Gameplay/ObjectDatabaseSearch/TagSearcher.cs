@@ -1,0 +1,40 @@
+using CoreUtil;
+using CoreUtil.ShardEngineMath;
+using CoreUtil.LuaCustomAttributes;
+
+namespace Gameplay.ObjectDatabaseSearch
+{
+    [LuaClass(Name="SearchTag")]
+    public class TagSearcher : ObjectSearcher
+    {
+        private string tag;
+
+        public TagSearcher(string _tag)
+        {
+            this.tag = _tag;
+        }
+
+        public override bool Equals(object obj)
+        {
+            // Equality ignores the tag, so searchers with different tags compare and hash as
+            // equal.
+            return (obj is TagSearcher);
+
+        }
+
+        public override int GetHashCode()
+        {
+            return this.GetType().GetHashCode();
+        }
+
+        public override bool Match(ThreadSafeObjectHandle _targetObj)
+        {
+            // Stays null if the object has no base component, so a null tag matches such objects.
+            string objectTag = null;
+            _targetObj.ExecuteReadOnly<BaseComponentModel>(delegate(BaseComponentModel item) {
+                objectTag = item.Tag;
+            });
+            return (this.tag == objectTag);
+        }
+    }
+}

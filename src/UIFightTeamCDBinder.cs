@@ -1,0 +1,23 @@
+using Unity.Mathematics;
+using UnityEngine;
+using FrameWork.View;
+using DG.Tweening;
+using Cfg;
+using Luban;
+using FrameWork;
+using UnityEngine.UI;
+using TMPro;
+using GamePlay.UIComper;
+using Cysharp.Threading.Tasks;
+using GameWrapper;
+using UnityEditor.PackageManager;
+
+/// <summary>
+/// Binds nothing, so the controller gets no fields from this step.
+/// </summary>
+public class UIFightTeamCDBinder
+{
+    public static void GetComponents(  UIFightTeamCDController window)
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using Unity.Mathematics;
+using UnityEngine;
+using FrameWork.View;
+using DG.Tweening;
+using Cfg;
+using Luban;
+using FrameWork;
+using UnityEngine.UI;
+using TMPro;
+using GamePlay.UIComper;
+using Cysharp.Threading.Tasks;
+using GameWrapper;
+using UnityEditor.PackageManager;
+
+/// <summary>
+/// Binds nothing, so this binder leaves every controller field as it was.
+/// </summary>
+public class UIFightTeamHPBinder
+{
+    public static void GetComponents(  UIFightTeamHPController window)
+    {
+    }
+}
