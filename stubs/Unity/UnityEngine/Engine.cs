@@ -133,7 +133,7 @@ namespace UnityEngine
     public class Sprite : Object { }
 
     // Loads what the game ships in its Resources folder. A view (UI/Name.view) is a GameObject tree:
-    // one node a line, "path Component Component ..." with the path relative to the root; a node
+    // one node a line, "path: Component Component ..." with the path relative to the root; a node
     // written "-path" starts inactive; text after " = " is the node's initial text.
     public static class Resources
     {
@@ -175,10 +175,12 @@ namespace UnityEngine
                 string text = null;
                 int eq = line.IndexOf(" = ", StringComparison.Ordinal);
                 if (eq >= 0) { text = line.Substring(eq + 3); line = line.Substring(0, eq); }
-                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                bool inactive = parts[0].StartsWith("-");
+                int colon = line.IndexOf(": ", StringComparison.Ordinal);
+                var path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                var types = colon < 0 ? new string[0] : line.Substring(colon + 2).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                bool inactive = path.StartsWith("-");
                 var node = root.transform;
-                foreach (var seg in parts[0].TrimStart('-').Split('/'))
+                foreach (var seg in path.TrimStart('-').Split('/'))
                 {
                     if (seg == ".") continue;
                     var next = node.Find(seg);
@@ -186,7 +188,7 @@ namespace UnityEngine
                     node = next;
                 }
                 if (inactive) node.gameObject.SetActive(false);
-                foreach (var typeName in parts.Skip(1))
+                foreach (var typeName in types)
                 {
                     var type = FindType(typeName) ?? throw new InvalidDataException($"view {name}: unknown component {typeName}");
                     var c = node.gameObject.GetComponent(type) ?? node.gameObject.AddComponent(type);

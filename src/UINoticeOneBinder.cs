@@ -1,0 +1,17 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// Fills the one-action confirm dialog.
+/// </summary>
+public class UINoticeOneBinder
+{
+    public static void GetComponents(UINoticeOneController window)
+    {
+        window.Image_BG = window.GetComponent<Image>("Image_BG");
+        window.Text_Title = window.GetComponent<TMPro.TMP_Text>("Image_BG/Text_Title");
+        window.Text_Desc = window.GetComponent<TMPro.TMP_Text>("Image_BG/Text_Desc");
+        window.Button_Confirm = window.GetComponent<Button>("Image_BG/Button_Confirm");
+        window.Text_Confirm = window.GetComponent<TMPro.TMP_Text>("Image_BG/Button_Confirm/Text_Confirm");
+        window.Button_Cancel = window.GetComponent<Button>("Image_BG/Button_Cancel");
+    }
+}
