@@ -66,10 +66,8 @@ public class UINoticeTwoController : UIWindow
         Text_Desc.text = _data.Content;
         Text_Confirm.text = _data.button1;
         Text_Cancel.text = _data.button2;
-        // This formats _waitTime before it is reset on the next line, so the label first shows the
-        // previous countdown. For example, 0 gives "0" until the first update.
-        Text_Wait.text = string.Format(CommonUtils.GetLocalizeText("set_delete_wait"), Mathf.CeilToInt(_waitTime).ToString());
         _waitTime = _data.WaitTime;
+        Text_Wait.text = string.Format(CommonUtils.GetLocalizeText("set_delete_wait"), Mathf.CeilToInt(_waitTime).ToString());
         if(_data.Mode == ShowMode.Wait)
         {
             Button_Wait.gameObject.SetActive(true);

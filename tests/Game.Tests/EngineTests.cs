@@ -44,6 +44,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TapOnInactiveOrNonInteractableButtonDoesNothing()
+        {
+            var root = new GameObject("root");
+            var button = new GameObject("b", typeof(Button)).GetComponent<Button>();
+            button.transform.SetParent(root.transform);
+            int clicks = 0;
+            button.onClick.AddListener(() => clicks++);
+            button.interactable = false;
+            button.OnPointerClick(null);
+            button.interactable = true;
+            root.SetActive(false);
+            button.OnPointerClick(null);
+            Assert.Equal(0, clicks);
+            root.SetActive(true);
+            button.OnPointerClick(null);
+            Assert.Equal(1, clicks);
+            Object.DestroyImmediate(root);
+        }
+
+        [Fact]
         public void DelayResumesAfterItsGameTime()
         {
             int start = Time.frameCount, resumed = 0;

@@ -80,7 +80,7 @@ namespace Gameplay.Net
 						break;
 					case 500054:
 						isLog = false;
-						UITipsManager.ShowConfirmOne(CommonUtils.GetLocalizeText("ui_tip"), CommonUtils.GetLocalizeText("OpResult_500054"));
+						UITipsManager.ShowConfirmOne(CommonUtils.GetLocalizeText("ui_tip"), CommonUtils.GetLocalizeText("OpResult_500054"), null);
 						break;
 					// This code triggers a red-envelope request but keeps isLog true, so it is
 					// also logged and sent to the console.

@@ -228,7 +228,7 @@ namespace Gameplay.Pay
                 else
                 {
                     DebugUtil.LogError("拉起微信支付SDK失败");
-                    UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Pay_fail"));
+                    UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Pay_fail"), EShowTipType.Error);
                     starPay = false;
                     Singlenton<WaitingForServer>.Instance.EventDone(WaitingForServer.EventName.Pay);
                 }
@@ -246,11 +246,11 @@ namespace Gameplay.Pay
                     WxPayServiceImpl.WebRequestResult webRequestResult =
                         JsonConvert.DeserializeObject<WxPayServiceImpl.WebRequestResult>(json);
                     DebugUtil.LogError("请求失败, 服务器有错误响应: " + webRequestResult.message);
-                    UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Pay_not_buy"));
+                    UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Pay_not_buy"), EShowTipType.Error);
                 }
                 else
                 {
-                    UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Pay_not_buy"));
+                    UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Pay_not_buy"), EShowTipType.Error);
                     DebugUtil.LogError("请求失败！");
                 }
                 starPay = false;
