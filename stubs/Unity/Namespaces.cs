@@ -11,15 +11,12 @@ namespace SRF { internal static class Imported { } }
 namespace Sirenix.OdinInspector { internal static class Imported { } }
 namespace Sirenix.Utilities { internal static class Imported { } }
 namespace Unity.Mathematics { internal static class Imported { } }
-namespace Unity.Services.Core { internal static class Imported { } }
-namespace Unity.Services.Core.Environments { internal static class Imported { } }
 namespace UnityEngine.Assertions { internal static class Imported { } }
 namespace UnityEngine.Experimental.GlobalIllumination { internal static class Imported { } }
 namespace UnityEngine.Extension { internal static class Imported { } }
 namespace UnityEngine.Networking { internal static class Imported { } }
 namespace UnityEngine.Playables { internal static class Imported { } }
 namespace UnityEngine.Pool { internal static class Imported { } }
-namespace UnityEngine.Purchasing.Extension { internal static class Imported { } }
 namespace UnityEngine.Rendering { internal static class Imported { } }
 namespace UnityEngine.Rendering.PostProcessing { internal static class Imported { } }
 namespace UnityEngine.SceneManagement { internal static class Imported { } }
@@ -35,3 +32,4 @@ namespace Obfuz
     [System.AttributeUsage(System.AttributeTargets.All)]
     public sealed class ObfuzIgnoreAttribute : System.Attribute { public ObfuzIgnoreAttribute(ObfuzScope scope = ObfuzScope.All) { } }
 }
+namespace UnityEngine.Purchasing.Extension { internal static class Imported { } }
