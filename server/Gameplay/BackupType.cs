@@ -8,5 +8,6 @@ namespace Gameplay
         IncrementalOnly,
         Hourly,
         Daily,
+        Manual,
     }
 } // namespace Gameplay

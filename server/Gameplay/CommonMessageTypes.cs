@@ -8,7 +8,7 @@ using ShardsMessages;
 using ShardsMessages.RegionToClient;
 using CoreUtil.ShardEngineMath;
 using Gameplay;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 using ObjectActionHandler = System.Func<ShardsMessages.ClientToRegion.ObjectAction, ShardsMessages.RegionToClient.ObjectActionResult>;
 #endregion
 namespace Gameplay

@@ -8,7 +8,7 @@ using System.Reflection;
 using CoreUtil;
 using CoreUtil.LuaCustomAttributes;
 using CoreUtil.ShardEngineMath;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 using Gameplay.ObjectDatabaseSearch;
 using Gameplay.PublicLua;
 using NLua;

@@ -1,5 +1,5 @@
 using CoreUtil.ShardEngineMath;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,6 +4,7 @@ namespace Gameplay
     {
         LoadModule,
         ReloadModule,
-        UnloadModule
+        UnloadModule,
+        AddModule
     } // enum ModuleActionRequestType
 }

@@ -1033,7 +1033,7 @@ namespace Gameplay
                 ShardEngineDebug.DebugLog(TraceEventType.Information, 
                     "[GameplaySimulation] Generating Procedural Map: " + (string.IsNullOrEmpty(mapSettings._Preset) ? "Default" : mapSettings._Preset));
 
-                GameplayModule.MapGenerator = new MapGenerator();
+                GameplayModule.MapGenerator = new CoreUtil.MapGen.Generator();
                 GameplayModule.MapGenerator.Init(GameplayModule.ServerInstance.Settings.MapSettings);
                 ShardEngineDebug.DebugLog(TraceEventType.Information, GameplayModule.MapGenerator.Generate());
                 ShardEngineDebug.DebugLog(TraceEventType.Information, "[GameplaySimulation] Procedural Map Generation Complete.");

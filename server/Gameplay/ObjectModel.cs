@@ -12,7 +12,7 @@ using ServerSaveData.Gameplay;
 using NLua;
 using CoreUtil.ShardEngineMath;
 using System.Xml.Serialization;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 
 #endregion
 

@@ -8,7 +8,7 @@ using CoreUtil.ShardEngineMath;
 using ShardsMessages;
 using ShardsMessages.ClientToRegion;
 using ShardsMessages.RegionToClient;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 using ShardsXML.ObjectTemplate;
 using System;
 using System.Collections.Generic;

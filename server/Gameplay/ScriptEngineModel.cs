@@ -9,7 +9,7 @@ using CoreUtil.ShardEngineMath;
 using ShardsMessages;
 using ShardsMessages.ClientToRegion;
 using ShardsMessages.RegionToClient;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 using System;
 using System.Collections.Generic;
 #endregion

@@ -3,7 +3,7 @@
 using System;
 using System.Xml.Serialization;
 using ServerShared;
-using CoreUtil.ShardShared;
+using static CoreUtil.ShardShared;
 using CoreUtil.ShardEngineMath;
 using ProtoBuf;
 using ShardsXML.ObjectTemplate;
