@@ -89,7 +89,7 @@ namespace CoreUtil.ShardPools
         {
             Name = _name;
             blockSize = _blockSize;
-            growCount = Math.Max(1, _growCount);
+            growCount = System.Math.Max(1, _growCount);
             Grow(_initialCount);
         }
 

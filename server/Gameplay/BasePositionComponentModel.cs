@@ -1,4 +1,5 @@
 using CoreUtil;
+using ShardEngineMath = CoreUtil.ShardEngineMath;
 using ProtoBuf;
 using ShardsMessages;
 

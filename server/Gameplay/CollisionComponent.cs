@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CoreUtil;
+using ShardEngineMath = CoreUtil.ShardEngineMath;
 using ProtoBuf;
 using ShardsMessages;
 using ShardsMessages.RegionToClient;

@@ -2,6 +2,7 @@
 
 using System;
 using CoreUtil;
+using ShardEngineMath = CoreUtil.ShardEngineMath;
 
 #endregion
 

@@ -244,7 +244,7 @@ namespace Gameplay
                 collisionMap.AddDynamicCollisionEntry(_object.ObjectId, item);
         }
 
-        public static IEnumerable<Vec2> PathTo(Vec3 _startPos, Vec3 _endPos, IEnumerable<ThreadSafeObjectHandle> _nearbyMobs, bool _findNearestLocation, ThreadSafeObjectHandle _requester = null, bool _ismoving = false, bool _moveAsCloseAsPossible = false, int _nodeSearchRadius = 3)
+        public static IEnumerable<Vec2> PathTo(Vec3 _startPos, Vec3 _endPos, IEnumerable<ThreadSafeObjectHandle> _nearbyMobs = null, bool _findNearestLocation = false, ThreadSafeObjectHandle _requester = null, bool _ismoving = false, bool _moveAsCloseAsPossible = false, int _nodeSearchRadius = 3)
         {
             // Only the first five nearby mobs are considered, and each may give one or two
             // circles.

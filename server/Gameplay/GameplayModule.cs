@@ -334,7 +334,7 @@ namespace Gameplay
         {
             using (new DebugLogScope("gameplay"))
             {
-                if (Settings.IsRemote)
+                if (!Settings.IsRemote)
                     throw new Exception("[GameplayModule::Initialize] Remote gameplay module can not be run from within Unity client");
                 
                 if (Settings.IsStandaloneRegion)
@@ -1630,7 +1630,7 @@ namespace Gameplay
                 // Only a simulating user gets a full logout; any other state is dropped directly.
                 if (!user.IsLoggingOut)
                 {
-                    if (user.CurrentUserState == UserCore.UserState.Simulating)
+                    if (user.CurrentUserState == UserCore.UserState.IN_GAME)
                     {
                         user.HandleLogout(logoutMessage.Reason);
                     }

@@ -372,8 +372,8 @@ namespace Gameplay
 
         /// <summary>
         /// Collects files by bare file name only. Mod files are gathered first and rundir files go
-        /// in afterwards with duplicates allowed, so a rundir file with the same name replaces the
-        /// mod's entry.
+        /// in afterwards with duplicates allowed; Merge keeps the mod's entry over a rundir file
+        /// with the same name.
         /// </summary>
         public IEnumerable<FileInfo> GetDataFiles(string _relativePath, string _searchPattern, bool _recursive = true)
         {

@@ -613,9 +613,9 @@ namespace Gameplay
                         NodePos = new Vec3(lastNode.X, 0.0f, lastNode.Z),
                         ServerArrivalTimeMS = lastNodeArrivalTimeMS
                     };
-                    newFacingAngle = lastNode.YAngleTo(new Vec3(lastNode.X, 0.0f, lastNode.Z));
+                    newFacingAngle = new Vec2(updateStartPosition).YAngleTo(lastNode);
 
-                    distance += lastNode.Distance(new Vec3(lastNode.X, 0.0f, lastNode.Z));
+                    distance += new Vec2(updateStartPosition).Distance(lastNode);
 
                     //If were too far bail out, stop speed hacking!!
                     if (distance > CollisionPathMap.c_maxPathDistance)

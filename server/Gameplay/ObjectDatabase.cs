@@ -552,7 +552,7 @@ namespace Gameplay
                 if (luaResults != null && luaResults.Length > 0 && luaResults[0] is NLua.LuaTable && ((NLua.LuaTable)luaResults[0]).IsLuaArray())
                 {
                     List<string> lGroups = new List<string>();
-                    foreach (var luaValue in (NLua.LuaTable)luaResults[0])
+                    foreach (KeyValuePair<object, object> luaValue in (NLua.LuaTable)luaResults[0])
                     {
                         if (luaValue.Value is string)
                         {
@@ -1317,7 +1317,7 @@ namespace Gameplay
         /// </summary>
         public string GetPermanentObjectState(uint _permanentId)
         {
-            PermanentObject perm = null;
+            PermanentObject perm;
             if (permanentObjects.TryGetValue(_permanentId, out perm))
             {
                 byte state = permanentObjectStates[perm.StateIndex].StateIndex;

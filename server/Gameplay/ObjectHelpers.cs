@@ -6,6 +6,7 @@ using CoreUtil;
 using CoreUtil.ShardEngineMath;
 using ShardsMessages;
 using Gameplay.PublicLua;
+using Gameplay.ObjectDatabaseSearch;
 
 namespace Gameplay
 {
@@ -310,7 +311,7 @@ namespace Gameplay
 		/// </summary>
 		/// <returns>The position.</returns>
 		/// <param name="_gameObj">Game object.</param>
-		public static Vec3? GetWorldPosition(ThreadSafeObjectHandle _gameObj)
+		public static Vec3? GetWorldPosition(this ThreadSafeObjectHandle _gameObj)
 		{
 			if (_gameObj == null)
 			{
@@ -537,7 +538,7 @@ namespace Gameplay
 			return templateId;
 		}
 
-		public static string GetName(ThreadSafeObjectHandle _handle)
+		public static string GetName(this ThreadSafeObjectHandle _handle)
 		{
 			if (_handle == null)
 			{
@@ -682,7 +683,7 @@ namespace Gameplay
 			}
 		}
 
-		public static ulong GetContainerId(ThreadSafeObjectHandle _object)
+		public static ulong GetContainerId(this ThreadSafeObjectHandle _object)
 		{
 			ulong retVal = 0;
 
@@ -697,7 +698,7 @@ namespace Gameplay
 			return retVal;
 		}
 
-		public static ThreadSafeObjectHandle GetContainer(ThreadSafeObjectHandle _object)
+		public static ThreadSafeObjectHandle GetContainer(this ThreadSafeObjectHandle _object)
 		{
 			ThreadSafeObjectHandle returnContainer = null;
 
@@ -722,7 +723,7 @@ namespace Gameplay
 			}
 		}
 
-		public static IEnumerable<ThreadSafeObjectHandle> GetObjectsInContainer(ThreadSafeObjectHandle _containerHandle)
+		public static IEnumerable<ThreadSafeObjectHandle> GetObjectsInContainer(this ThreadSafeObjectHandle _containerHandle)
 		{
 			if (_containerHandle != null && _containerHandle.IsValid())
 			{
@@ -799,7 +800,7 @@ namespace Gameplay
 			return GetSharedObjectProperty<string>(_targetHandle, "EquipSlot");
 		}
 
-		public static bool CheckInfiniteRecursion(ThreadSafeObjectHandle _object)
+		public static bool CheckInfiniteRecursion(this ThreadSafeObjectHandle _object)
 		{
 			ThreadSafeObjectHandle nextContainer = GetContainer(_object);
 
@@ -952,7 +953,7 @@ namespace Gameplay
 			return (_object.GetAttachedUser() != null);
 		}
 
-		public static bool IsEquipped(ThreadSafeObjectHandle _object)
+		public static bool IsEquipped(this ThreadSafeObjectHandle _object)
 		{
 			if (_object == null)
 			{
@@ -968,7 +969,7 @@ namespace Gameplay
 			return isEquipped;
 		}
 
-		public static LuaTableItem GetObjVar(ThreadSafeObjectHandle _object, string _objVarName)
+		public static LuaTableItem GetObjVar(this ThreadSafeObjectHandle _object, string _objVarName)
 		{
 			LuaTableItem objVarValue = null;
 			

@@ -184,7 +184,7 @@ namespace Gameplay
 
             // Create a serializer used for each object template.
             XmlSerializer objectTemplateSerializer = new XmlSerializer(typeof(ObjectTemplate));
-            IList<FileInfo> templateFiles = settings.GetDataFiles("templates", "*.xml", true);
+            IList<FileInfo> templateFiles = settings.GetDataFiles("templates", "*.xml", true).ToList();
             foreach (var currentTemplate in templateFiles)
             {
                 // These names are skipped because they are not object templates.

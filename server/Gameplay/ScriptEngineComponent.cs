@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CoreUtil;
+using ComponentModelObject = Gameplay.ObjectComponentModel;
 using ItemStateServer;
 using NLua;
 using Gameplay.PublicLua;

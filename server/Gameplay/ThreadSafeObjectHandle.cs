@@ -56,7 +56,7 @@ namespace Gameplay
 			return this.ObjectId.GetHashCode();
 		}
 
-		public void CreateObjectModel(User _attachedUser, UInt64 _characterObjectId, bool _isPersistent, ObjectModel.BackupType _backupType)
+		public void CreateObjectModel(User _attachedUser, UInt64 _characterObjectId, bool _isPersistent, ObjectModel.BackupType _backupType = ObjectModel.BackupType.NONE)
 		{
 			// A handle owns at most one model for its lifetime. Destroy clears the model, but it
 			// also throws if no model is present.
@@ -108,7 +108,7 @@ namespace Gameplay
                 this.objectModel.OriginalUser = _ownedUser;
 		}
 
-		public ObjectModel.BackupType ShouldPersist(ObjectComponentModel _componentModel)
+		public ObjectModel.BackupType ShouldPersist(ObjectComponentModel _componentModel = null)
 		{
 			return (objectModel == null ? ObjectModel.BackupType.NONE : objectModel.ShouldPersist(_componentModel));
 		}
@@ -194,7 +194,7 @@ namespace Gameplay
 		/// 	on this component's model.
 		/// 	This function _will_ create a component instance of _newModel if it is Dynamic.
 		/// </summary>
-		public ThreadSafeComponentModelHandle AddComponent(ObjectComponentModel _newModel, bool _startComponentInstance, bool _addToBackup = false)
+		public ThreadSafeComponentModelHandle AddComponent(ObjectComponentModel _newModel, bool _startComponentInstance = false, bool _addToBackup = false)
 		{
 			var newModelHandle = objectModel.AddComponentModel(_newModel, _addToBackup);
 
@@ -233,6 +233,8 @@ namespace Gameplay
 		///     was running, it will be shutdown and the new component will be started.
 		///     This function returns the new component model.
 		/// </summary>
+		public ThreadSafeComponentModelHandle DynamicReplaceComponent(ObjectComponentModel _newModel, ObjectModel.BackupType _backupType) { return DynamicReplaceComponent(_newModel, _backupType != ObjectModel.BackupType.NONE); }
+
 		public ThreadSafeComponentModelHandle DynamicReplaceComponent(ObjectComponentModel _newModel, bool _commitToBackup)
 		{
 			var modelCategory = _newModel.ModelCategory;

@@ -1082,7 +1082,7 @@ namespace Gameplay
                 UInt64 requestorId = clientTargetRequestor;
                 clientTargetRequestor = 0;
                 LuaArgs args = null;
-                if (clientTargetRequestType == SendRequestClientTargetMessage.TargetType.AnyObj)
+                if (clientTargetRequestType == SendRequestClientTargetMessage.TargetType.AnyObject)
                 {
                     if (!_responseMessage.Success)
                     {
@@ -3052,7 +3052,7 @@ namespace Gameplay
 
             private GameRegion GetNewSubregion(Vec3 curPos)
             {
-                List<GameRegion> regions = ObjectDatabase.Instance.WorldDataManagerRef.GetRegionsAtLoc(curPos);
+                List<GameRegion> regions = ObjectDatabase.Instance.WorldDataManagerRef.GetRegionsAtLoc(curPos).ToList();
                 foreach (GameRegion region in regions)
                 {
                     if (region.RegionName != GameplayModule.ServerInstance.Settings.SubregionGameRegionName && region.RegionName.StartsWith(WorldDataManager.c_SUBREGION_PREFIX))

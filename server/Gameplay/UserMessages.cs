@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using CoreUtil;
+using ShardEngineMath = CoreUtil.ShardEngineMath;
 using ShardsXML;
 
 #endregion

@@ -126,7 +126,7 @@ namespace ShardsInternalMessages.SharedLoginMessages
         public const string MessageName = "LoginShared.ServerStatusUpdateMessage";
         [ProtoMember(1)] public int curPlayers;
         [ProtoMember(2)] public int availableSlots;
-        [ProtoMember(3)] public string[] curMaps;
+        [ProtoMember(3)] public string curMaps;
         [ProtoMember(4)] public bool acceptingUsers;
     }
 

@@ -128,7 +128,7 @@ namespace ShardsMessages.ClientToRegion
         public const string MessageName = "Gameplay.InGameStorePurchaseItemMessage";
         [ProtoMember(1)] public string UUID;
         [ProtoMember(2)] public string ItemId;
-        [ProtoMember(3)] public string CurrencyType;
+        [ProtoMember(3)] public int CurrencyType;
     }
 
     [ProtoContract]
@@ -160,7 +160,7 @@ namespace ShardsMessages.ClientToRegion
     {
         public const string MessageName = "Gameplay.PlayerMoveMessage";
         [ProtoMember(1)] public CoreUtil.ShardEngineMath.Vec3 StartPos;
-        [ProtoMember(2)] public CoreUtil.ShardEngineMath.Vec3[] Path;
+        [ProtoMember(2)] public CoreUtil.ShardEngineMath.Vec2[] Path;
         [ProtoMember(3)] public float Speed;
     }
 
@@ -217,7 +217,7 @@ namespace ShardsMessages.ClientToRegion
     public class UpdateRangeOverrideMessage
     {
         public const string MessageName = "Gameplay.UpdateRangeOverrideMessage";
-        [ProtoMember(1)] public CoreUtil.ShardEngineMath.Vec2 OverridePosition;
+        [ProtoMember(1)] public CoreUtil.ShardEngineMath.Vec3 OverridePosition;
         [ProtoMember(2)] public bool ShouldOverride;
     }
 }

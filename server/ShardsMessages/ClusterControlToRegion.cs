@@ -32,6 +32,7 @@ namespace ShardsMessages.ClusterControlToRegion
         [ProtoMember(4)] public int CurPlayers;
         [ProtoMember(5)] public int MaxPlayers;
         [ProtoMember(6)] public string AcceptingUsers;
+        [ProtoMember(7)] public bool IsActive;
     }
 
     [ProtoContract]
@@ -58,7 +59,7 @@ namespace ShardsMessages.ClusterControlToRegion
         [ProtoMember(2)] public string Reason;
         [ProtoMember(3)] public ulong CharDBTimeStamp;
         [ProtoMember(4)] public RegionStatus[] RegionStatusUpdates;
-        [ProtoMember(5)] public long ServerStartTime;
+        [ProtoMember(5)] public System.DateTime ServerStartTime;
     }
 
     [ProtoContract]

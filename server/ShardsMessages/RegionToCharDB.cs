@@ -32,6 +32,24 @@ namespace ShardsMessages.RegionToCharDB
     }
 
     [ProtoContract]
+    public class GlobalVarLockRequestMessage
+    {
+        public const string MessageName = "CharDB.GlobalVarLockRequestMessage";
+        [ProtoMember(1)] public string RecordName;
+        [ProtoMember(2)] public string TransactionId;
+    }
+
+    [ProtoContract]
+    public class GlobalVarWriteMessage
+    {
+        public const string MessageName = "CharDB.GlobalVarWriteMessage";
+        [ProtoMember(1)] public string RecordName;
+        [ProtoMember(2)] public string TransactionId;
+        [ProtoMember(3)] public bool Success;
+        [ProtoMember(4)] public byte[] RecordData;
+    }
+
+    [ProtoContract]
     public class RequestObjectIdBlockMessage
     {
         public const string MessageName = "CharDB.RequestObjectIdBlockMessage";
@@ -60,6 +78,6 @@ namespace ShardsMessages.RegionToCharDB
         [ProtoMember(4)] public string CurrentRegionAddress;
         [ProtoMember(5)] public byte[] CharacterData;
         [ProtoMember(6)] public byte[] CharacterHeaderData;
-        [ProtoMember(7)] public string WorldSyncBackup;
+        [ProtoMember(7)] public bool WorldSyncBackup;
     }
 }

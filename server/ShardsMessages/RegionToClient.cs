@@ -151,8 +151,8 @@ namespace ShardsMessages.RegionToClient
     {
         [ProtoMember(1)] public ulong ObjectId;
         [ProtoMember(2)] public string SoundName;
-        [ProtoMember(3)] public ObjectEventSoundParameter SoundParameter;
-        [ProtoMember(4)] public string PrependAudioId;
+        [ProtoMember(3)] public ObjectEventSoundParameter[] SoundParameter;
+        [ProtoMember(4)] public bool PrependAudioId;
         [ProtoMember(5)] public float DurationSecs;
         [ProtoMember(6)] public bool IsUpdate;
     }
@@ -178,7 +178,7 @@ namespace ShardsMessages.RegionToClient
     {
         [ProtoMember(1)] public ulong ObjectId;
         [ProtoMember(2)] public string SoundName;
-        [ProtoMember(3)] public string PrependAudioId;
+        [ProtoMember(3)] public bool PrependAudioId;
         [ProtoMember(4)] public float FadeDelay;
     }
 
@@ -236,20 +236,20 @@ namespace ShardsMessages.RegionToClient
     {
         public const string MessageName = "Client.OpenHtmlWindowMessage";
         [ProtoMember(1)] public string WindowId;
-        [ProtoMember(2)] public ulong ObjectId;
+        [ProtoMember(2)] public double ObjectId;
         [ProtoMember(3)] public string StartUrl;
-        [ProtoMember(4)] public int Width;
-        [ProtoMember(5)] public int Height;
-        [ProtoMember(6)] public int StartX;
-        [ProtoMember(7)] public int StartY;
+        [ProtoMember(4)] public double Width;
+        [ProtoMember(5)] public double Height;
+        [ProtoMember(6)] public double StartX;
+        [ProtoMember(7)] public double StartY;
         [ProtoMember(8)] public string WindowAnchor;
     }
 
     [ProtoContract]
-    public class PermanentObjectStateUpdateData
+    public struct PermanentObjectStateUpdateData
     {
         [ProtoMember(1)] public uint PermanentId;
-        [ProtoMember(2)] public int StateIndex;
+        [ProtoMember(2)] public byte StateIndex;
     }
 
     [ProtoContract]
@@ -296,7 +296,7 @@ namespace ShardsMessages.RegionToClient
     public class ScriptClientMessage
     {
         [ProtoMember(1)] public string ClientMessageName;
-        [ProtoMember(2)] public ClientMessageData[] MessageData;
+        [ProtoMember(2)] public ClientMessageData MessageData;
     }
 
     [ProtoContract]
@@ -335,15 +335,15 @@ namespace ShardsMessages.RegionToClient
     public class DynamicWindowFormat
     {
         [ProtoMember(1)] public string Title;
-        [ProtoMember(2)] public int Width;
-        [ProtoMember(3)] public int Height;
-        [ProtoMember(4)] public int StartX;
-        [ProtoMember(5)] public int StartY;
+        [ProtoMember(2)] public double Width;
+        [ProtoMember(3)] public double Height;
+        [ProtoMember(4)] public double StartX;
+        [ProtoMember(5)] public double StartY;
         [ProtoMember(6)] public string WindowType;
         [ProtoMember(7)] public string WindowAnchor;
         [ProtoMember(8)] public int ForceDepth;
         [ProtoMember(9)] public string Visibility;
-        [ProtoMember(10)] public float Scale;
+        [ProtoMember(10)] public double Scale;
         [ProtoMember(11)] public WindowElementFormat[] WindowElements;
     }
 
@@ -360,10 +360,10 @@ namespace ShardsMessages.RegionToClient
     [ProtoContract]
     public class UserActionFormat : WindowElementFormat
     {
-        [ProtoMember(1)] public int X;
-        [ProtoMember(2)] public int Y;
-        [ProtoMember(3)] public int Width;
-        [ProtoMember(4)] public int Height;
+        [ProtoMember(1)] public double X;
+        [ProtoMember(2)] public double Y;
+        [ProtoMember(3)] public double Width;
+        [ProtoMember(4)] public double Height;
         [ProtoMember(5)] public string FrameType;
         [ProtoMember(6)] public string Id;
         [ProtoMember(7)] public string ActionType;
@@ -375,7 +375,7 @@ namespace ShardsMessages.RegionToClient
         [ProtoMember(13)] public uint IconObject;
         [ProtoMember(14)] public int IconCount;
         [ProtoMember(15)] public string IconObjectColor;
-        [ProtoMember(16)] public string IconObjectHue;
+        [ProtoMember(16)] public int IconObjectHue;
         [ProtoMember(17)] public string IconCustomAssetBundle;
         [ProtoMember(18)] public bool Enabled;
         [ProtoMember(19)] public bool Locked;
@@ -387,41 +387,41 @@ namespace ShardsMessages.RegionToClient
     [ProtoContract]
     public class HotbarActionFormat : WindowElementFormat
     {
-        [ProtoMember(1)] public int X;
-        [ProtoMember(2)] public int Y;
-        [ProtoMember(3)] public int HotbarSlot;
+        [ProtoMember(1)] public double X;
+        [ProtoMember(2)] public double Y;
+        [ProtoMember(3)] public uint HotbarSlot;
         [ProtoMember(4)] public string FrameType;
-        [ProtoMember(5)] public int Width;
-        [ProtoMember(6)] public int Height;
+        [ProtoMember(5)] public double Width;
+        [ProtoMember(6)] public double Height;
         [ProtoMember(7)] public bool Draggable;
     }
 
     [ProtoContract]
     public class ContainerSceneFormat : WindowElementFormat
     {
-        [ProtoMember(1)] public int X;
-        [ProtoMember(2)] public int Y;
-        [ProtoMember(3)] public int Width;
-        [ProtoMember(4)] public int Height;
+        [ProtoMember(1)] public double X;
+        [ProtoMember(2)] public double Y;
+        [ProtoMember(3)] public double Width;
+        [ProtoMember(4)] public double Height;
         [ProtoMember(5)] public ulong TargetObject;
     }
 
     [ProtoContract]
     public class ScrollWindowFormat : WindowElementFormat
     {
-        [ProtoMember(1)] public int Height;
-        [ProtoMember(2)] public int Width;
-        [ProtoMember(3)] public int X;
-        [ProtoMember(4)] public int Y;
-        [ProtoMember(5)] public int ElementHeight;
+        [ProtoMember(1)] public double Height;
+        [ProtoMember(2)] public double Width;
+        [ProtoMember(3)] public double X;
+        [ProtoMember(4)] public double Y;
+        [ProtoMember(5)] public double ElementHeight;
         [ProtoMember(6)] public ScrollElementFormat[] ScrollElements;
     }
 
     [ProtoContract]
     public class SubwindowFormat : WindowElementFormat
     {
-        [ProtoMember(1)] public int X;
-        [ProtoMember(2)] public int Y;
+        [ProtoMember(1)] public double X;
+        [ProtoMember(2)] public double Y;
         [ProtoMember(3)] public WindowElementFormat[] Elements;
     }
 
@@ -455,8 +455,8 @@ namespace ShardsMessages.RegionToClient
     {
         [ProtoMember(1)] public uint ClientId;
         [ProtoMember(2)] public string CustomAssetBundle;
-        [ProtoMember(3)] public string Hue;
-        [ProtoMember(4)] public string Color;
+        [ProtoMember(3)] public uint Hue;
+        [ProtoMember(4)] public uint Color;
         [ProtoMember(5)] public string Name;
         [ProtoMember(6)] public bool IsCloaked;
         [ProtoMember(7)] public CoreUtil.ShardEngineMath.Vec3 Scale;
@@ -474,7 +474,7 @@ namespace ShardsMessages.RegionToClient
         [ProtoMember(1)] public float MoveSpeedFeetPerSecond;
         [ProtoMember(2)] public float MaxMoveSpeedModifier;
         [ProtoMember(3)] public string MobileType;
-        [ProtoMember(4)] public string BlockClientMovement;
+        [ProtoMember(4)] public bool BlockClientMovement;
     }
 
     [ProtoContract]
@@ -483,7 +483,7 @@ namespace ShardsMessages.RegionToClient
         [ProtoMember(1)] public CoreUtil.ShardShared.MobileMovementType MovementType;
         [ProtoMember(2)] public CoreUtil.ShardShared.MobileFrozenState FrozenState;
         [ProtoMember(3)] public CoreUtil.ShardEngineMath.Vec3 StartPos;
-        [ProtoMember(4)] public Gameplay.PathElement[] Path;
+        [ProtoMember(4)] public CoreUtil.ShardEngineMath.Vec3[] Path;
         [ProtoMember(5)] public float Rotation;
         [ProtoMember(6)] public float MoveSpeedModifier;
         [ProtoMember(7)] public bool ForcePlayer;

@@ -15,7 +15,7 @@ namespace ShardsMessages.RegionToRegion
         public const string MessageName = "Gameplay.GlobalObjectMessage";
         [ProtoMember(1)] public string Message;
         [ProtoMember(2)] public ulong TargetObject;
-        [ProtoMember(3)] public Gameplay.PublicLua.LuaArgs MessageArgs;
+        [ProtoMember(3)] public byte[] MessageArgs;
     }
 
     [ProtoContract]
@@ -25,6 +25,6 @@ namespace ShardsMessages.RegionToRegion
         [ProtoMember(1)] public string Message;
         [ProtoMember(2)] public CoreUtil.ShardEngineMath.Vec3 Location;
         [ProtoMember(3)] public float Range;
-        [ProtoMember(4)] public Gameplay.PublicLua.LuaArgs MessageArgs;
+        [ProtoMember(4)] public byte[] MessageArgs;
     }
 }

@@ -6,7 +6,7 @@ namespace ShardsMessages.SharedCharDBMessages
     public class GlobalVarRecord
     {
         [ProtoMember(1)] public string RecordName;
-        [ProtoMember(2)] public byte[] Value;
+        [ProtoMember(2)] public byte[] RecordData;
     }
 
     [ProtoContract]
@@ -15,6 +15,7 @@ namespace ShardsMessages.SharedCharDBMessages
         [ProtoMember(1)] public ulong CharacterId;
         [ProtoMember(2)] public string CharacterName;
         [ProtoMember(3)] public bool IsImmortal;
+        [ProtoMember(4)] public string UserId;
     }
 
     [ProtoContract]

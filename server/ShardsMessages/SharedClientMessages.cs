@@ -8,6 +8,7 @@ namespace ShardsMessages.SharedClientMessages
         public const string MessageName = "SharedClient.CreateCharacterMessage";
         [ProtoMember(1)] public string Name;
         [ProtoMember(2)] public string TemplateName;
+        [ProtoMember(3)] public string UserId;
     }
 
     [ProtoContract]

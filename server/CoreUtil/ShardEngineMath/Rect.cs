@@ -70,6 +70,9 @@ namespace CoreUtil.ShardEngineMath
             get { Vec2 sum = Vec2.Zero; foreach (Vec2 c in Corners) sum = sum + c; return sum * (1f / Corners.Length); }
         }
 
+        /// <summary>The length of the diagonal of the axis-aligned box around it.</summary>
+        public float Diagonal { get { return Bounds.Diagonal; } }
+
         public AARect2 Bounds
         {
             get { return new AARect2(new Vec2(Corners.Min(c => c.X), Corners.Min(c => c.Z)), new Vec2(Corners.Max(c => c.X), Corners.Max(c => c.Z))); }
@@ -82,7 +85,7 @@ namespace CoreUtil.ShardEngineMath
             {
                 Vec2 a = Corners[i], b = Corners[(i + 1) % Corners.Length];
                 float cross = (b.X - a.X) * (_p.Z - a.Z) - (b.Z - a.Z) * (_p.X - a.X);
-                int s = Math.Sign(cross);
+                int s = System.Math.Sign(cross);
                 if (s != 0 && sign != 0 && s != sign)
                     return false;
                 if (s != 0) sign = s;
@@ -102,8 +105,8 @@ namespace CoreUtil.ShardEngineMath
                 Vec2 e = _a[(i + 1) % _a.Length] - _a[i];
                 Vec2 axis = new Vec2(-e.Z, e.X);
                 float aMin = float.MaxValue, aMax = float.MinValue, bMin = float.MaxValue, bMax = float.MinValue;
-                foreach (Vec2 p in _a) { float d = p.X * axis.X + p.Z * axis.Z; aMin = Math.Min(aMin, d); aMax = Math.Max(aMax, d); }
-                foreach (Vec2 p in _b) { float d = p.X * axis.X + p.Z * axis.Z; bMin = Math.Min(bMin, d); bMax = Math.Max(bMax, d); }
+                foreach (Vec2 p in _a) { float d = p.X * axis.X + p.Z * axis.Z; aMin = System.Math.Min(aMin, d); aMax = System.Math.Max(aMax, d); }
+                foreach (Vec2 p in _b) { float d = p.X * axis.X + p.Z * axis.Z; bMin = System.Math.Min(bMin, d); bMax = System.Math.Max(bMax, d); }
                 if (aMax < bMin || bMax < aMin)
                     return true;
             }
@@ -121,7 +124,9 @@ namespace CoreUtil.ShardEngineMath
         public AARect2(Vec2 _min, Vec2 _max) { Min = _min; Max = _max; }
 
         public Vec2 Center { get { return Min.LerpTo(Max, 0.5f); } }
-        public Vec2 Diagonal { get { return Max - Min; } }
+        public float Diagonal { get { return Max.Distance(Min); } }
+        public float Width { get { return Max.X - Min.X; } }
+        public float Height { get { return Max.Z - Min.Z; } }
 
         public bool Contains(Vec2 _p) { return _p.X >= Min.X && _p.X <= Max.X && _p.Z >= Min.Z && _p.Z <= Max.Z; }
         public bool Contains(Vec3 _p) { return Contains(new Vec2(_p)); }

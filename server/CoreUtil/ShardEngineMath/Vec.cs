@@ -19,7 +19,7 @@ namespace CoreUtil.ShardEngineMath
         public static readonly Vec2 Zero = new Vec2(0f, 0f);
 
         public float DistanceSquared(Vec2 _o) { float dx = X - _o.X, dz = Z - _o.Z; return dx * dx + dz * dz; }
-        public float Distance(Vec2 _o) { return (float)Math.Sqrt(DistanceSquared(_o)); }
+        public float Distance(Vec2 _o) { return (float)System.Math.Sqrt(DistanceSquared(_o)); }
 
         /// <summary>Heading from here to the target, degrees clockwise from +Z.</summary>
         public float YAngleTo(Vec2 _o) { return Vec3.Heading(_o.X - X, _o.Z - Z); }
@@ -70,14 +70,14 @@ namespace CoreUtil.ShardEngineMath
         /// <summary>Degrees clockwise from +Z, in [0, 360).</summary>
         internal static float Heading(float _dx, float _dz)
         {
-            float angle = (float)(Math.Atan2(_dx, _dz) * 180.0 / Math.PI);
+            float angle = (float)(System.Math.Atan2(_dx, _dz) * 180.0 / System.Math.PI);
             return angle < 0 ? angle + 360f : angle;
         }
 
         public bool IsValid() { return float.IsFinite(X) && float.IsFinite(Y) && float.IsFinite(Z); }
 
         public float DistanceSquared(Vec3 _o) { float dx = X - _o.X, dy = Y - _o.Y, dz = Z - _o.Z; return dx * dx + dy * dy + dz * dz; }
-        public float Distance(Vec3 _o) { return (float)Math.Sqrt(DistanceSquared(_o)); }
+        public float Distance(Vec3 _o) { return (float)System.Math.Sqrt(DistanceSquared(_o)); }
 
         /// <summary>Squared distance on the ground plane.</summary>
         public float Distance2Squared(Vec3 _o) { float dx = X - _o.X, dz = Z - _o.Z; return dx * dx + dz * dz; }
@@ -89,15 +89,15 @@ namespace CoreUtil.ShardEngineMath
         /// <summary>The point _distance away along the heading _yAngle (degrees clockwise from +Z).</summary>
         public Vec3 Project(float _yAngle, float _distance)
         {
-            double rad = _yAngle * Math.PI / 180.0;
-            return new Vec3(X + (float)(Math.Sin(rad) * _distance), Y, Z + (float)(Math.Cos(rad) * _distance));
+            double rad = _yAngle * System.Math.PI / 180.0;
+            return new Vec3(X + (float)(System.Math.Sin(rad) * _distance), Y, Z + (float)(System.Math.Cos(rad) * _distance));
         }
 
         /// <summary>Turns the vector _degrees clockwise (seen from above) about the Y axis.</summary>
         public Vec3 RotateAroundY(float _degrees)
         {
-            double rad = _degrees * Math.PI / 180.0;
-            float c = (float)Math.Cos(rad), s = (float)Math.Sin(rad);
+            double rad = _degrees * System.Math.PI / 180.0;
+            float c = (float)System.Math.Cos(rad), s = (float)System.Math.Sin(rad);
             return new Vec3(X * c + Z * s, Y, Z * c - X * s);
         }
 

@@ -14,9 +14,9 @@ namespace Gameplay.SQLite
     /// </summary>
     public struct SQLiteObjectComponentRecord
     {
-        [PrimaryKey]
+        [Indexed(Name = "ObjectComponent", Order = 1, Unique = true)]
         public long ObjectId { get; set; }
-        [PrimaryKey]
+        [Indexed(Name = "ObjectComponent", Order = 2, Unique = true)]
         public string ComponentCategory { get; set; }
         public byte[] ComponentData { get; set; }
     }
