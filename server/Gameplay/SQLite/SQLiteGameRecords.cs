@@ -12,7 +12,7 @@ namespace Gameplay.SQLite
     /// Keyed by object id plus component category, so each object holds at most one blob per
     /// category.
     /// </summary>
-    public struct SQLiteObjectComponentRecord
+    public class SQLiteObjectComponentRecord
     {
         [Indexed(Name = "ObjectComponent", Order = 1, Unique = true)]
         public long ObjectId { get; set; }
@@ -35,7 +35,7 @@ namespace Gameplay.SQLite
     }
 
 
-    public struct SQLiteGlobalDataRecord
+    public class SQLiteGlobalDataRecord
     {
         [PrimaryKey]
         public long RecordId { get { return 1; } set { if (value != 1) throw new Exception ("There can be only one Global Data Record"); } }
@@ -92,7 +92,7 @@ namespace Gameplay.SQLite
             this.db.CreateTable<SQLiteGlobalDataRecord>();
             // With journaling off, a crash during a write can leave the file damaged; the backups
             // are the recovery path.
-            this.db.Execute(string.Format("pragma main.journal_mode=OFF"));
+            this.db.ExecuteScalar<string>(string.Format("pragma main.journal_mode=OFF"));
         }
 
 
@@ -104,7 +104,7 @@ namespace Gameplay.SQLite
             this.db = new SQLiteConnection(_fileName, false);
             this.db.CreateTable<SQLiteObjectComponentRecord>();
             this.db.CreateTable<SQLiteGlobalDataRecord>();
-            this.db.Execute(string.Format("pragma main.journal_mode=OFF"));
+            this.db.ExecuteScalar<string>(string.Format("pragma main.journal_mode=OFF"));
         }
 
 
@@ -182,9 +182,9 @@ namespace Gameplay.SQLite
 
         byte[] IWorldStateStorage.ReadComponentRecord(ulong _objectId, string _componentCategory)
         {
-            // Find yields a default struct when nothing matches, so a missing record gives null
-            // data rather than an exception.
-            return this.db.Find<SQLiteObjectComponentRecord>(item => item.ObjectId == (long)_objectId && item.ComponentCategory.Equals(_componentCategory)).ComponentData;
+            // Find yields null when nothing matches, so a missing record gives null data rather
+            // than an exception.
+            return this.db.Find<SQLiteObjectComponentRecord>(item => item.ObjectId == (long)_objectId && item.ComponentCategory.Equals(_componentCategory))?.ComponentData;
         }
 
 

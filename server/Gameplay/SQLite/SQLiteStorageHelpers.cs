@@ -70,9 +70,12 @@ namespace Gameplay.SQLite
         /// <summary>Stores the record with only the first _length bytes of its data.</summary>
         public static int InsertOrReplace(this SQLiteConnection _db, SQLiteObjectComponentRecord _record, int _length)
         {
-            if (_record.ComponentData != null && _record.ComponentData.Length != _length)
-                _record.ComponentData = _record.ComponentData.Take(_length).ToArray();
-            return _db.InsertOrReplace(_record);
+            byte[] data = _record.ComponentData;
+            if (data != null && data.Length != _length)
+                _record.ComponentData = data.Take(_length).ToArray();
+            int result = _db.InsertOrReplace(_record);
+            _record.ComponentData = data;
+            return result;
         }
 
         public static void Vacuum(this SQLiteConnection _db)
