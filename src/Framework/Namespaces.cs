@@ -32,7 +32,6 @@ namespace GamePlay.Fight.Weapon { }
 namespace GamePlay.UIComper { }
 namespace GameSave { }
 namespace Gameplay.ActivityInformation { }
-namespace Gameplay.Actor { }
 namespace Gameplay.Area.Around { }
 namespace Gameplay.Area.AttackArea { }
 namespace Gameplay.Area.BoardView { }
@@ -68,7 +67,6 @@ namespace Gameplay.Helpers { }
 namespace Gameplay.Infinity { }
 namespace Gameplay.Item.UI.UtilSharp { }
 namespace Gameplay.Legion { }
-namespace Gameplay.Map { }
 namespace Gameplay.Module.PackageGift { }
 namespace Gameplay.MonopolyMap { }
 namespace Gameplay.Naming { }
@@ -79,11 +77,8 @@ namespace Gameplay.Savedata { }
 namespace Gameplay.Searching { }
 namespace Gameplay.Seat { }
 namespace Gameplay.Section { }
-namespace Gameplay.Shop { }
 namespace Gameplay.Skill.Data { }
 namespace Gameplay.Social { }
-namespace Gameplay.Table { }
-namespace Gameplay.Team { }
 namespace Gameplay.TeamEdit { }
 namespace Gameplay.UI.Compose.CombineItem { }
 namespace Gameplay.UI.HomePage { }
