@@ -243,3 +243,29 @@ namespace UnityEngine
     public class Material : Object { }
     public class Shader : Object { public static int PropertyToID(string name) => name.GetHashCode(); }
 }
+
+namespace UnityEngine
+{
+    // Animation, effects and sound components keep what they were told to play; nothing is shown or heard.
+    public class Animator : Behaviour
+    {
+        public string currentState { get; private set; }
+        public void Play(string stateName) => currentState = stateName;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+    }
+
+    public class AudioSource : Behaviour { }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+        // No pose data: sampling leaves the object as it is.
+        public void SampleAnimation(GameObject go, float time) { }
+    }
+}
