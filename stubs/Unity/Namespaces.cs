@@ -7,12 +7,14 @@ namespace ET { internal static class Imported { } }
 namespace LuaInterface { internal static class Imported { } }
 namespace MagicaCloth2 { internal static class Imported { } }
 namespace Neo.UI { internal static class Imported { } }
+namespace SDLineBox { internal static class Imported { } }
 namespace SRF { internal static class Imported { } }
 namespace Sirenix.OdinInspector { internal static class Imported { } }
 namespace Sirenix.Utilities { internal static class Imported { } }
 namespace Unity.Mathematics { internal static class Imported { } }
 namespace Unity.Services.Core { internal static class Imported { } }
 namespace Unity.Services.Core.Environments { internal static class Imported { } }
+namespace UnityEditor.PackageManager { internal static class Imported { } }
 namespace UnityEngine.Assertions { internal static class Imported { } }
 namespace UnityEngine.Experimental.GlobalIllumination { internal static class Imported { } }
 namespace UnityEngine.Extension { internal static class Imported { } }

@@ -200,7 +200,7 @@ namespace UnityEngine
 
         static Type FindType(string name) =>
             AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return Type.EmptyTypes; } })
-                .Where(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
+                .Where(t => (t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t))
                 .OrderBy(t => t.Assembly == typeof(Resources).Assembly ? 0 : 1).FirstOrDefault();
     }
 }

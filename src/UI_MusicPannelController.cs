@@ -1,0 +1,102 @@
+using TMPro;
+using UnityEngine.UI;
+
+/// <summary>The UI_MusicPannel window: the fields its binder fills.</summary>
+public class UI_MusicPannelController : UIWindow
+{
+    public Image Image_CurrentAlbum;
+    public Image Image_Dd;
+    public Image Image_Rd;
+    public Image Image_Top;
+    public Image Image_Ld;
+    public Image Image_LD;
+    public Image Image_CDB;
+    public Image Image_CD;
+    public Button Button_back;
+    public TMP_Text Text_Back;
+    public Button Button_Home;
+    public Button Button_Left;
+    public Button Button_Right;
+    public Image Image_RightBg;
+    public Image Image_ChooseBar;
+    public TMP_Text Text_Num_Choose;
+    public TMP_Text Text_MusicName_Choose;
+    public Image Image_Play;
+    public Image Image_Pause;
+    public TMP_Text Text_Author_Choose;
+    public Image Image_NotChoose;
+    public TMP_Text Text_Num_NotChoose;
+    public TMP_Text Text_MusicName_NotChoose;
+    public TMP_Text Text_Author_NotChoose;
+    public Image Image_EmptyH;
+    public Image Image_Heart;
+    public Image Image_PlayBg;
+    public Image Image_DownPoint;
+    public Image Image_Analysis1;
+    public Image Image_Analysis2;
+    public Image Image_Analysis3;
+    public Image Image_Analysis4;
+    public Image Image_Analysis5;
+    public Image Image_Analysis6;
+    public Image Image_Analysis7;
+    public Image Image_Analysis8;
+    public Image Image_Analysis9;
+    public Image Image_Analysis10;
+    public Image Image_Analysis11;
+    public Image Image_Analysis12;
+    public Image Image_Analysis13;
+    public Image Image_Analysis14;
+    public Image Image_Analysis15;
+    public Image Image_Analysis16;
+    public Image Image_MusicRect;
+    public Image Image_Logo;
+    public Image Image_ProcessBg;
+    public Image Image_ProcessNow;
+    public TMP_Text Text_TimeNow;
+    public TMP_Text Text_AllTime;
+    public Image Image_PL;
+    public TMP_Text Text_Play;
+    public Image Image_PA;
+    public TMP_Text Text_Pause;
+    public Image Image_Lbg;
+    public Button Button_Previous;
+    public TMP_Text Text_Previous;
+    public Button Button_PlayAndPause;
+    public TMP_Text Text_PP;
+    public Image Image_circle;
+    public Button Button_Next;
+    public TMP_Text Text_Next;
+    public Image Image_Seperate;
+    public Image Image_Rbg;
+    public Button Button_Seq;
+    public Image Image_CSeq;
+    public TMP_Text Text_Sequence;
+    public Button Button_Shu;
+    public Image Image_CShu;
+    public TMP_Text Text_Shuffle;
+    public Button Button_Rep;
+    public Image Image_CRep;
+    public TMP_Text Text_Repeat;
+    public Button Button_Set;
+    public TMP_Text Text_Set;
+    public Button Button_Lock;
+    public TMP_Text Text_LockButton;
+    public Button Button_Seted;
+    public TMP_Text Text_Seted;
+    public Button Button_UnLock;
+    public TMP_Text Text_Unlock;
+    public TMP_Text Text_Spend;
+    public Image Image_CoinLogo;
+    public Image Image_DiamondLogo;
+    public TMP_Text Text_SpecialLock;
+    public TMP_Text Text_SpendLocalText;
+    public Image Image_MusicNameBG;
+    public TMP_Text Text_Name;
+    public TMP_Text Text_Name2;
+    public TMP_Text Text_Lock;
+
+    protected override void OnInit()
+    {
+        UI_MusicPannelBinder.GetComponents(this);
+    }
+}
