@@ -73,7 +73,7 @@ namespace PhxhSDK
                 _update?.Invoke(i, _items[i]);
             }
             float total = Offset(count);
-            parent.sizeDelta = vertical ? new Vector2(parent.sizeDelta.x, total) : new Vector2(total, parent.sizeDelta.y);
+            if (content != null) content.sizeDelta = vertical ? new Vector2(content.sizeDelta.x, total) : new Vector2(total, content.sizeDelta.y);
             if (resetPos) normalizedPosition = new Vector2(0, 1);
         }
 
