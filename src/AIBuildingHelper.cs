@@ -3,7 +3,6 @@ using Gameplay.Unit;
 using UnityEngine;
 using cfg;
 using Framework;
-using Gameplay.Map;
 
 using Gameplay.Character;
 using Gameplay.AI;

@@ -10,7 +10,7 @@ public class A_AvoidOtherUnit : Action
     {
         // A unit already moving is left alone, and the task still reports Success so the tree
         // never stalls here.
-        if (BattleData.Value.Owner.statusData.isMoveing) return TaskStatus.Success;
+        if (BattleData.Value.Owner.statusData.isMoving) return TaskStatus.Success;
         AIUtils.TryAvoidOtherUnit(BattleData.Value.Owner);
         return TaskStatus.Success;
     }

@@ -49,7 +49,7 @@ public class AttackArriveSkill : CommanderSkillBase
                 continue;
             foreach (var unit in selfUnits)
             {
-                if (unit.statusData.isOnVehicle) continue;
+                if (unit.statusData.isInVehicle) continue;
                 //判断攻击目标是否为地方
                 if (!gameUnit.statusData.CheckCanBeTarget(unit))
                     continue;
@@ -98,7 +98,7 @@ public class AttackArriveSkill : CommanderSkillBase
         List<GameUnit> canMoveUnits = new List<GameUnit>();
         foreach (var unit in units)
         {
-            if(unit.statusData.isOnVehicle || unit.statusData.isDead) continue;
+            if(unit.statusData.isInVehicle || unit.statusData.isDead) continue;
             canMoveUnits.Add(unit);
         }
         Dictionary<GameUnit, int> cellIndexDic = new Dictionary<GameUnit, int>();

@@ -152,7 +152,7 @@ public class BTMoveAround : BehaviorDesigner.Runtime.Tasks.Action
     {
         
        // Integer division: an attack distance of 5 gives 2.
-       attackDistance = _target.fightData.attackDistance / 2;
+       attackDistance = _target.fightData.mainWeaponData.attackDistance / 2;
        targetV2 = map.TGSCellIndex2BlockPosition(_target.transData.cellIndex);
        ownerV2 = map.TGSCellIndex2BlockPosition(_owner.transData.cellIndex);
        // If the owner shares a row or column with the target, no branch matches and the stage cell

@@ -24,7 +24,7 @@ public class BT_InToVehicle : Action
     public override TaskStatus OnUpdate()
     {
         // Fails when the owner already rides a vehicle.
-        if(owner.runtimeData.belongVehicle != null)
+        if(owner.commonData.belongVehicle != null)
         {
             return TaskStatus.Failure;
         }

@@ -25,6 +25,6 @@ public class BT_IsTargetType : Conditional
         GameUnit target = GameUnitManager.instance.infightUnits.Search(BattleInfo.Value.targetID);
         if (target == null) return TaskStatus.Failure; 
 
-        return target.commonData.eJob == Job ? TaskStatus.Success: TaskStatus.Failure;
+        return target.commonData.job == Job ? TaskStatus.Success: TaskStatus.Failure;
     }
 }

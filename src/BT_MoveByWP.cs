@@ -46,7 +46,7 @@ public class BT_MoveByWP : Action
         
         // A new path is issued only when the unit is not moving, so an ongoing move is not
         // restarted every tick.
-        if (!owner.statusData.isMoveing && !AIUtils.IsNeedStop(owner))
+        if (!owner.statusData.isMoving && !AIUtils.IsNeedStop(owner))
         {
             AIMoveHelper.MoveToCellWithPath(owner, cells, true);
         }        

@@ -25,7 +25,7 @@ public class BT_MoveToHelp : Action
             Vector3 targetPos = AIUtils.GetCellPosFromIndex(owner.unitLevelData.CellHelpTargetPosition);
             // Orders a move only when the owner is idle and the cell differs from the last ordered
             // one, so a call is not reissued every tick.
-            if(!owner.statusData.isMoveing && lastPos != owner.unitLevelData.CellHelpTargetPosition)
+            if(!owner.statusData.isMoving && lastPos != owner.unitLevelData.CellHelpTargetPosition)
             {
                 lastPos = owner.unitLevelData.CellHelpTargetPosition;
                 owner.statusData.isInFight = true;

@@ -28,7 +28,7 @@ public class BT_MoveToPosition : Action
             BattleInfo.Value.targetID = 0;
             return TaskStatus.Success;
         }
-        if (!AIUtils.IsNeedStop(owner) && !owner.statusData.isMoveing)
+        if (!AIUtils.IsNeedStop(owner) && !owner.statusData.isMoving)
         {
             GameUnit target = GameUnitManager.instance.infightUnits.Search(BattleInfo.Value.targetID);
             if (target != null && !BattleInfo.Value.cannotReach.Contains(target.transData.cellIndex))

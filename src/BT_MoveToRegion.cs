@@ -27,7 +27,7 @@ public class BT_MoveToRegion : Action
         // An empty region fails before any move is tried.
         if (cells.Count <= 0) return TaskStatus.Failure;
         
-        if (!AIUtils.IsNeedStop(owner) && !owner.statusData.isMoveing)
+        if (!AIUtils.IsNeedStop(owner) && !owner.statusData.isMoving)
         {
             foreach (int cellIndex in BattleInfo.Value.cannotReach)
                 cells.Remove(cellIndex);

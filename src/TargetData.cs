@@ -1,6 +1,5 @@
 using cfg;
 using Gameplay.AI;
-using Gameplay.Map;
 using Gameplay.Unit;
 
 //基础的目标移动，直接去攻击目标

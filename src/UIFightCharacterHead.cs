@@ -359,7 +359,7 @@ public class UIFightCharacterHead : UIFightHeadBase
             else
             {
                 _imgDead.gameObject.SetActiveEx(false);
-                if (unit.statusData.isOnVehicle)
+                if (unit.statusData.isInVehicle)
                 {
                     _imgMaskEscape.gameObject.SetActiveEx(false);
                     _imgMaskOnVehicle.gameObject.SetActiveEx(true);

@@ -68,7 +68,6 @@ namespace Gameplay.Helpers { }
 namespace Gameplay.Infinity { }
 namespace Gameplay.Item.UI.UtilSharp { }
 namespace Gameplay.Legion { }
-namespace Gameplay.Map { }
 namespace Gameplay.Module.PackageGift { }
 namespace Gameplay.MonopolyMap { }
 namespace Gameplay.Naming { }
@@ -108,6 +107,7 @@ namespace Main.BlackBoard { }
 namespace MissQ { }
 namespace NetWork { }
 namespace PVP { }
+namespace PathFindHelper { }
 namespace PhxhSDK.Data { }
 namespace PhxhSDK.DataGenerator { }
 namespace PhxhSDK.Message { }

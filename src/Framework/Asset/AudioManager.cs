@@ -24,6 +24,9 @@ namespace RenterelSDK
             return _nextId;
         }
 
+        /// <summary>A sound from an object in the scene (no device: where it plays from, looping and priority change nothing).</summary>
+        public int PlayAudio(string key, EAudioType type, UnityEngine.GameObject source, bool isLoop = false, int priority = 128, bool isBatched = true) => PlayAudio(key, type);
+
         public void StopByKey(string key) => _playing.RemoveAll(p => p.Key == key);
         public void StopByID(int id) => _playing.RemoveAll(p => p.ID == id);
         public void StopAllOfType(EAudioType type) => _playing.RemoveAll(p => p.Type == type);

@@ -30,6 +30,7 @@ namespace Framework.EventManager
         UnitBackPrePare, UnitBorn, UnitDisInRetreat_MultiType, UnitEndSkillShowTime, UnitReplace,
         Unit_Exit_Vehicle, Unit_Retreat, Unit_Retreat_ByEnemy, Unit_Retreat_ByNormal, Unit_Retreat_BySkill,
         Unit_Up_Vehicle, UpdataChallengeRespond, UpdataSweepItemList, UpdateGuideState,
+        LevelFightEnd,
         UpdateTimeLimitSignInState, UpdateVehicleListInfo, WatchPvpReplay, WearEquipSuccess
     }
 }
@@ -37,6 +38,12 @@ namespace Framework.EventManager
 namespace PhxhSDK
 {
     /// <summary>The event bus under its generic spelling: the same store as the plain EventManager.</summary>
+    public class EventManager<TEnum> : global::EventManager where TEnum : struct, Enum { }
+}
+
+namespace RenterelSDK
+{
+    /// <summary>The event bus under the renamed SDK's generic spelling: the same store.</summary>
     public class EventManager<TEnum> : global::EventManager where TEnum : struct, Enum { }
 }
 

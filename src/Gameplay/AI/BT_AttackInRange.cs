@@ -54,14 +54,14 @@ namespace Gameplay.AI
 
             if (CheckOutRange)
             {
-                if (distance <= owner.fightData.attackDistance)
+                if (distance <= owner.fightData.mainWeaponData.attackDistance)
                     return AIUtils.CheckCanBeTarget(owner, lastTarget) ? TaskStatus.Failure : TaskStatus.Success;
                 else
                     return TaskStatus.Success;
             }
             else
             {
-                if (distance <= owner.fightData.attackDistance)
+                if (distance <= owner.fightData.mainWeaponData.attackDistance)
                     return AIUtils.CheckCanBeTarget(owner, lastTarget) ? TaskStatus.Success : TaskStatus.Failure;
                 else
                     return TaskStatus.Failure;

@@ -4,7 +4,7 @@ namespace Gameplay.Skill
 {
     public class SkillRuntimeData
     {
-        public readonly SkillCfg.DataSkill configData;
+        public readonly cfg.SkillCfg.DataSkill configData;
         public SkillLogicData logicData;
 
         /// <summary>
@@ -12,7 +12,7 @@ namespace Gameplay.Skill
         /// </summary>
         public float remainCDTime => 0;
 
-        public SkillRuntimeData(SkillCfg.DataSkill configData)
+        public SkillRuntimeData(cfg.SkillCfg.DataSkill configData)
         {
             this.configData = configData;
         }

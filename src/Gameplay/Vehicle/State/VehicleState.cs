@@ -23,6 +23,7 @@ using RenterelSDK;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Gameplay.Skill;
+using cfg.LevelCfg;
 
 namespace Gameplay.Vehicle.State
 {
@@ -271,7 +272,7 @@ namespace Gameplay.Vehicle.State
             if (owner.aliveData.currentShield <= 0)
             {
                 isFinished = true;
-                nextState = (int)EVehicleState.Die;
+                nextState = (int)EVehicleState.Destroy;
                 return;
             }
 
@@ -346,7 +347,7 @@ namespace Gameplay.Vehicle.State
             if (owner.aliveData.currentShield <= 0)
             {
                 isFinished = true;
-                nextState = (int) EVehicleState.Die;
+                nextState = (int) EVehicleState.Destroy;
                 return;
             }
             // Leaves for Idle after 0.867 s of the stop animation.

@@ -8,6 +8,7 @@ using Gameplay.Vehicle.Impl;
 using GamePlay.Fight.Audio;
 using AlnoLor;
 using PhxhSDK;
+using RenterelSDK;
 using UnityEngine;
 
 namespace Gameplay.Vehicle.State

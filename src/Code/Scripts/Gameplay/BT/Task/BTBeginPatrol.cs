@@ -43,7 +43,7 @@ namespace Code.Scripts.Gameplay.BT.Task
             
             //1 对方坐标变化
             //2 开始移动
-            if (!_owner.statusData.isMoveing &&
+            if (!_owner.statusData.isMoving &&
                 SharedBattleInfo.Value.patrolPointIndex != _lastTargetPointIndex &&
                 !AIUtils.IsNeedStop(_owner))
             {

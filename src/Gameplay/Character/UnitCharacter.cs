@@ -1,0 +1,95 @@
+using cfg.LevelCfg;
+using Framework.EventManager;
+using GamePlay.Fight.Path;
+using Gameplay.Area;
+using Gameplay.Common;
+using Gameplay.Unit;
+using Gameplay.Vehicle.Impl;
+using PhxhSDK;
+
+namespace Gameplay.Character
+{
+    public class CharacterRuntimeData
+    {
+        /// <summary>A full-body state other than Idle holds the unit; the halves wait.</summary>
+        public bool isFullControl;
+        public bool canMoveShoot;
+        public bool isInSuppressed;
+        public bool isInterruptRetreat;
+        public int beginRetreatCellIndex = -1;
+    }
+
+    /// <summary>The animation the character's view should play.</summary>
+    public class CharacterAnim
+    {
+        public string targetFullAnim;
+        public bool noFade;
+    }
+
+    /// <summary>
+    /// A soldier: three state machines each tick, the full body (idle, retreat, stun, boarding,
+    /// death), the upper body (aim and shoot) and the lower body (walk to the ordered cell).
+    /// </summary>
+    public class UnitCharacter : GameUnit
+    {
+        public readonly CharacterRuntimeData runtimeData = new CharacterRuntimeData();
+        public readonly CharacterAnim cAnim = new CharacterAnim();
+        public readonly NFsm fullFSM = new NFsm();
+        public readonly NFsm upFSM = new NFsm();
+        public readonly NFsm downFSM = new NFsm();
+
+        public UnitCharacter(string name) : base(EGameUnitType.Character, name)
+        {
+            commonData.crossTag = PathMapManager.Character;
+            foreach (var state in new NBaseState[]
+                     {
+                         new FullStateIdle(this), new FullStateDead(this), new FullStateWaitRemove(this), new FullStateStun(this),
+                         new FullStateRetreat(this), new FullStateRetreatStay(this), new FullStateRetreatNewMove(this),
+                         new FullStateUpVehicle(this), new FullStateInVehicle(this),
+                     })
+                fullFSM.AddState(state);
+            foreach (var state in new NBaseState[] { new UpStateWait(this), new UpStatePrepareAttack(this), new UpStateShoot(this), new UpStateAttackEnd(this), new UpStateEmpty(this) })
+                upFSM.AddState(state);
+            downFSM.AddState(new DownStateIdle(this));
+            downFSM.AddState(new DownStateMove(this));
+            fullFSM.ChangeState(EFullStateType.Idle);
+            upFSM.ChangeState(StateID.Up_Wait);
+            downFSM.ChangeState(EDownState.Idle);
+        }
+
+        public override void LogicUpdate(float dt)
+        {
+            buffManager.LogicUpdate(dt);
+            fullFSM.Run(dt);
+            runtimeData.isFullControl = fullFSM.currentState.id != EFullStateType.Idle;
+            upFSM.Run(dt);
+            downFSM.Run(dt);
+        }
+
+        /// <summary>Orders the character onto a vehicle that has a free seat; its states walk it there.</summary>
+        public bool UpVehicle(NormalVehicle vehicle)
+        {
+            if (vehicle == null || !vehicle.CheckCanUp(this)) return false;
+            commonData.belongVehicle = vehicle;
+            return true;
+        }
+
+        /// <summary>Leaves the vehicle onto the nearest free cell around it.</summary>
+        public void DownVehicle()
+        {
+            var vehicle = commonData.belongVehicle;
+            if (vehicle == null || !statusData.isInVehicle) return;
+            vehicle.containsUnits.Remove(this);
+            commonData.belongVehicle = null;
+            statusData.isInVehicle = false;
+            Node.GameObject.SetActive(true);
+            int centre = vehicle.transData.cellIndex >= 0 ? vehicle.transData.cellIndex : transData.bornCellIndex, drop = centre;
+            for (int ring = 0; ring <= 3 && drop == centre; ring++)
+                drop = AreaManager.instance.tgs.CellGetNeighboursWithinRange(centre, ring, ring).Find(c => PathFinder.CanPass(c, this));
+            transData.pos = AreaManager.instance.GetWorldPosByIndex(drop);
+            Log("leaves " + vehicle.GetDescString());
+            Singlenton<EventManager<EventName>>.Instance.Send(EventName.Unit_Exit_Vehicle, new EDExitUnitContainer { fromUnit = vehicle, unit = this });
+            fullFSM.ChangeState(EFullStateType.Idle);
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using cfg.LevelCfg;
+using Framework.EventManager;
+using Gameplay.Area;
+using Gameplay.Unit;
+using PhxhSDK;
+
+namespace Gameplay.Level
+{
+    /// <summary>
+    /// A level in play: its map, its data, its units, and its flow (prepare, battle, end) as a
+    /// state machine run by LevelManager each frame at the level's speed.
+    /// </summary>
+    public class Level
+    {
+        public int ID => Cfg.Id;
+        public DataLevel Cfg { get; }
+        public Map Map { get; }
+        readonly LevelData _data;
+        readonly NFsm _fsm = new NFsm();
+        float _speed = 1f;
+        bool _pause;
+
+        public float LevelTime { get; internal set; }
+        public bool IsPvPLevel => Cfg.IsPvP;
+        public bool IsGiveup { get; private set; }
+        /// <summary>Set when the level ends: true for a win of troop 0.</summary>
+        public bool? IsWin { get; internal set; }
+        public GameUnit selectUnit { get; private set; }
+
+        public Level(DataLevel cfg, Map map, LevelData data)
+        {
+            Cfg = cfg;
+            Map = map;
+            _data = data;
+            AreaManager.instance.Init(map);
+            foreach (var unitData in data.units)
+            {
+                var unit = LevelUtils.CreateUnit(unitData);
+                GameUnitManager.instance.AddUnit(unit, !unitData.reserve);
+                if (!unitData.reserve) unit.Born(unitData.cell, unitData.yaw);
+            }
+            _fsm.AddState(new LevelStatePrepare(this));
+            _fsm.AddState(new LevelStateBattle(this));
+            _fsm.AddState(new LevelStateEnd(this));
+            _fsm.ChangeState(ELevelStateIds.Prepare);
+        }
+
+        public LevelData GetLevelData() => _data;
+        public BaseLevelState CurrentState => (BaseLevelState)_fsm.currentState;
+
+        public float GetSpeed() => _speed;
+        public void SetSpeed(float speed)
+        {
+            _speed = speed;
+            Singlenton<EventManager<EventName>>.Instance.Send(EventName.LevelChangeSpeed);
+        }
+
+        public bool IsPause() => _pause;
+        public void SetPause(bool pause) => _pause = pause;
+
+        public bool IsPreparing() => _fsm.currentState?.id == ELevelStateIds.Prepare;
+        public bool IsInBattle() => _fsm.currentState?.id == ELevelStateIds.Battle;
+        public bool IsEnd() => _fsm.currentState?.id == ELevelStateIds.End;
+
+        /// <summary>Starts the fight (the start button's call); only from preparation.</summary>
+        public void BeginBattle()
+        {
+            if (IsPreparing()) _fsm.ChangeState(ELevelStateIds.Battle);
+        }
+
+        /// <summary>The player gives up: the fight ends as a loss.</summary>
+        public void GiveUp()
+        {
+            if (!IsInBattle()) return;
+            IsGiveup = true;
+            IsWin = false;
+            _fsm.ChangeState(ELevelStateIds.End);
+        }
+
+        public void SelectUnit(GameUnit unit) => selectUnit = unit;
+        public void UnSelectUnit() => selectUnit = null;
+
+        /// <summary>Units of two troops are enemies, unless one of them is a passer-by.</summary>
+        public static bool IsEnemy(GameUnit a, GameUnit b) =>
+            a != null && b != null && a.troopId != b.troopId
+            && a.troopId != (int)EGameUnitTroopType.Passerby && b.troopId != (int)EGameUnitTroopType.Passerby;
+
+        public void LogicUpdate(float dt) => _fsm.Run(dt * _speed);
+
+        public void Dispose()
+        {
+            GameUnitManager.instance.Clear();
+            selectUnit = null;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using Gameplay.Character;
+using Gameplay.Unit;
+using Gameplay.Vehicle.Impl;
+
+namespace Gameplay.Level
+{
+    public static class LevelUtils
+    {
+        /// <summary>Makes a level's unit from its data: a character or a vehicle with its side, stats and road.</summary>
+        public static GameUnit CreateUnit(LevelUnitData data)
+        {
+            GameUnit unit;
+            if (data.vehicle) unit = new NormalVehicle(data.name) { runtimeData = { maxSitCount = data.seats } };
+            else unit = new UnitCharacter(data.name);
+            unit.localId = data.id;
+            unit.commonData.troopId = data.troop;
+            unit.commonData.canControl = data.control;
+            unit.commonData.canSelect = data.control;
+            unit.aliveData.currentHp = unit.aliveData.maxHp = data.hp;
+            unit.aliveData.currentShield = unit.aliveData.maxShield = data.shield;
+            unit.aliveData.currentMorale = unit.aliveData.maxMorale = data.morale;
+            var weapon = unit.fightData.mainWeaponData;
+            weapon.attack = data.attack;
+            weapon.moraleAttack = data.moraleAttack;
+            weapon.attackDistance = data.range;
+            weapon.raiseWeaponTime = data.raise;
+            weapon.attackEndTime = data.interval;
+            unit.fightData.moveSpeed = data.speed;
+            unit.unitLevelData.RoadCellIndex.AddRange(data.road);
+            return unit;
+        }
+    }
+}

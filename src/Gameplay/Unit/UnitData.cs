@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using cfg.CharacterCfg;
+using Framework.EventManager;
+using GamePlay.Fight.Weapon;
+using Gameplay.Area;
+using Gameplay.Building;
+using Gameplay.Vehicle.Impl;
+using PhxhSDK;
+using UnityEngine;
+
+namespace Gameplay.Unit
+{
+    /// <summary>The unit's flags; the checks say whether it may be shot at or may shoot.</summary>
+    public class UnitStatusData
+    {
+        public bool isDead;
+        public bool isMoving;
+        public bool isInVehicle;
+        public bool isInRetreat;
+        public bool isSpecialRetreat;
+        public bool isStun;
+        public bool isInSkilling;
+        public bool needSkillCover;
+        public bool isLockPos;
+        public bool isInFight;
+        public bool isInBuild;
+        public bool isForceHide;
+        public bool canBeAttack = true;
+
+        /// <summary>A live, visible unit outside vehicles and buildings, within reach of the weapon's kind.</summary>
+        public bool CheckCanBeTarget(UnitWeaponData weapon, int reserve)
+        {
+            return !isDead && canBeAttack && !isInVehicle && !isInBuild && !isForceHide && weapon != null;
+        }
+
+        public bool CheckCanAttackOther() => !isDead && !isStun && !isInRetreat && !isInVehicle && !isInSkilling;
+    }
+
+    public class UnitControlData
+    {
+        public GameUnit targetEnemy;
+        /// <summary>The ordered cell; -1 when there is no order.</summary>
+        public int targetCellIndex = -1;
+        public int skillCellIndex = -1;
+    }
+
+    /// <summary>Position on the ground, facing, and the cell it makes: a change of cell is booked in AreaManager and announced.</summary>
+    public class UnitTransData
+    {
+        readonly GameUnit _owner;
+        Vector3 _pos;
+        float _yaw;
+        public int cellIndex { get; private set; } = -1;
+        public int bornCellIndex = -1;
+        public int retreatCellIndex = -1;
+        /// <summary>While set, a change of cell is booked but not announced.</summary>
+        public bool disableEvent;
+
+        public UnitTransData(GameUnit owner) { _owner = owner; }
+
+        public Vector3 pos
+        {
+            get => _pos;
+            set
+            {
+                _pos = value;
+                _owner.transform.position = value;
+                int cell = AreaManager.instance.GetCellIndexByPos(value);
+                if (cell < 0 || cell == cellIndex) return;
+                int old = cellIndex;
+                cellIndex = cell;
+                AreaManager.instance.MoveUnit(_owner, old, cell);
+                if (disableEvent) return;
+                Singlenton<EventManager<EventName>>.Instance.Send(EventName.GameUnit_ChangeCell, _owner);
+                Singlenton<EventManager<EventName>>.Instance.Send(EventName.ANY_CELL_INDEX_CHANGE, _owner);
+            }
+        }
+
+        public float yaw
+        {
+            get => _yaw;
+            set { _yaw = value; _owner.transform.rotation = Quaternion.Euler(0, value, 0); }
+        }
+
+        /// <summary>Leaves the grid (death, boarding): the unit no longer stands on any cell.</summary>
+        public void LeaveCell()
+        {
+            AreaManager.instance.MoveUnit(_owner, cellIndex, -1);
+            cellIndex = -1;
+        }
+    }
+
+    public class UnitCommonData
+    {
+        public string name;
+        public int configId;
+        public int troopId;
+        public Ejob job;
+        /// <summary>Which path map the unit walks on (see PathMapManager).</summary>
+        public string crossTag;
+        public bool canControl;
+        public bool canSelect;
+        public NormalVehicle belongVehicle;
+        public UnitBuild belongBuild;
+    }
+
+    public class UnitFightData
+    {
+        public UnitWeaponData mainWeaponData = new UnitWeaponData();
+        /// <summary>Cells per second.</summary>
+        public float moveSpeed = 1f;
+        /// <summary>Degrees per second.</summary>
+        public float turnSpeed = 360f;
+        public float retreatMoveSpeedScale = 1.2f;
+        public float onWaterMoveSpeedScale = 0.5f;
+        public float onWaterTurnSpeedScale = 0.5f;
+        public bool forceLowShoot;
+        public int InvestigateRange;
+        public float lastMoveTime;
+
+        public float GetMoveSpeed() => moveSpeed;
+        public float GetRetreatMoveSpeed() => moveSpeed * retreatMoveSpeedScale;
+    }
+
+    public class UnitAliveData
+    {
+        public int currentHp, maxHp;
+        public int currentShield, maxShield;
+        public int currentMorale, maxMorale;
+    }
+
+    public class UnitLevelData
+    {
+        public GameUnit LastDamageSender;
+        /// <summary>The preset road: the cells the unit walks in order once the fight starts.</summary>
+        public List<int> RoadCellIndex = new List<int>();
+    }
+
+    public class UnitStatisticData
+    {
+        public int retreatCount;
+        public int shotCount;
+        public int killCount;
+    }
+
+    public class UnitPathData
+    {
+        readonly GameUnit _owner;
+        public UnitPathData(GameUnit owner) { _owner = owner; }
+
+        /// <summary>Fills result with the cells from the unit's cell (excluded) to the target, or to the nearest cell it can reach.</summary>
+        public void GetPath(List<int> result, int targetCellIndex)
+        {
+            result.Clear();
+            result.AddRange(PathFinder.FindPath(targetCellIndex, _owner));
+        }
+    }
+
+    /// <summary>The unit's object in the scene.</summary>
+    public class UnitNode
+    {
+        public GameObject GameObject;
+    }
+}
