@@ -53,9 +53,9 @@ namespace Gameplay.Character
 
         protected override void _OnEnter(NBaseState exitState, object param)
         {
+            owner.Log("boards " + owner.commonData.belongVehicle?.GetDescString());
             owner.transData.LeaveCell();
             owner.Node.GameObject.SetActive(false);
-            owner.Log("boards " + owner.commonData.belongVehicle?.GetDescString());
         }
 
         protected override void _OnRunning()

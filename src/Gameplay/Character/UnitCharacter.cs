@@ -83,9 +83,14 @@ namespace Gameplay.Character
             commonData.belongVehicle = null;
             statusData.isInVehicle = false;
             Node.GameObject.SetActive(true);
-            int centre = vehicle.transData.cellIndex >= 0 ? vehicle.transData.cellIndex : transData.bornCellIndex, drop = centre;
-            for (int ring = 0; ring <= 3 && drop == centre; ring++)
-                drop = AreaManager.instance.tgs.CellGetNeighboursWithinRange(centre, ring, ring).Find(c => PathFinder.CanPass(c, this));
+            int centre = AreaManager.instance.GetCellIndexByPos(vehicle.transData.pos), drop = centre;
+            for (int ring = 0; ring <= 3; ring++)
+            {
+                var free = AreaManager.instance.tgs.CellGetNeighboursWithinRange(centre, ring, ring).FindAll(c => PathFinder.CanPass(c, this));
+                if (free.Count == 0) continue;
+                drop = free[0];
+                break;
+            }
             transData.pos = AreaManager.instance.GetWorldPosByIndex(drop);
             Log("leaves " + vehicle.GetDescString());
             Singlenton<EventManager<EventName>>.Instance.Send(EventName.Unit_Exit_Vehicle, new EDExitUnitContainer { fromUnit = vehicle, unit = this });
