@@ -17,7 +17,11 @@ namespace Game.Tests
     public class BattleTests : IDisposable
     {
         public BattleTests() => LevelManager.Instance.ExitLevelDirectly();
-        public void Dispose() => LevelManager.Instance.ExitLevelDirectly();
+        public void Dispose()
+        {
+            LevelManager.Instance.ExitLevelDirectly();
+            EngineLoop.Frame(0.01f);
+        }
 
         [Fact]
         public void LevelEnteredFromTheClientStartRunsToAWin()
@@ -168,6 +172,24 @@ namespace Game.Tests
             Assert.Null(rifle.commonData.belongVehicle);
             Assert.False(rifle.statusData.isInVehicle);
             Assert.Equal(44, rifle.transData.cellIndex);
+        }
+    
+        [Fact]
+        public void ScoutedOutlineFollowsTheUnitOnTheHexGrid()
+        {
+            Fight(1003);
+            var rifle = Unit(1);
+            rifle.fightData.InvestigateRange = 1;
+            rifle.MoveTo(33);
+            RunUntil(() => rifle.transData.cellIndex == 33 && !rifle.statusData.isMoving);
+            LevelManager.Instance.Update(0.05f);
+            var sides = new List<string>();
+            foreach (Transform line in GameObject.Find("[InvestigateBoardLines]").transform)
+                if (line.gameObject.activeSelf) sides.Add(line.name);
+            // The rifleman's seven cells have 18 outer sides; the others see nothing.
+            Assert.Equal(18, sides.Count);
+            Assert.Contains("Side343", sides);
+            Assert.DoesNotContain(sides, side => side.StartsWith("Side33"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using cfg.LevelCfg;
 using Framework.EventManager;
 using Gameplay.Area;
+using Gameplay.Pause;
 using Gameplay.Unit;
 using PhxhSDK;
 
@@ -26,14 +27,23 @@ namespace Gameplay.Level
         /// <summary>Set when the level ends: true for a win of troop 0.</summary>
         public bool? IsWin { get; internal set; }
         public GameUnit selectUnit { get; private set; }
+        /// <summary>The outline of what troop 0 sees.</summary>
+        public readonly InvestigateView investigateView = new InvestigateView();
+        /// <summary>The cells the selected unit's weapon reaches.</summary>
+        public readonly AttackAreaView attackAreaView = new AttackAreaView();
 
         public Level(DataLevel cfg, Map map, LevelData data)
         {
             Cfg = cfg;
             Map = map;
             _data = data;
-            AreaManager.instance.Init(map);
-            foreach (var unitData in data.units)
+        }
+
+        /// <summary>Lays out the level once it is the current one: the grid, the units in the fight, the map overlays, preparation.</summary>
+        internal void Enter()
+        {
+            AreaManager.instance.Init(Map);
+            foreach (var unitData in _data.units)
             {
                 var unit = LevelUtils.CreateUnit(unitData);
                 GameUnitManager.instance.AddUnit(unit, !unitData.reserve);
@@ -42,6 +52,8 @@ namespace Gameplay.Level
             _fsm.AddState(new LevelStatePrepare(this));
             _fsm.AddState(new LevelStateBattle(this));
             _fsm.AddState(new LevelStateEnd(this));
+            investigateView.Init(Map);
+            attackAreaView.Init();
             _fsm.ChangeState(ELevelStateIds.Prepare);
         }
 
@@ -52,11 +64,21 @@ namespace Gameplay.Level
         public void SetSpeed(float speed)
         {
             _speed = speed;
-            Singlenton<EventManager<EventName>>.Instance.Send(EventName.LevelChangeSpeed);
+            _OnScaleChange();
         }
 
         public bool IsPause() => _pause;
-        public void SetPause(bool pause) => _pause = pause;
+        public void SetPause(bool pause)
+        {
+            _pause = pause;
+            _OnScaleChange();
+        }
+
+        void _OnScaleChange()
+        {
+            PauseManager.instance.globalScale = _pause ? 0 : _speed;
+            Singlenton<EventManager<EventName>>.Instance.Send(EventName.LevelChangeSpeed);
+        }
 
         public bool IsPreparing() => _fsm.currentState?.id == ELevelStateIds.Prepare;
         public bool IsInBattle() => _fsm.currentState?.id == ELevelStateIds.Battle;
@@ -77,18 +99,34 @@ namespace Gameplay.Level
             _fsm.ChangeState(ELevelStateIds.End);
         }
 
-        public void SelectUnit(GameUnit unit) => selectUnit = unit;
-        public void UnSelectUnit() => selectUnit = null;
+        public void SelectUnit(GameUnit unit)
+        {
+            selectUnit = unit;
+            attackAreaView.SetOwner(unit);
+        }
+
+        public void UnSelectUnit()
+        {
+            selectUnit = null;
+            attackAreaView.HideArea();
+        }
 
         /// <summary>Units of two troops are enemies, unless one of them is a passer-by.</summary>
         public static bool IsEnemy(GameUnit a, GameUnit b) =>
             a != null && b != null && a.troopId != b.troopId
             && a.troopId != (int)EGameUnitTroopType.Passerby && b.troopId != (int)EGameUnitTroopType.Passerby;
 
-        public void LogicUpdate(float dt) => _fsm.Run(dt * _speed);
+        public void LogicUpdate(float dt)
+        {
+            _fsm.Run(dt * _speed);
+            investigateView.LogicUpdate(dt);
+            attackAreaView.LogicUpdate(dt);
+        }
 
         public void Dispose()
         {
+            investigateView.Dispose();
+            attackAreaView.Dispose();
             GameUnitManager.instance.Clear();
             selectUnit = null;
         }

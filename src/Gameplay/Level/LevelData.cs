@@ -52,6 +52,8 @@ namespace Gameplay.Level
         public float raise;
         public float interval;
         public float speed = 1;
+        /// <summary>How far the unit sees (in cells).</summary>
+        public int sight;
         public int seats;
         /// <summary>Cells to walk in order once the fight starts.</summary>
         public List<int> road = new List<int>();

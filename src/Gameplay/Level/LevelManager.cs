@@ -50,6 +50,7 @@ namespace Gameplay.Level
             CurrLevelInfo = info;
             CurrentLevel = new Level(info.Cfg, new Map(mapData), JsonConvert.DeserializeObject<LevelData>(dataAsset.text));
             IsInLevel = true;
+            CurrentLevel.Enter();
             DebugUtil.Log("enter level {0} {1}", levelId, info.Cfg.Name);
             onFinished?.Invoke();
             return true;

@@ -26,6 +26,7 @@ namespace Gameplay.Level
             weapon.raiseWeaponTime = data.raise;
             weapon.attackEndTime = data.interval;
             unit.fightData.moveSpeed = data.speed;
+            unit.fightData.InvestigateRange = data.sight;
             unit.unitLevelData.RoadCellIndex.AddRange(data.road);
             return unit;
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Gameplay.Area.AttackArea
 {
-    /// <summary>The cells within a weapon's range of a cell, and those of them a shot reaches past the walls.</summary>
+    /// <summary>The cells within a weapon's range of a cell (its own cell too), and those of them a shot reaches past the walls.</summary>
     public class AttackAreaData
     {
         public readonly List<int> totalCells = new List<int>();
@@ -24,7 +24,7 @@ namespace Gameplay.Area.AttackArea
             if (_cache.TryGetValue((cellIndex, distance), out var data)) return data;
             data = new AttackAreaData();
             if (cellIndex >= 0 && distance > 0)
-                foreach (int cell in _map.TerrainGridSystem.CellGetNeighboursWithinRange(cellIndex, 1, distance))
+                foreach (int cell in _map.TerrainGridSystem.CellGetNeighboursWithinRange(cellIndex, 0, distance))
                 {
                     data.totalCells.Add(cell);
                     if (!_IsLineBlocked(cellIndex, cell)) data.canAttackCells.Add(cell);
