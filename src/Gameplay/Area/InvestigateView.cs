@@ -189,8 +189,8 @@ namespace Gameplay.Area
 
             Singlenton<EventManager<EventName>>.Instance.Register(EventName.LevelChangeSpeed, OnLevelSpeedChange);
 
-            Singlenton<EventManager<EventName>>.Instance.Register<UnitCharacter>(EventName.OnEnterUnit, OnEnterUnit);
-            Singlenton<EventManager<EventName>>.Instance.Register<EDExitUnitContainer>(EventName.OnExitUnit,OnExitUnit);
+            Singlenton<EventManager<EventName>>.Instance.Register<UnitCharacter>(EventName.Unit_Up_Vehicle, OnEnterUnit);
+            Singlenton<EventManager<EventName>>.Instance.Register<EDExitUnitContainer>(EventName.Unit_Exit_Vehicle,OnExitUnit);
             Singlenton<EventManager<EventName>>.Instance.Register<(uint,GameUnit)>(EventName.UnitReplace,OnUnitReplace);
         }
         #endregion
@@ -250,8 +250,8 @@ namespace Gameplay.Area
                 return;
 
             Singlenton<EventManager<EventName>>.Instance.Unregister<(uint, GameUnit)>(EventName.UnitReplace, OnUnitReplace);
-            Singlenton<EventManager<EventName>>.Instance.Unregister<EDExitUnitContainer>(EventName.OnExitUnit,OnExitUnit);
-            Singlenton<EventManager<EventName>>.Instance.Unregister<UnitCharacter>(EventName.OnEnterUnit, OnEnterUnit);
+            Singlenton<EventManager<EventName>>.Instance.Unregister<EDExitUnitContainer>(EventName.Unit_Exit_Vehicle,OnExitUnit);
+            Singlenton<EventManager<EventName>>.Instance.Unregister<UnitCharacter>(EventName.Unit_Up_Vehicle, OnEnterUnit);
             Singlenton<EventManager<EventName>>.Instance.Unregister(EventName.LevelChangeSpeed, OnLevelSpeedChange);
 
             Singlenton<EventManager<EventName>>.Instance.Unregister<GameUnit>(EventName.GameUnit_ChangeCell, OnUnitChangeCell);

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using cfg.LevelCfg;
 using Framework.EventManager;
 using Gameplay.Area;
+using Gameplay.Fight.ExtLogic;
 using Gameplay.Pause;
 using Gameplay.Unit;
 using PhxhSDK;
@@ -27,6 +29,8 @@ namespace Gameplay.Level
         /// <summary>Set when the level ends: true for a win of troop 0.</summary>
         public bool? IsWin { get; internal set; }
         public GameUnit selectUnit { get; private set; }
+        /// <summary>Extra logic run each battle tick until it asks to be removed.</summary>
+        public readonly List<BaseExtLogic> extLogics = new List<BaseExtLogic>();
         /// <summary>The outline of what troop 0 sees.</summary>
         public readonly InvestigateView investigateView = new InvestigateView();
         /// <summary>The cells the selected unit's weapon reaches.</summary>

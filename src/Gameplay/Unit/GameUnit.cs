@@ -163,7 +163,6 @@ namespace Gameplay.Unit
             transData.LeaveCell();
             GameUnitManager.instance.OnUnitDead(this);
             Singlenton<EventManager<EventName>>.Instance.Send(EventName.GameUnit_Dead, this);
-            Singlenton<EventManager<EventName>>.Instance.Send(EventName.UNIT_EXIT_BATTLE, this);
         }
 
         #endregion

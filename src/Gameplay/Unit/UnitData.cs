@@ -72,7 +72,6 @@ namespace Gameplay.Unit
                 AreaManager.instance.MoveUnit(_owner, old, cell);
                 if (disableEvent) return;
                 Singlenton<EventManager<EventName>>.Instance.Send(EventName.GameUnit_ChangeCell, _owner);
-                Singlenton<EventManager<EventName>>.Instance.Send(EventName.ANY_CELL_INDEX_CHANGE, _owner);
             }
         }
 

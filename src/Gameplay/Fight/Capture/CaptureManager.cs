@@ -85,11 +85,11 @@ namespace Gameplay.Fight.Capture
         private void _RegisterEvents()
         {
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<GameUnit>(
-                Framework.EventManager.EventName.ANY_CELL_INDEX_CHANGE, _OnAnyCellIndexChange);
+                Framework.EventManager.EventName.GameUnit_ChangeCell, _OnAnyCellIndexChange);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<EDExitUnitContainer>(
-                Framework.EventManager.EventName.EXIT_UNIT_CONTAINER, _OnUnitExitContainer);
+                Framework.EventManager.EventName.Unit_Exit_Vehicle, _OnUnitExitContainer);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<GameUnit>(
-                Framework.EventManager.EventName.BATTLE_ENTER_UNIT_CONTAINER, _OnUnitEnterContainer);
+                Framework.EventManager.EventName.Unit_Up_Vehicle, _OnUnitEnterContainer);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<GameUnit>(
                 Framework.EventManager.EventName.EVENT_APPEND, _OnEventChange);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<GameUnit>(
@@ -97,17 +97,17 @@ namespace Gameplay.Fight.Capture
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<GameUnit>(
                 Framework.EventManager.EventName.EVENT_CLEAR, _OnEventChange);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Register<GameUnit>(
-                Framework.EventManager.EventName.UNIT_EXIT_BATTLE, _OnUnitExitBattle);
+                Framework.EventManager.EventName.GameUnit_Dead, _OnUnitExitBattle);
         }
 
         private void _UnRegisterEvents()
         {
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<GameUnit>(
-                Framework.EventManager.EventName.ANY_CELL_INDEX_CHANGE, _OnAnyCellIndexChange);
+                Framework.EventManager.EventName.GameUnit_ChangeCell, _OnAnyCellIndexChange);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<EDExitUnitContainer>(
-                Framework.EventManager.EventName.EXIT_UNIT_CONTAINER, _OnUnitExitContainer);
+                Framework.EventManager.EventName.Unit_Exit_Vehicle, _OnUnitExitContainer);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<GameUnit>(
-                Framework.EventManager.EventName.BATTLE_ENTER_UNIT_CONTAINER, _OnUnitEnterContainer);
+                Framework.EventManager.EventName.Unit_Up_Vehicle, _OnUnitEnterContainer);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<GameUnit>(
                 Framework.EventManager.EventName.EVENT_APPEND, _OnEventChange);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<GameUnit>(
@@ -115,7 +115,7 @@ namespace Gameplay.Fight.Capture
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<GameUnit>(
                 Framework.EventManager.EventName.EVENT_CLEAR, _OnEventChange);
             Singlenton<PhxhSDK.EventManager<Framework.EventManager.EventName>>.Instance.Unregister<GameUnit>(
-                Framework.EventManager.EventName.UNIT_EXIT_BATTLE, _OnUnitExitBattle);
+                Framework.EventManager.EventName.GameUnit_Dead, _OnUnitExitBattle);
         }
 
         /// <summary>
