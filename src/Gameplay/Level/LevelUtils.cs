@@ -6,6 +6,9 @@ namespace Gameplay.Level
 {
     public static class LevelUtils
     {
+        /// <summary>The yaw of a hex facing: 0 looks up the rows (+z), each step turns 60 degrees clockwise.</summary>
+        public static float SetCharaterToward(int toward) => toward * 60f;
+
         /// <summary>Makes a level's unit from its data: a character or a vehicle with its side, stats and road.</summary>
         public static GameUnit CreateUnit(LevelUnitData data)
         {

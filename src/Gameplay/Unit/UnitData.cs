@@ -26,6 +26,14 @@ namespace Gameplay.Unit
         public bool isInBuild;
         public bool isForceHide;
         public bool canBeAttack = true;
+        /// <summary>Set by the AI: the unit fights back and joins calls for help.</summary>
+        public bool isAttackActive;
+        /// <summary>Cleared while a commander skill drives the unit instead of its AI.</summary>
+        public bool isAllowAttackAI = true;
+        /// <summary>Set by the AI while the unit runs in fear.</summary>
+        public bool isFear;
+        /// <summary>Standing on the map itself (not in a vehicle or a building).</summary>
+        public bool isOnFloor => !isDead && !isInVehicle && !isInBuild;
 
         /// <summary>A live, visible unit outside vehicles and buildings, within reach of the weapon's kind.</summary>
         public bool CheckCanBeTarget(UnitWeaponData weapon, int reserve)
@@ -42,6 +50,11 @@ namespace Gameplay.Unit
         /// <summary>The ordered cell; -1 when there is no order.</summary>
         public int targetCellIndex = -1;
         public int skillCellIndex = -1;
+        /// <summary>The cell a held-back move is meant for (-1 for none).</summary>
+        public int moveTargetCellIndex = -1;
+        /// <summary>The unit the AI follows, and the vehicle it heads for.</summary>
+        public GameUnit followUnit;
+        public NormalVehicle markVehicle;
     }
 
     /// <summary>Position on the ground, facing, and the cell it makes: a change of cell is booked in AreaManager and announced.</summary>
@@ -71,6 +84,7 @@ namespace Gameplay.Unit
                 cellIndex = cell;
                 AreaManager.instance.MoveUnit(_owner, old, cell);
                 if (disableEvent) return;
+                _owner.Log("enters cell " + cell);
                 Singlenton<EventManager<EventName>>.Instance.Send(EventName.GameUnit_ChangeCell, _owner);
             }
         }
@@ -115,6 +129,9 @@ namespace Gameplay.Unit
         public float onWaterTurnSpeedScale = 0.5f;
         public bool forceLowShoot;
         public int InvestigateRange;
+        /// <summary>Cells within which the AI keeps chasing a target, looks for one, lights the map up.</summary>
+        public int trackRange, searchDistance, lightUpDistance;
+        public float skillReleaseDistanceScale = 1;
         public float lastMoveTime;
 
         public float GetMoveSpeed() => moveSpeed;
@@ -133,6 +150,16 @@ namespace Gameplay.Unit
         public GameUnit LastDamageSender;
         /// <summary>The preset road: the cells the unit walks in order once the fight starts.</summary>
         public List<int> RoadCellIndex = new List<int>();
+        /// <summary>AI setup from the level: the region to hold, the buildings the unit may enter, its facing (hex side 0-5) and flags.</summary>
+        public List<int> RegionCellIndex = new List<int>();
+        public List<int> CanEnterBuildingType = new List<int>();
+        public int NpcToward;
+        public bool StopMove;
+        public bool needShowRoadLine;
+        /// <summary>The cell a friend called for help from (-1 for none).</summary>
+        public int CellHelpTargetPosition = -1;
+        /// <summary>The commander skill the unit is carrying out (0 for none).</summary>
+        public int IsExecutePlayerSkillID;
     }
 
     public class UnitStatisticData
