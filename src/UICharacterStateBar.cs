@@ -89,7 +89,7 @@ public class UICharacterStateBar : UIUnitStateBar
         // Nothing below runs while UI logic is disabled, outside battle, before SetUid gives a
         // valid uid, while hidden, or when no unit was found for that uid.
         if (UIManager.Instance.disableUILogic)  return;
-        if(!LevelManager.Instance.CurrentLevel.IsInBattle) return;
+        if(!LevelManager.Instance.CurrentLevel.IsInBattle()) return;
         if(!ValueValidator.IsIdValid(uid)) return;
         if(!gameObject.activeSelf) return;
         if (_unit == null) return;

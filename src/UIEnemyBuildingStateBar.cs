@@ -63,7 +63,7 @@ public class UIEnemyBuildingStateBar : UIUnitStateBar
 
         Level level = LevelManager.Instance.CurrentLevel;
         if (level == null) return;
-        if(!LevelManager.Instance.CurrentLevel.IsInBattle) return;
+        if(!LevelManager.Instance.CurrentLevel.IsInBattle()) return;
         if(ValueValidator.IsIdValid(uid)==false) return;
         if(!gameObject||!gameObject.activeSelf) return;
         if(_unit == null) return;

@@ -249,7 +249,7 @@ namespace Gameplay.Character
         private List<GameUnit> _SearchEnemysByCellIndexs(List<int> cellIndexs)
         {
             List<GameUnit> ret = new List<GameUnit>();
-            int troopId = owner.troopId;
+            int troopId = owner.commonData.troopId;
 
             for (int i = 0; i < cellIndexs.Count; i++)
             {

@@ -117,8 +117,8 @@ namespace Gameplay.Level
 
         /// <summary>Units of two troops are enemies, unless one of them is a passer-by.</summary>
         public static bool IsEnemy(GameUnit a, GameUnit b) =>
-            a != null && b != null && a.troopId != b.troopId
-            && a.troopId != (int)EGameUnitTroopType.Passerby && b.troopId != (int)EGameUnitTroopType.Passerby;
+            a != null && b != null && a.commonData.troopId != b.commonData.troopId
+            && a.commonData.troopId != (int)EGameUnitTroopType.Passerby && b.commonData.troopId != (int)EGameUnitTroopType.Passerby;
 
         public void LogicUpdate(float dt)
         {

@@ -38,7 +38,6 @@ namespace Gameplay.Unit
         public bool needRemove;
 
         public Transform transform => Node.GameObject.transform;
-        public int troopId => commonData.troopId;
 
         protected GameUnit(EGameUnitType type, string name)
         {
@@ -52,7 +51,7 @@ namespace Gameplay.Unit
         }
 
         public uint GetID() => _id;
-        public string GetDescString() => $"{commonData.name}#{_id}[troop {troopId}, cell {transData.cellIndex}]";
+        public string GetDescString() => $"{commonData.name}#{_id}[troop {commonData.troopId}, cell {transData.cellIndex}]";
         public string GetUnitDesc() => GetDescString();
         public void Log(string message) => DebugUtil.Log(GetDescString() + " " + message);
 

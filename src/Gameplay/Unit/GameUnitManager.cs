@@ -16,7 +16,7 @@ namespace Gameplay.Unit
         public GameUnit Search(uint id) => unitList.Find(u => u.GetID() == id);
         public bool Contains(uint id) => Search(id) != null;
         public GameUnit SearchByLocalId(int localId) => unitList.Find(u => u.localId == localId);
-        public List<GameUnit> GetListByTroop(int troopId) => unitList.FindAll(u => u.troopId == troopId);
+        public List<GameUnit> GetListByTroop(int troopId) => unitList.FindAll(u => u.commonData.troopId == troopId);
         public void Clear() => unitList.Clear();
     }
 

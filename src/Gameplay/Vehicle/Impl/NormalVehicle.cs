@@ -56,7 +56,7 @@ namespace Gameplay.Vehicle.Impl
         /// <summary>A live vehicle of the character's troop with a free seat, and the character not seated elsewhere.</summary>
         public bool CheckCanUp(UnitCharacter character) =>
             !statusData.isDead && character != null && !character.statusData.isDead && !character.statusData.isInVehicle
-            && character.troopId == troopId && containsUnits.Count < runtimeData.maxSitCount;
+            && character.commonData.troopId == commonData.troopId && containsUnits.Count < runtimeData.maxSitCount;
 
         public void MarkContains(UnitCharacter character)
         {
