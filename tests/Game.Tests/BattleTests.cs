@@ -5,6 +5,7 @@ using Framework.EventManager;
 using Gameplay.Area;
 using Gameplay.Character;
 using Gameplay.Level;
+using Gameplay.Skill;
 using Gameplay.Unit;
 using Gameplay.Vehicle.Impl;
 using Gameplay.Vehicle.State;
@@ -190,6 +191,27 @@ namespace Game.Tests
             Assert.Equal(18, sides.Count);
             Assert.Contains("Side343", sides);
             Assert.DoesNotContain(sides, side => side.StartsWith("Side33"));
+        }
+    
+        [Fact]
+        public void SkillStateFiresItsTimedActionsThenHandsBack()
+        {
+            Fight(1003);
+            var rifle = (UnitCharacter)Unit(1);
+            var logic = new SkillLogicData { actionList = new List<SkillLogicActionData>
+            {
+                new SkillLogicActionData { actionType = ESkillActionType.PLAY_AUDIO, triggerTime = 0.1f },
+                new SkillLogicActionData { actionType = ESkillActionType.SKILL_END, triggerTime = 0.5f },
+            } };
+            var skill = new SkillHandle(rifle, new SkillRuntimeData(new cfg.SkillCfg.DataSkill { ID = 7, SkillActionId = 1 }) { logicData = logic });
+            SkillManager.instance.GetUnitSkillManager(rifle).positiveSkill = skill;
+            skill.Use(24);
+            RunUntil(() => false, 0.3f);
+            Assert.Equal(EFullStateType.Skill, rifle.fullFSM.currentState.id);
+            Assert.Equal(StateID.Up_Empty, rifle.upFSM.currentState.id);
+            RunUntil(() => !rifle.statusData.isInSkilling, 1);
+            Assert.Equal(EFullStateType.Idle, rifle.fullFSM.currentState.id);
+            Assert.Equal(30, Mathf.RoundToInt(rifle.transData.yaw));
         }
     }
 }

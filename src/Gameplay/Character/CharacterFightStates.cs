@@ -16,6 +16,7 @@ namespace Gameplay.Character
         {
             int next = owner.aliveData.currentHp <= 0 ? EFullStateType.Dead
                 : owner.statusData.isStun ? EFullStateType.Stun
+                : owner.statusData.isInSkilling ? EFullStateType.Skill
                 : owner.statusData.isInRetreat ? EFullStateType.Retreat
                 : owner.commonData.belongVehicle != null && !owner.statusData.isInVehicle ? EFullStateType.UpVehicle
                 : 0;

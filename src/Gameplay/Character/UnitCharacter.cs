@@ -19,6 +19,20 @@ namespace Gameplay.Character
         public int beginRetreatCellIndex = -1;
     }
 
+    /// <summary>The character's gun in its view: skills put it away and bring it back.</summary>
+    public class CharacterWeapon
+    {
+        public readonly UnityEngine.GameObject gameObject;
+        public CharacterWeapon(UnitCharacter owner)
+        {
+            gameObject = new UnityEngine.GameObject("Weapon");
+            gameObject.transform.SetParent(owner.transform, false);
+        }
+
+        public void Show() => gameObject.SetActive(true);
+        public void Hide() => gameObject.SetActive(false);
+    }
+
     /// <summary>The animation the character's view should play.</summary>
     public class CharacterAnim
     {
@@ -34,6 +48,7 @@ namespace Gameplay.Character
     {
         public readonly CharacterRuntimeData runtimeData = new CharacterRuntimeData();
         public readonly CharacterAnim cAnim = new CharacterAnim();
+        public readonly CharacterWeapon weapon;
         public readonly NFsm fullFSM = new NFsm();
         public readonly NFsm upFSM = new NFsm();
         public readonly NFsm downFSM = new NFsm();
@@ -41,11 +56,12 @@ namespace Gameplay.Character
         public UnitCharacter(string name) : base(EGameUnitType.Character, name)
         {
             commonData.crossTag = PathMapManager.Character;
+            weapon = new CharacterWeapon(this);
             foreach (var state in new NBaseState[]
                      {
                          new FullStateIdle(this), new FullStateDead(this), new FullStateWaitRemove(this), new FullStateStun(this),
                          new FullStateRetreat(this), new FullStateRetreatStay(this), new FullStateRetreatNewMove(this),
-                         new FullStateUpVehicle(this), new FullStateInVehicle(this),
+                         new FullStateUpVehicle(this), new FullStateInVehicle(this), new FullStateSkill(this),
                      })
                 fullFSM.AddState(state);
             foreach (var state in new NBaseState[] { new UpStateWait(this), new UpStatePrepareAttack(this), new UpStateShoot(this), new UpStateAttackEnd(this), new UpStateEmpty(this) })

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using cfg.LevelCfg;
 using Framework.EventManager;
+using AOT.PostProcess.BlackArea;
 using Gameplay.Area;
 using Gameplay.Fight.ExtLogic;
 using Gameplay.Pause;
@@ -47,6 +48,7 @@ namespace Gameplay.Level
         internal void Enter()
         {
             AreaManager.instance.Init(Map);
+            BlackAreaManager.instance.isOpen = _data.blackArea;
             foreach (var unitData in _data.units)
             {
                 var unit = LevelUtils.CreateUnit(unitData);

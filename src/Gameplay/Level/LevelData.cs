@@ -23,6 +23,8 @@ namespace Gameplay.Level
 
         public List<LevelUnitData> units = new List<LevelUnitData>();
         public List<PatrolData> patrolRoadData = new List<PatrolData>();
+        /// <summary>Fog over the map: only what troop 0 lights up is seen.</summary>
+        public bool blackArea;
         /// <summary>Troop 0 wins by killing every enemy, by standing on winCell, or by lasting winTime seconds.</summary>
         public EWinType winType;
         public int winCell = -1;

@@ -15,8 +15,20 @@ namespace Gameplay.Skill
             this.runtimeData = runtimeData;
         }
 
-        /// <summary>The skill's state is over (whether it ran out or was cut short).</summary>
-        public void TriggerSkillEnd() => owner.Log($"ends skill {runtimeData.configData.ID}");
+        /// <summary>Casts the skill at a cell: the owner's state machine takes it up on its next tick.</summary>
+        public void Use(int cellIndex)
+        {
+            owner.controlData.skillCellIndex = cellIndex;
+            owner.statusData.isInSkilling = true;
+            owner.Log($"uses skill {runtimeData.configData.ID} at cell {cellIndex}");
+        }
+
+        /// <summary>The skill's state is over (whether it ran out or was cut short): its highlight goes.</summary>
+        public void TriggerSkillEnd()
+        {
+            SkillManager.instance.screenEffect.highLightManager.Remove(ESkillHighLightType.FromSkill, owner);
+            owner.Log($"ends skill {runtimeData.configData.ID}");
+        }
     }
 
     /// <summary>The skills of one unit: positiveSkill is the one the player or AI uses.</summary>

@@ -17,7 +17,7 @@ namespace Gameplay.Vehicle.State
         protected BaseVehicleState(NormalVehicle owner, int id) : base(id) { this.owner = owner; }
     }
 
-    /// <summary>At rest: an order to another cell starts a drive; no shield left means death.</summary>
+    /// <summary>At rest: a skill in use or an order to another cell takes over; no shield left means death.</summary>
     public class VehicleStateIdle : BaseVehicleState
     {
         public VehicleStateIdle(NormalVehicle owner) : base(owner, VehicleStateType.Idle) { }
@@ -30,6 +30,12 @@ namespace Gameplay.Vehicle.State
             {
                 isFinished = true;
                 nextState = VehicleStateType.Die;
+                return;
+            }
+            if (owner.statusData.isInSkilling)
+            {
+                isFinished = true;
+                nextState = EVehicleState.Skill;
                 return;
             }
             if (owner.controlData.targetCellIndex < 0 || owner.statusData.isLockPos) return;
