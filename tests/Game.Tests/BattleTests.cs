@@ -43,8 +43,10 @@ namespace Game.Tests
             Assert.NotNull(ended);
             Assert.True(ended.IsWin);
             Assert.True(LevelManager.Instance.LastResult);
+            Assert.Equal(12, Unit(1).transData.cellIndex);
+            Assert.Equal(43, Unit(3).transData.cellIndex);
         }
-    
+
         static GameUnit Unit(int localId) =>
             GameUnitManager.instance.infightUnits.SearchByLocalId(localId) ?? GameUnitManager.instance.deadUnits.SearchByLocalId(localId);
 
