@@ -103,6 +103,7 @@ namespace Main.BlackBoard { }
 namespace MissQ { }
 namespace NetWork { }
 namespace PVP { }
+namespace PathFindHelper { }
 namespace PhxhSDK.Data { }
 namespace PhxhSDK.DataGenerator { }
 namespace PhxhSDK.Message { }
