@@ -154,8 +154,7 @@ namespace Gameplay
                 _objectScriptEngine.ExecuteComponentUpdate(new ModuleActionRequest(ModuleActionRequestType.LoadModule, ModuleName));
 
             if (raiseAttached)
-                _objectScriptEngine.EnqueueScriptAction(new LuaEventAction(LuaEventType.ModuleAttached, ModuleName,
-                    initializer == null ? LuaArgs.Empty : new LuaArgs(LuaTableItem.CreateDynamic(initializer))));
+                _objectScriptEngine.EnqueueScriptAction(new LuaEventAction(LuaEventType.ModuleAttached, ModuleName, initializer == null ? LuaArgs.Empty : new LuaArgs(LuaTableItem.CreateDynamic(initializer))), true);
             return true;
         }
     }

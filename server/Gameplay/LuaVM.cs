@@ -87,6 +87,7 @@ namespace Gameplay
             string globals = ScriptPath("globals.lua");
             if (File.Exists(globals))
                 Run(() => lua.DoFile(globals));
+            activeVM = this;
         }
 
         public void RegisterEventHandler(LuaEventType _eventType, string _identifier, LuaFunction _function)
@@ -130,9 +131,11 @@ namespace Gameplay
             return function == null ? null : LuaCallFunc(function, _args);
         }
 
+        /// <summary>Lua integers in the results come back as double, Lua's one number type for the callers.</summary>
         public object[] LuaCallFunc(LuaFunction _function, params object[] _args)
         {
-            return Run(() => _function.Call(_args));
+            object[] results = Run(() => _function.Call(_args));
+            return results == null ? null : results.Select(r => r is long l ? (double)l : r).ToArray();
         }
 
         private static string ObjectEnvName(ulong _objectId) { return "object" + _objectId; }

@@ -467,7 +467,7 @@ namespace Gameplay
                          msg.ShouldPath,
                          msg.ForcePlayer,
                          msg.MoveSpeedModifier,
-                         msg.MoveToClosestLoc,
+                         false,
                          msg.MoveToClosestLoc,
                          msg.NearestNodeSearchRadius);
         }

@@ -53,7 +53,7 @@ namespace Gameplay
 
 		public Vec3 Origin { get { return origin; } set { origin = value; } }
         public PathElement[] Path { get { return path; } set { path = value; } }
-        public LuaGameObj PathTarget { get { return this.PathTarget; } }
+        public LuaGameObj PathTarget { get; set; }
 		public ulong StartTimeMS { get { return startTimeMs; } set { startTimeMs = value; } }
         public bool ForcePlayer { get { return forcePlayer; } set { forcePlayer = value; } }
         public bool WasBlocked { get { return wasBlocked; } set { wasBlocked = value; } }

@@ -320,7 +320,7 @@ namespace Gameplay
             /// </summary>
             public static IEnumerable<DynamicObjectCreationParams> GetSeedGroupData(string _groupName)
             {
-                if (GameplayModule.ServerInstance.Settings.Mod.Name != null && GameplayModule.ServerInstance.Settings.Mod.Name != "")
+                if (GameplayModule.ServerInstance.Settings.Mod?.Name != null && GameplayModule.ServerInstance.Settings.Mod.Name != "")
                 {
                     FileInfo seed_file = GameplayModule.ServerInstance.Settings.GetMapDataFile(c_SEED_OBJECT_FILE_NAME, DataFileRequestType.ModOnly);
                     if (seed_file != null && seed_file.Exists)
@@ -350,7 +350,7 @@ namespace Gameplay
             /// </summary>
             public static int GetSeedGroupCount(string _groupName)
             {
-                if (GameplayModule.ServerInstance.Settings.Mod.Name != null && GameplayModule.ServerInstance.Settings.Mod.Name != "")
+                if (GameplayModule.ServerInstance.Settings.Mod?.Name != null && GameplayModule.ServerInstance.Settings.Mod.Name != "")
                 {
                     FileInfo seed_file = GameplayModule.ServerInstance.Settings.GetMapDataFile(c_SEED_OBJECT_FILE_NAME, DataFileRequestType.ModOnly);
                     int count;
@@ -378,7 +378,7 @@ namespace Gameplay
             /// </summary>
             public static void SaveSeedGroup(string _groupName, bool _exclude, DynamicObjectCreationParams[] _seedData)
             {
-                if (GameplayModule.ServerInstance.Settings.Mod.Name != null && GameplayModule.ServerInstance.Settings.Mod.Name != "")
+                if (GameplayModule.ServerInstance.Settings.Mod?.Name != null && GameplayModule.ServerInstance.Settings.Mod.Name != "")
                 {
                     SaveSeedGroupToFile(c_SEED_OBJECT_FILE_NAME, DataFileRequestType.ModOnly, _groupName, _exclude, _seedData);
                 }
@@ -1348,9 +1348,8 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// Ids come out sorted ascending, but states come out in StateIndex order. The two arrays
-        /// pair up by position only while StateIndex order matches PermanentId order.
-        /// LoadPermanents arranges that by sorting on PermanentId before creating. Initialize reads
+        /// Ids and states both come out in ascending PermanentId order, so the two arrays pair up
+        /// by position. Initialize reads
         /// the arrays back by finding each id in PermanentIds and taking the state at the same
         /// position.
         /// </summary>
@@ -1360,7 +1359,7 @@ namespace Gameplay
                 .OrderBy(item => { return item; }).ToArray();
             permanentObjectStateLock.EnterReadLock();
             _permanentStates = new byte[permanentObjectStates.Length];
-            _permanentStates = permanentObjectStates.Select(item => { return item.StateIndex; }).ToArray();
+            _permanentStates = permanentObjectStates.OrderBy(item => item.PermanentId).Select(item => { return item.StateIndex; }).ToArray();
             permanentObjectStateLock.ExitReadLock();
         }
 
@@ -2081,7 +2080,7 @@ namespace Gameplay
                 return;
             }
             
-            if (objRef.StateIndex > permanentObjectStates.Length)
+            if (objRef.StateIndex >= permanentObjectStates.Length)
             {
                 ShardEngineDebug.DebugLog(TraceEventType.Error, "Tried to set visual state for permanent object with invalid state index.");
                 return;
@@ -2165,7 +2164,7 @@ namespace Gameplay
                 Serializer.SerializeWithLengthPrefix(objStream, dbList, PrefixStyle.Base128);
                 using (var compressStream = objStream.CompressStream())
                 {
-                    objData = compressStream.GetBuffer();
+                    objData = compressStream.ToArray();
                 }
             }
 
@@ -2306,7 +2305,7 @@ namespace Gameplay
         }
 
         /// <summary>
-        /// A tag whose set has a single entry is removed as a whole key rather than left as an
+        /// A tag whose set holds only this handle is removed as a whole key rather than left as an
         /// empty set.
         /// </summary>
         private void RemoveFromTagMap(ThreadSafeObjectHandle _handle, string _oldTag)
@@ -2316,7 +2315,7 @@ namespace Gameplay
                 bool shouldRemoveTag = false;
                 objectTagMap.TryModify(_oldTag, tagObjs =>
                 {
-                    shouldRemoveTag = tagObjs.Count == 1;
+                    shouldRemoveTag = tagObjs.Count == 1 && tagObjs.Contains(_handle);
                     if (!shouldRemoveTag)
                     {
                         tagObjs.Remove(_handle);
@@ -2666,7 +2665,7 @@ namespace Gameplay
                 {
                     System.IO.MemoryStream dataStream = new MemoryStream();
                     Serializer.SerializeWithLengthPrefix(dataStream, _params, PrefixStyle.Base128);
-                    serializedParams = dataStream.GetBuffer();
+                    serializedParams = dataStream.ToArray();
                 }
 
                 GameplayModule.ServerInstance.BroadcastRegionToRegionMessage(GlobalObjectMessage.MessageName,
@@ -2692,7 +2691,7 @@ namespace Gameplay
                 {
                     System.IO.MemoryStream dataStream = new MemoryStream();
                     Serializer.SerializeWithLengthPrefix(dataStream, _params, PrefixStyle.Base128);
-                    serializedParams = dataStream.GetBuffer();
+                    serializedParams = dataStream.ToArray();
                 }
 
                 GameplayModule.ServerInstance.SendRegionToRegionMessage(_targetRegionAddress, RemoteObjectMessage.MessageName, new RemoteObjectMessage

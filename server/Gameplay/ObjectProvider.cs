@@ -365,8 +365,6 @@ namespace Gameplay
                     // Add a damagable object model if properties define this object as damagable
                     if (objectProperties.ContainsKey("IsDestroyed"))
                     {
-                        // A mobile object adds ObjectStatsComponentModel again below. An object
-                        // that is both mobile and destroyable receives it twice.
                         _objectHandle.AddComponent(new ObjectStatsComponentModel());
                     }
                 }
@@ -416,7 +414,8 @@ namespace Gameplay
                         MoveSpeedFeetPerSecond = speed
                     });
 
-                    _objectHandle.AddComponent(new ObjectStatsComponentModel());
+                    if (!_objectHandle.HasComponentModelCategory(ObjectComponentModel.Category.ObjectStats))
+                        _objectHandle.AddComponent(new ObjectStatsComponentModel());
                 }
                 else
                 {

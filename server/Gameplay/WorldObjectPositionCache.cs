@@ -75,7 +75,7 @@ namespace Gameplay
                 // gridWidth or gridHeight is 0, gridWidth-1 wraps to uint.MaxValue.
                 if (lowX > gridWidth-1 || lowY > gridHeight-1)
                 {
-                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
+                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread?.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
                     yield break;
                 }
 
@@ -85,7 +85,7 @@ namespace Gameplay
                 highY = (uint)Math.Min(gridHeight, (uint)Math.Ceiling((float)maxY / (float)c_cacheGridElementSize));
                 if (highX < 0 || highY < 0)
                 {
-                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
+                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread?.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
                     yield break;
                 }
             }
@@ -139,7 +139,7 @@ namespace Gameplay
                 lowY = (uint)Math.Max(0, (uint)((float)minY / (float)c_cacheGridElementSize));
                 if (lowX > gridWidth-1 || lowY > gridHeight-1)
                 {
-                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
+                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread?.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
                     return null;
                 }
 
@@ -147,7 +147,7 @@ namespace Gameplay
                 highY = (uint)Math.Min(gridHeight, (uint)Math.Ceiling((float)maxY / (float)c_cacheGridElementSize));
                 if (highX < 0 || highY < 0)
                 {
-                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
+                    ShardEngineDebug.DebugLog(TraceEventType.Warning, "[WorldObjectPositionCache::GetMatchingObjects] Invalid Cache Search - Center: " + _center.ToString() + ", Range: " + _range.ToString() + ", Source: " + (ObjectThreadPool.ActiveThread?.LuaVMInstance != null ? ObjectThreadPool.ActiveThread.LuaVMInstance.GetVMSourceLocation() : ""));
                     return null;
                 }
             }

@@ -333,7 +333,7 @@ namespace Gameplay
 
         /// <summary>
         /// Rejects the request, with a warning, when no object with the container id can be found.
-        /// This check is also made when the id is 0.
+        /// Id 0 (out to the world) needs no container.
         /// </summary>
         protected override bool ValidateRequest(ThreadSafeObjectHandle _targetHandle)
         {
@@ -341,7 +341,7 @@ namespace Gameplay
 
             ThreadSafeObjectHandle containerHandle = null;
             ObjectDatabase.Instance.TryGetObjectById(ContainerId, out containerHandle);
-            if( containerHandle == null )
+            if( ContainerId != 0 && containerHandle == null )
             {
                 ShardEngineDebug.DebugLog( System.Diagnostics.TraceEventType.Warning, "[SetContainerIdRequest::ValidateRequest] Request failed. Container no longer exists TargetId: " + _targetHandle.ObjectId + ", ContainerId: " + ContainerId );
                 return false;

@@ -52,6 +52,9 @@ namespace Gameplay
             // The caches must be sized before the worker starts, because RollupBackupQueue uses
             // them on that thread.
             InitStaticCaches(GameplayModule.ServerInstance.Settings.ObjectThreadCount);
+            // Init the memory allocator, size it. It controls the direct memory usage of the world state manager.
+            WorldStateUpdate.CreateMemoryBackingPools(GameplayModule.ServerInstance.Settings.ObjectThreadCount);
+            WSUPool.CreateInstance(GameplayModule.ServerInstance.Settings.ObjectThreadCount);
 
             // Overwrites any existing instance, so a second Create without Shutdown leaves the
             // first worker thread running unowned.
@@ -317,9 +320,6 @@ namespace Gameplay
                     MemoryStream characterBackupStream = new MemoryStream(2072576);
                     CharacterSerializationHelper memWriter = new CharacterSerializationHelper(characterBackupStream);
 
-                    // Init the memory allocator, size it. It controls the direct memory usage of the world state manager.
-                    WorldStateUpdate.CreateMemoryBackingPools(GameplayModule.ServerInstance.Settings.ObjectThreadCount);
-                    WSUPool.CreateInstance(GameplayModule.ServerInstance.Settings.ObjectThreadCount);
 
                     while (!ShutdownState.ShutdownComplete)
                     {
@@ -601,7 +601,7 @@ namespace Gameplay
                                                      CharacterId = activeUserObjectIds[_currentActiveUserIndex].CharacterId,
                                                      PlayerObjectId = activeUserObjectIds[_currentActiveUserIndex].UserObjectIds[0],
                                                      CurrentRegionAddress = GameplayModule.ServerInstance.Settings.RegionAddress,
-                                                     CharacterData = compressedStream.GetBuffer(),
+                                                     CharacterData = compressedStream.ToArray(),
                                                      CharacterHeaderData = null,
                                                      WorldSyncBackup = true
                                                  }, 0);

@@ -714,7 +714,7 @@ namespace Gameplay.ObjectDatabaseSearch
             if (other == null)
                 return false;
 
-            return (this.sharedStateName == other.sharedStateName && this.sharedStateValue == other.sharedStateValue && this.maxRange == other.maxRange);
+            return (this.sharedStateName == other.sharedStateName && Equals(this.sharedStateValue, other.sharedStateValue) && this.maxRange == other.maxRange);
         }
 
         public override int GetHashCode()

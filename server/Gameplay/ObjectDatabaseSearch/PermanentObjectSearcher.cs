@@ -97,9 +97,7 @@ namespace Gameplay.ObjectDatabaseSearch
 
         public override bool Equals(object obj)
         {
-            if (!(obj is PermanentObjHasObjectTag))
-                return false;
-            return true;
+            return obj is PermanentObjHasObjectTag other && other.tag == tag;
         }
 
         public override int GetHashCode()

@@ -16,9 +16,7 @@ namespace Gameplay.ObjectDatabaseSearch
 
         public override bool Equals(object obj)
         {
-            // Equality ignores the tag, so searchers with different tags compare and hash as
-            // equal.
-            return (obj is TagSearcher);
+            return (obj is TagSearcher other) && other.tag == tag;
 
         }
 

@@ -71,8 +71,9 @@ namespace Gameplay.PublicLua
         }
 
         /// <summary>
-        /// True only if the keys enumerate as 1, 2, 3 ... in order as doubles; any gap, non-number
-        /// key or out-of-order enumeration gives false, and an empty table gives true.
+        /// True only if the keys enumerate as 1, 2, 3 ... in order as numbers (Lua integers come as
+        /// long); any gap, non-number key or out-of-order enumeration gives false, and an empty
+        /// table gives true.
         /// </summary>
         public static bool IsLuaArray(this LuaTable _table)
         {
@@ -80,7 +81,7 @@ namespace Gameplay.PublicLua
             int index = 1; //start at 1, because lua arrays are 1 based
             foreach (object key in _table.Keys)
             {
-                if (key.GetType() != typeof(double) || (double)key != index)
+                if (!(key is double || key is long) || Convert.ToDouble(key) != index)
                 {
                     isArray = false;
                     break;
@@ -132,6 +133,7 @@ namespace Gameplay.PublicLua
                 case TypeCode.String: return LuaTableItem.Create((string)value);
                 case TypeCode.Double: return LuaTableItem.Create((double)value);
                 case TypeCode.Int32: return LuaTableItem.Create((int)value);
+                case TypeCode.Int64: return LuaTableItem.Create((double)(long)value);
                 case TypeCode.DateTime: return LuaTableItem.Create( (DateTime)value );
                 default:
                     // Already-wrapped items are returned as they are, not wrapped again.
@@ -167,7 +169,8 @@ namespace Gameplay.PublicLua
                     if (type == typeof(TimeSpan))
                         return LuaTableItem.Create((TimeSpan)value);
                     
-                    // Any other type, such as long or float, throws instead of being converted.
+                    // Any other type, such as float, throws instead of being converted. Lua
+                    // integers (long) are stored as doubles above.
                     throw new Exception("[LuaTableItem:CreateDynamic] Type unsupported " + type.ToString());
             }            
         }
