@@ -600,9 +600,8 @@ namespace Gameplay
                                         // existing state is reused rather than recreated.
                                         WorldStateManager.Create(worldPath, false, charDBTimeStamp);
 
-                                        // The state stays WorldChangeReady after this. Nothing
-                                        // shown here moves it to WorldChangeWaitingOnPlugins.
                                         ObjectDatabase.Create(dataManager);
+                                        initState = InitializationState.WorldChangeWaitingOnPlugins;
                                     }
 
                                 } else if (initState == InitializationState.WorldChangeWaitingOnPlugins) {

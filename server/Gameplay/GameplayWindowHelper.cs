@@ -89,16 +89,16 @@ namespace Gameplay
 
                 // Display Icon Object
                 rawValue = _userActionData["IconObject"];
-                if (rawValue is double)
+                if (rawValue is double || rawValue is long)
                 {
-                    userAction.IconObject = (uint)(double)rawValue;
+                    userAction.IconObject = (uint)Convert.ToDouble(rawValue);
                 }
 
                 // Display Icon Count
                 rawValue = _userActionData["IconCount"];
-                if (rawValue is double)
+                if (rawValue is double || rawValue is long)
                 {
-                    userAction.IconCount = (int)(double)rawValue;
+                    userAction.IconCount = (int)Convert.ToDouble(rawValue);
                 }
 
                 // Display Icon Color
@@ -110,9 +110,9 @@ namespace Gameplay
 
                 // Display Icon Hue
                 rawValue = _userActionData["IconHue"];
-                if (rawValue is double)
+                if (rawValue is double || rawValue is long)
                 {
-                    userAction.IconObjectHue = (int)(double)rawValue;
+                    userAction.IconObjectHue = (int)Convert.ToDouble(rawValue);
                 }
 
                 // Whether not it's enabled
@@ -161,9 +161,9 @@ namespace Gameplay
                             var statName = requirement[1];
                             var statValue = requirement[2];
 
-                            if (statName is String && statValue is double)
+                            if (statName is String && (statValue is double || statValue is long))
                             {
-                                requirements.Add(new KeyValuePair<String, String>((String)statName, ((double)statValue).ToString()));
+                                requirements.Add(new KeyValuePair<String, String>((String)statName, Convert.ToDouble(statValue).ToString()));
                             }
                         }
                     }

@@ -912,7 +912,7 @@ namespace Gameplay
             var colorVal = 0U;
             objhandle.ExecuteReadOnly<BaseComponentModel>(model => colorVal = model.Color);
 
-            return Convert.ToString(colorVal, 16).Substring(2).ToUpper();
+            return colorVal.ToString("X8").Substring(2).ToUpper();
         }
 
         public string GetName()
@@ -1231,14 +1231,14 @@ namespace Gameplay
 
             if (objHandle.ExecuteReadOnly<SharedObjectPropertiesModel>(model =>
             {
-                curValue = model.ObjectProperties[_flagName];
+                model.ObjectProperties.TryGetValue(_flagName, out curValue);
             }))
             {
                 if (curValue != null)
                 {
                     var changeTo = Convert.ChangeType(_value, curValue.UntypedValue.GetType());
 
-                    if (!changeTo.Equals(curValue))
+                    if (!changeTo.Equals(curValue.UntypedValue))
                     {
                         ActiveScriptComponent.ExecuteComponentUpdate(objHandle,
                             new UpdateSharedObjectPropertyRequest(_flagName, changeTo));
@@ -1480,7 +1480,7 @@ namespace Gameplay
 
         public bool IsEquippedOn(LuaGameObj _equipper)
         {
-            if (!ReferenceEquals(ContainedBy(), _equipper))
+            if (!Equals(ContainedBy(), _equipper))
             {
                 return false;
             }
@@ -1993,13 +1993,13 @@ namespace Gameplay
                     // Every parameter must be a string name with a numeric value. Lua numbers
                     // arrive as double and are narrowed to float. One bad entry rejects the whole
                     // call.
-                    if (!(parameter.Key is string) || !(parameter.Value is double))
+                    if (!(parameter.Key is string) || !(parameter.Value is double || parameter.Value is long))
                     {
                         ShardEngineDebug.DebugLog(TraceEventType.Information, "[LuaGameObj::PlayObjectSound] Invalid sound parameter");
                         return false;
                     }
 
-                    soundParameters[((string)parameter.Key)] = (float)((double)(parameter.Value));
+                    soundParameters[((string)parameter.Key)] = (float)Convert.ToDouble(parameter.Value);
                 }
             }
 
@@ -3509,7 +3509,7 @@ namespace Gameplay
             } 
             else
             {
-                throw new ShardsException("[LuaVM][OpenCustomContextMenu] Invalid arguments to OpenDynamicWindow. One or more arguments is nil.");
+                throw new ShardsException("[LuaVM][OpenDynamicWindow] Invalid arguments to OpenDynamicWindow. One or more arguments is nil.");
             }
         }
 
@@ -3634,7 +3634,7 @@ namespace Gameplay
             // _menuOptions must not be nil; enumerating it has no guard.
             foreach (KeyValuePair<object, object> item in _menuOptions)
             {
-                if (!(item.Key is double) || !(item.Value is string))
+                if (!(item.Key is double || item.Key is long) || !(item.Value is string))
                 {
                     throw new ShardsException(
                         "[LuaVM][OpenCustomContextMenu] Invalid menu options. Array of strings is expected");

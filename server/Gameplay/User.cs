@@ -981,7 +981,7 @@ namespace Gameplay
                     });
 
                     User user = attachedObject.GetAttachedUser();
-                    user.EnqueueMessage(new AddScheduledEventRequest()
+                    attachedObject.EnqueueInstanceMessage(new AddScheduledEventRequest()
                     {
                         Event = new ScriptEngineScheduledEvent()
                         {
@@ -1226,7 +1226,7 @@ namespace Gameplay
                 List<string> menuItems = new List<string>();
                 foreach (KeyValuePair<object, object> pair in (LuaTable)returns[0])
                 {
-                    if (!(pair.Key is double) || !(pair.Value is string))
+                    if (!(pair.Key is double || pair.Key is long) || !(pair.Value is string))
                     {
                         throw new ShardsException("[LuaVM][GetObjectInteractionList] Invalid response. Array of strings is expected");
                     }
@@ -3082,7 +3082,7 @@ namespace Gameplay
             public override bool Equals(object obj)
             {
                 PendingObjectUpdate other = obj as PendingObjectUpdate;
-                return base.Equals(other);
+                return Equals(other);
             }
 
             public override int GetHashCode()

@@ -1,0 +1,26 @@
+-- The player's module: welcomes the user, answers the "status" and "remind" commands, and
+-- repeats what the player says to the player.
+
+RegisterEventHandler(EventType.UserLogin, "", function(reason)
+    this:SetObjVar("Logins", (this:GetObjVar("Logins") or 0) + 1)
+    this:SystemMessage("Welcome, " .. tostring(this:GetName()) .. "!")
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "status", function()
+    local window = DynamicWindow("status", "Status", 300, 200)
+    window:AddUserAction(10, 10, { ID = "close", DisplayName = "Logins: " .. tostring(this:GetObjVar("Logins")), IconObject = 3 })
+    this:OpenDynamicWindow(window)
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "remind", function(seconds, text)
+    this:ScheduleTimerDelay(TimeSpan.FromSeconds(tonumber(seconds) or 1), "remind", text)
+end)
+
+RegisterEventHandler(EventType.Timer, "remind", function(text)
+    this:SetObjVar("Reminded", text)
+    this:SystemMessage("Reminder: " .. tostring(text))
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "say", function(text)
+    this:SystemMessage("You say: " .. tostring(text))
+end)

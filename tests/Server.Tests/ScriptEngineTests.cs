@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using CoreUtil.ShardEngineMath;
+using Gameplay;
+using Gameplay.ObjectDatabaseSearch;
+using Gameplay.PublicLua;
+using Xunit;
+
+namespace Server.Tests
+{
+    public class ScriptEngineTests : IDisposable
+    {
+        public ScriptEngineTests() { Region.Start(true); }
+
+        public void Dispose() { Region.Stop(); }
+
+        static void Command(ThreadSafeObjectHandle _target, string _name, params string[] _args)
+        {
+            _target.EnqueueInstanceMessage(new AddScheduledEventRequest
+            {
+                Event = new ScriptEngineScheduledEvent
+                {
+                    EventType = LuaEventType.ClientUserCommand,
+                    EventIdentifier = _name,
+                    HandlerArgs = new LuaArgs(_args.Select(a => LuaTableItem.Create(a)).ToArray())
+                }
+            });
+        }
+
+        [Fact]
+        public void ModuleHandlesACommandAndItsTimerFires()
+        {
+            ObjectDatabase.Instance.EnqueueMessage(new SpawnObjectRequest
+            {
+                CreateParams = new DynamicObjectCreationParams { TemplateId = "player", Position = new Vec3(1, 0, 1) }
+            }, false);
+            ThreadSafeObjectHandle player = null;
+            Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("Player").FirstOrDefault()) != null);
+            Region.RunUntil(() => new LuaGameObj(player.ObjectId).HasModule("player"));
+
+            Command(player, "remind", "0.05", "feed the cat");
+
+            Region.RunUntil(() => player.GetObjVar("Reminded") != null);
+            Assert.Equal("feed the cat", player.GetObjVar("Reminded").UntypedValue);
+            Assert.Equal(1.0, player.GetObjVar("Level").UntypedValue);
+        }
+
+        [Fact]
+        public void MissingModuleScriptIsNotAttached()
+        {
+            ObjectDatabase.Instance.EnqueueMessage(new SpawnObjectRequest
+            {
+                CreateParams = new DynamicObjectCreationParams { TemplateId = "player", Position = new Vec3(1, 0, 1) }
+            }, false);
+            ThreadSafeObjectHandle player = null;
+            Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("Player").FirstOrDefault()) != null);
+            LuaGameObj script = new LuaGameObj(player.ObjectId);
+            Region.RunUntil(() => script.HasModule("player"));
+
+            player.EnqueueInstanceMessage(new AttachModuleRequest { ModuleName = "decay" });
+            player.EnqueueInstanceMessage(new AttachModuleRequest { ModuleName = "no_such_module" });
+            Region.RunUntil(() => script.HasModule("decay"));
+
+            Assert.False(script.HasModule("no_such_module"));
+        }
+    }
+}
