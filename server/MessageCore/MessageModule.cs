@@ -58,6 +58,11 @@ namespace MessageCore
             return Namespaces.Contains(_namespace);
         }
 
+        internal bool HasHandler(string _messageName)
+        {
+            lock (handlers) return handlers.ContainsKey(_messageName);
+        }
+
         internal void Enqueue(IncomingMessage _message)
         {
             pending.Enqueue(() =>

@@ -9,7 +9,9 @@ namespace MessageCore
     /// <summary>
     /// The modules of this process and its connections to other processes. A message name is
     /// "Namespace.Name"; a message without a session goes to the connections that accept its
-    /// namespace, or, when none does, to the local modules that handle it. Bodies are protobuf.
+    /// namespace, or, when none does, to the local modules with a handler for it. A message that arrives
+    /// goes to the modules of its namespace and to those with a handler for its name. Bodies are
+    /// protobuf.
     /// </summary>
     public class MessageSystem
     {
@@ -40,10 +42,10 @@ namespace MessageCore
             }
         }
 
-        public T DeserializeData<T>(byte[] _data)
+        public T DeserializeData<T>(byte[] _data, Type _type = null)
         {
             using (MemoryStream stream = new MemoryStream(_data ?? new byte[0]))
-                return (T)RuntimeTypeModel.Default.Deserialize(stream, null, typeof(T));
+                return (T)RuntimeTypeModel.Default.Deserialize(stream, null, _type ?? typeof(T));
         }
 
         public void SerializeAndSendMessage(string _messageName, object _message, uint _channel = 0, MessageProcessingOptions _options = MessageProcessingOptions.None)
@@ -80,13 +82,13 @@ namespace MessageCore
             foreach (Session session in targets)
                 session.Send(_messageName, _data);
             if (targets.Length == 0)
-                DeliverLocal("", _messageName, _data);
+                DeliverLocal("", _messageName, _data, true);
         }
 
-        internal void DeliverLocal(string _sessionId, string _messageName, byte[] _data)
+        internal void DeliverLocal(string _sessionId, string _messageName, byte[] _data, bool _handledOnly = false)
         {
             string ns = GetNamespace(_messageName);
-            foreach (MessageModule module in Modules.Where(m => m.Handles(ns)))
+            foreach (MessageModule module in Modules.Where(m => (m.Handles(ns) && !_handledOnly) || m.HasHandler(_messageName)))
                 module.Enqueue(new IncomingMessage { SessionId = _sessionId, Message = new MessageData { Name = _messageName, Data = _data } });
         }
 
