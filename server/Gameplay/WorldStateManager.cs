@@ -324,8 +324,9 @@ namespace Gameplay
                     while (!ShutdownState.ShutdownComplete)
                     {
                         // Nothing runs until GetBackupObjects has finished, so startup loading
-                        // never overlaps with writes to storage.
-                        if (isReady.Get())
+                        // never overlaps with writes to storage; a shutdown (edit mode never
+                        // reads the backup) still gets through.
+                        if (isReady.Get() || ShutdownState.ShouldShutdown)
                         {
                             using( new FrameTimeScope("WorldStateManager") )
                             {
