@@ -2532,8 +2532,8 @@ namespace Gameplay
             // TARGET SEARCH
             if (_searcher.SearchTarget != null)
             {
-                // Target and container passes come first; the range or full-map pass below runs in
-                // either case as well.
+                // Target and container passes come first; the range or full-map pass below runs
+                // after them unless the searcher's range is 0.
                 if (_searcher.Match(_searcher.SearchTarget))
                     _searcher.ResultList.Add(_searcher.SearchTarget);
             }
@@ -2549,7 +2549,8 @@ namespace Gameplay
                 }
             }
             // RANGE SEARCH
-            if (_searcher.SearchRange != float.MaxValue)
+            if (_searcher.SearchRange == 0) { }
+            else if (_searcher.SearchRange != float.MaxValue)
             {
                 // Search nearby objects
                 foreach (var objInRange in worldObjectPositionCache.GetMatchingObjects(_searcher.SearchCenter, _searcher.SearchRange))
