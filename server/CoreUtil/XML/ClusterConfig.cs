@@ -39,7 +39,6 @@ namespace CoreUtil.XML.ClusterConfig
         public string AuthenticationEnabled;
         public string StatsEnabled;
         public string ProductLevelRestriction;
-        public string MaxUsers;
 
         public static ClusterConfig Load(string _path)
         {
