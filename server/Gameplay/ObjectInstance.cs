@@ -182,9 +182,19 @@ namespace Gameplay
                 {
                     ProcessMessages();
 
+                    // Each component runs at its UpdateFrequency; ForceUpdate (NextUpdate reached)
+                    // runs them all now.
+                    DateTime now = DateTime.UtcNow;
+                    bool forced = now >= NextUpdate;
+                    NextUpdate = DateTime.MaxValue;
                     for (int i = 0; i < threadComponentsList.Count; ++i)
                     {
-                        threadComponentsList[i].Update();
+                        ThreadedObjectComponent component = threadComponentsList[i];
+                        if (!forced && now < component.NextUpdate)
+                            continue;
+                        TimeSpan frequency = component.UpdateFrequency;
+                        component.NextUpdate = frequency == TimeSpan.MaxValue ? DateTime.MaxValue : now + frequency;
+                        component.Update();
                     }
                 }
                 if (ShutdownState.ShouldShutdown)

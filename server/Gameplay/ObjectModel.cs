@@ -179,6 +179,8 @@ public abstract class ThreadedObjectComponent : ObjectComponent
 		ParentRef = _parentRef;
 	}
 	public abstract void Update();
+	/// <summary>When ObjectInstance.Update next runs this component (after UpdateFrequency).</summary>
+	public DateTime NextUpdate;
     /// <summary>
     /// Defaults to four updates per second.
     /// </summary>
