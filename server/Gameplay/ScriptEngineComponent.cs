@@ -956,7 +956,8 @@ namespace Gameplay
 
                 this.EnqueueScheduledEvent(newEvent, request.ForceAsync);
 
-                //Update the model to include this scheduled event
+                //Update the model to include this scheduled event, unless it already ran
+                if (scheduledEvents.IndexOfValue(newEvent) >= 0)
                 this.ExecuteComponentUpdate(new AddScheduledEvent()
                 {
                     ScheduledEvent = newEvent

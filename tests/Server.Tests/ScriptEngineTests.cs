@@ -38,11 +38,14 @@ namespace Server.Tests
             Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("Player").FirstOrDefault()) != null);
             Region.RunUntil(() => new LuaGameObj(player.ObjectId).HasModule("player"));
 
-            Command(player, "remind", "0.05", "feed the cat");
+            Command(player, "remind", "0.3", "feed the cat");
+            Assert.True(new LuaGameObj(player.ObjectId).HasTimer("remind"));
+            Assert.Null(player.GetObjVar("Reminded"));
 
             Region.RunUntil(() => player.GetObjVar("Reminded") != null);
             Assert.Equal("feed the cat", player.GetObjVar("Reminded").UntypedValue);
             Assert.Equal(1.0, player.GetObjVar("Level").UntypedValue);
+            Assert.False(new LuaGameObj(player.ObjectId).HasTimer("remind"));
         }
 
         [Fact]

@@ -1,4 +1,4 @@
 -- Removes its object after the number of seconds given as the module's initializer.
 RegisterEventHandler(EventType.ModuleAttached, "decay", function(seconds)
-    this:ScheduleDecay(TimeSpan.FromSeconds(tonumber(seconds) or 1))
+    this:ScheduleDecay(Seconds(tonumber(seconds) or 1))
 end)

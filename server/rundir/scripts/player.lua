@@ -13,7 +13,7 @@ RegisterEventHandler(EventType.ClientUserCommand, "status", function()
 end)
 
 RegisterEventHandler(EventType.ClientUserCommand, "remind", function(seconds, text)
-    this:ScheduleTimerDelay(TimeSpan.FromSeconds(tonumber(seconds) or 1), "remind", text)
+    this:ScheduleTimerDelay(Seconds(tonumber(seconds) or 1), "remind", text)
 end)
 
 RegisterEventHandler(EventType.Timer, "remind", function(text)
