@@ -100,7 +100,7 @@ public class ShowTransitionMgr : PhxhSDK.Singlenton<ShowTransitionMgr>
         await _curUIWindow.ExitWhite(costTime);
     }
 
-    public async UniTask ShowLevelTransition(UI_LevelTransitionController.OpenType type, System.Action action)
+    public async UniTask ShowLevelTransition(UI_LevelTransitionController.OpenType type, System.Action action = null)
     {
         await UI_LevelTransitionController.Open(type);
         // The level transition stays open for a fixed 1.75 seconds after opening completes, then

@@ -48,7 +48,7 @@ public partial class UI_BeforeFightController : UIWindow
     /// <summary>
     /// Binder must run first because BindEvent uses the buttons it assigns.
     /// </summary>
-    public override void OnInit()
+    protected override void OnInit()
     {
         UI_BeforeFightBinder.GetComponents(this);
         BindProperty();
@@ -241,7 +241,7 @@ public partial class UI_BeforeFightController : UIWindow
         var teamInfo = teamList[_currTeamIndex];
         Singlenton<UIManager>.Instance
                                 .CreateAndOpenWindow(UINameConst.UITeamInfo,teamInfo,
-                                                        UIManager.ECanvasRoot.Middle);
+                                                        ECanvasRoot.Middle);
     }
 
     private void OnEnterLevelFinished()
@@ -264,6 +264,7 @@ public partial class UI_BeforeFightController : UIWindow
     #region Window Life Cycle
     protected override void OnShowWindow(object data = null)
     {
+        RegisterSignal();
         // Team info loads only when a level id is passed; data must be a boxed int.
         if(data != null)
         {
@@ -277,7 +278,7 @@ public partial class UI_BeforeFightController : UIWindow
     }
     protected override void OnHideWindow()
     {
-       // The signal is registered once in OnInit but removed on every hide.
+       // The signal is registered on every show and removed on every hide.
        UnRegisterSignal();
     }
 

@@ -45,8 +45,9 @@ public class UI_CountDownTipController : UIWindow
        // 任务应该达到的时间
        var p = new System.Collections.Generic.List<float>();
        // The first numeric argument of the success condition is taken as the number of seconds to
-       // reach; with no arguments p[0] throws.
+       // reach; a condition with no arguments leaves the text as it is.
        Singlenton<Framework.Condition.ConditionManager>.Instance.GetConditionStringArgs(lv.SuccessTask.TaskCondition, ref p);
+       if (p.Count == 0) return;
        var second = p[0];
        var defenceTime = lv.defenseTime * 1f;
        // For example 60 seconds required and 45.7 defended leaves 14.3, shown as 14 because the

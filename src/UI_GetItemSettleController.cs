@@ -44,7 +44,7 @@ public class UI_GetItemSettleController : UIWindow
     {
         CommonUtils.CaptureScreenshot();
         return await Singlenton<UIManager>.Instance.CreateAndOpenWindow(
-            UINameConst.UI_GetItemSettle, itemList, UIManager.ECanvasRoot.WindowCommon);
+            UINameConst.UI_GetItemSettle, itemList, ECanvasRoot.WindowCommon);
     }
     
     

@@ -8,7 +8,6 @@ using Cysharp.Threading.Tasks;
 using Framework;
 using DG.Tweening;
 using Gameplay;
-using Gameplay.Actor;
 using Gameplay.Area;
 using Gameplay.Audio;
 using Gameplay.Battle;
@@ -27,7 +26,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Component = UnityEngine.Component;
-using Utils = RenterelSDK.Utils;
 
 
 /// <summary>
@@ -120,7 +118,7 @@ public class UI_StartBtn_CMSBtnController : UIWindow
     {
         for (var i = 0; i < _skillNodeArray.Length; i++)
         {
-            Utils.Destroy(_skillNodeArray[i]);
+            UnityEngine.Object.Destroy(_skillNodeArray[i]);
         }
 
         EventManager.Instance.Unregister(EventManager.EventName.EDBattleWarningTimeStart, OnStartChange);

@@ -32,5 +32,8 @@ namespace RenterelSDK
         public void StopAllOfType(EAudioType type) => _playing.RemoveAll(p => p.Type == type);
         public void StopAll() => _playing.Clear();
         public void ReleaseAllAudios() => _playing.Clear();
+        /// <summary>The object the sounds play on (this manager: there is no device).</summary>
+        public AudioManager AudioMgrObj => this;
+        public void StopAllSounds() => StopAll();
     }
 }

@@ -4,6 +4,8 @@ using UnityEngine;
 /// <summary>Layers over a node's tree.</summary>
 public static class GameObjectExtensions
 {
+    public static void SetActiveEx(this GameObject go, bool active) { if (go != null && go.activeSelf != active) go.SetActive(active); }
+
     public static void SetLayerEx(this GameObject go, int layer, bool includeChildren = true) => SetLayerExceptObj(go, layer, includeChildren, null);
 
     /// <summary>Sets the layer, leaving out the subtrees of nodes with the excepted name.</summary>

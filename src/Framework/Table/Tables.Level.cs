@@ -9,7 +9,7 @@ namespace cfg
 namespace cfg.LevelCfg
 {
     /// <summary>A level: its map file (Resources/Map) and its data file (Resources/Level).</summary>
-    public class DataLevel
+    public partial class DataLevel
     {
         public int Id;
         public string Name;

@@ -112,6 +112,12 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_VehicleSkin] = typeof(UI_VehicleSkinController),
         [UINameConst.UI_VehicleTechTree] = typeof(UI_VehicleTechTreeController),
         [UINameConst.UI_WaveTip] = typeof(UI_WaveTipController),
+        [UINameConst.UI_BeforeFight] = typeof(UI_BeforeFightController),
+        [UINameConst.UI_StartBtn_CMSBtn] = typeof(UI_StartBtn_CMSBtnController),
+        [UINameConst.UI_GetItemSettle] = typeof(UI_GetItemSettleController),
+        [UINameConst.UI_FightFailure] = typeof(UI_FightFailureController),
+        [UINameConst.UIDefeatGame] = typeof(UIDefeatGameController),
+        [UINameConst.UI_CountDownTip] = typeof(UI_CountDownTipController),
     };
 
     readonly Dictionary<string, UIWindow> _loaded = new Dictionary<string, UIWindow>();
@@ -176,6 +182,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
     public IEnumerable<UIWindow> OpenWindows => _stack;
 
     public void CloseWindow(string name, bool destroy = true) => GetLoadedWindowByPath(name)?.CloseWindow(destroy);
+    public void CloseAllNormalExcept(string name) { foreach (var w in _stack.ToList()) if (w.WindowName != name) w.CloseWindow(UIWindowCloseType.Normal); }
 
     public void Update(float deltaTime)
     {

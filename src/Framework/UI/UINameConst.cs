@@ -121,6 +121,7 @@ public static class UINameConst
     public const string UI_Setting = "UI_Setting";
     public const string UI_Shop = "UI_Shop";
     public const string UI_SkipPlot = "UI_SkipPlot";
+    public const string UI_StartBtn_CMSBtn = "UI_StartBtn_CMSBtn";
     public const string UI_TeamAndSkillSelect = "UI_TeamAndSkillSelect";
     public const string UI_TeamMarkChoose = "UI_TeamMarkChoose";
     public const string UI_TeamSelect = "UI_TeamSelect";

@@ -12,7 +12,7 @@ namespace Gameplay.Area
     /// The battle's view of the map's cells: where each cell lies, which units stand on it, the
     /// attack areas and the path maps.
     /// </summary>
-    public class AreaManager
+    public partial class AreaManager
     {
         public static AreaManager instance { get; private set; } = new AreaManager();
 

@@ -12,6 +12,7 @@ namespace Gameplay.Buff
         public abstract EBuffType buffType { get; }
         public float duration;
         public float passTime;
+        public DataBuff configData = new DataBuff();
 
         protected BaseBuff(GameUnit creator, float duration)
         {

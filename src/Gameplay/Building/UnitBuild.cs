@@ -14,6 +14,7 @@ namespace Gameplay.Building
     public class BuildWeapon
     {
         public bool needHandleUnit;
+        public bool willAttack;
         public DataBuildWeapon rawConfig = new DataBuildWeapon();
     }
 

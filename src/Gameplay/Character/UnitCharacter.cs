@@ -11,6 +11,7 @@ namespace Gameplay.Character
 {
     public class CharacterRuntimeData
     {
+        public CharacterConfigData configData = new CharacterConfigData();
         /// <summary>A full-body state other than Idle holds the unit; the halves wait.</summary>
         public bool isFullControl;
         public bool canMoveShoot;

@@ -32,6 +32,8 @@ namespace Gameplay.FirstTimeFlow
         // 第一次战斗 ED
         EndVideo,
 
-        EndFirstTimeFlow = 999
+        EndFirstTimeFlow = 999,
+
+        FightLevel_2_EditTeam, FightLevel_3_EditTeam, FightLevel_4_EditTeam
     }
 }

@@ -14,7 +14,7 @@ namespace Gameplay.Level
     /// A level in play: its map, its data, its units, and its flow (prepare, battle, end) as a
     /// state machine run by LevelManager each frame at the level's speed.
     /// </summary>
-    public class Level
+    public partial class Level
     {
         public int ID => Cfg.Id;
         public DataLevel Cfg { get; }

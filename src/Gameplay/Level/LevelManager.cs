@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Gameplay.Level
 {
     /// <summary>A level's config row, as the level screens read it.</summary>
-    public class LevelInfo
+    public partial class LevelInfo
     {
         public DataLevel Cfg { get; }
         public LevelInfo(DataLevel cfg) { Cfg = cfg; }
@@ -67,6 +67,7 @@ namespace Gameplay.Level
         public void ExitLevelDirectly()
         {
             if (!IsInLevel) return;
+            Singlenton<EventManager<EventName>>.Instance.Send(EventName.LevelExit, CurrentLevel);
             CurrentLevel.Dispose();
             CurrentLevel = null;
             CurrLevelInfo = null;

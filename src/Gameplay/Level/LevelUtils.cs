@@ -30,6 +30,7 @@ namespace Gameplay.Level
             weapon.attackEndTime = data.interval;
             unit.fightData.moveSpeed = data.speed;
             unit.fightData.InvestigateRange = data.sight;
+            if (unit is UnitCharacter character) character.runtimeData.configData = new CharacterConfigData { maxHp = data.hp, maxShield = data.shield, maxMorale = data.morale };
             unit.unitLevelData.RoadCellIndex.AddRange(data.road);
             return unit;
         }

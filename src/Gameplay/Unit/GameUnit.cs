@@ -35,6 +35,7 @@ namespace Gameplay.Unit
         public readonly UnitStatisticData statisticData = new UnitStatisticData();
         public readonly UnitPathData pathData;
         public readonly UnitBuffManager buffManager;
+        public readonly UnitUIData unitUIData = new UnitUIData();
         public bool needRemove;
 
         public Transform transform => Node.GameObject.transform;

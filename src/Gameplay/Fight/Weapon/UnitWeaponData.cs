@@ -20,5 +20,7 @@ namespace GamePlay.Fight.Weapon
         public bool isInShooting;
         public bool isInAttackEnd;
         public float attackEndProgress;
+        public bool isInReloading, isInRaisingWeapon;
+        public float reloadProgress, raiseWeaponProgress;
     }
 }

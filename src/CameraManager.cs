@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>The battle camera: follows the finger unless told not to, and goes back to where it started.</summary>
+public class CameraController : MonoBehaviour
+{
+    public static bool FingerMoveEnable = true;
+    Vector3 _startPos;
+
+    void Awake() => _startPos = transform.position;
+
+    public void ResetToStartPos() => transform.position = _startPos;
+}
+
+/// <summary>The scene's cameras: the battle camera and the UI camera.</summary>
+public class CameraManager : Singlenton<CameraManager>
+{
+    Camera _main, _ui;
+
+    public Camera MainCamera => _main ??= new GameObject("MainCamera", typeof(Camera), typeof(CameraController)).GetComponent<Camera>();
+    public Camera UICamera => _ui ??= new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>();
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
+using Framework;
+using Gameplay.Common;
+using Gameplay.Level;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class CommonUtils
+{
+    static Texture2D _screenTexture;
+
+    /// <summary>Keeps a picture of the screen for the next window's backdrop.</summary>
+    public static void CaptureScreenshot(bool isBlur = false) => _screenTexture = new Texture2D { name = isBlur ? "ScreenBlur" : "Screen" };
+
+    public static Texture2D GetScreenTexture2D() => _screenTexture;
+
+    public static void SetImageGray(Image image, bool isGray) => image.color = isGray ? new Color(0.5f, 0.5f, 0.5f, 1) : Color.white;
+
+    /// <summary>Closes a window and the scene shown behind it.</summary>
+    public static async UniTask CloseUIWithScene(string windowName)
+    {
+        UIManager.Instance.CloseWindow(windowName);
+        await Singlenton<GameSceneHelper>.Instance.UnLoadSceneForRt();
+    }
+
+    /// <summary>Seconds as mm:ss.</summary>
+    public static string GetMinSecond(float seconds)
+    {
+        int total = Mathf.FloorToInt(seconds);
+        return $"{total / 60:00}:{total % 60:00}";
+    }
+
+    public static string GetCharacterName(int characterId) =>
+        TableManager.Instance.Tables.CharacterName.GetOrDefault(characterId)?.Name ?? characterId.ToString();
+
+    /// <summary>The energy the level costs: the count of its energy cost item.</summary>
+    public static int GetLevelCostEnergy(LevelInfo levelInfo) =>
+        levelInfo.Cfg.CostItems.Find(i => i.Id == GLConfig.Inst.data.EnergyPointID)?.Count ?? 0;
+
+    public static string GetBuffIconPath(string icon, int size) => $"Assets/Art_Out/UI/Texture/Icon/Buff/{icon}_{size:00}.png";
+
+    /// <summary>The rewards worth showing: those with a count.</summary>
+    public static List<Item> GetFilterRewardItemList(List<Item> items) => items.FindAll(i => i.Count > 0);
+}

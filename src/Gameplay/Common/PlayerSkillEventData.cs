@@ -1,0 +1,14 @@
+namespace Gameplay.Common
+{
+    /// <summary>A commander skill is picked up to be dragged onto the map.</summary>
+    public class EDReadyPlayerSkill
+    {
+        public int playerSkillId;
+    }
+
+    /// <summary>The dragged commander skill is let go: cast, or cancelled on the cancel zone.</summary>
+    public class EDReleasePlayerSkill
+    {
+        public bool isCancel;
+    }
+}

@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using Cysharp.Threading.Tasks;
+using Framework;
+using Framework.EventManager;
+using Gameplay.Character;
+using Gameplay.Unit;
+using NORSANIX;
+using PhxhSDK;
+using UnityEngine;
+
+namespace Gameplay.Level
+{
+    /// <summary>
+    /// The fight's screens around the level in play: when a level is entered, the start window and a
+    /// status bar over each unit; at the end, the settle screen with the level's rewards (a win) or
+    /// the defeat screen; when the level is left, back to the main state.
+    /// </summary>
+    public class LevelUIManager : Singlenton<LevelUIManager>, PhxhSDK.IInitable, PhxhSDK.IUpdatable
+    {
+        Level _level;
+        GameObject _hudRoot;
+        readonly Dictionary<GameUnit, UIUnitStateBar> _bars = new Dictionary<GameUnit, UIUnitStateBar>();
+        readonly HashSet<int> _cleared = new HashSet<int>();
+
+        public static string GetMoralePic(bool isInDanger) => $"Assets/Art_Out/UI/Texture/UI_Pic_Level/Morale_{(isInDanger ? "Danger" : "Normal")}.png";
+        public static string GetNumberImgPath(int index) => $"Assets/Art_Out/UI/Texture/UI_Pic_Level/Number/Number_{index + 1}.png";
+
+        public IReadOnlyDictionary<GameUnit, UIUnitStateBar> Bars => _bars;
+
+        public void Init()
+        {
+            Singlenton<EventManager<EventName>>.Instance.Register<Level>(EventName.LevelFightEnd, _OnFightEnd);
+            Singlenton<EventManager<EventName>>.Instance.Register<Level>(EventName.LevelExit, _OnLevelExit);
+        }
+
+        public void Release()
+        {
+            Singlenton<EventManager<EventName>>.Instance.Unregister<Level>(EventName.LevelFightEnd, _OnFightEnd);
+            Singlenton<EventManager<EventName>>.Instance.Unregister<Level>(EventName.LevelExit, _OnLevelExit);
+            _CloseScreens();
+        }
+
+        public void SetHudVisible(bool visible) { if (_hudRoot != null) _hudRoot.SetActive(visible); }
+
+        public void Update(float deltaTime)
+        {
+            var current = LevelManager.Instance.CurrentLevel;
+            if (current != _level)
+            {
+                _level = current;
+                if (_level != null) _OnLevelEnter().Forget();
+            }
+            if (_level == null) return;
+            foreach (var pair in new List<KeyValuePair<GameUnit, UIUnitStateBar>>(_bars))
+            {
+                if (pair.Key.needRemove || !GameUnitManager.instance.infightUnits.unitList.Contains(pair.Key))
+                {
+                    Object.Destroy(pair.Value.gameObject);
+                    _bars.Remove(pair.Key);
+                }
+                else pair.Value.UpdateCircle(pair.Key);
+            }
+        }
+
+        async UniTask _OnLevelEnter()
+        {
+            var team = TeamEditManager.Instance.GetSelectTeam();
+            foreach (var unit in GameUnitManager.instance.infightUnits.GetListByTroop(0))
+            {
+                int index = team?.Characters.IndexOf((uint)unit.localId) ?? -1;
+                unit.unitUIData.uiIndex = index;
+                unit.unitUIData.isNPC = index < 0;
+            }
+            _hudRoot = new GameObject("FightHUD", typeof(RectTransform));
+            var view = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UICharacterStateBar");
+            foreach (var unit in GameUnitManager.instance.infightUnits.unitList)
+            {
+                if (unit is not UnitCharacter || view == null) continue;
+                var go = Object.Instantiate(view, _hudRoot.transform);
+                go.name = "StateBar_" + unit.GetID();
+                var bar = go.AddComponent<UICharacterStateBar>();
+                bar.SetUid(unit.GetID());
+                _bars[unit] = bar;
+            }
+            await UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_StartBtn_CMSBtn);
+            EventManager.Instance.Send(EventManager.EventName.EDBattleWarningTimeStart);
+        }
+
+        void _OnFightEnd(Level level) => _ShowResult(level).Forget();
+
+        async UniTask _ShowResult(Level level)
+        {
+            bool win = level.IsWin == true;
+            await ShowTransitionMgr.Instance.ShowLevelTransition(win ? UI_LevelTransitionController.OpenType.Success : UI_LevelTransitionController.OpenType.Failed);
+            if (LevelManager.Instance.CurrentLevel != level) return;
+            if (!win) { await UI_FightFailureController.Open(); return; }
+            var rewards = new ItemList();
+            if (_cleared.Add(level.ID)) _AddRewards(rewards, ItemSource.LevelPassFirst, level.Cfg.FirstRewards);
+            _AddRewards(rewards, ItemSource.LevelPassNormal, level.Cfg.NormalRewards);
+            _AddRewards(rewards, ItemSource.LevelPassStar1, level.Cfg.StarRewards);
+            await UI_GetItemSettleController.Open(rewards);
+        }
+
+        static void _AddRewards(ItemList list, ItemSource source, List<cfg.item.ItemCounts> items) =>
+            list.Add((int)source, items.ConvertAll(i => (uint)i.Id), items.ConvertAll(i => (uint)i.Count));
+
+        /// <summary>The level is being left: its screens close and its bars go before its units do.</summary>
+        void _OnLevelExit(Level level)
+        {
+            _CloseScreens();
+            GameStateManager.Instance.ChangeState(new GameStateMainScene());
+        }
+
+        void _CloseScreens()
+        {
+            _level = null;
+            foreach (var name in new[] { UINameConst.UI_StartBtn_CMSBtn, UINameConst.UIFightTeam, UINameConst.UI_GetItemSettle, UINameConst.UI_FightFailure, UINameConst.UIDefeatGame, UINameConst.UI_LevelTransition })
+                UIManager.Instance.CloseWindow(name);
+            if (_hudRoot != null) Object.DestroyImmediate(_hudRoot);
+            _hudRoot = null;
+            _bars.Clear();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using PhxhSDK;
+using UnityEngine;
+
+/// <summary>The touches of the engine: where the finger is, and who hears it leave the UI.</summary>
+public class InputManager : SingletonMono<InputManager>
+{
+    public delegate void OnFingerUpEvent(Vector2 pos);
+    public OnFingerUpEvent OnFingerUpUI;
+
+    public Vector2 GetTouchPosition() => Input.mousePosition;
+}

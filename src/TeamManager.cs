@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using Gameplay.Level;
+using Gameplay.Unit;
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+
+/// <summary>The data of a team member in the fight.</summary>
+public class CharacterDataInfo
+{
+    public uint ID;
+}
+
+/// <summary>The commander skills the fight HUD offers.</summary>
+public class CommonSkillManager
+{
+    public int[] CommandSkillIDs => TableManager.Instance.Tables.GlobalConfig.CommandSkillIDs;
+}
+
+/// <summary>
+/// The player's troop in the fight in play: its units, the selected one, the fight time, and the
+/// poster shown while a commander skill is dragged (the fight HUD hides meanwhile).
+/// </summary>
+public class TeamManager : Singlenton<TeamManager>
+{
+    /// <summary>Set while a commander skill is dragged: the fight HUD is hidden.</summary>
+    public static bool IsHideAllUI;
+    public readonly CommonSkillManager CommonSkillMgr = new CommonSkillManager();
+    public int SelectID { get; private set; }
+    public bool IsPosterOpen { get; private set; }
+
+    public List<GameUnit> GetFightList() => GameUnitManager.instance.infightUnits.GetListByTroop(0);
+
+    /// <summary>Selects the own unit with the id (0: none).</summary>
+    public void SetSelectID(int id)
+    {
+        SelectID = id;
+        var level = LevelManager.Instance.CurrentLevel;
+        if (level == null) return;
+        var unit = id == 0 ? null : GameUnitManager.instance.infightUnits.Search((uint)id);
+        if (unit != null) level.SelectUnit(unit);
+        else level.UnSelectUnit();
+    }
+
+    /// <summary>The member info of a unit of the selected team, null for a unit that is not one.</summary>
+    public CharacterDataInfo GetCharacterDataInfo(uint uid)
+    {
+        var unit = GameUnitManager.instance.infightUnits.Search(uid);
+        var team = TeamEditManager.Instance.GetSelectTeam();
+        if (unit == null || team == null || !team.Characters.Contains((uint)unit.localId)) return null;
+        return new CharacterDataInfo { ID = (uint)unit.localId };
+    }
+
+    public int GetFightPastMinute() => (int)(LevelManager.Instance.CurrentLevel?.LevelTime ?? 0) / 60;
+    public int GetFightPastSecond() => (int)(LevelManager.Instance.CurrentLevel?.LevelTime ?? 0) % 60;
+
+    public void OpenFightPosterUI()
+    {
+        IsPosterOpen = true;
+        LevelUIManager.Instance.SetHudVisible(false);
+    }
+
+    public void CloseFightPosterUI(bool showHud = true)
+    {
+        IsPosterOpen = false;
+        if (showHud) LevelUIManager.Instance.SetHudVisible(true);
+    }
+
+    /// <summary>Whether the touch is on the shown cancel zone of the start window.</summary>
+    public bool CheckIsOnCancel()
+    {
+        var window = UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_StartBtn_CMSBtn) as UI_StartBtn_CMSBtnController;
+        var zone = window?.GoCancelSkill;
+        return zone != null && zone.activeInHierarchy
+            && RectTransformUtility.RectangleContainsScreenPoint(zone.GetComponent<RectTransform>(), InputManager.Instance.GetTouchPosition(), CameraManager.Instance.UICamera);
+    }
+}
+
+/// <summary>The team windows of the fight.</summary>
+public static class FightTeamManager
+{
+    /// <summary>Shows the fight team window once the battle begins.</summary>
+    public static void ActiveFightTeamWindow() => UIManager.Instance.CreateAndOpenWindow(UINameConst.UIFightTeam).Forget();
+}

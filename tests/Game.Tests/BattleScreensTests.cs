@@ -1,0 +1,166 @@
+// The battle screens: the first-time flow's jump opens the team pick, its start enters the level,
+// the start window begins the fight with bars over the units, and the end opens the settle or the
+// defeat screen; leaving goes back to the main state.
+using System;
+using System.Linq;
+using Gameplay.FirstTimeFlow;
+using Gameplay.Level;
+using Gameplay.Unit;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class BattleScreensTests : IDisposable
+    {
+        readonly GameManager _boot;
+
+        public BattleScreensTests()
+        {
+            LevelManager.Instance.ExitLevelDirectly();
+            TeamEditManager.Instance.SetSelectTeam(0);
+            _boot = new GameObject("Boot").AddComponent<GameManager>();
+            Frames(() => false, 2);
+        }
+
+        public void Dispose()
+        {
+            LevelManager.Instance.ExitLevelDirectly();
+            Frames(() => false, 2);
+            foreach (var w in UIManager.Instance.OpenWindows.ToList()) w.CloseWindow();
+            UnityEngine.Object.DestroyImmediate(_boot.gameObject);
+        }
+
+        static void Frames(Func<bool> until, int max = 2000)
+        {
+            for (int i = 0; i < max && !until(); i++) EngineLoop.Frame(0.05f);
+        }
+
+        static T Window<T>(string name) where T : UIWindow => UIManager.Instance.GetLoadedWindowByPath(name) as T;
+
+        static UI_BeforeFightController JumpToBeforeFight(FirstTimeFlowStep step)
+        {
+            step.Run();
+            Frames(() => Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight)?.IsShow() == true);
+            Assert.IsType<GameStateMainScene>(GameStateManager.Instance.GetCurState());
+            return Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight);
+        }
+
+        /// <summary>Starts the picked team's fight and taps the start button once the start window is up.</summary>
+        static Level StartFight(UI_BeforeFightController beforeFight)
+        {
+            beforeFight.Button_FightStart.onClick.Invoke();
+            Frames(() => Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn)?.IsShow() == true);
+            Assert.False(beforeFight.IsShow());
+            var start = Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn);
+            Frames(() => start.Text_UnitsCount.text == TeamManager.Instance.GetFightList().Count.ToString(), 5);
+            Assert.Equal(TeamManager.Instance.GetFightList().Count.ToString(), start.Text_UnitsCount.text);
+            var level = LevelManager.Instance.CurrentLevel;
+            Assert.True(level.IsPreparing());
+            start.Button_StartBtn.onClick.Invoke();
+            Frames(() => level.IsInBattle());
+            return level;
+        }
+
+        [Fact]
+        public void TheArrowsSwitchTeamsAndAnEmptyTeamIsNotSelected()
+        {
+            var window = JumpToBeforeFight(Level2EditTeamStep.Create());
+
+            Assert.Equal("Assault", window.Text_TeamName.text);
+            Assert.False(window.Button_Left.interactable);
+            window.Button_Right.onClick.Invoke();
+            Assert.Equal("Recon", window.Text_TeamName.text);
+            Assert.Same(TeamEditManager.Instance.TeamList[1], TeamEditManager.Instance.GetSelectTeam());
+            window.Button_Right.onClick.Invoke();
+            Assert.Equal("Reserve", window.Text_TeamName.text);
+            Assert.False(window.Button_Right.interactable);
+            Assert.Equal(0.5f, window.Button_FightStart.GetComponent<UnityEngine.UI.Image>().color.r);
+            Assert.Same(TeamEditManager.Instance.TeamList[1], TeamEditManager.Instance.GetSelectTeam());
+
+            window.Button_FightStart.onClick.Invoke();
+            Frames(() => false, 3);
+            Assert.Null(LevelManager.Instance.CurrentLevel);
+            window.Button_Left.onClick.Invoke();
+            Assert.Equal("Recon", window.Text_TeamName.text);
+        }
+
+        [Fact]
+        public void TheStateBarFollowsItsUnitsHp()
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1003));
+            Frames(() => LevelUIManager.Instance.Bars.Count > 0);
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            var (unit, bar) = LevelUIManager.Instance.Bars.First(p => p.Key.commonData.troopId == 0);
+            var characterBar = (UICharacterStateBar)bar;
+
+            unit.TakeDamage(null, 25, 0);
+            Frames(() => false, 1);
+
+            Assert.Equal((float)unit.aliveData.currentHp / unit.aliveData.maxHp, characterBar.Image_HP.fillAmount);
+            Assert.True(characterBar.Image_HP.fillAmount < 1);
+        }
+
+        [Fact]
+        public void AWinOpensTheSettleScreenWithTheLevelsRewardsAndContinueLeaves()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            Assert.NotNull(Window<UIFightTeamController>(UINameConst.UIFightTeam));
+            Frames(() => Window<UI_GetItemSettleController>(UINameConst.UI_GetItemSettle)?.IsShow() == true, 4000);
+
+            Assert.True(level.IsWin);
+            var settle = Window<UI_GetItemSettleController>(UINameConst.UI_GetItemSettle);
+            var content = settle.ScrollView_Reward.content;
+            string Counts() => string.Join(",", Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i))
+                .Where(t => t.gameObject.activeSelf).Select(t => t.Find("GenericItem/Text_Count").GetComponent<TMP_Text>().text));
+            // First clear (yellow) before every clear (blue); the star page comes on Continue.
+            Assert.Equal("50,120,2", Counts());
+            Assert.True(content.GetChild(1).Find("ImageYellow").gameObject.activeSelf);
+            settle.Button_Continue.onClick.Invoke();
+            Assert.Equal("10", Counts());
+            settle.Button_Continue.onClick.Invoke();
+            Frames(() => !settle.IsShow());
+
+            Assert.Null(LevelManager.Instance.CurrentLevel);
+            Assert.IsType<GameStateMainScene>(GameStateManager.Instance.GetCurState());
+            Assert.Empty(LevelUIManager.Instance.Bars);
+        }
+
+        [Fact]
+        public void ALossOpensTheDefeatScreen()
+        {
+            var beforeFight = JumpToBeforeFight(Level3EditTeamStep.Create());
+            var level = StartFight(beforeFight);
+            Frames(() => Window<UI_FightFailureController>(UINameConst.UI_FightFailure)?.IsShow() == true, 4000);
+
+            Assert.False(level.IsWin);
+            var failure = Window<UI_FightFailureController>(UINameConst.UI_FightFailure);
+            Assert.Equal(CommonUtils.GetMinSecond(level.LevelTime), failure.GetComponent<TMP_Text>("Image_FailedBG/Text_FightTime/Text_Time").text);
+            Assert.Equal("8", failure.GetComponent<TMP_Text>("Image_FailedBG/Image_PhysicalPower/Text_PPNum").text);
+            var tips = Enumerable.Range(1, 3).Select(i => CommonUtils.GetLocalizeText("battle_failed_tips_" + i));
+            Assert.Contains(failure.GetComponent<TMP_Text>("Image_FailedBG/Text_FailedDescribe0").text, tips);
+            Assert.Equal("We fall back, commander.", failure.GetComponent<TMP_Text>("Image_FailedBG/UI_Subtitles/Text_Content").text);
+            Assert.Contains(RenterelSDK.AudioManager.Instance.Sounds, s => s.Key == "VO_Rifleman_Lost");
+
+            failure.GetComponent<UnityEngine.UI.Button>("Image_FailedBG/Button_Continue").onClick.Invoke();
+            Frames(() => !failure.IsShow(), 5);
+            Assert.Null(LevelManager.Instance.CurrentLevel);
+            Assert.DoesNotContain(RenterelSDK.AudioManager.Instance.Sounds, s => s.Key == "VO_Rifleman_Lost");
+        }
+
+        [Fact]
+        public void TheCountDownShowsTheSecondsLeftOfTheDefenceCondition()
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1002));
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(() => LevelManager.Instance.CurrentLevel.LevelTime >= 12.5f);
+            var tip = (UI_CountDownTipController)UI_CountDownTipController.Open().GetAwaiter().GetResult();
+            Frames(() => false, 1);
+
+            Assert.Equal("60", LevelManager.Instance.CurrentLevel.SuccessTask.TaskCondition.Split(' ')[1]);
+            Assert.Equal(((int)(60 - LevelManager.Instance.CurrentLevel.LevelTime)).ToString(), tip.Text_TickTime.text);
+        }
+    }
+}
