@@ -40,6 +40,9 @@ public partial class CommonUtils
 
     public static string GetBuffIconPath(string icon, int size) => $"Assets/Art_Out/UI/Texture/Icon/Buff/{icon}_{size:00}.png";
 
+    /// <summary>Keeps a world-space widget the same size on screen: scaled by the battle camera's zoom (none in the stand-in's camera: scale 1).</summary>
+    public static void SetScaleWithCameraOrgSize(GameObject go) => go.transform.localScale = Vector3.one;
+
     /// <summary>The rewards worth showing: those with a count.</summary>
     public static List<Item> GetFilterRewardItemList(List<Item> items) => items.FindAll(i => i.Count > 0);
 }

@@ -6,6 +6,9 @@ public static class GameObjectExtensions
 {
     public static void SetActiveEx(this GameObject go, bool active) { if (go != null && go.activeSelf != active) go.SetActive(active); }
 
+    /// <summary>Shows or hides by scale, so the object keeps running.</summary>
+    public static void IsScaleShow(this GameObject go, bool show) => go.transform.localScale = show ? Vector3.one : Vector3.zero;
+
     public static void SetLayerEx(this GameObject go, int layer, bool includeChildren = true) => SetLayerExceptObj(go, layer, includeChildren, null);
 
     /// <summary>Sets the layer, leaving out the subtrees of nodes with the excepted name.</summary>

@@ -73,13 +73,16 @@ namespace Gameplay.Level
             }
             _hudRoot = new GameObject("FightHUD", typeof(RectTransform));
             var view = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UICharacterStateBar");
+            var buildView = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UIEnemyBuildingStateBar");
             foreach (var unit in GameUnitManager.instance.infightUnits.unitList)
             {
-                if (unit is not UnitCharacter || view == null) continue;
-                var go = Object.Instantiate(view, _hudRoot.transform);
+                bool isBuild = unit is Building.UnitBuild;
+                if (!isBuild && unit is not UnitCharacter) continue;
+                var go = Object.Instantiate(isBuild ? buildView : view, _hudRoot.transform);
                 go.name = "StateBar_" + unit.GetID();
-                var bar = go.AddComponent<UICharacterStateBar>();
+                UIUnitStateBar bar = isBuild ? go.AddComponent<UIEnemyBuildingStateBar>() : go.AddComponent<UICharacterStateBar>();
                 bar.SetUid(unit.GetID());
+                if (bar is UIEnemyBuildingStateBar buildBar) buildBar.SetShow(unit.commonData.troopId != 0);
                 _bars[unit] = bar;
             }
             await UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_StartBtn_CMSBtn);

@@ -26,3 +26,17 @@ namespace cfg.BuffCfg
         public string BuffDesc = "";
     }
 }
+
+namespace Gameplay.Building
+{
+    /// <summary>A building's config: whether it can be destroyed (only those get a bar).</summary>
+    public class BuildConfigData
+    {
+        public readonly DataBuild rawConfig = new DataBuild();
+    }
+
+    public class DataBuild
+    {
+        public bool CanBeDestroy = true;
+    }
+}
