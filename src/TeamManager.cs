@@ -8,6 +8,16 @@ using UnityEngine;
 public class CharacterDataInfo
 {
     public uint ID;
+    public uint SkinID;
+    public cfg.CharacterCfg.DataCharacterAttri Cfg;
+}
+
+/// <summary>A unit of the fight as a team member: its character data.</summary>
+public class TeamUnitInfo
+{
+    readonly CharacterDataInfo _info;
+    public TeamUnitInfo(CharacterDataInfo info) { _info = info; }
+    public CharacterDataInfo GetConfigInfo() => _info;
 }
 
 /// <summary>The commander skills the fight HUD offers.</summary>
@@ -48,6 +58,14 @@ public class TeamManager : Singlenton<TeamManager>
         var team = TeamEditManager.Instance.GetSelectTeam();
         if (unit == null || team == null || !team.Characters.Contains((uint)unit.localId)) return null;
         return new CharacterDataInfo { ID = (uint)unit.localId };
+    }
+
+    /// <summary>The fighter's character data by its level id (its config row, NPCs too).</summary>
+    public TeamUnitInfo GetTeamUnitInfoByUid(uint uid)
+    {
+        var unit = GameUnitManager.instance.infightUnits.Search(uid);
+        uint id = unit == null ? 0 : (uint)unit.localId;
+        return new TeamUnitInfo(new CharacterDataInfo { ID = id, Cfg = TableManager.Instance.Tables.CharacterAttri.GetOrDefault((int)id) });
     }
 
     public int GetFightPastMinute() => (int)(LevelManager.Instance.CurrentLevel?.LevelTime ?? 0) / 60;

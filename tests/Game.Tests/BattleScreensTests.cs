@@ -108,6 +108,10 @@ namespace Game.Tests
         {
             var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
             Assert.NotNull(Window<UIFightTeamController>(UINameConst.UIFightTeam));
+            var heads = LevelUIManager.Instance.Heads;
+            Assert.Equal(new[] { 1, 2 }, heads.Select(h => h.unit.localId));
+            heads[1].transform.Find("ButtonCharacterPicRect").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Same(heads[1].unit, level.selectUnit);
             Frames(() => Window<UI_GetItemSettleController>(UINameConst.UI_GetItemSettle)?.IsShow() == true, 4000);
 
             Assert.True(level.IsWin);

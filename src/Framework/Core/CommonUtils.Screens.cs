@@ -43,6 +43,13 @@ public partial class CommonUtils
     /// <summary>Keeps a world-space widget the same size on screen: scaled by the battle camera's zoom (none in the stand-in's camera: scale 1).</summary>
     public static void SetScaleWithCameraOrgSize(GameObject go) => go.transform.localScale = Vector3.one;
 
+    public enum ECharacterPicPathType { HeadPic, HalfPic, FullPic }
+
+    public static string GetCharacterPicPath(uint roleId, ECharacterPicPathType type, int skinId) =>
+        $"Assets/Art_Out/UI/Texture/Character/{type}/{roleId}_{skinId}.png";
+
+    public static string GetNPCHeadPicPath(int configId) => $"Assets/Art_Out/UI/Texture/Character/NPC/{configId}.png";
+
     /// <summary>The rewards worth showing: those with a count.</summary>
     public static List<Item> GetFilterRewardItemList(List<Item> items) => items.FindAll(i => i.Count > 0);
 }

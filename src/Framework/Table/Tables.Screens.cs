@@ -10,6 +10,7 @@ namespace cfg
         public Table<int, DialogueCfg.DataDialogue> Dialogue { get; } = new Table<int, DialogueCfg.DataDialogue>("Dialogue", r => r.Id);
         public Table<int, CharacterCfg.DataJobAttri> JobAttri { get; } = new Table<int, CharacterCfg.DataJobAttri>("JobAttri", r => r.ID);
         public Table<int, CharacterCfg.DataCharacterAttri> CharacterAttri { get; } = new Table<int, CharacterCfg.DataCharacterAttri>("CharacterAttri", r => r.ID);
+        public Table<int, FightCfg.DataFightNPC> FightNPCConfig { get; } = new Table<int, FightCfg.DataFightNPC>("FightNPC", r => r.ID);
         public Table<int, DataCharacterName> CharacterName { get; } = new Table<int, DataCharacterName>("CharacterName", r => r.Id);
         readonly Table<int, DataGlobalConfig> _globalConfig = new Table<int, DataGlobalConfig>("GlobalConfig", r => 0);
         /// <summary>The one row of game-wide settings.</summary>
@@ -65,6 +66,17 @@ namespace cfg.CharacterCfg
         public int ID;
         public uint RoleID;
         public Ejob Job;
+    }
+}
+
+namespace cfg.FightCfg
+{
+    /// <summary>A fighter that is not the player's: its portrait and job.</summary>
+    public class DataFightNPC
+    {
+        public int ID;
+        public int ConfigId;
+        public CharacterCfg.Ejob Job;
     }
 }
 

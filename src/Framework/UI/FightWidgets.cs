@@ -94,6 +94,39 @@ public abstract class UIUnitStateBar : MonoBehaviour
     public virtual void SetAttackedArrow(bool isShow) { }
 }
 
+/// <summary>A fighter's widget on the fight HUD (portrait, skill charge): the unit it shows, clicks on it, and its view's lookups.</summary>
+public abstract class UIFightHeadBase : MonoBehaviour
+{
+    public GameUnit unit { get; private set; }
+    public uint uid { get; private set; }
+    readonly List<string> _assets = new List<string>();
+
+    public virtual void SetData(GameUnit unit)
+    {
+        this.unit = unit;
+        uid = unit.GetID();
+    }
+
+    public virtual void Refresh() { }
+    public virtual void SetSelect(bool isSelect = false) { }
+    public virtual void ClearClickBind() { }
+    public virtual void AddClick<T>(Action<T> action, T param) { }
+
+    protected virtual void OnRelease()
+    {
+        foreach (var path in _assets) AssetManager.Instance.Unload(path);
+        _assets.Clear();
+    }
+
+    protected T _GetComponent<T>(string path) where T : class => transform.Find(path)?.GetComponent<T>();
+
+    protected UniTask<T> LoadAssetAsync<T>(string path) where T : UnityEngine.Object
+    {
+        _assets.Add(path);
+        return AssetManager.Instance.LoadAssetAsync<T>(path);
+    }
+}
+
 /// <summary>The subtitle box: who speaks and what, while the voice plays.</summary>
 public class UISubtitleBox
 {

@@ -6,6 +6,12 @@ namespace Gameplay.Common
         public int playerSkillId;
     }
 
+    /// <summary>A unit's morale state changed.</summary>
+    public class EDMoraleStateChange
+    {
+        public Unit.GameUnit unit;
+    }
+
     /// <summary>The dragged commander skill is let go: cast, or cancelled on the cancel zone.</summary>
     public class EDReleasePlayerSkill
     {

@@ -20,23 +20,28 @@ namespace Gameplay.Level
         Level _level;
         GameObject _hudRoot;
         readonly Dictionary<GameUnit, UIUnitStateBar> _bars = new Dictionary<GameUnit, UIUnitStateBar>();
+        const string HeadView = "UI/Fight/UIFightCharacterHead";
         readonly HashSet<int> _cleared = new HashSet<int>();
+        readonly List<UIFightHeadBase> _heads = new List<UIFightHeadBase>();
 
         public static string GetMoralePic(bool isInDanger) => $"Assets/Art_Out/UI/Texture/UI_Pic_Level/Morale_{(isInDanger ? "Danger" : "Normal")}.png";
         public static string GetNumberImgPath(int index) => $"Assets/Art_Out/UI/Texture/UI_Pic_Level/Number/Number_{index + 1}.png";
 
         public IReadOnlyDictionary<GameUnit, UIUnitStateBar> Bars => _bars;
+        public IReadOnlyList<UIFightHeadBase> Heads => _heads;
 
         public void Init()
         {
             Singlenton<EventManager<EventName>>.Instance.Register<Level>(EventName.LevelFightEnd, _OnFightEnd);
             Singlenton<EventManager<EventName>>.Instance.Register<Level>(EventName.LevelExit, _OnLevelExit);
+            Singlenton<EventManager<EventName>>.Instance.Register(EventName.LevelFightStart, _OnFightStart);
         }
 
         public void Release()
         {
             Singlenton<EventManager<EventName>>.Instance.Unregister<Level>(EventName.LevelFightEnd, _OnFightEnd);
             Singlenton<EventManager<EventName>>.Instance.Unregister<Level>(EventName.LevelExit, _OnLevelExit);
+            Singlenton<EventManager<EventName>>.Instance.Unregister(EventName.LevelFightStart, _OnFightStart);
             _CloseScreens();
         }
 
@@ -60,6 +65,7 @@ namespace Gameplay.Level
                 }
                 else pair.Value.UpdateCircle(pair.Key);
             }
+            foreach (var head in _heads) head.SetSelect(_level.selectUnit == head.unit);
         }
 
         async UniTask _OnLevelEnter()
@@ -85,8 +91,28 @@ namespace Gameplay.Level
                 if (bar is UIEnemyBuildingStateBar buildBar) buildBar.SetShow(unit.commonData.troopId != 0);
                 _bars[unit] = bar;
             }
+            await AssetManager.Instance.PostPreload<GameObject>(HeadView);
             await UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_StartBtn_CMSBtn);
             EventManager.Instance.Send(EventManager.EventName.EDBattleWarningTimeStart);
+        }
+
+        /// <summary>The battle begins: a portrait for each fighter of the team, in team order; a tap selects it.</summary>
+        void _OnFightStart()
+        {
+            var view = AssetManager.Instance.GetPreLoadResult<GameObject>(HeadView);
+            if (_hudRoot == null || view == null) return;
+            var members = GameUnitManager.instance.infightUnits.GetListByTroop(0).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC);
+            members.Sort((a, b) => a.unitUIData.uiIndex.CompareTo(b.unitUIData.uiIndex));
+            foreach (var unit in members)
+            {
+                var go = Object.Instantiate(view, _hudRoot.transform);
+                go.name = "Head_" + unit.GetID();
+                var head = go.AddComponent<UIFightCharacterHead>();
+                head.SetData(unit);
+                head.Refresh();
+                head.AddClick<int>(TeamManager.Instance.SetSelectID, (int)unit.GetID());
+                _heads.Add(head);
+            }
         }
 
         void _OnFightEnd(Level level) => _ShowResult(level).Forget();
@@ -122,6 +148,7 @@ namespace Gameplay.Level
             if (_hudRoot != null) Object.DestroyImmediate(_hudRoot);
             _hudRoot = null;
             _bars.Clear();
+            _heads.Clear();
         }
     }
 }
