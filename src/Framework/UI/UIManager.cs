@@ -118,6 +118,8 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_FightFailure] = typeof(UI_FightFailureController),
         [UINameConst.UIDefeatGame] = typeof(UIDefeatGameController),
         [UINameConst.UI_CountDownTip] = typeof(UI_CountDownTipController),
+        [UINameConst.UI_GetItemWindow_New2] = typeof(UI_GetItemWindow_New2Controller),
+        [UINameConst.UI_TeamAndSkillSelect] = typeof(UI_TeamAndSkillSelectController),
     };
 
     readonly Dictionary<string, UIWindow> _loaded = new Dictionary<string, UIWindow>();

@@ -71,6 +71,7 @@ public static class UINameConst
     public const string UI_FunctionLock = "UI_FunctionLock";
     public const string UI_GetItemSettle = "UI_GetItemSettle";
     public const string UI_GetItemWindow = "UI_GetItemWindow";
+    public const string UI_GetItemWindow_New2 = "UI_GetItemWindow_New2";
     public const string UI_GiftItem = "UI_GiftItem";
     public const string UI_GiftShopPurchase = "UI_GiftShopPurchase";
     public const string UI_Guide = "UI_Guide";

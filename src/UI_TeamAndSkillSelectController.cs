@@ -1,0 +1,24 @@
+using Cysharp.Threading.Tasks;
+using Gameplay.Level;
+
+/// <summary>The team and commander skill pick before a level: what it was opened for.</summary>
+public class UI_TeamAndSkillSelectController : UIWindow
+{
+    public class OpenData
+    {
+        public TeamMode Mode;
+        public bool IsFight;
+        public LevelInfo LevelInfo;
+        public bool IsSweep;
+        public int Param;
+        public E_UIOriginator Originator;
+    }
+
+    public OpenData Data { get; private set; }
+
+    public static UniTask<UIWindow> Open(TeamMode mode, bool isFight, LevelInfo levelInfo, bool isSweep, int param, E_UIOriginator originator) =>
+        UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_TeamAndSkillSelect,
+            new OpenData { Mode = mode, IsFight = isFight, LevelInfo = levelInfo, IsSweep = isSweep, Param = param, Originator = originator });
+
+    protected override void OnShow(object data = null) => Data = data as OpenData;
+}
