@@ -302,7 +302,7 @@ namespace FENRATIA {
     /// <summary>
     /// 账号相关
     /// </summary>
-    [pbr::OriginalName("L_Clt_PelvonoToken")] LCltPelvonoToken = 71,
+    [pbr::OriginalName("L_Clt_NldToken")] LCltNldToken = 71,
     /// <summary>
     /// From 72 to 86 the legion messages follow one pattern: Clt_Lg_ is a client request and
     /// Lg_Clt_ is a reply or push from that side. Both ends look a message up by its number, so a

@@ -13,7 +13,9 @@ public class GameManager : MonoBehaviour
 
     void Awake()
     {
-        foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance })
+        foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
+            Gameplay.Net.AppConfig.Instance,
+            Gameplay.Net.NetManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }
             if (manager is PhxhSDK.IUpdatable updatable) _updatables.Add(updatable);

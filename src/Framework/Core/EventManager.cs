@@ -30,6 +30,7 @@ namespace Framework.EventManager
         UnitBackPrePare, UnitBorn, UnitDisInRetreat_MultiType, UnitEndSkillShowTime, UnitReplace,
         Unit_Exit_Vehicle, Unit_Retreat, Unit_Retreat_ByEnemy, Unit_Retreat_ByNormal, Unit_Retreat_BySkill,
         Unit_Up_Vehicle, UpdataChallengeRespond, UpdataSweepItemList, UpdateGuideState,
+        NetDisconnect, DayChange,
         UpdateTimeLimitSignInState, UpdateVehicleListInfo, WatchPvpReplay, WearEquipSuccess
     }
 }
@@ -38,6 +39,11 @@ namespace PhxhSDK
 {
     /// <summary>The event bus under its generic spelling: the same store as the plain EventManager.</summary>
     public class EventManager<TEnum> : global::EventManager where TEnum : struct, Enum { }
+}
+
+namespace RenterelSDK
+{
+    public class EventManager<TEnum> : PhxhSDK.EventManager<TEnum> where TEnum : struct, Enum { }
 }
 
 /// <summary>

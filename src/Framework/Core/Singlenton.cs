@@ -76,6 +76,6 @@ public static class DebugUtil
 
 public static class TimeUtils
 {
-    public static long GetTimestampMilliseconds() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    public static ulong GetTimestampMilliseconds() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
     public static long GetTimestampSeconds() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 }

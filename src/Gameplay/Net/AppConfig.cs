@@ -148,10 +148,10 @@ namespace Gameplay.Net
         private bool OnServerInfo(string text)
         {
 
-            System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
+            global::System.Xml.XmlReaderSettings settings = new global::System.Xml.XmlReaderSettings();
             settings.IgnoreComments = true;//忽略文档里面的注释
-            System.Xml.XmlReader reader = System.Xml.XmlReader.Create(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(text)), settings);
-            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+            global::System.Xml.XmlReader reader = global::System.Xml.XmlReader.Create(new MemoryStream(global::System.Text.Encoding.UTF8.GetBytes(text)), settings);
+            global::System.Xml.XmlDocument xml = new global::System.Xml.XmlDocument();
             xml.Load(reader);
             UpdateInfo = new CompulsoryUpdate();
             XmlNode nodeConfig = xml.SelectSingleNode("root/config");

@@ -115,9 +115,11 @@ namespace Gameplay.Net
 				// draw, which raises its fail event.
 				switch (m_PB.MsgId)
 				{
+#if OTHER_PROTOCOL_VERSION // these cases name message ids of another protocol version, none of them in FENRATIA.MSGID
 					case (uint)FENRATIA.MSGID.GCltDrawMoonCardFullReward:
 						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.MONTH_CARD_FULL_REWARD_FAIL);
 						break;
+#endif
 				}
 				// The return keeps failures out of the success events below.
 				return;
@@ -125,6 +127,7 @@ namespace Gameplay.Net
 			DebugUtil.Log("Op Result:OK msgID:" + ((FENRATIA.MSGID)(int)m_PB.MsgId).ToString() + " ");
 			switch (m_PB.MsgId)
 			{
+#if OTHER_PROTOCOL_VERSION // these cases name message ids of another protocol version, none of them in FENRATIA.MSGID
 				case (uint)FENRATIA.MSGID.CltUpgrade:
 					// Param picks the upgrade kind. Values 3 and 4 map to UtUltraSkill and
 					// UtAwake, which is not the enum order. Any other value sends nothing.
@@ -392,6 +395,7 @@ namespace Gameplay.Net
 					if (!Singlenton<BattlePassManager>.Instance.HasLastReward)
 						Singlenton<BattlePassManager>.Instance.ShowFirstBattlePass();
 					break;
+#endif
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using FENRATIA;
 using NORSANIX;
 using PhxhSDK;
 using Gameplay.LegionBattle;
+using Gameplay.Bullet;
 
 // 消息类，收发消息使用
 namespace Gameplay.Net
