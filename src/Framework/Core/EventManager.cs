@@ -30,7 +30,7 @@ namespace Framework.EventManager
         UnitBackPrePare, UnitBorn, UnitDisInRetreat_MultiType, UnitEndSkillShowTime, UnitReplace,
         Unit_Exit_Vehicle, Unit_Retreat, Unit_Retreat_ByEnemy, Unit_Retreat_ByNormal, Unit_Retreat_BySkill,
         Unit_Up_Vehicle, UpdataChallengeRespond, UpdataSweepItemList, UpdateGuideState,
-        LevelFightEnd,
+        LevelFightEnd, NetDisconnect, DayChange,
         UpdateTimeLimitSignInState, UpdateVehicleListInfo, WatchPvpReplay, WearEquipSuccess
     }
 }
