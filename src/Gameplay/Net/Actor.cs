@@ -9,7 +9,7 @@ namespace Gameplay.Net
     /// The player's model as the game server pushes it after login: base properties and strings,
     /// logic counters, item counts, the login state, shops, PvP standing, the last rewards, mail.
     /// </summary>
-    public sealed class Actor : Singlenton<Actor>
+    public sealed partial class Actor : Singlenton<Actor>
     {
         public ActorBase Base { get; } = new ActorBase();
         public ActorLogic Logic { get; } = new ActorLogic();
@@ -50,7 +50,7 @@ namespace Gameplay.Net
         }
     }
 
-    public sealed class ActorBase
+    public sealed partial class ActorBase
     {
         readonly Dictionary<uint, uint> _props = new Dictionary<uint, uint>();
         readonly Dictionary<uint, string> _strings = new Dictionary<uint, string>();
@@ -69,7 +69,7 @@ namespace Gameplay.Net
         }
     }
 
-    public sealed class ActorLogic
+    public sealed partial class ActorLogic
     {
         readonly Dictionary<uint, uint> _counts = new Dictionary<uint, uint>();
         public uint GetCount(uint id) => _counts.TryGetValue(id, out var v) ? v : 0;
@@ -81,7 +81,7 @@ namespace Gameplay.Net
         }
     }
 
-    public sealed class ActorItem
+    public sealed partial class ActorItem
     {
         readonly Dictionary<uint, uint> _counts = new Dictionary<uint, uint>();
         public uint GetItemCount(long id) => _counts.TryGetValue((uint)id, out var v) ? v : 0;
@@ -95,7 +95,7 @@ namespace Gameplay.Net
         }
     }
 
-    public sealed class ActorLogin
+    public sealed partial class ActorLogin
     {
         public LoginType LoginType;
         public string AccountID;
@@ -107,7 +107,7 @@ namespace Gameplay.Net
         public string LoginKey;
     }
 
-    public sealed class ActorShop
+    public sealed partial class ActorShop
     {
         readonly Dictionary<uint, Shop> _shops = new Dictionary<uint, Shop>();
         public Shop GetShop(uint id) => _shops.TryGetValue(id, out var s) ? s : _shops[id] = new Shop { Id = id };
@@ -129,7 +129,7 @@ namespace Gameplay.Net
         }
     }
 
-    public sealed class ActorPvp
+    public sealed partial class ActorPvp
     {
         public uint Score, Order;
         public List<MSG_PvpActor> Rivals = new List<MSG_PvpActor>();
@@ -143,7 +143,7 @@ namespace Gameplay.Net
         }
     }
 
-    public sealed class ActorMail
+    public sealed partial class ActorMail
     {
         /// <summary>The count the server reports (Ml_Clt_MailInfo).</summary>
         public uint Count;

@@ -4,7 +4,7 @@ using MSGID = FENRATIA.MSGID;
 namespace Gameplay.Net
 {
     /// <summary>One method per request the game sends: each fills its pooled wrapper and sends it.</summary>
-    public static class NetHelper
+    public static partial class NetHelper
     {
         static T Get<T>(MSGID id) where T : IMessage => (T)NetManager.Instance.GetMessage(id);
         static void Send(IMessage message) => NetManager.Instance.SendMessage(message);
