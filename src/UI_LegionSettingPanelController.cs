@@ -8,6 +8,8 @@ using Framework.EventManager;
 using Framework.UI;
 using Gameplay;
 using Gameplay.Common;
+using Gameplay.Legion;
+using Common = Gameplay.Common;
 using NORSANIX;
 using TMPro;
 using UnityEngine.Events;
@@ -110,8 +112,9 @@ public class UI_LegionSettingPanelController : UIWindow
 
     protected override void OnRelease()
     {
-        // This removes the save-success listener registered in _OnInit.
+        // This removes the listeners registered in _OnInit.
         EventManager<EventName>.Instance.Unregister(EventName.ActLegionUpdateSuccess, _OnSaveSuccess);
+        EventManager<EventName>.Instance.Unregister(EventName.LoseLegion, _OnLegionLose);
     }
 
     private void _OnInit()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Gameplay.Bullet;
 using Google.Protobuf.Collections;
 using NORSANIX;
@@ -41,6 +42,32 @@ namespace Gameplay.LegionBattle
         public readonly List<(BattlefieldActorCamp camp, int z, int x, E_LegionBattleNotice notice)> Notices = new List<(BattlefieldActorCamp, int, int, E_LegionBattleNotice)>();
         public BattlefieldActorCamp? WinCamp;
         public uint PrizeType;
+        public LegionBattleSignStatus CurBattleLegionBattleSignStatus;
+        public int ScoreA, ScoreB;
+        /// <summary>Each building's holder, defence and occupation counts, actors and score, by index.</summary>
+        public readonly Dictionary<int, BuildingState> BuildingStates = new Dictionary<int, BuildingState>();
+        /// <summary>The camp of each coloured hex, by (z, x).</summary>
+        public readonly Dictionary<(int z, int x), BattlefieldActorCamp> Hexes = new Dictionary<(int, int), BattlefieldActorCamp>();
+        /// <summary>The combats going on, by id.</summary>
+        public readonly Dictionary<uint, Combat> Combats = new Dictionary<uint, Combat>();
+        /// <summary>The ended combats, newest first.</summary>
+        public readonly List<MSG_CombatRecord> Records = new List<MSG_CombatRecord>();
+
+        public sealed class BuildingState
+        {
+            public MSG_LB_Building Building;
+            public BattlefieldActorCamp Camp, ScoreCamp;
+            public int DefenceCount, TotalCount;
+            public uint Score;
+            public readonly List<uint> ActorIds = new List<uint>();
+        }
+
+        public sealed class Combat
+        {
+            public uint Id, TimePass;
+            public int Z, X;
+            public readonly List<uint> Attack = new List<uint>(), Defence = new List<uint>();
+        }
 
         public static void Debug(string message) => DebugUtil.LogG(message, nameof(OldLegionBattleManager));
 
@@ -64,6 +91,9 @@ namespace Gameplay.LegionBattle
             (MapID, StartTime, TimeLength, LegionA, LegionB) = (mapId, startTime, timeLength, legionA, legionB);
             WinCamp = null;
             Notices.Clear();
+            Hexes.Clear();
+            Combats.Clear();
+            (ScoreA, ScoreB) = (0, 0);
         }
 
         public void InitActorData(RepeatedField<MSG_LB_Actor> actors)
@@ -85,7 +115,80 @@ namespace Gameplay.LegionBattle
         public void InitBuildingData(RepeatedField<MSG_LB_Building> buildings)
         {
             Buildings.Clear();
-            foreach (var building in buildings) Buildings[building.Index] = building;
+            BuildingStates.Clear();
+            foreach (var building in buildings)
+            {
+                Buildings[building.Index] = building;
+                var state = BuildingStates[(int)building.Index] = new BuildingState { Building = building };
+                state.ActorIds.AddRange(building.Actors);
+            }
+        }
+
+        public void UpdateBuildingDataByIndex(int index, BattlefieldActorCamp camp, int defenceCount, int totalCount, RepeatedField<uint> actorIds)
+        {
+            if (!BuildingStates.TryGetValue(index, out var state)) return;
+            (state.Camp, state.DefenceCount, state.TotalCount) = (camp, defenceCount, totalCount);
+            state.ActorIds.Clear();
+            state.ActorIds.AddRange(actorIds);
+        }
+
+        /// <summary>The building at (z, x) scored for a camp.</summary>
+        public void UpdateBuildingScore(uint camp, uint z, uint x, uint score)
+        {
+            foreach (var state in BuildingStates.Values)
+                if (state.Building.Nz == z && state.Building.Nx == x)
+                    (state.ScoreCamp, state.Score) = ((BattlefieldActorCamp)camp, score);
+        }
+
+        public void UpdateHexes(RepeatedField<int> z, RepeatedField<int> x, RepeatedField<int> camp)
+        {
+            for (int i = 0; i < z.Count && i < x.Count && i < camp.Count; i++) Hexes[(z[i], x[i])] = (BattlefieldActorCamp)camp[i];
+        }
+
+        public void UpdateScore(int scoreA, int scoreB) => (ScoreA, ScoreB) = (scoreA, scoreB);
+
+        public void InitReportData(RepeatedField<MSG_CombatRecord> records)
+        {
+            Records.Clear();
+            Records.AddRange(records);
+        }
+
+        /// <summary>A combat begins at a building: its actors fight until the combat's end.</summary>
+        public void FightStart(uint id, uint timePass, RepeatedField<uint> attack, RepeatedField<uint> defence, uint z, uint x)
+        {
+            var combat = Combats[id] = new Combat { Id = id, TimePass = timePass, Z = (int)z, X = (int)x };
+            combat.Attack.AddRange(attack);
+            combat.Defence.AddRange(defence);
+            foreach (var actorId in combat.Attack.Concat(combat.Defence))
+                if (Actors.TryGetValue(actorId, out var actor)) actor.Command = (uint)BattlefieldActorCommand.BacCombat;
+        }
+
+        /// <summary>
+        /// A combat ends: it leaves the running combats; unless it was cancelled it goes on top of the
+        /// records, and its sides' actors are dead, escaping or idle again.
+        /// </summary>
+        public void FightOver(B_Clt_LegionBattlefieldCombatEnd end)
+        {
+            Combats.Remove(end.Id);
+            SetCommand(end.AttackId, end.IsAttackLiving, end.IsAttackEscape);
+            SetCommand(end.DefenceId, end.IsDefenceLiving, end.IsDefenceEscape);
+            if (end.IsCancel) return;
+            var record = new MSG_CombatRecord
+            {
+                Attack = end.Attack, Defence = end.Defence, Result = end.Result, X = end.X, Z = end.Z, Time = end.Time,
+                AttackCamp = end.AttackCamp, DefenceCamp = end.DefenceCamp, IsAttackLiving = end.IsAttackLiving,
+                IsDefenceLiving = end.IsDefenceLiving, IsAttackEscape = end.IsAttackEscape, IsDefenceEscape = end.IsDefenceEscape,
+            };
+            record.AttackId.AddRange(end.AttackId);
+            record.DefenceId.AddRange(end.DefenceId);
+            Records.Insert(0, record);
+        }
+
+        void SetCommand(RepeatedField<uint> actorIds, bool living, bool escape)
+        {
+            var command = !living ? BattlefieldActorCommand.Dead : escape ? BattlefieldActorCommand.Escape : BattlefieldActorCommand.Idle;
+            foreach (var id in actorIds)
+                if (Actors.TryGetValue(id, out var actor)) actor.Command = (uint)command;
         }
     }
 }

@@ -65,23 +65,17 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_Lg_GetMyLegionInfo : PbMessage<Clt_Lg_GetMyLegionInfo> { public override MSGID ID => MSGID.CltLgGetMyLegionInfo; }
     public sealed class MSG_Clt_Lg_LegionPart : PbMessage<Clt_Lg_LegionPart> { public override MSGID ID => MSGID.CltLgLegionPart; }
     public sealed class MSG_Clt_G_CheckCharacter : PbMessage<Clt_G_CheckCharacter> { public override MSGID ID => MSGID.CltGCheckCharacter; }
-    public sealed class MSG_G_Clt_ActorLegion : PbMessage<G_Clt_ActorLegion> { public override MSGID ID => MSGID.GCltActorLegion; }
     public sealed class MSG_Clt_Lg_LegionBattleSignUp : PbMessage<Clt_Lg_LegionBattleSignUp> { public override MSGID ID => MSGID.CltLgLegionBattleSignUp; }
     public sealed class MSG_Clt_G_BuyBattlePassLevel : PbMessage<Clt_G_BuyBattlePassLevel> { public override MSGID ID => MSGID.CltGBuyBattlePassLevel; }
-    public sealed class MSG_Lg_Clt_LoseLegion : PbMessage<Lg_Clt_LoseLegion> { public override MSGID ID => MSGID.LgCltLoseLegion; }
     public sealed class MSG_Clt_Lg_LegionMercenaryApply : PbMessage<Clt_Lg_LegionMercenaryApply> { public override MSGID ID => MSGID.CltLgLegionMercenaryApply; }
     public sealed class MSG_Clt_Lg_LegionMercenaryApprove : PbMessage<Clt_Lg_LegionMercenaryApprove> { public override MSGID ID => MSGID.CltLgLegionMercenaryApprove; }
     public sealed class MSG_Clt_Lg_LegionMercenaryHire : PbMessage<Clt_Lg_LegionMercenaryHire> { public override MSGID ID => MSGID.CltLgLegionMercenaryHire; }
     public sealed class MSG_Clt_Lg_LegionMercenaryHireDatas : PbMessage<Clt_Lg_LegionMercenaryHireDatas> { public override MSGID ID => MSGID.CltLgLegionMercenaryHireDatas; }
-    public sealed class MSG_Lg_Clt_LegionMercenaryHireDatas : PbMessage<Lg_Clt_LegionMercenaryHireDatas> { public override MSGID ID => MSGID.LgCltLegionMercenaryHireDatas; }
     public sealed class MSG_Clt_Lg_LegionMercenarySignUpDatas : PbMessage<Clt_Lg_LegionMercenarySignUpDatas> { public override MSGID ID => MSGID.CltLgLegionMercenarySignUpDatas; }
-    public sealed class MSG_Lg_Clt_LegionMercenarySignUpDatas : PbMessage<Lg_Clt_LegionMercenarySignUpDatas> { public override MSGID ID => MSGID.LgCltLegionMercenarySignUpDatas; }
     public sealed class MSG_Clt_Lg_LegionMercenarySearch : PbMessage<Clt_Lg_LegionMercenarySearch> { public override MSGID ID => MSGID.CltLgLegionMercenarySearch; }
-    public sealed class MSG_Lg_Clt_LegionMercenarySearch : PbMessage<Lg_Clt_LegionMercenarySearch> { public override MSGID ID => MSGID.LgCltLegionMercenarySearch; }
     public sealed class MSG_Clt_G_RefreshShop : PbMessage<Clt_G_RefreshShop> { public override MSGID ID => MSGID.CltGRefreshShop; }
     public sealed class MSG_Clt_G_ClaimMonthlyPassReward : PbMessage<Clt_G_ClaimMonthlyPassReward> { public override MSGID ID => MSGID.CltGClaimMonthlyPassReward; }
     public sealed class MSG_Clt_Lg_LegionMercenaryDatas : PbMessage<Clt_Lg_LegionMercenaryDatas> { public override MSGID ID => MSGID.CltLgLegionMercenaryDatas; }
-    public sealed class MSG_Lg_Clt_LegionMercenaryDatas : PbMessage<Lg_Clt_LegionMercenaryDatas> { public override MSGID ID => MSGID.LgCltLegionMercenaryDatas; }
     public sealed class MSG_Clt_G_Sign : PbMessage<Clt_G_Sign> { public override MSGID ID => MSGID.CltGSign; }
     public sealed class MSG_Clt_G_TaskClaimAll : PbMessage<Clt_G_TaskClaimAll> { public override MSGID ID => MSGID.CltGTaskClaimAll; }
     public sealed class MSG_Clt_G_SetAvatar : PbMessage<Clt_G_SetAvatar> { public override MSGID ID => MSGID.CltGSetAvatar; }
@@ -124,19 +118,7 @@ namespace Gameplay.Net
     // The given wrappers of these ids (Gameplay/Net/<class>.cs) are out of the build until the managers
     // their handlers feed exist (legion, old legion battle, PvP records and information, refund punish);
     // meanwhile the pool decodes these messages and applies nothing. Delete a line when its file comes in.
-    public sealed class MSG_B_Clt_LegionBattlefieldBuildingScore : PbMessage<B_Clt_LegionBattlefieldBuildingScore> { public override MSGID ID => MSGID.BCltLegionBattlefieldBuildingScore; }
-    public sealed class MSG_B_Clt_LegionBattlefieldBuildingUpdate : PbMessage<B_Clt_LegionBattlefieldBuildingUpdate> { public override MSGID ID => MSGID.BCltLegionBattlefieldBuildingUpdate; }
-    public sealed class MSG_B_Clt_LegionBattlefieldCombatEnd : PbMessage<B_Clt_LegionBattlefieldCombatEnd> { public override MSGID ID => MSGID.BCltLegionBattlefieldCombatEnd; }
-    public sealed class MSG_B_Clt_LegionBattlefieldCombatStart : PbMessage<B_Clt_LegionBattlefieldCombatStart> { public override MSGID ID => MSGID.BCltLegionBattlefieldCombatStart; }
-    public sealed class MSG_B_Clt_LegionBattlefieldHexes : PbMessage<B_Clt_LegionBattlefieldHexes> { public override MSGID ID => MSGID.BCltLegionBattlefieldHexes; }
-    public sealed class MSG_B_Clt_LegionBattlefieldInfo : PbMessage<B_Clt_LegionBattlefieldInfo> { public override MSGID ID => MSGID.BCltLegionBattlefieldInfo; }
-    public sealed class MSG_B_Clt_LegionCombatRecords : PbMessage<B_Clt_LegionCombatRecords> { public override MSGID ID => MSGID.BCltLegionCombatRecords; }
     public sealed class MSG_G_Clt_PvpInformation : PbMessage<G_Clt_PvpInformation> { public override MSGID ID => MSGID.GCltPvpInformation; }
     public sealed class MSG_G_Clt_PvpRecords : PbMessage<G_Clt_PvpRecords> { public override MSGID ID => MSGID.GCltPvpRecords; }
     public sealed class MSG_G_Clt_RefundPunish : PbMessage<G_Clt_RefundPunish> { public override MSGID ID => MSGID.GCltRefundPunish; }
-    public sealed class MSG_Lg_Clt_LegionApply : PbMessage<Lg_Clt_LegionApply> { public override MSGID ID => MSGID.LgCltLegionApply; }
-    public sealed class MSG_Lg_Clt_LegionBase : PbMessage<Lg_Clt_LegionBase> { public override MSGID ID => MSGID.LgCltLegionBase; }
-    public sealed class MSG_Lg_Clt_LegionListData : PbMessage<Lg_Clt_LegionListData> { public override MSGID ID => MSGID.LgCltLegionListData; }
-    public sealed class MSG_Lg_Clt_LegionMember : PbMessage<Lg_Clt_LegionMember> { public override MSGID ID => MSGID.LgCltLegionMember; }
-    public sealed class MSG_Lg_Clt_LegionMercenaryActor : PbMessage<Lg_Clt_LegionMercenaryActor> { public override MSGID ID => MSGID.LgCltLegionMercenaryActor; }
 }

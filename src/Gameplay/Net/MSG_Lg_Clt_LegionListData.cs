@@ -51,12 +51,10 @@ namespace Gameplay.Net
             {
                 LegionManager.Instance.NetLegionInfoDataList.Add(legion);
             }
-            // Runs after the list is filled, since it is called with no arguments.
-            LegionManager.Instance.SetLegionList();
-
-            // The total is set after SetLegionList, so SetLegionList sees the previous total.
             // Casting to int turns values above int.MaxValue negative.
             LegionManager.Instance.LegionTotal = (int)m_PB.Total;
+            // Runs after the list and the total are set, since it is called with no arguments.
+            LegionManager.Instance.SetLegionList();
         }
     }
 }
