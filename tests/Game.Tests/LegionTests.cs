@@ -28,6 +28,7 @@ namespace Game.Tests
         {
             _listener.Start();
             NetManager.Instance.Init();
+            Lg.Init();
             NetManager.Instance.CreateNetClient("127.0.0.1", ((IPEndPoint)_listener.LocalEndpoint).Port);
             _server = _listener.AcceptSocket();
             _server.ReceiveTimeout = 50;
@@ -36,6 +37,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            Lg.Release();
             NetManager.Instance.CloseClient();
             _server.Close();
             _listener.Stop();

@@ -68,7 +68,7 @@ namespace Gameplay.Legion
     /// applications, my own applications, the mercenary market, and the settings save. The Lg_Clt
     /// handlers fill the Net* lists and call the Set* methods, which build the state from them.
     /// </summary>
-    public sealed class LegionManager : Singlenton<LegionManager>
+    public sealed class LegionManager : Singlenton<LegionManager>, IInitable
     {
         // What the handlers fill (the last push of each kind).
         public readonly List<MSG_LegionActorData> NetLegionApplyDataList = new List<MSG_LegionActorData>();
@@ -94,11 +94,9 @@ namespace Gameplay.Legion
 
         bool _saving;
 
-        public LegionManager()
-        {
-            // A joined legion is announced with no data: ask for it.
-            EventManager.Instance.Register(EventManager.EventName.JoinedLegionChange, ReqMyLegionInfo);
-        }
+        // A joined legion is announced with no data: ask for it.
+        public void Init() => EventManager.Instance.Register(EventManager.EventName.JoinedLegionChange, ReqMyLegionInfo);
+        public void Release() => EventManager.Instance.Unregister(EventManager.EventName.JoinedLegionChange, ReqMyLegionInfo);
 
         public void SetLegionList()
         {
