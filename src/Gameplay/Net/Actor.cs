@@ -22,8 +22,8 @@ namespace Gameplay.Net
         public ItemList RewardItems { get; } = new ItemList();
 
         /// <summary>
-        /// Connects to the selected server (the first one if none is selected yet); the login request
-        /// goes out when the server answers the handshake.
+        /// Connects to the selected address (else the first of the selected server, else of the
+        /// first server); the login request goes out when the server answers the handshake.
         /// </summary>
         public void StartLogin(LoginType type, string account)
         {
@@ -31,9 +31,12 @@ namespace Gameplay.Net
             Login.AccountID = account;
             Login.Result = LoginResult.Success;
             var config = AppConfig.Instance;
-            if (config.Current.addrs == null) config.Select(0);
-            var addr = config.Current.addrs[0];
-            NetManager.Instance.CreateNetClient(addr.ip, (int)addr.port);
+            if (config.CurSelectAddrInfo.ip == null)
+            {
+                if (config.Current.addrs == null) config.Select(0);
+                config.CurSelectAddrInfo = config.Current.addrs[0];
+            }
+            NetManager.Instance.CreateNetClient(config.CurSelectAddrInfo.ip, (int)config.CurSelectAddrInfo.port);
         }
 
         /// <summary>The handshake is done: send the login request for the account StartLogin named.</summary>
