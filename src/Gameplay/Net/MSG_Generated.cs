@@ -120,23 +120,4 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_LevelStarReward : PbMessage<Clt_G_LevelStarReward> { public override MSGID ID => MSGID.CltGLevelStarReward; }
     public sealed class MSG_Clt_Ml_ClaimBattlePassMailItems : PbMessage<Clt_Ml_ClaimBattlePassMailItems> { public override MSGID ID => MSGID.CltMlClaimBattlePassMailItems; }
     public sealed class MSG_Clt_G_Interaction : PbMessage<Clt_G_Interaction> { public override MSGID ID => MSGID.CltGInteraction; }
-
-    // The given wrappers of these ids (Gameplay/Net/<class>.cs) are out of the build until the managers
-    // their handlers feed exist (legion, old legion battle, PvP records and information, refund punish);
-    // meanwhile the pool decodes these messages and applies nothing. Delete a line when its file comes in.
-    public sealed class MSG_B_Clt_LegionBattlefieldBuildingScore : PbMessage<B_Clt_LegionBattlefieldBuildingScore> { public override MSGID ID => MSGID.BCltLegionBattlefieldBuildingScore; }
-    public sealed class MSG_B_Clt_LegionBattlefieldBuildingUpdate : PbMessage<B_Clt_LegionBattlefieldBuildingUpdate> { public override MSGID ID => MSGID.BCltLegionBattlefieldBuildingUpdate; }
-    public sealed class MSG_B_Clt_LegionBattlefieldCombatEnd : PbMessage<B_Clt_LegionBattlefieldCombatEnd> { public override MSGID ID => MSGID.BCltLegionBattlefieldCombatEnd; }
-    public sealed class MSG_B_Clt_LegionBattlefieldCombatStart : PbMessage<B_Clt_LegionBattlefieldCombatStart> { public override MSGID ID => MSGID.BCltLegionBattlefieldCombatStart; }
-    public sealed class MSG_B_Clt_LegionBattlefieldHexes : PbMessage<B_Clt_LegionBattlefieldHexes> { public override MSGID ID => MSGID.BCltLegionBattlefieldHexes; }
-    public sealed class MSG_B_Clt_LegionBattlefieldInfo : PbMessage<B_Clt_LegionBattlefieldInfo> { public override MSGID ID => MSGID.BCltLegionBattlefieldInfo; }
-    public sealed class MSG_B_Clt_LegionCombatRecords : PbMessage<B_Clt_LegionCombatRecords> { public override MSGID ID => MSGID.BCltLegionCombatRecords; }
-    public sealed class MSG_G_Clt_PvpInformation : PbMessage<G_Clt_PvpInformation> { public override MSGID ID => MSGID.GCltPvpInformation; }
-    public sealed class MSG_G_Clt_PvpRecords : PbMessage<G_Clt_PvpRecords> { public override MSGID ID => MSGID.GCltPvpRecords; }
-    public sealed class MSG_G_Clt_RefundPunish : PbMessage<G_Clt_RefundPunish> { public override MSGID ID => MSGID.GCltRefundPunish; }
-    public sealed class MSG_Lg_Clt_LegionApply : PbMessage<Lg_Clt_LegionApply> { public override MSGID ID => MSGID.LgCltLegionApply; }
-    public sealed class MSG_Lg_Clt_LegionBase : PbMessage<Lg_Clt_LegionBase> { public override MSGID ID => MSGID.LgCltLegionBase; }
-    public sealed class MSG_Lg_Clt_LegionListData : PbMessage<Lg_Clt_LegionListData> { public override MSGID ID => MSGID.LgCltLegionListData; }
-    public sealed class MSG_Lg_Clt_LegionMember : PbMessage<Lg_Clt_LegionMember> { public override MSGID ID => MSGID.LgCltLegionMember; }
-    public sealed class MSG_Lg_Clt_LegionMercenaryActor : PbMessage<Lg_Clt_LegionMercenaryActor> { public override MSGID ID => MSGID.LgCltLegionMercenaryActor; }
 }
