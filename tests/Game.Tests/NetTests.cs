@@ -72,6 +72,32 @@ namespace Game.Tests
             server.Stop();
         }
 
+        [Fact]
+        public void TheServersDisconnectNoticeEndsTheConnectionWithItsReason()
+        {
+            var server = LoggedIn("carol");
+            DisconnectReason? seen = null;
+            Action<DisconnectReason> onDisconnect = r => seen = r;
+            EventManager<EventName>.Instance.Register(EventName.NetDisconnect, onDisconnect);
+            server.DisconnectAll(DisconnectReason.Full);
+            Assert.True(Pump(() => seen != null));
+            EventManager<EventName>.Instance.Unregister(EventName.NetDisconnect, onDisconnect);
+            Assert.Equal(DisconnectReason.Full, seen);
+            Assert.True(NetManager.Instance.mClient.IsClosed);
+            server.Stop();
+        }
+
+        [Fact]
+        public void TheShippedConfigListsItsServersBeforeTheLocalOne()
+        {
+            AppConfig.Instance.Init();
+            Assert.True(AppConfig.Instance.UnityRequest().GetAwaiter().GetResult());
+            var servers = AppConfig.Instance.GetServerInfo();
+            Assert.Equal(new[] { "Local", "本地服" }, servers.ConvertAll(s => s.name));
+            Assert.Equal(40000u, servers[0].addrs[0].port);
+            Assert.Equal("http://127.0.0.1:40080/", AppConfig.Instance.PostURL);
+        }
+
         /// <summary>A listener that takes one client and hands its socket and first frames to the test.</summary>
         static (TcpListener listener, NetClient client) Bare()
         {

@@ -189,6 +189,7 @@ namespace Gameplay.Net
 
         public void Release()
         {
+            if (_closed) return;
             _closed = true;
             IsReady = false;
             try { _socket?.Shutdown(SocketShutdown.Both); } catch (SocketException) { }
