@@ -70,10 +70,12 @@ namespace GameServer
         /// <summary>Sends each client the disconnect notice with the reason, then drops it.</summary>
         public int DisconnectAll(DisconnectReason reason)
         {
-            Session[] sessions;
-            lock (Lock) sessions = _sessions.ToArray();
-            foreach (var s in sessions) s.Disconnect(reason);
-            return sessions.Length;
+            lock (Lock)
+            {
+                var sessions = _sessions.ToArray();
+                foreach (var s in sessions) s.Disconnect(reason);
+                return sessions.Length;
+            }
         }
 
         public void Stop()
