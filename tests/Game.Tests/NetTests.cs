@@ -15,7 +15,7 @@ using MSGID = FENRATIA.MSGID;
 
 namespace Game.Tests
 {
-    [Collection("Net")]
+    [Collection("Engine")] // the game manager, booted by engine tests, initialises the same managers
     public class NetTests : IDisposable
     {
         public NetTests() => NetManager.Instance.Init();
@@ -133,7 +133,7 @@ namespace Game.Tests
             const ulong hour = 3600_000;
             var reply = new Gt_Clt_Heartbeat { ClientTime = sent, ServerTime = TimeUtils.GetTimestampMilliseconds() + hour };
             socket.Send(NetFrame.Pack((int)MSGID.GtCltHeartbeat, reply.ToByteArray()));
-            Assert.True(Pump(() => NetManager.Instance.RTT >= 100));
+            Assert.True(Pump(() => NetManager.Instance.ServerTimeMS > TimeUtils.GetTimestampMilliseconds() + hour / 2));
             Assert.InRange(NetManager.Instance.RTT, 100u, 1000u);
             Assert.InRange((long)(NetManager.Instance.ServerTimeMS - TimeUtils.GetTimestampMilliseconds()), (long)hour, (long)hour + 1000);
             listener.Stop();
