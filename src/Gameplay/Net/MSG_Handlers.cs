@@ -10,11 +10,7 @@ namespace Gameplay.Net
     public sealed class MSG_Gt_Clt_Handshake : PbMessage<Gt_Clt_Handshake>
     {
         public override MSGID ID => MSGID.GtCltHandshake;
-        public override void Execute(NetClient client)
-        {
-            client.OnHandshake();
-            Actor.Instance.OnHandshake();
-        }
+        public override void Execute(NetClient client) => Actor.Instance.OnHandshake();
     }
 
     public sealed class MSG_Gt_Clt_Heartbeat : PbMessage<Gt_Clt_Heartbeat>

@@ -63,13 +63,11 @@ namespace Gameplay.Net
     /// </summary>
     public sealed class NetClient
     {
-        public const long HeartbeatMS = 5000;
-        public const long TimeoutMS = 15000;
+        const long HeartbeatMS = 5000;
+        const long TimeoutMS = 15000;
         const int Connected = -1, Lost = -2;
 
         public uint mID { get; set; }
-        /// <summary>True from the server's handshake reply until the connection ends.</summary>
-        public bool IsReady { get; private set; }
         public bool IsClosed => _closed;
 
         IPEndPoint _endPoint;
@@ -156,9 +154,6 @@ namespace Gameplay.Net
             SendMessage(beat, 0);
         }
 
-        /// <summary>The server's handshake reply: requests may go from now on.</summary>
-        public void OnHandshake() => IsReady = true;
-
         public void SendMessage(IMessage message, int flag)
         {
             if (!_connected || _closed)
@@ -191,7 +186,6 @@ namespace Gameplay.Net
         {
             if (_closed) return;
             _closed = true;
-            IsReady = false;
             try { _socket?.Shutdown(SocketShutdown.Both); } catch (SocketException) { }
             _socket?.Close();
         }
