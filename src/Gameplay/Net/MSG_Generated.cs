@@ -114,11 +114,4 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_LevelStarReward : PbMessage<Clt_G_LevelStarReward> { public override MSGID ID => MSGID.CltGLevelStarReward; }
     public sealed class MSG_Clt_Ml_ClaimBattlePassMailItems : PbMessage<Clt_Ml_ClaimBattlePassMailItems> { public override MSGID ID => MSGID.CltMlClaimBattlePassMailItems; }
     public sealed class MSG_Clt_G_Interaction : PbMessage<Clt_G_Interaction> { public override MSGID ID => MSGID.CltGInteraction; }
-
-    // The given wrappers of these ids (Gameplay/Net/<class>.cs) are out of the build until the managers
-    // their handlers feed exist (legion, old legion battle, PvP records and information, refund punish);
-    // meanwhile the pool decodes these messages and applies nothing. Delete a line when its file comes in.
-    public sealed class MSG_G_Clt_PvpInformation : PbMessage<G_Clt_PvpInformation> { public override MSGID ID => MSGID.GCltPvpInformation; }
-    public sealed class MSG_G_Clt_PvpRecords : PbMessage<G_Clt_PvpRecords> { public override MSGID ID => MSGID.GCltPvpRecords; }
-    public sealed class MSG_G_Clt_RefundPunish : PbMessage<G_Clt_RefundPunish> { public override MSGID ID => MSGID.GCltRefundPunish; }
 }
