@@ -17,6 +17,9 @@ namespace cfg.LevelCfg
         public string Data;
         public bool KeepEscape;
         public bool IsPvP;
+        public System.Collections.Generic.List<int> LevelBuffSelf = new System.Collections.Generic.List<int>(), LevelBuffEnemy = new System.Collections.Generic.List<int>();
+        public cfg.FightCfg.WeatherType LevelWeather;
+        public cfg.FightCfg.DayNightType LevelTime;
     }
 
     /// <summary>Kinds of unit; several names stand for one kind.</summary>
@@ -40,7 +43,8 @@ namespace cfg.CharacterCfg
 
 namespace cfg.BuffCfg
 {
-    public enum EBuffType { None = 0, Retreat = 1 }
+    public enum EBuffType { None = 0, Retreat = 1,
+        PropChange = 2, AddCriticalRateFromContinueAttack = 3, AddFinalDamageFromContinueAttack = 4 }
 }
 
 namespace cfg.SkillCfg
@@ -53,6 +57,8 @@ namespace cfg.SkillCfg
         public bool IsEmitToFloor;
         public int ShowAreaId;
         public int InfluenceAreaId;
+        /// <summary>Seconds before the skill can be used again.</summary>
+        public float CD;
         public System.Collections.Generic.List<int> ReferIds = new System.Collections.Generic.List<int>();
     }
 }

@@ -19,11 +19,13 @@ public static class UINameConst
     public const string UINoticeOne = "UINoticeOne";
     public const string UINoticeTwo = "UINoticeTwo";
     public const string UIPassGame = "UIPassGame";
+    public const string PVPWarningPanel = "PVPWarningPanel";
     public const string UIRank = "UIRank";
     public const string UIRankNew = "UIRankNew";
     public const string UIScrollNotice = "UIScrollNotice";
     public const string UISelectCharacter = "UISelectCharacter";
     public const string UISkill_LevelUp = "UISkill_LevelUp";
+    public const string UISkillPut = "UISkillPut";
     public const string UIStoryMain = "UIStoryMain";
     public const string UITeamInfo = "UITeamInfo";
     public const string UI_Achievement = "UI_Achievement";

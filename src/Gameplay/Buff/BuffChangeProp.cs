@@ -379,8 +379,7 @@ namespace Gameplay.Buff
                         if (vehicle == null)
                         {
                             // Break without enqueuing. Removal hits the same failed cast and
-                            // returns early, so the queue stays aligned only because it stops
-                            // there.
+                            // dequeues nothing either, so the queue stays aligned.
                             DebugUtil.LogError("转换类型出错,原类型:{0}", owner.GetType().Name);
                             break;
                         }
@@ -670,25 +669,23 @@ namespace Gameplay.Buff
         /// <param name="changeValue"></param>
         private void _ChangeMaxShield(float changeValue)
         {
-            // Ratio is taken against the maximum before the change. At a maximum of zero this
-            // divides by zero, so a scale-based shield on a unit with no base shield gives no
-            // usable ratio.
-            float ratio = changeValue / owner.fightData.maxShield;
+            // Ratio is taken against the maximum before the change; at a maximum of zero there is
+            // no current shield to scale.
+            float ratio = owner.fightData.maxShield > 0 ? changeValue / owner.fightData.maxShield : 0f;
             
             owner.fightData.maxShield += changeValue;
             
             // 刷新当前护盾值
             int deltaValue = Mathf.RoundToInt(owner.aliveData.currentShield * ratio);
             owner.aliveData.currentShield += deltaValue;
-			// Clamped to [0, maxShield]; the upper bound reads aliveData.maxShield, not the
-			// fightData value changed above.
+			// Clamped to [0, maxShield], the maximum changed above.
 			if (owner.aliveData.currentShield < 0)
 			{
 				owner.aliveData.currentShield = 0;
 			}
-			if (owner.aliveData.currentShield > owner.aliveData.maxShield)
+			if (owner.aliveData.currentShield > owner.fightData.maxShield)
 			{
-				owner.aliveData.currentShield = owner.aliveData.maxShield;
+				owner.aliveData.currentShield = Mathf.RoundToInt(owner.fightData.maxShield);
 			}
         }
 
@@ -950,10 +947,9 @@ namespace Gameplay.Buff
                             if (vehicle == null)
                             {
                                 DebugUtil.LogError("转换类型出错,原类型:{0}", owner.GetType().Name);
-                                // Returns instead of breaking, so the remaining entries are not
-                                // undone. This mirrors add, where the failed cast also enqueued
-                                // nothing.
-                                return;
+                                // Add enqueued nothing for the failed cast either; the remaining
+                                // entries are still undone.
+                                break;
                             }
 
                             float rotateSpeedChange = _cacheValues.Dequeue();
@@ -1021,7 +1017,7 @@ namespace Gameplay.Buff
                             if (character == null)
                             {
                                 DebugUtil.LogError("转换类型出错,原类型:{0}", owner.GetType().Name);
-                                return;
+                                break;
                             }
 
                             float change = _cacheValues.Dequeue();
@@ -1060,7 +1056,7 @@ namespace Gameplay.Buff
                             if (character == null)
                             {
                                 DebugUtil.LogError("转换类型出错,原类型:{0}", owner.GetType().Name);
-                                return;
+                                break;
                             }
                             
                             character.runtimeData.standDefenseScale -= change;

@@ -202,8 +202,7 @@ namespace Gameplay.Character
             var cellIndexs = AreaManager.instance.GetCellIndexs(owner.controlData.skillCellIndex, areaId);
             var enemyUnits = _SearchEnemysByCellIndexs(cellIndexs);
             // Example: emitCount 3 with 5 enemies picks 3 at random; with 2 enemies it takes both,
-            // then repeats one at random. With no enemies and emitCount above 0, GetRandomItem is
-            // still called on an empty list.
+            // then repeats one at random. With no enemies no target is chosen.
             if (enemyUnits.Count > emitCount)
             {
                 _cacheEnemys = enemyUnits.GetRandomItems(emitCount);
@@ -213,7 +212,7 @@ namespace Gameplay.Character
                 // This shares the search result list instead of copying it.
                 _cacheEnemys = enemyUnits;
             }
-            else
+            else if (enemyUnits.Count > 0)
             {
                 _cacheEnemys.AddRange(enemyUnits);
                 int num2 = emitCount - enemyUnits.Count;

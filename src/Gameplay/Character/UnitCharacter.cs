@@ -1,7 +1,9 @@
 using cfg.LevelCfg;
 using Framework.EventManager;
 using GamePlay.Fight.Path;
+using GamePlay.Fight.Weapon;
 using Gameplay.Area;
+using Gameplay.Skill;
 using Gameplay.Common;
 using Gameplay.Unit;
 using Gameplay.Vehicle.Impl;
@@ -17,6 +19,18 @@ namespace Gameplay.Character
         public bool isInSuppressed;
         public bool isInterruptRetreat;
         public int beginRetreatCellIndex = -1;
+        /// <summary>The unit's fight data, as the character's parts reach it.</summary>
+        public UnitFightData fightData;
+        /// <summary>Multiplier on the damage the character takes while standing.</summary>
+        public float standDefenseScale = 1;
+        public readonly CharacterConfigData configData = new CharacterConfigData();
+    }
+
+    /// <summary>The character's look from its config: eye colour, eyebrow type and colour.</summary>
+    public class CharacterConfigData
+    {
+        public UnityEngine.Color eyesColor = UnityEngine.Color.black, eyeBrowColor = UnityEngine.Color.black;
+        public int eyeBrowsType;
     }
 
     /// <summary>The character's gun in its view: skills put it away and bring it back.</summary>
@@ -38,6 +52,11 @@ namespace Gameplay.Character
     {
         public string targetFullAnim;
         public bool noFade;
+        /// <summary>Playback speed of the attack-end (stiffness) animation, so that it lasts the weapon's attack-end time.</summary>
+        public float attackEndAnimSpeed = 1;
+        internal UnitWeaponData weapon;
+
+        public void ResetAttackEndAnim() => attackEndAnimSpeed = weapon.attackEndTime > 0 ? 1f / weapon.attackEndTime : 1f;
     }
 
     /// <summary>
@@ -57,6 +76,8 @@ namespace Gameplay.Character
         {
             commonData.crossTag = PathMapManager.Character;
             weapon = new CharacterWeapon(this);
+            runtimeData.fightData = fightData;
+            cAnim.weapon = fightData.mainWeaponData;
             foreach (var state in new NBaseState[]
                      {
                          new FullStateIdle(this), new FullStateDead(this), new FullStateWaitRemove(this), new FullStateStun(this),
@@ -89,6 +110,10 @@ namespace Gameplay.Character
             commonData.belongVehicle = vehicle;
             return true;
         }
+
+        /// <summary>Sends a skill's emit (EmitBullet table) at a unit, as the skill's later logic does.</summary>
+        public void EmitSkillBullet(int emitBulletId, GameUnit target, SkillHandle skillHandle) =>
+            SkillBulletHelper.Emit(this, emitBulletId, target, target.transData.cellIndex);
 
         /// <summary>Leaves the vehicle onto the nearest free cell around it.</summary>
         public void DownVehicle()

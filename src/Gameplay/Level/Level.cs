@@ -49,6 +49,7 @@ namespace Gameplay.Level
         {
             AreaManager.instance.Init(Map);
             BlackAreaManager.instance.isOpen = _data.blackArea;
+            LevelFightSystems.Create(this);
             foreach (var unitData in _data.units)
             {
                 var unit = LevelUtils.CreateUnit(unitData);
@@ -82,7 +83,10 @@ namespace Gameplay.Level
 
         void _OnScaleChange()
         {
+            bool wasPaused = PauseManager.instance.globalScale == 0;
             PauseManager.instance.globalScale = _pause ? 0 : _speed;
+            bool paused = PauseManager.instance.globalScale == 0;
+            if (paused != wasPaused) Singlenton<global::EventManager>.Instance.Send(paused ? global::EventManager.EventName.Pause : global::EventManager.EventName.Resume);
             Singlenton<EventManager<EventName>>.Instance.Send(EventName.LevelChangeSpeed);
         }
 
@@ -133,6 +137,7 @@ namespace Gameplay.Level
         {
             investigateView.Dispose();
             attackAreaView.Dispose();
+            LevelFightSystems.Dispose();
             GameUnitManager.instance.Clear();
             selectUnit = null;
         }

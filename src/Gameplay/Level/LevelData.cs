@@ -23,6 +23,7 @@ namespace Gameplay.Level
 
         public List<LevelUnitData> units = new List<LevelUnitData>();
         public List<PatrolData> patrolRoadData = new List<PatrolData>();
+        public List<CapturePointData> CapturePoints = new List<CapturePointData>();
         /// <summary>Fog over the map: only what troop 0 lights up is seen.</summary>
         public bool blackArea;
         /// <summary>Troop 0 wins by killing every enemy, by standing on winCell, or by lasting winTime seconds.</summary>
@@ -31,6 +32,16 @@ namespace Gameplay.Level
         public float winTime;
         /// <summary>Troop 0 loses when all its units are dead, or when loseTime (if above 0) passes first.</summary>
         public float loseTime;
+    }
+
+    /// <summary>A capture point: its centre cell and radius, the seconds a troop needs to take it, its first owner (-1: nobody).</summary>
+    public class CapturePointData
+    {
+        public int id;
+        public int cell;
+        public int radius;
+        public float captureTime = 3;
+        public int troop = -1;
     }
 
     /// <summary>One unit of a level: kind, side, cell, stats and orders.</summary>
@@ -62,5 +73,7 @@ namespace Gameplay.Level
         public LevelData.AIType aiType;
         public LevelData.AttachAIType attachAIType;
         public int patrolId;
+        /// <summary>The unit's skill (a row of the Skill table; 0: none).</summary>
+        public int skill;
     }
 }

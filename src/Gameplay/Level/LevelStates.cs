@@ -54,6 +54,7 @@ namespace Gameplay.Level
         {
             _level.LevelTime += deltaTime;
             GameUnitManager.instance.LogicUpdate(deltaTime);
+            LevelFightSystems.LogicUpdate(deltaTime);
             foreach (var logic in _level.extLogics.ToArray()) logic.LogicUpdate(deltaTime);
             _level.extLogics.RemoveAll(logic => logic.needRemove);
             var result = _CheckEnd();

@@ -1,4 +1,5 @@
 using Gameplay.Character;
+using Gameplay.Skill;
 using Gameplay.Unit;
 using Gameplay.Vehicle.Impl;
 
@@ -30,7 +31,10 @@ namespace Gameplay.Level
             weapon.attackEndTime = data.interval;
             unit.fightData.moveSpeed = data.speed;
             unit.fightData.InvestigateRange = data.sight;
+            unit.fightData.maxShield = data.shield;
+            unit.fightData.InitBase();
             unit.unitLevelData.RoadCellIndex.AddRange(data.road);
+            if (data.skill != 0) SkillManager.instance.SetPositiveSkill(unit, data.skill);
             return unit;
         }
     }

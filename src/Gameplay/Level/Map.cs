@@ -12,6 +12,8 @@ namespace Gameplay.Level
     {
         public readonly int Width;
         public readonly int Height;
+        /// <summary>The map's terrain: a "@terrain Name" line of the map file (Plain when there is none).</summary>
+        public cfg.FightCfg.ELevelTerrainType environmentType;
         readonly List<string> _rows;
 
         public MapData(List<string> rows)
@@ -26,9 +28,11 @@ namespace Gameplay.Level
             var asset = Resources.Load<TextAsset>("Map/" + name);
             if (asset == null) return null;
             var rows = new List<string>();
+            var terrain = cfg.FightCfg.ELevelTerrainType.Plain;
             foreach (var line in asset.text.Split('\n'))
-                if (line.Trim().Length > 0) rows.Add(line.Trim());
-            return new MapData(rows);
+                if (line.StartsWith("@terrain ")) System.Enum.TryParse(line.Substring(9).Trim(), out terrain);
+                else if (line.Trim().Length > 0) rows.Add(line.Trim());
+            return new MapData(rows) { environmentType = terrain };
         }
 
         char At(int cellIndex) => _rows[cellIndex / Width][cellIndex % Width];

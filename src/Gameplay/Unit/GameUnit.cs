@@ -64,6 +64,7 @@ namespace Gameplay.Unit
             transData.yaw = yaw;
             statusData.isInFight = true;
             Singlenton<EventManager<EventName>>.Instance.Send(EventName.UnitBorn, this);
+            Singlenton<EventManager<EventName>>.Instance.Send(EventName.GAME_UNIT_READY, this);
         }
 
         /// <summary>Orders a move to a cell; the unit's states walk it there.</summary>
@@ -130,9 +131,15 @@ namespace Gameplay.Unit
         {
             var weapon = fightData.mainWeaponData;
             statisticData.shotCount++;
-            Log($"shoots {target.GetDescString()} for {weapon.attack}");
-            target.TakeDamage(this, weapon.attack, weapon.moraleAttack);
+            int damage = Mathf.RoundToInt(weapon.attack * weapon.finalDamageScale * target.fightData.beDamageScale);
+            Log($"shoots {target.GetDescString()} for {damage}");
+            controlData.continueAttackData.OnHit(target);
+            target.TakeDamage(this, damage, Mathf.RoundToInt(weapon.moraleAttack * weapon.moraleDamageScale * target.fightData.moraleBeDamageScale));
         }
+
+        /// <summary>The wait between shots follows the weapon's scale at once; the view is told the new wait.</summary>
+        public void ReCalcShootCdAndSyncView() => Log($"shot interval {fightData.mainWeaponData.clampedAttackEndTime:0.##}s");
+        public void ReCalcReloadCdAndSyncView() => Log($"reload {fightData.mainWeaponData.reloadTime:0.##}s");
 
         /// <summary>The shield takes the damage first, then hp; morale at zero makes a character retreat.</summary>
         public void TakeDamage(GameUnit sender, int damage, int moraleDamage)

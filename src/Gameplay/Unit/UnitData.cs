@@ -55,6 +55,20 @@ namespace Gameplay.Unit
         /// <summary>The unit the AI follows, and the vehicle it heads for.</summary>
         public GameUnit followUnit;
         public NormalVehicle markVehicle;
+        public readonly ContinueAttackData continueAttackData = new ContinueAttackData();
+    }
+
+    /// <summary>The hit streak: hits in a row, each on another target than the hit before (a second hit on the same target starts over).</summary>
+    public class ContinueAttackData
+    {
+        public int continueHitCount;
+        GameUnit _lastTarget;
+
+        public void OnHit(GameUnit target)
+        {
+            continueHitCount = target == _lastTarget ? 1 : continueHitCount + 1;
+            _lastTarget = target;
+        }
     }
 
     /// <summary>Position on the ground, facing, and the cell it makes: a change of cell is booked in AreaManager and announced.</summary>
@@ -133,6 +147,31 @@ namespace Gameplay.Unit
         public int trackRange, searchDistance, lightUpDistance;
         public float skillReleaseDistanceScale = 1;
         public float lastMoveTime;
+        public float baseMoveSpeed;
+        /// <summary>Multipliers on the damage and morale damage taken, on healing received.</summary>
+        public float beDamageScale = 1, moraleBeDamageScale = 1, beCureScale = 1, baseBeCureScale = 1;
+        public float defenseFixAdd, baseDefense;
+        /// <summary>Defense per hex side when supportDirectionalDefense is set.</summary>
+        public bool supportDirectionalDefense;
+        public float[] specialDefense = new float[6], specialDefenseFixAdd = new float[6];
+        public float moraleRecoverScale = 1, ignoreDebuffRate, skillCdReduceScale, dodgeRateFixPercent;
+        public float CoverStrength, baseCoverStrength;
+        public float maxShield, baseMaxShield, autoRecoverShieldScale;
+        public int baseSearchDistance;
+        public float attackIgnoreDefensePercent;
+        /// <summary>How the unit may shoot while moving (0: not at all).</summary>
+        public int moveShootType;
+
+        /// <summary>Takes the current values as the base ones that scaled changes are fractions of.</summary>
+        public void InitBase()
+        {
+            baseMoveSpeed = moveSpeed;
+            baseBeCureScale = beCureScale;
+            baseCoverStrength = CoverStrength;
+            baseMaxShield = maxShield;
+            baseSearchDistance = searchDistance;
+            mainWeaponData.InitBase();
+        }
 
         public float GetMoveSpeed() => moveSpeed;
         public float GetRetreatMoveSpeed() => moveSpeed * retreatMoveSpeedScale;

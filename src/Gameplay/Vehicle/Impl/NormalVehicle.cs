@@ -21,8 +21,15 @@ namespace Gameplay.Vehicle.Impl
     public class VehicleBattery
     {
         public float yaw;
+        /// <summary>The turret's turn speed (degrees per second) and its base value.</summary>
+        public readonly BatteryRuntimeData runtimeData = new BatteryRuntimeData { turnSpeed = 90, baseTurnSpeed = 90 };
         /// <summary>Turns the turret back in line with the hull.</summary>
         public void ClearRotate() => yaw = 0;
+    }
+
+    public class BatteryRuntimeData
+    {
+        public float turnSpeed, baseTurnSpeed;
     }
 
     /// <summary>The animation the vehicle's view should play.</summary>

@@ -200,11 +200,11 @@ namespace Gameplay.Vehicle.State
             {
                 _cacheEnemys = allEnemys;
             }
-            else
+            else if (allEnemys.Count > 0)
             {
                 // Fewer enemies than emits: each enemy is used once, then random repeats fill the
-                // rest; for example 2 enemies and 5 emits give 2 plus 3 repeats. If no enemy was
-                // found, GetRandomItem is called on an empty list.
+                // rest; for example 2 enemies and 5 emits give 2 plus 3 repeats. With no enemy no
+                // target is chosen.
                 _cacheEnemys.AddRange(allEnemys);
                 int getTarget = emitCount - allEnemys.Count;
                 for (int i = 0; i < getTarget; i++)

@@ -154,7 +154,7 @@ namespace Gameplay.Vehicle.State
             owner.statusData.isMoving = false;
 
             // Stops the loop sound by the ID returned from PlayAudio in _PlayLoopAudio.
-            if (_loopAudioId != 0)
+            if (_loopAudioId != -1)
             {
                 AudioManager.Instance.StopByID(_loopAudioId);
             }

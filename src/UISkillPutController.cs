@@ -1,0 +1,31 @@
+using Cysharp.Threading.Tasks;
+using Gameplay.Unit;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The skill-put window: shown while the player picks the cell for a unit's skill (or a command
+/// skill's id). It registers itself with FightSkillPutManager; Cancel leaves the put.
+/// </summary>
+public class UISkillPutController : UIWindow
+{
+    public TMP_Text Text_Tip;
+    public Button Button_Cancel;
+
+    public static UniTask<UIWindow> Open() => UIManager.Instance.CreateAndOpenWindow(UINameConst.UISkillPut);
+
+    protected override void OnInit()
+    {
+        Text_Tip = transform.Find("Text_Tip")?.GetComponent<TMP_Text>();
+        Button_Cancel = transform.Find("Button_Cancel")?.GetComponent<Button>();
+        Button_Cancel?.onClick.AddListener(() => FightSkillPutManager.Instance.ExitSkillPut());
+        FightSkillPutManager.Instance.SetSKillPutWindow(this);
+    }
+
+    protected override void OnShow(object data = null)
+    {
+        if (Text_Tip == null) return;
+        Text_Tip.text = data is GameUnit unit ? $"Choose a cell for {unit.commonData.name}'s skill" : $"Choose a cell for command skill {data}";
+    }
+}
