@@ -239,7 +239,7 @@ namespace UnityEngine
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
     }
-    public class Camera : Behaviour { public static Camera main => Object.FindObjectOfType<Camera>(); }
+    public partial class Camera : Behaviour { public static Camera main => Object.FindObjectOfType<Camera>(); }
     public class Material : Object { }
     public class Shader : Object { public static int PropertyToID(string name) => name.GetHashCode(); }
 }
@@ -262,10 +262,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour { }
 
-    public class AnimationClip : Object
+    public partial class AnimationClip : Object
     {
         public float length { get; set; }
-        // No pose data: sampling leaves the object as it is.
-        public void SampleAnimation(GameObject go, float time) { }
     }
 }

@@ -11,9 +11,12 @@ using Gameplay.Environment;
 using Gameplay.Fight.Capture;
 using Gameplay.Level;
 using Gameplay.Skill;
+using Gameplay.Story;
+using Gameplay.Story.Cmp.Anim;
 using Gameplay.Unit;
 using Gameplay.Vehicle.Impl;
 using UnityEngine;
+using UnityEngine.Timeline;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -198,6 +201,41 @@ namespace Game.Tests
             MoveAreaHelper.GetCanMoveCellList(cells, Unit(2));
             Assert.DoesNotContain(21, cells);
             Assert.DoesNotContain(29, cells);
+        }
+
+        [Fact]
+        public void StoryTrackPlaysItsClipsAndBlendsIntoTheNext()
+        {
+            var model = new GameObject("Model");
+            var arm = new GameObject("Arm").transform;
+            arm.SetParent(model.transform, false);
+            AnimationClip Clip(float x)
+            {
+                var clip = new AnimationClip();
+                clip.SetCurve("Arm", typeof(Transform), "localPosition.x", new AnimationCurve(new Keyframe(0, x), new Keyframe(1, x + 1)));
+                return clip;
+            }
+            var pose = new LTAnimation(model);
+            pose.CacheStartTransInfo();
+            pose.Sample(Clip(10), 0.3f, 0.6f);
+            Assert.Equal(5.15f, arm.localPosition.x, 3);
+            pose.CacheOldTransInfo();
+            pose.SampleToStart(1);
+            Assert.Equal(0f, arm.localPosition.x);
+
+            var track = new AnimationTrack();
+            track.CreateClip(Clip(0));
+            track.CreateClip(Clip(10)).start = 0.5;
+            var timeline = new WrapAnimTimeline(new TimelineTrackWrapper<AnimationTrack>(track), model.transform);
+            timeline.Sample(0.1f);
+            EngineLoop.Frame(0.25f);
+            Assert.Equal(0.25f, arm.localPosition.x, 3);
+            timeline.Sample(0.6f);
+            EngineLoop.Frame(0.25f);
+            // Halfway through the 0.5 s overlap: between the first clip (0.5) and the second (10.25).
+            Assert.Equal(5.375f, arm.localPosition.x, 3);
+            timeline.Dispose();
+            UnityEngine.Object.DestroyImmediate(model);
         }
     }
 }
