@@ -26,11 +26,13 @@ namespace Gameplay.Character
         public readonly CharacterConfigData configData = new CharacterConfigData();
     }
 
-    /// <summary>The character's look from its config: eye colour, eyebrow type and colour.</summary>
+    /// <summary>The character's config: its look (eye colour, eyebrow type and colour) and its skill.</summary>
     public class CharacterConfigData
     {
         public UnityEngine.Color eyesColor = UnityEngine.Color.black, eyeBrowColor = UnityEngine.Color.black;
         public int eyeBrowsType;
+        /// <summary>The character's own skill (a row of the Skill table; 0: none).</summary>
+        public int skillId;
     }
 
     /// <summary>The character's gun in its view: skills put it away and bring it back.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Framework.EventManager;
+using Gameplay.Character;
 using Gameplay.Level;
 using Gameplay.Unit;
 using PhxhSDK;
@@ -48,10 +49,11 @@ namespace Gameplay.Skill
         }
     }
 
-    /// <summary>The skills of one unit: positiveSkill is the one the player or AI uses.</summary>
+    /// <summary>The skills of one unit by id: positiveSkill is the one the player or AI uses.</summary>
     public class UnitSkillManager
     {
         public SkillHandle positiveSkill;
+        public readonly Dictionary<int, SkillHandle> handleDict = new Dictionary<int, SkillHandle>();
     }
 
     /// <summary>The screen effects of skills in use: the highlighted units and the cover that dims the rest while troop 0 casts.</summary>
@@ -94,6 +96,8 @@ namespace Gameplay.Skill
         public readonly SkillScreenEffect screenEffect = new SkillScreenEffect();
         readonly Dictionary<GameUnit, UnitSkillManager> _units = new Dictionary<GameUnit, UnitSkillManager>();
         Level.Level _level;
+        /// <summary>The unit whose AI cast the skill in use (cleared by the AI once that unit's skill is over).</summary>
+        public GameUnit inSkillingUnitAI;
 
         /// <summary>A unit of the fight is casting under the skill cover.</summary>
         public bool needSkillCover => GameUnitManager.instance.infightUnits.unitList.Exists(u => u.statusData.needSkillCover);
@@ -111,7 +115,9 @@ namespace Gameplay.Skill
             var config = tables.Skill.GetOrDefault(skillId);
             if (config == null) { DebugUtil.LogError("no skill {0}", skillId); return false; }
             var runtime = new SkillRuntimeData(config) { logicData = tables.SkillLogic.GetOrDefault(skillId) };
-            GetUnitSkillManager(unit).positiveSkill = new SkillHandle(unit, runtime);
+            var manager = GetUnitSkillManager(unit);
+            manager.handleDict[skillId] = manager.positiveSkill = new SkillHandle(unit, runtime);
+            if (unit is UnitCharacter character) character.runtimeData.configData.skillId = skillId;
             return true;
         }
 
@@ -127,6 +133,7 @@ namespace Gameplay.Skill
             screenEffect.Clear();
             _units.Clear();
             _level = null;
+            inSkillingUnitAI = null;
         }
 
         /// <summary>The player's or AI's order to use the unit's skill at a cell.</summary>
