@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Gameplay.Area;
+using Gameplay.Building;
 using Gameplay.CommanderSkill;
 using Gameplay.Unit;
 using PhxhSDK;

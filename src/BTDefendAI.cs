@@ -11,6 +11,6 @@ public class BTDefendAI : Conditional
     public override TaskStatus OnUpdate()
     {
         // Succeeds only for DEFENSE; STUPIDDEFENSE has its own check.
-        return SharedBattleInfo.Value.AIName == Level.LevelData.AIType.DEFENSE ? TaskStatus.Success : TaskStatus.Failure;
+        return SharedBattleInfo.Value.AIName == Gameplay.Level.LevelData.AIType.DEFENSE ? TaskStatus.Success : TaskStatus.Failure;
     }
 }

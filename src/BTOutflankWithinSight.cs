@@ -30,7 +30,7 @@ public class BTOutflankWithinSight : Conditional
         AIUtils.ActiveAIAttack(_owner);
         
         // OFFENSIVE units prefer the nearest enemy NPC in shooting range over their current enemy.
-        if (SharedBattleInfo.Value.AttachAIName == Level.LevelData.AttachAIType.OFFENSIVE)
+        if (SharedBattleInfo.Value.AttachAIName == Gameplay.Level.LevelData.AttachAIType.OFFENSIVE)
         {
             var targetUnit = AIUtils.FindNearestEnemyNpcInShootRange(_owner);
             if (targetUnit != null)

@@ -10,7 +10,7 @@ public class BTStupidDefendAI: Conditional
     public SharedBattleInfo SharedBattleInfo;
     public override TaskStatus OnUpdate()
     {
-        return SharedBattleInfo.Value.AIName == Level.LevelData.AIType.STUPIDDEFENSE ? TaskStatus.Success : TaskStatus.Failure;
+        return SharedBattleInfo.Value.AIName == Gameplay.Level.LevelData.AIType.STUPIDDEFENSE ? TaskStatus.Success : TaskStatus.Failure;
     }
 
 }

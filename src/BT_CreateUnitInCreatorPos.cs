@@ -44,7 +44,7 @@ public class BT_CreateUnitInCreatorPos : Action
     }
 
     /// <summary>
-    /// Offset is in blocks, and each axis is clamped to the map. On a map 10 wide, x 8 plus 5 lands
+    /// Offset is in blocks (x row, y column), each clamped to the map. On a map 10 high, x 8 plus 5 lands
     /// on 9. A zero offset, or clamping back to the start, returns false.
     /// </summary>
     private bool TryCalculateRealPos(int centerCell, out int realCellIndex)
@@ -61,8 +61,8 @@ public class BT_CreateUnitInCreatorPos : Action
         int height = mapData.Height;
 
         Vector2Int centerBlock = map.TGSCellIndex2BlockPosition(centerCell);
-        int targetX = AIUtils.ClampCoord(centerBlock.x + Offset.x, 0, width - 1);
-        int targetY = AIUtils.ClampCoord(centerBlock.y + Offset.y, 0, height - 1);
+        int targetX = AIUtils.ClampCoord(centerBlock.x + Offset.x, 0, height - 1);
+        int targetY = AIUtils.ClampCoord(centerBlock.y + Offset.y, 0, width - 1);
 
         int targetCellIndex = map.BlockPosition2TGSCellIndex(new Vector2Int(targetX, targetY));
         if (targetCellIndex == centerCell)

@@ -66,7 +66,7 @@ public class BT_MoveToPositionOffset : Action
     }
 
     /// <summary>
-    /// Each axis is clamped to the map: on a 10×10 map, a center of (9,2) with Offset (3,-4) gives
+    /// Each axis (x row, y column) is clamped to the map: on a 10×10 map, a center of (9,2) with Offset (3,-4) gives
     /// (9,0). With no map the center cell is returned unchanged.
     /// </summary>
     private int CalculateRealPos(int centerCell)
@@ -82,8 +82,8 @@ public class BT_MoveToPositionOffset : Action
         int height = mapData.Height;
 
         Vector2Int centerBlock = map.TGSCellIndex2BlockPosition(centerCell);
-        int targetX = AIUtils.ClampCoord(centerBlock.x + Offset.x, 0, width - 1);
-        int targetY = AIUtils.ClampCoord(centerBlock.y + Offset.y, 0, height - 1);
+        int targetX = AIUtils.ClampCoord(centerBlock.x + Offset.x, 0, height - 1);
+        int targetY = AIUtils.ClampCoord(centerBlock.y + Offset.y, 0, width - 1);
 
         Vector2Int targetBlock = new Vector2Int(targetX, targetY);
         int targetCellIndex = map.BlockPosition2TGSCellIndex(targetBlock);

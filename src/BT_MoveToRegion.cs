@@ -19,7 +19,7 @@ public class BT_MoveToRegion : Action
     public override void OnStart()
     {
         owner = GameUnitManager.instance.infightUnits.Search(BattleInfo.Value.ownerID);
-        cells = owner.unitLevelData.RegionCellIndex;
+        cells = new List<int>(owner.unitLevelData.RegionCellIndex);
     }
 
     public override TaskStatus OnUpdate()
@@ -36,7 +36,7 @@ public class BT_MoveToRegion : Action
             // A result of -1 fails the task.
             if (nearestCellIndex == -1) return TaskStatus.Failure;
             
-            int targetCellIndex = owner.unitLevelData.RegionCellIndex[nearestCellIndex];
+            int targetCellIndex = cells[nearestCellIndex];
             // A failed path marks this cell unreachable, and a successful move clears the whole
             // list.
             if (!AIMoveHelper.MoveToCell(owner, targetCellIndex, true))

@@ -28,7 +28,7 @@ public class BT_ReleaseVehicle : Action
         {
             return TaskStatus.Failure;
         }
-        foreach (var unit in owner.containsUnits)
+        foreach (var unit in owner.containsUnits.ToArray())
         {
             UnitCharacter unitCharacter = unit as UnitCharacter;
             if(unitCharacter == null)

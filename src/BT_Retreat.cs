@@ -39,7 +39,7 @@ public class BT_Retreat : Action
                     int cellIndex = AIUtils.MoveAway(owner, target, true);
                     if (cellIndex == - 1)
                     {
-                        BattleInfo.Value.cannotReach.Add(cellIndex);
+                        BattleInfo.Value.cannotReach.Add(target.transData.cellIndex);
                     }
                     else
                     {

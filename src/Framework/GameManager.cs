@@ -14,7 +14,8 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
         foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
-            Gameplay.Level.LevelManager.Instance })
+            Gameplay.Level.LevelManager.Instance,
+            Gameplay.AI.AIManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }
             if (manager is PhxhSDK.IUpdatable updatable) _updatables.Add(updatable);

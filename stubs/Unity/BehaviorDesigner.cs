@@ -69,27 +69,44 @@ namespace BehaviorDesigner.Runtime.Tasks
         internal bool AbortsSelf => abortType == AbortType.Self || abortType == AbortType.Both;
         internal bool AbortsLower => abortType == AbortType.LowerPriority || abortType == AbortType.Both;
 
-        // Re-runs the conditionals before 'upTo' that this composite has seen; true if one changed.
-        internal bool ConditionsChanged(int upTo)
+        // Re-runs the conditionals before 'upTo' that this composite has seen; the index of the
+        // first one whose result changed (its new result in 'now'), or -1.
+        internal int ConditionsChanged(int upTo, out TaskStatus now)
         {
+            now = TaskStatus.Inactive;
             for (int i = 0; i < Math.Min(upTo, children.Count); i++)
-                if (children[i] is Conditional c && seen.TryGetValue(c, out var was) && c.Tick() != was) return true;
-            return false;
+                if (children[i] is Conditional c && seen.TryGetValue(c, out var was) && (now = c.Tick()) != was) return i;
+            return -1;
+        }
+
+        // An abort resumes at the conditional that changed, with the result it just gave, so a
+        // conditional runs once per tick (one that takes in a hit does not lose it to a rerun).
+        int _resumeAt = -1;
+        TaskStatus _resumeStatus;
+
+        internal void ResumeAt(int index, TaskStatus result)
+        {
+            status = TaskStatus.Running;
+            current = index;
+            _resumeAt = index;
+            _resumeStatus = result;
         }
 
         internal TaskStatus Run(TaskStatus stopOn)
         {
-            // A Self abort: a changed earlier condition ends the running child and re-enters at the start.
-            if (AbortsSelf && children.Count > current && children[current].status == TaskStatus.Running && ConditionsChanged(current))
-            { children[current].Abort(); current = 0; seen.Clear(); }
+            // A Self abort: a changed earlier condition ends the running child and the composite goes on from it.
+            int k;
+            if (AbortsSelf && children.Count > current && children[current].status == TaskStatus.Running && (k = ConditionsChanged(current, out var now)) >= 0)
+            { children[current].Abort(); ResumeAt(k, now); }
             // A lower-priority abort: an earlier sibling composite whose conditions changed takes over.
             for (int i = 0; i < current && i < children.Count; i++)
-                if (children[i] is Composite sib && sib.AbortsLower && children[current].status == TaskStatus.Running && sib.ConditionsChanged(sib.children.Count))
-                { children[current].Abort(); current = i; break; }
+                if (children[i] is Composite sib && sib.AbortsLower && children[current].status == TaskStatus.Running && (k = sib.ConditionsChanged(sib.children.Count, out var result)) >= 0)
+                { children[current].Abort(); current = i; sib.ResumeAt(k, result); break; }
             while (current < children.Count)
             {
                 var child = children[current];
-                var s = child.Tick();
+                var s = _resumeAt == current ? _resumeStatus : child.Tick();
+                _resumeAt = -1;
                 seen[child] = s;
                 if (s == TaskStatus.Running) return s;
                 if (s == stopOn) return s;

@@ -100,10 +100,10 @@ namespace TGS
 
         /// <summary>
         /// The cells whose distance from the cell lies in [minRange, maxRange]; occupied cells
-        /// (that cannot be crossed) are skipped when asked, and CantCrossTriggers leaves out the
+        /// (that cannot be crossed) are skipped when asked (0 or more), and CantCrossTriggers leaves out the
         /// cells that cannot be crossed.
         /// </summary>
-        public List<int> CellGetNeighboursWithinRange(int cellIndex, int minRange, int maxRange, bool skipIfCellIsOccupied = false, CanCrossCheckType canCrossCellType = CanCrossCheckType.Default)
+        public List<int> CellGetNeighboursWithinRange(int cellIndex, int minRange, int maxRange, int skipIfCellIsOccupied = -1, CanCrossCheckType canCrossCellType = CanCrossCheckType.Default)
         {
             var result = new List<int>();
             if (cellIndex < 0 || cellIndex >= cells.Count) return result;
@@ -115,7 +115,7 @@ namespace TGS
                     if (i < 0) continue;
                     int d = CellGetHexagonDistance(cellIndex, i);
                     if (d < minRange || d > maxRange) continue;
-                    if ((skipIfCellIsOccupied || canCrossCellType == CanCrossCheckType.CantCrossTriggers) && !cells[i].canCross) continue;
+                    if ((skipIfCellIsOccupied >= 0 || canCrossCellType == CanCrossCheckType.CantCrossTriggers) && !cells[i].canCross) continue;
                     result.Add(i);
                 }
             return result;

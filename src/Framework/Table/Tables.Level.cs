@@ -54,5 +54,7 @@ namespace cfg.SkillCfg
         public int ShowAreaId;
         public int InfluenceAreaId;
         public System.Collections.Generic.List<int> ReferIds = new System.Collections.Generic.List<int>();
+        public ETargetType TargetType;
+        public float ReleaseArea;
     }
 }

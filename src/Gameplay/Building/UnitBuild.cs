@@ -21,6 +21,7 @@ namespace Gameplay.Building
     public class UnitBuild : GameUnit
     {
         public readonly BuildWeapon buildWeapon = new BuildWeapon();
+        public readonly BuildConfigData configData = new BuildConfigData();
 
         public UnitBuild(string name) : base(EGameUnitType.Build, name) { }
 

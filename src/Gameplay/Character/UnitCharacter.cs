@@ -17,6 +17,7 @@ namespace Gameplay.Character
         public bool isInSuppressed;
         public bool isInterruptRetreat;
         public int beginRetreatCellIndex = -1;
+        public CharacterConfigData configData = new CharacterConfigData();
     }
 
     /// <summary>The character's gun in its view: skills put it away and bring it back.</summary>

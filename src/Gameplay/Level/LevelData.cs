@@ -62,5 +62,11 @@ namespace Gameplay.Level
         public LevelData.AIType aiType;
         public LevelData.AttachAIType attachAIType;
         public int patrolId;
+        public cfg.CharacterCfg.Ejob job;
+        /// <summary>AI setup: the groups the unit calls and answers, the region it holds, its facing (hex side), how far it chases.</summary>
+        public List<int> groups = new List<int>();
+        public List<int> region = new List<int>();
+        public int toward;
+        public int track;
     }
 }

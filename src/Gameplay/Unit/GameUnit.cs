@@ -139,6 +139,7 @@ namespace Gameplay.Unit
         {
             if (statusData.isDead) return;
             unitLevelData.LastDamageSender = sender;
+            Gameplay.AI.AIManager.Instance.OnUnitDamaged(this, sender);
             int toShield = Mathf.Min(aliveData.currentShield, damage);
             aliveData.currentShield -= toShield;
             aliveData.currentHp = Mathf.Max(0, aliveData.currentHp - (damage - toShield));

@@ -24,9 +24,8 @@ namespace Code.Scripts.Gameplay.BT.Task
         {
             _owner = GameUnitManager.instance.infightUnits.Search(SharedBattleInfo.Value.ownerID);
             startTime = Time.time;
-            // patrolPointIndex must be a valid index into patrolInfos, so this cannot run with -1
-            // or an empty list.
-            waitTime = SharedBattleInfo.Value.patrolInfos[SharedBattleInfo.Value.patrolPointIndex].waitTime;
+            // A patrolPointIndex of -1 (the patrol restarts from its nearest point) waits nothing.
+            waitTime = SharedBattleInfo.Value.patrolPointIndex < 0 ? 0 : SharedBattleInfo.Value.patrolInfos[SharedBattleInfo.Value.patrolPointIndex].waitTime;
             waitDuration = waitTime;
         }
 

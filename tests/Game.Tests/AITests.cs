@@ -1,0 +1,141 @@
+// The battle's behaviour-tree AI: each NPC of a level runs the tree of its AI type.
+using System;
+using System.Collections.Generic;
+using Gameplay.AI;
+using Gameplay.Level;
+using Gameplay.Unit;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class AITests : IDisposable
+    {
+        public AITests() => LevelManager.Instance.ExitLevelDirectly();
+        public void Dispose()
+        {
+            LevelManager.Instance.ExitLevelDirectly();
+            EngineLoop.Frame(0.01f);
+        }
+
+        static GameUnit Unit(int localId) =>
+            GameUnitManager.instance.infightUnits.SearchByLocalId(localId) ?? GameUnitManager.instance.deadUnits.SearchByLocalId(localId)
+            ?? GameUnitManager.instance.reserveUnits.SearchByLocalId(localId);
+
+        /// <summary>Runs frames; records for each unit the cells it is ordered to, in turn.</summary>
+        static void Frames(int count, Dictionary<GameUnit, List<int>> orders)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                EngineLoop.Frame(0.05f);
+                foreach (var (unit, list) in orders)
+                {
+                    int cell = unit.controlData.targetCellIndex;
+                    if (cell >= 0 && (list.Count == 0 || list[^1] != cell)) list.Add(cell);
+                }
+            }
+        }
+
+        static Dictionary<GameUnit, List<int>> Watch(params int[] localIds)
+        {
+            var orders = new Dictionary<GameUnit, List<int>>();
+            foreach (int id in localIds) orders[Unit(id)] = new List<int>();
+            return orders;
+        }
+
+        static void Print(Dictionary<GameUnit, List<int>> orders)
+        {
+            foreach (var (unit, list) in orders)
+            {
+                var info = AIManager.Instance.GetBattleInfo(unit);
+                Console.WriteLine($"{unit.GetDescString()} tree {info?.AIName}: target {info?.targetID}, orders {string.Join(" ", list)}");
+            }
+        }
+
+        /// <summary>Runs the body with the client started (its managers, the AI among them, live).</summary>
+        static void WithClient(Action body)
+        {
+            var boot = new GameObject("Boot").AddComponent<GameManager>();
+            EngineLoop.Frame(0.02f);
+            try { body(); }
+            finally { UnityEngine.Object.DestroyImmediate(boot.gameObject); }
+        }
+
+        /// <summary>Takes in a flag once (the way a hit is answered once).</summary>
+        public class TakeFlag : BehaviorDesigner.Runtime.Tasks.Conditional
+        {
+            public Flag flag;
+            public override BehaviorDesigner.Runtime.Tasks.TaskStatus OnUpdate()
+            {
+                if (!flag.Value) return BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure;
+                flag.Value = false;
+                return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
+            }
+        }
+
+        [Fact]
+        public void AbortGoesOnFromTheConditionThatChangedWithoutRunningItAgain()
+        {
+            Work.Log.Clear();
+            var flag = new Flag();
+            var tree = new GameObject("ai").AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+            tree.Parse("Selector\n  Sequence abort=LowerPriority\n    TakeFlag\n    Work tag=hit ticks=1\n  Work tag=patrol ticks=9");
+            tree.SetVariable("flag", flag);
+            tree.EnableBehavior();
+            tree.Tick();
+            flag.Value = true;
+            tree.Tick();
+            Assert.Equal(new[] { "patrol:start", "patrol:end", "hit:start", "hit:end" }, Work.Log);
+            UnityEngine.Object.DestroyImmediate(tree.gameObject);
+        }
+
+        [Fact]
+        public void LevelFromTheClientStartRunsItsDefenderPatrolAndOutflanker() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1101));
+            var scout = Unit(1);
+            var orders = Watch(11, 12, 13);
+            foreach (var unit in orders.Keys)
+            {
+                var type = AIManager.Instance.GetBattleInfo(unit).AIName;
+                Console.WriteLine($"{unit.GetDescString()} runs AI/{type}:\n{Resources.Load<TextAsset>("AI/" + type).text}");
+            }
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(600, orders);
+            Print(orders);
+
+            // The guard, hit by the scout from beyond its sight, turns on it.
+            Assert.Equal(scout.GetID(), AIManager.Instance.GetBattleInfo(Unit(11)).targetID);
+            Assert.Equal(scout.transData.cellIndex, orders[Unit(11)][0]);
+            // The sentry loops its patrol from the nearest point.
+            Assert.Equal(new[] { 21, 23, 45, 21, 23 }, orders[Unit(12)].GetRange(0, 5));
+            // The flanker goes to the cell off the scout's far corner, then at the scout.
+            Assert.Equal(new[] { 72, scout.transData.cellIndex }, orders[Unit(13)].GetRange(0, 2));
+        });
+
+        /// <summary>An NPC four steps from an enemy that never shoots: its personality's tree decides what it does, hit or not.</summary>
+        [Theory]
+        [InlineData("BASIC", true, new[] { 50 })]
+        [InlineData("BASIC", false, new int[0])]
+        [InlineData("DEFENSE", false, new[] { 50 })]
+        [InlineData("STUPIDDEFENSE", false, new int[0])]
+        [InlineData("STUPIDDEFENSE", true, new[] { 50 })]
+        [InlineData("OUTFLANK", false, new[] { 51 })]
+        [InlineData("FALLBACK", true, new[] { 7 })]
+        [InlineData("FALLBACK2", true, new[] { 7, 29 })]
+        public void EachPersonalityTreeTakesItsBranch(string aiType, bool hit, int[] firstOrders) => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var npc = Unit(11);
+            AIManager.Instance.GetTree(npc).LoadTree("AI/" + aiType);
+            AIManager.Instance.GetBattleInfo(npc).AIName = Enum.Parse<LevelData.AIType>(aiType);
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            if (hit) npc.TakeDamage(Unit(1), 1, 0);
+            var orders = Watch(11);
+            Frames(160, orders);
+            Print(orders);
+            Assert.Equal(firstOrders, orders[npc].GetRange(0, Math.Min(firstOrders.Length, orders[npc].Count)));
+        });
+    }
+}
