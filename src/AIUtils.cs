@@ -263,13 +263,17 @@ public static class AIUtils
         return best;
     }
 
-    /// <summary>A unit that shares its cell with another steps to the nearest free cell.</summary>
+    /// <summary>A unit that shares its cell with another, or stands on the cell a friend is sent to, steps to the nearest free cell it can reach.</summary>
     public static void TryAvoidOtherUnit(GameUnit owner)
     {
         int cell = owner.transData.cellIndex;
-        if (cell < 0 || !Area.GetUnitsByCellIndex(cell).Exists(u => u != owner && !u.statusData.isDead)) return;
-        int free = FindCanReachCell(cell, owner, 2);
-        if (free >= 0 && free != cell) owner.MoveTo(free);
+        if (cell < 0) return;
+        bool crowded = Area.GetUnitsByCellIndex(cell).Exists(u => u != owner && !u.statusData.isDead);
+        bool inTheWay = InFight.Exists(u => u != owner && u.commonData.troopId == owner.commonData.troopId
+            && (u.controlData.targetCellIndex == cell || AIManager.Instance.GetBattleData(u) is { } data && data.PresetTarget.TargetCell == cell && !data.PresetTarget.HasReachTargetCell));
+        if (!crowded && !inTheWay) return;
+        int free = GetCanReachCellAround(LevelManager.Instance.CurrentLevel.Map, owner, cell, 2);
+        if (free >= 0) owner.MoveTo(free);
     }
 
     #endregion

@@ -2,6 +2,9 @@
 using System;
 using System.Collections.Generic;
 using Gameplay.AI;
+using Gameplay.Character;
+using Gameplay.CommanderSkill;
+using Gameplay.Skill;
 using Gameplay.Level;
 using Gameplay.Unit;
 using UnityEngine;
@@ -24,9 +27,9 @@ namespace Game.Tests
             ?? GameUnitManager.instance.reserveUnits.SearchByLocalId(localId);
 
         /// <summary>Runs frames; records for each unit the cells it is ordered to, in turn.</summary>
-        static void Frames(int count, Dictionary<GameUnit, List<int>> orders)
+        static void Frames(int count, Dictionary<GameUnit, List<int>> orders, Func<bool> until = null)
         {
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < count && until?.Invoke() != true; i++)
             {
                 EngineLoop.Frame(0.05f);
                 foreach (var (unit, list) in orders)
@@ -136,6 +139,51 @@ namespace Game.Tests
             Frames(160, orders);
             Print(orders);
             Assert.Equal(firstOrders, orders[npc].GetRange(0, Math.Min(firstOrders.Length, orders[npc].Count)));
+        });
+
+        /// <summary>The unit's skill: cast at its enemy within 3 cells, over after half a second.</summary>
+        static void GiveSkill(GameUnit unit)
+        {
+            var logic = new SkillLogicData { actionList = new List<SkillLogicActionData> { new SkillLogicActionData { actionType = ESkillActionType.SKILL_END, triggerTime = 0.5f } } };
+            var config = new cfg.SkillCfg.DataSkill { ID = 7, SkillActionId = 1, TargetType = cfg.SkillCfg.ETargetType.AssignObject, ReleaseArea = 3 };
+            SkillManager.instance.GetUnitSkillManager(unit).positiveSkill = new SkillHandle(unit, new SkillRuntimeData(config) { logicData = logic });
+            ((UnitCharacter)unit).runtimeData.configData.skillId = 7;
+        }
+
+        [Fact]
+        public void RaidFromTheClientStartBringsFriendsInCastsCallsTheReserveAndMovesTheSquad() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1103));
+            var (scout, caller, buddy) = (Unit(1), Unit(11), Unit(12));
+            GiveSkill(caller);
+            var orders = Watch(1, 2, 3, 11, 12, 13);
+            bool cast = false;
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            var reserve = Unit(14);
+            Frames(440, orders, () =>
+            {
+                cast |= caller.statusData.isInSkilling && SkillManager.instance.inSkillingUnitAI == caller;
+                if (reserve.transData.cellIndex >= 0) orders.TryAdd(reserve, new List<int>());
+                return false;
+            });
+
+            // The caller, hit by the scout, calls its friend in sight: the buddy takes on the scout.
+            Assert.Equal(scout.GetID(), AIManager.Instance.GetBattleInfo(buddy).targetID);
+            Assert.Equal(scout.transData.cellIndex, orders[buddy][0]);
+            Assert.True(cast);
+            // The guard, hurt, brings the reserve in at the head of its road, and it walks the road.
+            Assert.Contains(reserve, GameUnitManager.instance.infightUnits.unitList);
+            Assert.Equal(new[] { 35, 59 }, orders[reserve].GetRange(0, 2));
+
+            var squad = new[] { scout, Unit(2), Unit(3) };
+            foreach (var unit in squad) orders[unit].Clear();
+            var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
+            Assert.True(skill.CanExecute(60));
+            skill.Execute(new CommanderSkillParams { CellIndices = { 60, 12 } });
+            Frames(1200, orders, () => !skill.IsExecuting);
+            Print(orders);
+            Assert.False(skill.IsExecuting);
+            foreach (var unit in squad) Assert.Equal(new[] { 60, 12 }, orders[unit].FindAll(c => c == 60 || c == 12).GetRange(0, 2));
         });
     }
 }

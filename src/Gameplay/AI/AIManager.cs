@@ -29,19 +29,21 @@ namespace Gameplay.AI
         public const string TreeFolder = "AI/";
         public const string StateDataTree = "StateData";
         readonly Dictionary<GameUnit, BehaviorTree> _trees = new Dictionary<GameUnit, BehaviorTree>();
-        readonly (EventName name, Action<object> handler)[] _handlers;
+        readonly (Enum name, Action<object> handler)[] _handlers;
 
         static EventManager<EventName> Bus => Singlenton<EventManager<EventName>>.Instance;
 
         AIManager()
         {
-            _handlers = new (EventName, Action<object>)[]
+            _handlers = new (Enum, Action<object>)[]
             {
                 (EventName.UnitBorn, unit => OnUnitBorn((GameUnit)unit)),
                 (EventName.GameUnit_Dead, unit => OnUnitDead((GameUnit)unit)),
                 (EventName.LevelFightStart, _ => ForEachTree(t => t.EnableBehavior())),
                 (EventName.LevelFightEnd, _ => ForEachTree(t => t.DisableBehavior())),
                 (EventName.LevelChangeSpeed, _ => OnSpeedChange()),
+                // A unit's call to its groups goes out to every group member (each keeps the calls of its groups).
+                (global::EventManager.EventName.EVENT_CHAIN_ACTIVE, call => Bus.Send(global::EventManager.EventName.OnReceiveGroupCalled, call)),
             };
         }
 
@@ -66,7 +68,11 @@ namespace Gameplay.AI
                     if (pair.Value != null) pair.Value.DisableBehavior();
                     _trees.Remove(pair.Key);
                 }
-                else GetBattleData(pair.Key)?.UpdateFightState();
+                else
+                {
+                    GetBattleData(pair.Key)?.UpdateFightState();
+                    BoardMarkedVehicle(pair.Key);
+                }
             AICommanderSkillManager.Instance.Update(deltaTime);
         }
 
@@ -122,6 +128,15 @@ namespace Gameplay.AI
             var level = LevelManager.Instance.CurrentLevel;
             if (level == null || !level.IsInBattle()) return;
             ForEachTree(t => { if (level.IsPause()) t.DisableBehavior(true); else t.EnableBehavior(); });
+        }
+
+        /// <summary>An AI unit that marked a vehicle to board is ordered onto it.</summary>
+        static void BoardMarkedVehicle(GameUnit unit)
+        {
+            var vehicle = unit.controlData.markVehicle;
+            if (vehicle == null || !(unit is UnitCharacter character)) return;
+            unit.controlData.markVehicle = null;
+            if (character.commonData.belongVehicle == null) character.UpVehicle(vehicle);
         }
 
         /// <summary>The damage pipeline's report of a hit: the unit's tree learns who hit it.</summary>

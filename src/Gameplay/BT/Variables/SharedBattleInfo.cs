@@ -44,10 +44,16 @@ namespace Gameplay.BT.Variables
 
         public AIIdleData IdleData => State.IdleData;
         public AIFightData FightData => State.FightData;
-        public bool CanMoveToPresetTargetCell => PresetTarget.TargetCell >= 0 && PresetTarget.CanMoveToTarget(Owner);
+        /// <summary>A preset cell is set and not reached yet (the walk there may be under way).</summary>
+        public bool CanMoveToPresetTargetCell => PresetTarget.TargetCell >= 0 && (PresetTarget.CanMoveToTarget(Owner) || PresetTarget.IsMoving);
         public bool CanMoveToTargetCell => Target.TargetCell >= 0 && Target.CanMoveToTarget(Owner);
 
-        public void MoveToPresetTargetCell() => PresetTarget.MoveToTargetCell(Owner);
+        /// <summary>Walks to the preset cell; a walk that was dropped on the way (the cell taken) is ordered again.</summary>
+        public void MoveToPresetTargetCell()
+        {
+            if (PresetTarget.IsMoving && !Owner.statusData.isMoving && Owner.controlData.targetCellIndex < 0) PresetTarget.IsMoving = false;
+            PresetTarget.MoveToTargetCell(Owner);
+        }
 
         /// <summary>Back to idle: no action, no preset cell, no target; the fight state follows the owner (surviving while in retreat).</summary>
         public void SwitchDefaultState()
