@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using Gameplay.AI;
+using Gameplay.Area.Path;
 using Gameplay.Character;
 using Gameplay.CommanderSkill;
 using Gameplay.Skill;
@@ -184,6 +185,84 @@ namespace Game.Tests
             Print(orders);
             Assert.False(skill.IsExecuting);
             foreach (var unit in squad) Assert.Equal(new[] { 60, 12 }, orders[unit].FindAll(c => c == 60 || c == 12).GetRange(0, 2));
+        });
+
+        [Fact]
+        public void StoppedTreeNoLongerAnswersCalls() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var (npc, target) = (Unit(11), Unit(1));
+            var caller = new UnitCharacter("Caller") { commonData = { troopId = 1 } };
+            var call = new EventDataSpecialAI { owner = caller, friendsInOwnerSight = { npc }, target = target.GetID() };
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(2, new Dictionary<GameUnit, List<int>>());
+            PhxhSDK.Singlenton<EventManager>.Instance.Send(EventManager.EventName.EVENT_CHAIN_CALL, call);
+            Assert.True(npc.statusData.isAttackActive);
+            Assert.Equal(target.GetID(), AIManager.Instance.GetBattleInfo(npc).targetID);
+
+            npc.statusData.isAttackActive = false;
+            AIManager.Instance.GetTree(npc).DisableBehavior();
+            PhxhSDK.Singlenton<EventManager>.Instance.Send(EventManager.EventName.EVENT_CHAIN_CALL, call);
+            UnityEngine.Object.DestroyImmediate(caller.Node.GameObject);
+            Assert.False(npc.statusData.isAttackActive);
+        });
+
+        [Fact]
+        public void CastAtTheEnemyInReachPutsTheNpcInItsSkill() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var npc = Unit(11);
+            GiveSkill(npc);
+            npc.transData.pos = AIUtils.GetCellPosFromIndex(51);
+            AIManager.Instance.GetTree(npc).Parse("Sequence\n  BT_HasPower\n  BT_CanCastSpell\n  BT_CastSpell");
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(3, new Dictionary<GameUnit, List<int>>());
+            Assert.True(npc.statusData.isInSkilling);
+            Assert.Same(npc, SkillManager.instance.inSkillingUnitAI);
+            Assert.Equal(50, npc.controlData.skillCellIndex);
+        });
+
+        [Fact]
+        public void AttackArriveTargetsTheEnemyOnItsCellOrSpreadsTheSquadRoundAnEmptyOne() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var squad = new[] { Unit(1), Unit(2), Unit(3) };
+            var skill = new AttackArriveSkill(new CommanderSkillInfo(911));
+            skill.Execute(Unit(11).transData.cellIndex);
+            Assert.All(squad, unit => Assert.Same(Unit(11), unit.controlData.targetEnemy));
+
+            skill.Execute(62);
+            var cells = Array.ConvertAll(squad, unit => unit.controlData.targetCellIndex);
+            Assert.Equal(62, cells[0]);
+            Assert.All(cells, cell => Assert.InRange(AIUtils.GetDistance(62, cell), 0, 1));
+            Assert.Equal(3, new HashSet<int>(cells).Count);
+            Assert.False(skill.IsExecuting);
+
+            var hold = new ActiveAttackSkill(new CommanderSkillInfo(912));
+            hold.Execute(-1);
+            Assert.All(squad, unit => Assert.False(unit.statusData.isAllowAttackAI));
+            hold.Stop();
+            Assert.All(squad, unit => Assert.True(unit.statusData.isAllowAttackAI));
+        });
+
+        [Fact]
+        public void MultiPointMoveEndsWhenTheSquadHasPassedEveryPoint() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
+            var view = PathPreviewManager.Instance.GetPathView();
+            Assert.True(skill.CanExecute(48));
+            skill.Execute(new CommanderSkillParams { CellIndices = { 48, 26 } });
+            Assert.Contains(skill, AICommanderSkillManager.Instance.Skills);
+            bool firstPassed = false;
+            var orders = Watch(1, 2, 3);
+            Frames(1200, orders, () => (firstPassed |= skill.IsExecuting && !view.IsMarkerShown(48) && view.IsMarkerShown(26)) && !skill.IsExecuting);
+            Print(orders);
+            Assert.True(firstPassed);
+            Assert.False(skill.IsExecuting);
+            Assert.DoesNotContain(skill, AICommanderSkillManager.Instance.Skills);
+            Assert.Equal(0, Unit(1).unitLevelData.IsExecutePlayerSkillID);
         });
     }
 }
