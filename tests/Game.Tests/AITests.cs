@@ -118,7 +118,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 72, scout.transData.cellIndex }, orders[Unit(13)].GetRange(0, 2));
         });
 
-        /// <summary>An NPC four steps from an enemy that never shoots: its personality's tree decides what it does, hit or not.</summary>
+        /// <summary>An NPC four steps from an enemy that never shoots (a friendly truck near): its personality's tree decides what it does, hit or not.</summary>
         [Theory]
         [InlineData("BASIC", true, new[] { 50 })]
         [InlineData("BASIC", false, new int[0])]
@@ -126,7 +126,7 @@ namespace Game.Tests
         [InlineData("STUPIDDEFENSE", false, new int[0])]
         [InlineData("STUPIDDEFENSE", true, new[] { 50 })]
         [InlineData("OUTFLANK", false, new[] { 51 })]
-        [InlineData("FALLBACK", true, new[] { 7 })]
+        [InlineData("FALLBACK", true, new int[0])]
         [InlineData("FALLBACK2", true, new[] { 7, 29 })]
         public void EachPersonalityTreeTakesItsBranch(string aiType, bool hit, int[] firstOrders) => WithClient(() =>
         {
@@ -140,6 +140,7 @@ namespace Game.Tests
             Frames(160, orders);
             Print(orders);
             Assert.Equal(firstOrders, orders[npc].GetRange(0, Math.Min(firstOrders.Length, orders[npc].Count)));
+            Assert.Equal(aiType == "FALLBACK", npc.statusData.isInVehicle);
         });
 
         /// <summary>The unit's skill: cast at its enemy within 3 cells, over after half a second.</summary>
