@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using Gameplay.AI;
-using Gameplay.Area.Path;
 using Gameplay.Character;
 using Gameplay.CommanderSkill;
 using Gameplay.Skill;
@@ -252,17 +251,16 @@ namespace Game.Tests
             Assert.True(LevelManager.Instance.TryEnterLevel(1102));
             LevelManager.Instance.CurrentLevel.BeginBattle();
             var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
-            var view = PathPreviewManager.Instance.GetPathView();
+            static bool Shown(int cell) => GameObject.Find("[MultiPointPath]").transform.Find("Marker" + cell).gameObject.activeSelf;
             Assert.True(skill.CanExecute(48));
             skill.Execute(new CommanderSkillParams { CellIndices = { 48, 26 } });
-            Assert.Contains(skill, AICommanderSkillManager.Instance.Skills);
             bool firstPassed = false;
             var orders = Watch(1, 2, 3);
-            Frames(1200, orders, () => (firstPassed |= skill.IsExecuting && !view.IsMarkerShown(48) && view.IsMarkerShown(26)) && !skill.IsExecuting);
+            Frames(1200, orders, () => (firstPassed |= skill.IsExecuting && !Shown(48) && Shown(26)) && !skill.IsExecuting);
             Print(orders);
             Assert.True(firstPassed);
             Assert.False(skill.IsExecuting);
-            Assert.DoesNotContain(skill, AICommanderSkillManager.Instance.Skills);
+            Assert.Null(GameObject.Find("[MultiPointPath]"));
             Assert.Equal(0, Unit(1).unitLevelData.IsExecutePlayerSkillID);
         });
     }

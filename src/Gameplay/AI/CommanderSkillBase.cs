@@ -30,13 +30,6 @@ namespace Gameplay.AI
 
         protected CommanderSkillBase(CommanderSkillInfo commanderSkillInfo) { SkillInfo = commanderSkillInfo; }
 
-        /// <summary>The skill is picked and waits for the cells it is put on.</summary>
-        public void PreExecute()
-        {
-            IsPreExecuting = CanPreExecuting;
-            AICommanderSkillManager.Instance.OnSkillStart(this);
-        }
-
         public virtual void Execute(int cellIndex) => Execute(new CommanderSkillParams { CellIndex = cellIndex, CellIndices = { cellIndex } });
 
         public void Execute(CommanderSkillParams skillParams)
@@ -136,8 +129,6 @@ namespace Gameplay.AI
     public class AICommanderSkillManager : Singlenton<AICommanderSkillManager>
     {
         readonly List<CommanderSkillBase> _skills = new List<CommanderSkillBase>();
-
-        public IReadOnlyList<CommanderSkillBase> Skills => _skills;
 
         public void AddExecuteSkill(GameUnit unit, int skillId) => unit.unitLevelData.IsExecutePlayerSkillID = skillId;
         public void RemoveExecuteSkill(GameUnit unit) => unit.unitLevelData.IsExecutePlayerSkillID = 0;

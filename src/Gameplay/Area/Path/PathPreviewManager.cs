@@ -21,8 +21,6 @@ namespace Gameplay.Area.Path
             }
         }
 
-        public bool IsMarkerShown(int cellIndex) => _markers.TryGetValue(cellIndex, out var marker) && marker != null && marker.activeSelf;
-
         public void HidePathMarker(int cellIndex)
         {
             if (_markers.TryGetValue(cellIndex, out var marker) && marker != null) marker.SetActive(false);
