@@ -17,7 +17,8 @@ public class GameManager : MonoBehaviour
             Gameplay.Level.LevelManager.Instance,
             Gameplay.Legion.LegionManager.Instance,
             Gameplay.Net.AppConfig.Instance,
-            Gameplay.Net.NetManager.Instance })
+            Gameplay.Net.NetManager.Instance,
+            Gameplay.AI.AIManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }
             if (manager is PhxhSDK.IUpdatable updatable) _updatables.Add(updatable);

@@ -60,5 +60,7 @@ namespace cfg.SkillCfg
         /// <summary>Seconds before the skill can be used again.</summary>
         public float CD;
         public System.Collections.Generic.List<int> ReferIds = new System.Collections.Generic.List<int>();
+        public ETargetType TargetType;
+        public float ReleaseArea;
     }
 }

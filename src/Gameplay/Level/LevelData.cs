@@ -75,5 +75,11 @@ namespace Gameplay.Level
         public int patrolId;
         /// <summary>The unit's skill (a row of the Skill table; 0: none).</summary>
         public int skill;
+        public cfg.CharacterCfg.Ejob job;
+        /// <summary>AI setup: the groups the unit calls and answers, the region it holds, its facing (hex side), how far it chases.</summary>
+        public List<int> groups = new List<int>();
+        public List<int> region = new List<int>();
+        public int toward;
+        public int track;
     }
 }
