@@ -180,7 +180,7 @@ public class UI_BuyDiamondController : UIWindow
 
         private async void OnClick()
         {
-            await UI_PayWindowController.Open(cfg);
+            await UI_PayWindowController.Open(cfg, 0);
         }
     }
 

@@ -1,9 +1,10 @@
 using cfg;
-using static cfg.ChargeCfg;
+using cfg.ChargeCfg;
 using Cysharp.Threading.Tasks;
 using Framework;
 using Gameplay;
 using PhxhSDK;
+using RenterelSDK;
 using System;
 using System.Collections.Generic;
 using TMPro;
@@ -47,7 +48,7 @@ public class UI_PayWindowController : UIWindow
     private GameObject debuggerObj;                            //调试支付UI
 
     private RawImage rawImageGaussianBlurMask;              //高斯模糊
-    private ChargeCfg.DataCurrencyShopCfg currencyShopCfg;  //商店配置表
+    private DataCurrencyShopCfg currencyShopCfg;  //商店配置表
 
     private int curItemID;                                  //配置表表ID
     private int shopID;                                     //商品表ID
@@ -61,7 +62,7 @@ public class UI_PayWindowController : UIWindow
     /// payment_page_show is tracked before the window is created, so it is sent even if opening the
     /// window does not complete. index is 0 everywhere except the two-slot daily screen.
     /// </summary>
-    public static async UniTask<UIWindow> Open(ChargeCfg.DataCurrencyShopCfg cfg, int shopID, int itemID = 0, int goodsID = 0, int index = 0, bool isRefundPunish = false)
+    public static async UniTask<UIWindow> Open(DataCurrencyShopCfg cfg, int shopID, int itemID = 0, int goodsID = 0, int index = 0, bool isRefundPunish = false)
     {
         OpenData openData = new OpenData { Cfg = cfg ,ItemID = itemID, ShopID = shopID, GoodsID = goodsID, Index = index, IsRefundPunish = isRefundPunish };
         var productInfo = new ShopManager.product_info
@@ -189,7 +190,7 @@ public class UI_PayWindowController : UIWindow
 
     private class OpenData
     {
-        public ChargeCfg.DataCurrencyShopCfg Cfg;
+        public DataCurrencyShopCfg Cfg;
         public int ItemID;
         public int ShopID;
         public int GoodsID;

@@ -113,7 +113,6 @@ namespace PhxhSDK.Timer { }
 namespace PlayerInfoDataExtend { }
 namespace QSkillSystem { }
 namespace Renterel { }
-namespace RenterelSDK.AssetManager { }
 namespace RenterelSDK.Entity { }
 namespace RenterelSDK.ObjectPool { }
 namespace RenterelSDK.Role { }

@@ -92,6 +92,10 @@ public static class HttpHelper
 public static class PostHeader
 {
     /// <summary>The signed header: the access key, and an HMAC-SHA256 (with the key) of the fields sorted by name.</summary>
+    /// <summary>Signed with the package's own keys.</summary>
+    public static Dictionary<string, string> PostHeaderInfo(Dictionary<string, string> fields) =>
+        PostHeaderInfo(fields, RenterelSDK.AOT.VersionUpdate.PackDataInst.Inst.localInfo.httpKey, RenterelSDK.AOT.VersionUpdate.PackDataInst.Inst.localInfo.httpAccessKey);
+
     public static Dictionary<string, string> PostHeaderInfo(Dictionary<string, string> fields, string key, string accessKey)
     {
         string plain = string.Join("&", fields.OrderBy(f => f.Key, StringComparer.Ordinal).Select(f => f.Key + "=" + f.Value));

@@ -50,6 +50,7 @@ namespace UnityEngine.Purchasing
     {
         readonly List<Product> _all = new List<Product>();
         public Product WithID(string id) => _all.Find(p => p.definition.id == id);
+        public Product[] all => _all.ToArray();
     }
 
     public class Product
@@ -58,6 +59,7 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; } = new ProductMetadata();
         public string receipt { get; set; }
         public string transactionID { get; set; }
+        public bool hasReceipt => !string.IsNullOrEmpty(receipt);
         public Product(ProductDefinition definition) { this.definition = definition; }
     }
 

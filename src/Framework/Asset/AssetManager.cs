@@ -46,3 +46,8 @@ namespace PhxhSDK
 {
     public class AssetManager : global::AssetManager { }
 }
+
+namespace RenterelSDK
+{
+    public class AssetManager : global::AssetManager { }
+}

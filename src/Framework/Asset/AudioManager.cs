@@ -26,6 +26,7 @@ namespace RenterelSDK
 
         /// <summary>A sound from an object in the scene (no device: where it plays from, looping and priority change nothing).</summary>
         public int PlayAudio(string key, EAudioType type, UnityEngine.GameObject source, bool isLoop = false, int priority = 128, bool isBatched = true) => PlayAudio(key, type);
+        public int PlayAudio(string key, EAudioType type, UnityEngine.GameObject source, System.Action onFinish, bool isLoop, int priority, bool isBatched) => PlayAudio(key, type);
 
         public void StopByKey(string key) => _playing.RemoveAll(p => p.Key == key);
         public void StopByID(int id) => _playing.RemoveAll(p => p.ID == id);

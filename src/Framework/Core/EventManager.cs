@@ -31,6 +31,7 @@ namespace Framework.EventManager
         Unit_Exit_Vehicle, Unit_Retreat, Unit_Retreat_ByEnemy, Unit_Retreat_ByNormal, Unit_Retreat_BySkill,
         Unit_Up_Vehicle, UpdataChallengeRespond, UpdataSweepItemList, UpdateGuideState,
         LevelFightEnd, NetDisconnect, DayChange,
+        ItemCountChanged,
         UpdateTimeLimitSignInState, UpdateVehicleListInfo, WatchPvpReplay, WearEquipSuccess
     }
 }

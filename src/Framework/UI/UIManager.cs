@@ -4,7 +4,6 @@ using System.Linq;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 
-public enum ECanvasRoot { WindowCommon, Middle, Popup }
 public enum UICanvasLayer { Layer1, Layer2, Layer3, Layer4, Layer5 }
 
 /// <summary>
@@ -14,6 +13,7 @@ public enum UICanvasLayer { Layer1, Layer2, Layer3, Layer4, Layer5 }
 /// </summary>
 public class UIManager : Singlenton<UIManager>, IUpdatable
 {
+    public enum ECanvasRoot { WindowCommon, Middle, Popup }
     // Window name to controller class. Several names differ from their class.
     static readonly Dictionary<string, Type> Windows = new Dictionary<string, Type>
     {
@@ -112,6 +112,14 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_VehicleSkin] = typeof(UI_VehicleSkinController),
         [UINameConst.UI_VehicleTechTree] = typeof(UI_VehicleTechTreeController),
         [UINameConst.UI_WaveTip] = typeof(UI_WaveTipController),
+        [UINameConst.UIGiftCode] = typeof(UIGiftCodeController),
+        [UINameConst.UIGiftCodeAwards] = typeof(UIGiftCodeAwardsController),
+        [UINameConst.UI_BuyDiamond] = typeof(UI_BuyDiamondController),
+        [UINameConst.UI_ChargeShopPurchase] = typeof(UI_ChargeShopPurchaseController),
+        [UINameConst.UI_ExchangePanel] = typeof(UI_ExchangePanelController),
+        [UINameConst.UI_FunctionLock] = typeof(UI_FunctionLockController),
+        [UINameConst.UI_GiftItem] = typeof(UI_GiftItemController),
+        [UINameConst.UI_Pay] = typeof(UI_PayWindowController),
     };
 
     readonly Dictionary<string, UIWindow> _loaded = new Dictionary<string, UIWindow>();

@@ -8,6 +8,8 @@ public static class UINameConst
     public const string UIDefeatGame = "UIDefeatGame";
     public const string UIFavorable = "UIFavorable";
     public const string UIFightClockDynamic = "UIFightClockDynamic";
+    public const string UIGiftCode = "UIGiftCode";
+    public const string UIGiftCodeAwards = "UIGiftCodeAwards";
     public const string UIFightInfoTip = "UIFightInfoTip";
     public const string UIFightTarget = "UIFightTarget";
     public const string UIFightTeam = "UIFightTeam";
@@ -36,6 +38,7 @@ public static class UINameConst
     public const string UI_BeforeFight = "UI_BeforeFight";
     public const string UI_BindAccount = "UI_BindAccount";
     public const string UI_BuyDiamond = "UI_BuyDiamond";
+    public const string UI_ChargeShopPurchase = "UI_ChargeShopPurchase";
     public const string UI_BuyEnergy = "UI_BuyEnergy";
     public const string UI_CameraChange = "UI_CameraChange";
     public const string UI_Camp = "UI_Camp";

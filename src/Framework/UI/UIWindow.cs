@@ -109,6 +109,8 @@ public class UIWindow
     }
 
     public void BindButton(string path, Action onClick, bool playSound = true) => BindButton(GetComponent<Button>(path), onClick, playSound);
+    /// <summary>A click on the window's background (its root) runs onClose.</summary>
+    protected void AddBgClose(Action onClose) => BindButton(gameObject.GetComponent<Button>() ?? gameObject.AddComponent<Button>(), onClose, false);
 
     protected UniTask<T> LoadAssetAsync<T>(string path) where T : UnityEngine.Object => AssetManager.Instance.LoadAssetAsync<T>(path);
     protected T GetPreLoadResult<T>(string path) where T : UnityEngine.Object => AssetManager.Instance.GetPreLoadResult<T>(path);

@@ -19,7 +19,7 @@ namespace Gameplay.Level
     /// runs it each frame, passes its result on when it ends (the LevelFightEnd event, with the
     /// level), and leaves it.
     /// </summary>
-    public class LevelManager : Singlenton<LevelManager>, IUpdatable
+    public partial class LevelManager : Singlenton<LevelManager>, IUpdatable
     {
         public bool IsInLevel { get; private set; }
         public Level CurrentLevel { get; private set; }

@@ -68,7 +68,7 @@ namespace Gameplay.Net
     { public override MSGID ID => MSGID.GCltActorBase; public override void Execute(NetClient client) => Actor.Instance.Base.Apply(mPB); }
 
     public sealed class MSG_G_Clt_ActorItem : PbMessage<G_Clt_ActorItem>
-    { public override MSGID ID => MSGID.GCltActorItem; public override void Execute(NetClient client) => Actor.Instance.Item.Apply(mPB); }
+    { public override MSGID ID => MSGID.GCltActorItem; public override void Execute(NetClient client) => Actor.Instance.Item.OnItemPush(mPB); }
 
     public sealed class MSG_G_Clt_ActorLogic : PbMessage<G_Clt_ActorLogic>
     { public override MSGID ID => MSGID.GCltActorLogic; public override void Execute(NetClient client) => Actor.Instance.Logic.Apply(mPB); }
@@ -81,6 +81,7 @@ namespace Gameplay.Net
         {
             if (mPB.Index == 0) Actor.Instance.RewardItems.Clear();
             Actor.Instance.RewardItems.Add((int)mPB.ItemSource, mPB.ItemId, mPB.ItemCount);
+            RewardQueueManager.Instance.OnItemList(mPB);
         }
     }
 

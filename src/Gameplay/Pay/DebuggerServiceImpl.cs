@@ -149,7 +149,7 @@ namespace Gameplay.Pay
                 };
         
                 string shopJsonData = JsonConvert.SerializeObject(shopData);
-                string channel = PhxhSDK.AOT.VersionUpdate.PackDataInst.Inst.localInfo.workSpace;
+                string channel = RenterelSDK.AOT.VersionUpdate.PackDataInst.Inst.localInfo.workSpace;
                 string label = Singlenton<AppConfig>.Instance.Current.label;
         
                 // The same values go into both the signed dictionary and the posted body, so a

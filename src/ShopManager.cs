@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using cfg;
+using Gameplay.Net;
+
+/// <summary>
+/// The shops: their rows, the goods the server lists for each (Actor.Shop), and buying. A
+/// purchase the player's currency does not cover is refused here and nothing is sent.
+/// </summary>
+public class ShopManager : Singlenton<ShopManager>
+{
+    /// <summary>A product as the analytics events describe it.</summary>
+    public class product_info
+    {
+        public int product_id;
+        public string product_name;
+        public int product_purchase_id;
+        public string product_type;
+
+        public static List<Dictionary<string, object>> ToDictList(List<product_info> infos)
+        {
+            var list = new List<Dictionary<string, object>>();
+            foreach (var p in infos)
+                list.Add(new Dictionary<string, object>
+                {
+                    ["product_id"] = p.product_id, ["product_name"] = p.product_name,
+                    ["product_purchase_id"] = p.product_purchase_id, ["product_type"] = p.product_type,
+                });
+            return list;
+        }
+    }
+
+    public ShopData GetShopData(int shopId) => TableManager.Instance.Tables.Shop.GetOrDefault(shopId);
+
+    /// <summary>Asks the server for a shop's goods (they arrive as a shop list).</summary>
+    public void RequestShop(int shopId) => NetHelper.GetShopContent((uint)shopId);
+
+    public NORSANIX.MSG_ShopItem GetShopItem(int shopId, int index)
+    {
+        var items = Actor.Instance.Shop.GetShop((uint)shopId).Items;
+        return index >= 0 && index < items.Count ? items[index] : null;
+    }
+
+    /// <summary>
+    /// Buys count of the good at index of the shop: refused when the good is unknown, sold out, or
+    /// its price (PriceCount of item PriceId, each) is more than the player holds.
+    /// </summary>
+    public bool Purchase(int shopId, int index, int count)
+    {
+        var item = GetShopItem(shopId, index);
+        if (item == null || count <= 0) return false;
+        if (item.MaxPurchaseCount >= 0 && item.PurchasedCount + count > item.MaxPurchaseCount)
+        {
+            CommonUtils.ShowMessageTips(CommonUtils.GetLocalizeText("shop_SoldOut"));
+            return false;
+        }
+        if (Actor.Instance.Item.GetItemCount(item.PriceId) < (long)item.PriceCount * count)
+        {
+            UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Gacha_ItemNotEnough2", CommonUtils.GetItemName((int)item.PriceId)), EShowTipType.Error);
+            return false;
+        }
+        NetHelper.ShopPurchase((uint)shopId, (uint)index, (uint)count, item.Id);
+        return true;
+    }
+
+    /// <summary>The server's time (the local clock corrected by the heartbeat).</summary>
+    public DateTime GetCurrentServerTime() => DateTimeOffset.FromUnixTimeSeconds(NetManager.Instance.ServerTime).UtcDateTime;
+}
