@@ -10,8 +10,6 @@ using NORSANIX;
 public class RewardQueueManager : Singlenton<RewardQueueManager>
 {
     readonly Queue<(int Id, uint Count)> _queue = new Queue<(int, uint)>();
-    bool _showing;
-
     public bool HasNext() => _queue.Count > 0;
 
     public void OnItemList(G_Clt_ItemList pb)
@@ -26,14 +24,13 @@ public class RewardQueueManager : Singlenton<RewardQueueManager>
             return;
         }
         for (int i = 0; i < pb.ItemId.Count && i < pb.ItemCount.Count; i++) _queue.Enqueue(((int)pb.ItemId[i], pb.ItemCount[i]));
-        if (!_showing) ShowNext();
+        if (!UIManager.Instance.CheckWindowCreated(UINameConst.UI_GetItemWindow)) ShowNext();
     }
 
     /// <summary>Opens the reward window for the next item in the queue; false when none is left.</summary>
     public bool ShowNext()
     {
-        _showing = _queue.Count > 0;
-        if (!_showing) return false;
+        if (_queue.Count == 0) return false;
         var next = _queue.Dequeue();
         UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_GetItemWindow, next, UIManager.ECanvasRoot.Popup).Forget();
         return true;

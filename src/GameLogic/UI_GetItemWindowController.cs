@@ -1,7 +1,11 @@
 using TMPro;
+using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>The UI_GetItemWindow window: the fields its binder fills.</summary>
+/// <summary>
+/// The reward window: one item the player got (its icon, name and count); a tap closes it and
+/// the reward queue shows the next one.
+/// </summary>
 public class UI_GetItemWindowController : UIWindow
 {
     public Image Image_ItemPic;
@@ -13,5 +17,20 @@ public class UI_GetItemWindowController : UIWindow
     protected override void OnInit()
     {
         GameLogic.UI_GetItemWindowBinder.GetComponents(this);
+        AddBgClose(OnContinue);
+    }
+
+    protected override async void OnShow(object data = null)
+    {
+        if (!(data is (int id, uint count))) return;
+        Text_IteamName.text = CommonUtils.GetItemName(id);
+        Text_ItemNum.text = count.ToString();
+        Image_ItemPic.sprite = await LoadAssetAsync<Sprite>(CommonUtils.GetItemPath(id));
+    }
+
+    void OnContinue()
+    {
+        CloseWindow();
+        RewardQueueManager.Instance.ShowNext();
     }
 }

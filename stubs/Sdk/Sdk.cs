@@ -73,9 +73,13 @@ public static class HttpHelper
 {
     public const int Refused = 403;
 
-    /// <summary>No web service is reachable: every post is refused, with a JSON body that says so.</summary>
+    /// <summary>A web service a test puts in place (url and body to the answer); none otherwise.</summary>
+    public static Func<string, object, WebRequestResult> TestService;
+
+    /// <summary>No web service is reachable: every post is refused, with a JSON body that says so (unless a test put a service in place).</summary>
     public static UniTask<WebRequestResult> PostAsync(string url, object data, Dictionary<string, string> head)
     {
+        if (TestService != null) return UniTask.FromResult(TestService(url, data));
         Debug.Log($"HTTP POST {url} refused (no service)");
         string body = global::Newtonsoft.Json.JsonConvert.SerializeObject(new { code = Refused, trace_id = "", message = "refused: no service" });
         return UniTask.FromResult(new WebRequestResult { code = Refused, message = body });
