@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine.UI;
 
-/// <summary>The UI_CdkChangePanel window: the fields its binder fills.</summary>
+/// <summary>The gift code panel: the code typed is sent on Confirm; Cancel and Close close it.</summary>
 public class UI_CdkChangePanelController : UIWindow
 {
     public Image Image_BG;
@@ -14,5 +14,8 @@ public class UI_CdkChangePanelController : UIWindow
     protected override void OnInit()
     {
         UI_CdkChangePanelBinder.GetComponents(this);
+        BindButton(Button_Confirm, () => Gameplay.Net.NetHelper.GiftCode(InputField_CDK.text));
+        BindButton(Button_Cancel, () => CloseWindow());
+        BindButton(Button_Close, () => CloseWindow());
     }
 }

@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine.UI;
 
-/// <summary>The UI_Shop window: the fields its binder fills.</summary>
+/// <summary>The shop window, opened on a shop id: asks the server for that shop's goods; back and home close it.</summary>
 public class UI_ShopController : UIWindow
 {
     public Button Button_back;
@@ -19,5 +19,12 @@ public class UI_ShopController : UIWindow
     protected override void OnInit()
     {
         UI_ShopBinder.GetComponents(this);
+        BindButton(Button_back, () => CloseWindow());
+        BindButton(Button_Home, () => CloseWindow());
+    }
+
+    protected override void OnShow(object data = null)
+    {
+        if (data is int shopId) ShopManager.Instance.RequestShop(shopId);
     }
 }

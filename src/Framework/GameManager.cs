@@ -16,7 +16,8 @@ public class GameManager : MonoBehaviour
         foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
             Gameplay.Level.LevelManager.Instance,
             Gameplay.Net.AppConfig.Instance,
-            Gameplay.Net.NetManager.Instance })
+            Gameplay.Net.NetManager.Instance,
+            IAPManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }
             if (manager is PhxhSDK.IUpdatable updatable) _updatables.Add(updatable);

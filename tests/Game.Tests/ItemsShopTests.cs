@@ -131,6 +131,12 @@ namespace Game.Tests
             window.InputField_LogIn.text = "WELCOME";
             window.GetComponent<Button>("bg/DuiHuanBtn").onClick.Invoke();
             Assert.Equal("WELCOME", Sent<MSG_Clt_G_GiftCode>(MSGID.CltGGiftCode).mPB.Code);
+            // A code the server doesn't know: an error result, no awards.
+            var err = new G_Clt_OpResult { MsgId = (uint)MSGID.CltGGiftCode, Result = 1 }.ToByteArray();
+            var result = new MSG_G_Clt_OpResult();
+            result.Import(err, 0, err.Length);
+            result.Execute(null);
+            Assert.Null(Open<UIWindow>(UINameConst.UIGiftCodeAwards));
 
             Reward(ItemSource.GiftCode, 1001, 30);
             var awards = Open<UIGiftCodeAwardsController>(UINameConst.UIGiftCodeAwards);
@@ -161,6 +167,9 @@ namespace Game.Tests
             Assert.Equal("403", BIManager.Instance.Events.Last(e => e.Name == "payment_fail").Fields["fail_reason"]);
             Assert.False(WaitingForServer.Instance.IsWaiting(WaitingForServer.EventName.Pay));
             Assert.Equal(0u, CategoryManager.Instance.GetItemCount(1001));
+            // An app store purchase is never checked here (the receipt keys are not decoded): it is not confirmed.
+            var product = new UnityEngine.Purchasing.Product(new UnityEngine.Purchasing.ProductDefinition("com.game.diamond60", UnityEngine.Purchasing.ProductType.Consumable)) { receipt = "{}" };
+            Assert.Throws<UnityEngine.Purchasing.Security.IAPSecurityException>(() => IAPManager.Instance.Store.ProcessPurchase(new UnityEngine.Purchasing.PurchaseEventArgs(product)));
 
             HttpHelper.TestService = (url, body) => new WebRequestResult { code = 0, message = "{\"code\":0,\"data\":{\"order_sn\":\"T1\"}}" };
             try { IAPManager.Instance.CheckAndBuyGoods(1, 0, 0, 0, 0, false); }
