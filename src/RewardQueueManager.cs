@@ -27,12 +27,13 @@ public class RewardQueueManager : Singlenton<RewardQueueManager>
         if (!UIManager.Instance.CheckWindowCreated(UINameConst.UI_GetItemWindow)) ShowNext();
     }
 
-    /// <summary>Opens the reward window for the next item in the queue; false when none is left.</summary>
+    /// <summary>Opens the reward window, which takes the next item in the queue; false when none is left.</summary>
     public bool ShowNext()
     {
         if (_queue.Count == 0) return false;
-        var next = _queue.Dequeue();
-        UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_GetItemWindow, next, UIManager.ECanvasRoot.Popup).Forget();
+        UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_GetItemWindow, null, UIManager.ECanvasRoot.Popup).Forget();
         return true;
     }
+
+    public bool TryNext(out (int Id, uint Count) next) => _queue.TryDequeue(out next);
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The reward window: one item the player got (its icon, name and count); a tap closes it and
-/// the reward queue shows the next one.
+/// The reward window: the next item the player got from the reward queue (its icon, name and
+/// count); a tap closes it and the queue shows the next one.
 /// </summary>
 public class UI_GetItemWindowController : UIWindow
 {
@@ -22,7 +22,8 @@ public class UI_GetItemWindowController : UIWindow
 
     protected override async void OnShow(object data = null)
     {
-        if (!(data is (int id, uint count))) return;
+        if (!RewardQueueManager.Instance.TryNext(out var next)) return;
+        var (id, count) = next;
         Text_IteamName.text = CommonUtils.GetItemName(id);
         Text_ItemNum.text = count.ToString();
         Image_ItemPic.sprite = await LoadAssetAsync<Sprite>(CommonUtils.GetItemPath(id));
