@@ -41,6 +41,16 @@ public class ShopManager : Singlenton<ShopManager>
         return index >= 0 && index < items.Count ? items[index] : null;
     }
 
+    /// <summary>The good at index of the shop, with its ShopContent row and the item it sells; false when any is missing.</summary>
+    public bool TryGetGood(int shopId, int index, out NORSANIX.MSG_ShopItem good, out cfg.ActorCfg.DataItem item)
+    {
+        good = GetShopItem(shopId, index);
+        var content = good == null ? null : TableManager.Instance.Tables.ShopContent.GetOrDefault((int)good.Id);
+        item = content == null ? null : CategoryManager.Instance.GetItemData(content.ItemID);
+        if (item == null) DebugUtil.LogError("shop {0} has no good {1}", shopId, index);
+        return item != null;
+    }
+
     /// <summary>
     /// Buys count of the good at index of the shop: refused when the good is unknown, sold out, or
     /// its price (PriceCount of item PriceId, each) is more than the player holds.

@@ -52,10 +52,7 @@ public class UI_ExChangeShopPurchaseController : UIWindow
     {
         if (!(data is (int shopId, int index))) return;
         (_shopId, _index) = (shopId, index);
-        _good = ShopManager.Instance.GetShopItem(shopId, index);
-        var content = _good == null ? null : TableManager.Instance.Tables.ShopContent.GetOrDefault((int)_good.Id);
-        var item = content == null ? null : CategoryManager.Instance.GetItemData(content.ItemID);
-        if (item == null) { DebugUtil.LogError("shop {0} has no good {1}", shopId, index); return; }
+        if (!ShopManager.Instance.TryGetGood(shopId, index, out _good, out var item)) return;
         Text_TopDesc.text = CommonUtils.GetLocalizeText(item.NameLocal);
         Text_ItemDesc.text = CommonUtils.GetLocalizeText(item.IntroductionKey);
         Text_HoldingNum.text = CategoryManager.Instance.GetItemCount(item.ID).ToString();
