@@ -11,7 +11,6 @@ public class WaitingForServer : Singlenton<WaitingForServer>
     static readonly HashSet<EventName> _waiting = new HashSet<EventName>();
 
     public bool IsWaiting(EventName name) => _waiting.Contains(name);
-    public bool IsAnyWaiting => _waiting.Count > 0;
 
     public void EventWaiting(EventName name) => _waiting.Add(name);
     public void EventDone(EventName name) => _waiting.Remove(name);

@@ -132,7 +132,7 @@ namespace Game.Tests
             window.GetComponent<Button>("bg/DuiHuanBtn").onClick.Invoke();
             Assert.Equal("WELCOME", Sent<MSG_Clt_G_GiftCode>(MSGID.CltGGiftCode).mPB.Code);
             // A code the server doesn't know: an error result, no awards.
-            var err = new G_Clt_OpResult { MsgId = (uint)MSGID.CltGGiftCode, Result = 1 }.ToByteArray();
+            var err = new G_Clt_OpResult { MsgId = (uint)MSGID.CltGGiftCode, Result = (uint)OpResult.GiftCodeCodeError }.ToByteArray();
             var result = new MSG_G_Clt_OpResult();
             result.Import(err, 0, err.Length);
             result.Execute(null);

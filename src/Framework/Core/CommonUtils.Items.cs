@@ -61,14 +61,11 @@ public class StringManager : Singlenton<StringManager>
 /// <summary>An item's icon placed under a node.</summary>
 public class ItemObj : MonoBehaviour
 {
-    public int ItemId { get; private set; }
-
     public static async Cysharp.Threading.Tasks.UniTask<ItemObj> InitItemObjFromPrefab(int itemId, GameObject parent)
     {
         var go = new GameObject("ItemObj", typeof(RectTransform), typeof(UnityEngine.UI.Image));
         go.transform.SetParent(parent.transform, false);
         var item = go.AddComponent<ItemObj>();
-        item.ItemId = itemId;
         go.GetComponent<UnityEngine.UI.Image>().sprite = await AssetManager.Instance.LoadAssetAsync<Sprite>(CommonUtils.GetItemPath(itemId));
         return item;
     }
