@@ -18,7 +18,8 @@ public class GameManager : MonoBehaviour
             Gameplay.Legion.LegionManager.Instance,
             Gameplay.Net.AppConfig.Instance,
             Gameplay.Net.NetManager.Instance,
-            Gameplay.AI.AIManager.Instance })
+            Gameplay.AI.AIManager.Instance,
+            IAPManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }
             if (manager is PhxhSDK.IUpdatable updatable) _updatables.Add(updatable);
