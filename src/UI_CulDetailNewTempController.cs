@@ -11,7 +11,6 @@ using Cysharp.Threading.Tasks;
 using Framework.SDebug;
 using cfg.CharacterCfg;
 using Gameplay.ConditionExpr;
-using Gameplay.Table;
 using TableConfig;
 using cfg;
 using cfg.BoundsCfg;

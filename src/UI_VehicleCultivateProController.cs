@@ -1,7 +1,13 @@
+using System.Linq;
+using cfg.ActorCfg;
 using TMPro;
+using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>The UI_VehicleCultivatePro window: the fields its binder fills.</summary>
+/// <summary>
+/// The UI_VehicleCultivatePro window: the actor's vehicles in the list, and the chosen one's name
+/// and attributes (its row's plus its developed parts').
+/// </summary>
 public class UI_VehicleCultivateProController : UIWindow
 {
     public Button Button_back;
@@ -70,8 +76,38 @@ public class UI_VehicleCultivateProController : UIWindow
     public Button Button_TechTree;
     public RenterelSDK.RecycleView ScrollView_VehicleList;
 
+    VehicleCultivateData _vehicle;
+
     protected override void OnInit()
     {
         UI_VehicleCultivateProBinder.GetComponents(this);
+        BindButton(Button_back, OnCloseClick);
+        ScrollView_VehicleList.Init(SetVehicleItem);
+    }
+
+    protected override void OnShow(object data = null) => Show(data as VehicleCultivateData);
+    protected override void OnRefresh(object data = null) => Show(data as VehicleCultivateData);
+
+    /// <summary>Shows the vehicle given, else the one shown before, else the actor's first.</summary>
+    void Show(VehicleCultivateData vehicle)
+    {
+        var list = VehicleCultivateDataManager.Instance.DataList;
+        _vehicle = vehicle ?? list.FirstOrDefault(v => v.nID == _vehicle?.nID) ?? list.FirstOrDefault();
+        ScrollView_VehicleList.ShowList(list.Count);
+        if (_vehicle == null) return;
+        Text_VehicleName.text = CommonUtils.GetLocalizeText(_vehicle.Cfg.Name);
+        Text_HpValue.text = _vehicle.GetAttribute(AttributeType.Hp).ToString();
+        Text_DefValue.text = _vehicle.GetAttribute(AttributeType.Defend).ToString();
+        Text_AtkValue.text = _vehicle.GetAttribute(AttributeType.Attack).ToString();
+        Text_SpeedValue.text = _vehicle.GetAttribute(AttributeType.MoveSpeed).ToString();
+        Text_BulletCountValue.text = _vehicle.GetAttribute(AttributeType.BulletCount).ToString();
+        Text_MemberCountValue.text = _vehicle.GetAttribute(AttributeType.MemberCount).ToString();
+    }
+
+    void SetVehicleItem(GameObject item, int index)
+    {
+        var vehicle = VehicleCultivateDataManager.Instance.DataList[index];
+        CommonUtils.GetComponent<TMP_Text>(item, "Text_Name").text = CommonUtils.GetLocalizeText(vehicle.Cfg.Name);
+        CommonUtils.BindButton(item.GetComponent<Button>(), () => Show(vehicle));
     }
 }

@@ -7,7 +7,6 @@ using MSGID = FENRATIA.MSGID;
 namespace Gameplay.Net
 {
     public sealed class MSG_Clt_L_Login : PbMessage<Clt_L_Login> { public override MSGID ID => MSGID.CltLLogin; }
-    public sealed class MSG_G_Clt_ActorCharacter : PbMessage<G_Clt_ActorCharacter> { public override MSGID ID => MSGID.GCltActorCharacter; }
     public sealed class MSG_Clt_G_CharacterUpgrade : PbMessage<Clt_G_CharacterUpgrade> { public override MSGID ID => MSGID.CltGCharacterUpgrade; }
     public sealed class MSG_G_Clt_ActorTask : PbMessage<G_Clt_ActorTask> { public override MSGID ID => MSGID.GCltActorTask; }
     public sealed class MSG_Clt_G_SetNickname : PbMessage<Clt_G_SetNickname> { public override MSGID ID => MSGID.CltGSetNickname; }

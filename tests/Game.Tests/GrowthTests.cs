@@ -1,0 +1,94 @@
+// Character and vehicle growth: the actor's characters and vehicles as G_Clt_ActorCharacter
+// pushes them, read through CharacterDataInfoManager and VehicleCultivateDataManager with their
+// config rows, and the vehicle cultivate screen that the guide opens.
+using System.Linq;
+using Gameplay.Guide;
+using Gameplay.Net;
+using Google.Protobuf;
+using NORSANIX;
+using TMPro;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class GrowthTests
+    {
+        static void Push(G_Clt_ActorCharacter pb)
+        {
+            var msg = new MSG_G_Clt_ActorCharacter();
+            var bytes = pb.ToByteArray();
+            msg.Import(bytes, 0, bytes.Length);
+            msg.Execute(null);
+        }
+
+        static MSG_VehicleInfo Vehicle(uint id, params long[] parts) => new MSG_VehicleInfo { Id = id, Components = { parts } };
+
+        static void PushRoster() => Push(new G_Clt_ActorCharacter
+        {
+            IsAll = true,
+            Infos = { new MSG_CharacterInfo { Id = 101, Level = 12, Exp = 340, BreakLevel = 2, AwakeLevel = 1, LikelyLevel = 3, SkinId = 4 },
+                      new MSG_CharacterInfo { Id = 102, Level = 1 } },
+            Vehicles = { Vehicle(1, 10101, 10102), Vehicle(2) },
+        });
+
+        [Fact]
+        public void CharacterValuesComeFromTheActorsPushAndTheirRows()
+        {
+            int refreshed = 0;
+            System.Action onRefresh = () => refreshed++;
+            EventManager.Instance.Register(EventManager.EventName.CharacterInfoRefresh, onRefresh);
+            PushRoster();
+            EventManager.Instance.Unregister(EventManager.EventName.CharacterInfoRefresh, onRefresh);
+
+            var manager = CharacterDataInfoManager.Instance;
+            Assert.Equal(1, refreshed);
+            Assert.Equal(new uint[] { 101, 102 }, manager.DataList.Select(c => c.Uid).OrderBy(i => i));
+            var info = manager.GetCharacterInfo(101);
+            Assert.Equal((12u, 340u, 2u, 1u, 3u, 4u), (info.Level, info.Exp, info.BreakLevel, info.AwakeLevel, info.LikelyLevel, info.SkinID));
+            Assert.Equal(1001, info.WeaponId());
+            Assert.Equal(1200f, info.Cfg.AttributeGroup[cfg.ActorCfg.AttributeType.Hp]);
+            Assert.Null(manager.GetCharacterInfo(103));
+
+            // A partial push updates the character it carries (the same view object); a full one drops the others.
+            Push(new G_Clt_ActorCharacter { Infos = { new MSG_CharacterInfo { Id = 101, Level = 13 } } });
+            Assert.Same(info, manager.DataDic[101]);
+            Assert.Equal(13u, info.Level);
+            Assert.Equal(2, manager.DataList.Count);
+            Push(new G_Clt_ActorCharacter { IsAll = true, Infos = { new MSG_CharacterInfo { Id = 102, Level = 2 } } });
+            Assert.Equal(new uint[] { 102 }, manager.DataDic.Keys);
+            Assert.Empty(VehicleCultivateDataManager.Instance.DataList);
+        }
+
+        [Fact]
+        public void VehicleAttributesAreItsRowsPlusItsDevelopedParts()
+        {
+            PushRoster();
+            var vehicles = VehicleCultivateDataManager.Instance.DataDic;
+            Assert.Equal(5500f, vehicles[1].GetAttribute(cfg.ActorCfg.AttributeType.Hp));
+            Assert.Equal(140f, vehicles[1].GetAttribute(cfg.ActorCfg.AttributeType.Defend));
+            Assert.Equal(3000f, vehicles[2].GetAttribute(cfg.ActorCfg.AttributeType.Hp));
+            Assert.Equal(1, vehicles[1].Cfg.ID);
+        }
+
+        [Fact]
+        public void TheGuidesVehicleCultivateScreenShowsTheActorsVehicles()
+        {
+            PushRoster();
+            string name = GuideHelper.GetNameByType(E_UIType.VehicleCultivate3D);
+            var window = (UI_VehicleCultivateProController)UIManager.Instance.CreateAndOpenWindow(name).GetAwaiter().GetResult();
+            Assert.Equal(("Vehicle_1", "5500", "350", "4"), (window.Text_VehicleName.text, window.Text_HpValue.text, window.Text_AtkValue.text, window.Text_MemberCountValue.text));
+
+            var content = window.ScrollView_VehicleList.ScrollRect.content;
+            var items = Enumerable.Range(0, content.childCount).Select(content.GetChild).Where(t => t.gameObject.activeSelf).ToList();
+            Assert.Equal(2, items.Count);
+            var second = items[1];
+            Assert.Equal("Vehicle_2", second.Find("Text_Name").GetComponent<TMP_Text>().text);
+            second.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(("Vehicle_2", "3000", "120"), (window.Text_VehicleName.text, window.Text_HpValue.text, window.Text_BulletCountValue.text));
+            window.Button_back.onClick.Invoke();
+            Assert.DoesNotContain(window, UIManager.Instance.OpenWindows);
+        }
+    }
+}
