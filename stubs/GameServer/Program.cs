@@ -1,7 +1,8 @@
 // Stand-in for the game server: listens on 127.0.0.1 (port 40000, the one AppConfig lists, or
 // --port N; --clock-offset MS shifts its clock) and serves the client's protocol from state it
 // keeps. Typed commands on stdin: disconnect [reason] (sends Gt_Clt_Disconnect to every client,
-// then drops them), give <actorId> <itemId> <count>, sessions, quit.
+// then drops them), give <actorId> <itemId> <count>, character <actorId> <id>, vehicle <actorId>
+// <id> [partId ...], sessions, quit.
 using System;
 using NORSANIX;
 
@@ -34,11 +35,18 @@ namespace GameServer
                             && uint.TryParse(g[2], out uint count) && server.Give(actor, item, count);
                         Console.WriteLine(given ? "given" : "usage: give <actorId> <itemId> <count> (a known actor)");
                         break;
+                    case "character":
+                    case "vehicle":
+                        var c = p.Length > 1 ? p[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0];
+                        bool granted = c.Length >= 2 && uint.TryParse(c[0], out uint owner) && uint.TryParse(c[1], out uint id)
+                            && (p[0] == "character" ? c.Length == 2 && server.GiveCharacter(owner, id) : Array.TrueForAll(c[2..], x => long.TryParse(x, out _)) && server.GiveVehicle(owner, id, Array.ConvertAll(c[2..], long.Parse)));
+                        Console.WriteLine(granted ? "granted" : $"usage: {p[0]} <actorId> <id>{(p[0] == "vehicle" ? " [partId ...]" : "")} (a known actor, not owning it yet)");
+                        break;
                     case "sessions":
                         foreach (var s in server.Sessions()) Console.WriteLine(s);
                         break;
                     case "quit": server.Stop(); return 0;
-                    default: Console.WriteLine("? commands: disconnect [reason], give <actorId> <itemId> <count>, sessions, quit"); break;
+                    default: Console.WriteLine("? commands: disconnect [reason], give <actorId> <itemId> <count>, character <actorId> <id>, vehicle <actorId> <id> [partId ...], sessions, quit"); break;
                 }
             }
             server.Stop();

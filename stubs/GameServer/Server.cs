@@ -11,7 +11,7 @@ using NORSANIX;
 
 namespace GameServer
 {
-    public sealed class Account
+    public sealed partial class Account
     {
         public LoginType Type;
         public string Name;
@@ -25,7 +25,7 @@ namespace GameServer
         internal Session Session;
     }
 
-    public sealed class Server
+    public sealed partial class Server
     {
         public const int DefaultPort = 40000;
         public const uint ServerId = 1;

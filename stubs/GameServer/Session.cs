@@ -11,7 +11,7 @@ using NORSANIX;
 
 namespace GameServer
 {
-    sealed class Session
+    sealed partial class Session
     {
         readonly Server _server;
         readonly Socket _socket;
@@ -118,6 +118,7 @@ namespace GameServer
             logic.Datas.Add(a.Logic.Select(l => new MSG_LogicUint { Id = l.Key, Value = l.Value }));
             Send(MSGID.GCltActorLogic, logic);
             SendMailInfo();
+            PushCharacters(true, a.Characters.Values, a.Vehicles.Values);
             Send(MSGID.GCltLoginReady, new G_Clt_LoginReady());
         }
 

@@ -62,14 +62,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void VehicleAttributesAreItsRowsPlusItsDevelopedParts()
+        public void TheServersLoginAndGrantsReachTheManagers()
         {
             PushRoster();
-            var vehicles = VehicleCultivateDataManager.Instance.DataDic;
-            Assert.Equal(5500f, vehicles[1].GetAttribute(cfg.ActorCfg.AttributeType.Hp));
-            Assert.Equal(140f, vehicles[1].GetAttribute(cfg.ActorCfg.AttributeType.Defend));
-            Assert.Equal(3000f, vehicles[2].GetAttribute(cfg.ActorCfg.AttributeType.Hp));
-            Assert.Equal(1, vehicles[1].Cfg.ID);
+            NetManager.Instance.Init();
+            var server = NetTests.LoggedIn("grower");
+            uint actor = Actor.Instance.Base.GetProp(ActorProp.ActorId);
+            Assert.Empty(CharacterDataInfoManager.Instance.DataList); // the login's full push: nothing owned yet
+            Assert.True(server.GiveCharacter(actor, 102) && server.GiveVehicle(actor, 1, 10101));
+            Assert.False(server.GiveCharacter(actor, 102));
+            Assert.True(NetTests.Pump(() => VehicleCultivateDataManager.Instance.DataDic.ContainsKey(1)));
+            Assert.Equal(1u, CharacterDataInfoManager.Instance.GetCharacterInfo(102).Level);
+            Assert.Equal(5500f, VehicleCultivateDataManager.Instance.DataDic[1].GetAttribute(cfg.ActorCfg.AttributeType.Hp));
+            NetManager.Instance.CloseClient();
+            server.Stop();
         }
 
         [Fact]

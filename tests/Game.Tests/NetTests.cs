@@ -21,7 +21,7 @@ namespace Game.Tests
         public NetTests() => NetManager.Instance.Init();
         public void Dispose() => NetManager.Instance.CloseClient();
 
-        static bool Pump(Func<bool> done, int ms = 5000)
+        internal static bool Pump(Func<bool> done, int ms = 5000)
         {
             for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < ms; Thread.Sleep(5))
             {
@@ -31,7 +31,7 @@ namespace Game.Tests
             return false;
         }
 
-        static GameServer.Server LoggedIn(string account)
+        internal static GameServer.Server LoggedIn(string account)
         {
             var server = new GameServer.Server(0);
             server.Start();
