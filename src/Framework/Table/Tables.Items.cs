@@ -154,6 +154,8 @@ namespace cfg.CharacterCfg
         public int StartStar;
         public string NameLocal;
         public string HeadPath;
+        public int WeaponId;
+        public System.Collections.Generic.Dictionary<ActorCfg.AttributeType, float> AttributeGroup = new System.Collections.Generic.Dictionary<ActorCfg.AttributeType, float>();
     }
 
     public class DataJobAttri

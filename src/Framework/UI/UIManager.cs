@@ -105,6 +105,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_Transition] = typeof(UI_TransitionController),
         [UINameConst.UI_Update] = typeof(UI_UpdateController),
         [UINameConst.UI_UsingItem] = typeof(UI_UsingItemController),
+        [UINameConst.UI_CulDetailNewTemp] = typeof(UI_CulDetailNewTempController),
         [UINameConst.UI_VehicleChoose] = typeof(UI_VehicleChooseController),
         [UINameConst.UI_VehicleCultivate] = typeof(UI_VehicleCultivateController),
         [UINameConst.UI_VehicleCultivatePro] = typeof(UI_VehicleCultivateProController),
