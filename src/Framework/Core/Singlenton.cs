@@ -70,6 +70,7 @@ public static class DebugUtil
     public static void Log(string message, params object[] args) { if (LogEnable) Debug.Log(Format(message, args)); }
     public static void LogWarning(string message, params object[] args) { if (LogEnable) Debug.LogWarning(Format(message, args)); }
     public static void LogError(string message, params object[] args) => Debug.LogError(Format(message, args));
+    public static void LogError(Exception exception) => Debug.LogError(exception.ToString());
     public static void LogG(string message, string tag = null) { if (LogEnable) Debug.Log($"[{tag}] {message}"); }
     public static void LogP(string message, string tag = null) => LogG(message, tag);
 }

@@ -1,0 +1,13 @@
+using Cysharp.Threading.Tasks;
+
+public partial class CommonUtils
+{
+    public static void ShowMessageTips(string text) => UITipsManager.ShowTips(text, EShowTipType.Correct);
+
+    /// <summary>Closes the window with its scene (the window and its objects are destroyed).</summary>
+    public static UniTask CloseUIWithScene(string windowName)
+    {
+        UIManager.Instance.CloseWindow(windowName);
+        return UniTask.CompletedTask;
+    }
+}
