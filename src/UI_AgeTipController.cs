@@ -14,5 +14,6 @@ public class UI_AgeTipController : UIWindow
     protected override void OnInit()
     {
         UI_AgeTipBinder.GetComponents(this);
+        BindButton(Button_Confirm, () => CloseWindow());
     }
 }

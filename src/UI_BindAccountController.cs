@@ -31,5 +31,6 @@ public class UI_BindAccountController : UIWindow
     protected override void OnInit()
     {
         UI_BindAccountBinder.GetComponents(this);
+        BindButton(Button_Close, () => CloseWindow());
     }
 }

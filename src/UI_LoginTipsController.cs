@@ -20,5 +20,6 @@ public class UI_LoginTipsController : UIWindow
     protected override void OnInit()
     {
         UI_LoginTipsBinder.GetComponents(this);
+        BindButton(Button_Close, () => CloseWindow());
     }
 }

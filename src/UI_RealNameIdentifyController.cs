@@ -17,5 +17,16 @@ public class UI_RealNameIdentifyController : UIWindow
     protected override void OnInit()
     {
         UI_RealNameIdentifyBinder.GetComponents(this);
+        BindButton(Button_Confirm, _OnClickConfirm);
+    }
+
+    /// <summary>Sends the name and identity number for the adult check (Clt_G_AdultAuth) and closes.</summary>
+    void _OnClickConfirm()
+    {
+        var auth = (Gameplay.Net.MSG_Clt_G_AdultAuth)Gameplay.Net.NetManager.Instance.GetMessage(FENRATIA.MSGID.CltGAdultAuth);
+        auth.mPB.Name = InputField_Name.text;
+        auth.mPB.Id = InputField_ID.text;
+        Gameplay.Net.NetManager.Instance.SendMessage(auth);
+        CloseWindow();
     }
 }

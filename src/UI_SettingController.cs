@@ -70,5 +70,8 @@ public class UI_SettingController : UIWindow
     protected override void OnInit()
     {
         UI_SettingBinder.GetComponents(this);
+        BindButton(Button_Close, () => CloseWindow());
+        BindButton(Button_Cancel, () => CloseWindow());
+        BindButton(Button_Account, () => UI_BindAccountController.Open().Forget());
     }
 }

@@ -12,5 +12,7 @@ public class UI_UpdateController : UIWindow
     protected override void OnInit()
     {
         UI_UpdateBinder.GetComponents(this);
+        // The forced update leaves the config's download addresses unread: Yes quits for the new version.
+        BindButton(Button_Yes, UnityEngine.Application.Quit);
     }
 }

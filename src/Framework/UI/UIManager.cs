@@ -98,6 +98,8 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_RealNameIdentify] = typeof(UI_RealNameIdentifyController),
         [UINameConst.UI_RoleFirstShow] = typeof(UI_RoleFirstShowController),
         [UINameConst.UI_Setting] = typeof(UI_SettingController),
+        [UINameConst.UI_LegionSettingPanel] = typeof(UI_LegionSettingPanelController),
+        [UINameConst.UI_NoticeWindow] = typeof(UI_NoticeWindowController),
         [UINameConst.UI_Shop] = typeof(UI_ShopController),
         [UINameConst.UI_SkipPlot] = typeof(UI_SkipPlotController),
         [UINameConst.UI_TeamMarkChoose] = typeof(UI_TeamMarkChooseController),

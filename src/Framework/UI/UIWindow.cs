@@ -109,6 +109,8 @@ public class UIWindow
     }
 
     public void BindButton(string path, Action onClick, bool playSound = true) => BindButton(GetComponent<Button>(path), onClick, playSound);
+    /// <summary>A button of a list: the click passes the item's index.</summary>
+    public void BindButton(Button button, Action<int> onClick, int index) => BindButton(button, () => onClick?.Invoke(index));
 
     protected UniTask<T> LoadAssetAsync<T>(string path) where T : UnityEngine.Object => AssetManager.Instance.LoadAssetAsync<T>(path);
     protected T GetPreLoadResult<T>(string path) where T : UnityEngine.Object => AssetManager.Instance.GetPreLoadResult<T>(path);
