@@ -32,5 +32,6 @@ public class UI_LogInController : UIWindow
     protected override void OnInit()
     {
         UI_LogInBinder.GetComponents(this);
+        BindButton(Button_Close, () => CloseWindow());
     }
 }
