@@ -174,9 +174,12 @@ public class UI_StartGameInterfaceController : UIWindow
         _ShowLoginWindow(false);
     }
 
-    /// <summary>A refused login: the server's result (by its LoginError_ text) or the sign-in service's text.</summary>
-    void _OnLoginError(object error) =>
+    /// <summary>A refused login: the server's result (by its LoginError_ text) or the sign-in service's text; the login window opens again.</summary>
+    void _OnLoginError(object error)
+    {
         CommonUtils.ShowMessageTips(error as string ?? CommonUtils.GetLocalizeText("LoginError_" + error));
+        if (!LoginController.Instance.IsLogin) _ShowLoginWindow(true);
+    }
 
     void _OnClickApple() => SDK.AppleSignIn.Login((identityToken, appleId) =>
     {

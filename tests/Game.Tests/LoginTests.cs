@@ -41,6 +41,12 @@ namespace Game.Tests
             _server.Stop();
         }
 
+        static void Pump(Func<bool> done)
+        {
+            for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 5000; Thread.Sleep(5))
+                NetManager.Instance.Update(0);
+        }
+
         void Type(string path, string text) => _start.GetComponent<TMP_InputField>(Panels + path).text = text;
 
         [Fact]
@@ -53,8 +59,7 @@ namespace Game.Tests
             _start.Button_Login_1.onClick.Invoke();
 
             Assert.False(_start.FindObj("UI_LoginWindow").activeSelf);
-            for (var clock = Stopwatch.StartNew(); !LoginController.Instance.IsLogin && clock.ElapsedMilliseconds < 5000; Thread.Sleep(5))
-                NetManager.Instance.Update(0);
+            Pump(() => LoginController.Instance.IsLogin);
             UIManager.Instance.Update(0);
             var account = _server.GetAccount(NORSANIX.LoginType.Phxh, "alice");
             Assert.Equal("UID:" + account.ActorId, _start.Text_UID.text);
@@ -75,6 +80,21 @@ namespace Game.Tests
             _start.Button_Login_1.onClick.Invoke(); // a tap that gets through anyway is refused
             Assert.Null(Actor.Instance.Login.AccountID);
             Assert.Null(NetManager.Instance.mClient);
+            Assert.True(_start.FindObj("UI_LoginWindow").activeSelf);
+        }
+
+        [Fact]
+        public void AnAccountTheServerRefusesOpensTheLoginWindowAgain()
+        {
+            Type("AccountPanel/Mid/Account/InputField_Account", "   ");
+            Type("AccountPanel/Mid/Password/InputField_Password", "secret");
+            _start.Toggle_Agreement_1.isOn = true;
+            _start.Button_Login_1.onClick.Invoke();
+            Assert.False(_start.FindObj("UI_LoginWindow").activeSelf);
+
+            Pump(() => Actor.Instance.Login.Result != NORSANIX.LoginResult.Success);
+            Assert.Equal(NORSANIX.LoginResult.LoginParamError, Actor.Instance.Login.Result);
+            Assert.False(LoginController.Instance.IsLogin);
             Assert.True(_start.FindObj("UI_LoginWindow").activeSelf);
         }
 
