@@ -16,6 +16,7 @@ public class GameManager : MonoBehaviour
         foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
             Gameplay.Level.LevelManager.Instance,
             Gameplay.Net.AppConfig.Instance,
+            Gameplay.RefundPunishManager.Instance,
             Gameplay.Net.NetManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }

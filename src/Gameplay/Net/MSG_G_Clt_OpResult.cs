@@ -67,29 +67,21 @@ namespace Gameplay.Net
 				{
 					// These codes are not logged and nothing is shown; SendOpResult is still
 					// broadcast below.
-					case 32005: //出现了递归
+					case 32005: // Pvp_TeamDataNotExist
 						isLog = false;
 						break;
-					case 32006: //配置没有这个id
+					case 32006: // Pvp_TooFast
 						isLog = false;
 						break;
-					case 32024://没有足够的体力，打开购买界面
+					case 32024: // Pvp_Cheat
 						isLog = false;
-						// Low stamina opens the buy screen instead of logging an error.
-						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.ShowGetStamina);
 						break;
 					case 500054:
 						isLog = false;
 						UITipsManager.ShowConfirmOne(CommonUtils.GetLocalizeText("ui_tip"), CommonUtils.GetLocalizeText("OpResult_500054"), null);
 						break;
-					// This code triggers a red-envelope request but keeps isLog true, so it is
-					// also logged and sent to the console.
-					case 500015:
-						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.GuildReqGetRedEnvelopes);
-						break;
-					case 500072:
+					case 500072: // Legion_MercenaryNotFound
 						isLog = false;
-						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.LGuildCompetitionRankInformation);
 						break;
 					// Both codes force the logout notice, passing the LevelUnitsDataError name as
 					// its text.
@@ -206,8 +198,9 @@ namespace Gameplay.Net
 				case (uint)FENRATIA.MSGID.G_CLT_USE_GIFT_CHEST_ITEM:
 					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.ShowChooseItemUI);
 					break;
-				case (uint)FENRATIA.MSGID.CltGetMailAttachments:
-					ItemList attachments = Singlenton<Actor>.Instance.RewardItems;
+#endif
+				case (uint)FENRATIA.MSGID.CltMlClaimMailItems:
+					var attachments = Singlenton<Actor>.Instance.RewardItems;
 					MailEventUse mailEventUse = new MailEventUse()
 					{
 						itemList = attachments.Get(8)
@@ -221,9 +214,13 @@ namespace Gameplay.Net
 					Singlenton<MailSystem>.Instance.HandleIds(mailEventUse.listId);
 					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send<MailEventUse>(Framework.EventManager.EventName.GetOrOverlookMailPrize, mailEventUse);
 					break;
-				case (uint)FENRATIA.MSGID.MailDeleteById:
+				case (uint)FENRATIA.MSGID.CltMlDeleteMail:
 					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.DeleteMailSuccess);
 					break;
+				case (uint)FENRATIA.MSGID.CltGSetDefenceTeamForPvp:
+					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.OnDefenceSavePrepareUnitSuc);
+					break;
+#if OTHER_PROTOCOL_VERSION
 				case (uint)FENRATIA.MSGID.GCltLegionAssaultSweepResult:
 					// The reward window opens only when RewardItems is set, but CheckSignInEnable
 					// is sent in both cases, after the window call has finished.

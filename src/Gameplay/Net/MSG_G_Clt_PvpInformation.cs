@@ -1,6 +1,5 @@
             using Framework;
             using RenterelSDK;
-            using Gameplay.System;
             using PVP;
 
  namespace Gameplay.Net

@@ -1,6 +1,5 @@
 using Framework;
 using RenterelSDK;
-using Gameplay.System;
 
 namespace Gameplay.Net
 {

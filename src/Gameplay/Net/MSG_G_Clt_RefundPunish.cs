@@ -12,10 +12,7 @@ namespace Gameplay.Net
     {
         private NORSANIX.G_Clt_RefundPunish m_PB;
 
-        /// <summary>
-        /// Unlike the sibling handlers this ID is not marked override.
-        /// </summary>
-        public FENRATIA.MSGID ID => FENRATIA.MSGID.GCltRefundPunish;
+        public override FENRATIA.MSGID ID => FENRATIA.MSGID.GCltRefundPunish;
 
         public NORSANIX.G_Clt_RefundPunish mPB
         {

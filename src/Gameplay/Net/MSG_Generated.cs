@@ -37,7 +37,6 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_PvpInformation : PbMessage<Clt_G_PvpInformation> { public override MSGID ID => MSGID.CltGPvpInformation; }
     public sealed class MSG_Clt_G_PvpStart : PbMessage<Clt_G_PvpStart> { public override MSGID ID => MSGID.CltGPvpStart; }
     public sealed class MSG_Clt_G_PvpResult : PbMessage<Clt_G_PvpResult> { public override MSGID ID => MSGID.CltGPvpResult; }
-    public sealed class MSG_G_Clt_ActorPvp : PbMessage<G_Clt_ActorPvp> { public override MSGID ID => MSGID.GCltActorPvp; }
     public sealed class MSG_Clt_G_PvpRecords : PbMessage<Clt_G_PvpRecords> { public override MSGID ID => MSGID.CltGPvpRecords; }
     public sealed class MSG_Clt_Mg_PvpOrderList : PbMessage<Clt_Mg_PvpOrderList> { public override MSGID ID => MSGID.CltMgPvpOrderList; }
     public sealed class MSG_Mg_Clt_PvpOrderListData : PbMessage<Mg_Clt_PvpOrderListData> { public override MSGID ID => MSGID.MgCltPvpOrderListData; }
@@ -131,9 +130,6 @@ namespace Gameplay.Net
     public sealed class MSG_B_Clt_LegionBattlefieldHexes : PbMessage<B_Clt_LegionBattlefieldHexes> { public override MSGID ID => MSGID.BCltLegionBattlefieldHexes; }
     public sealed class MSG_B_Clt_LegionBattlefieldInfo : PbMessage<B_Clt_LegionBattlefieldInfo> { public override MSGID ID => MSGID.BCltLegionBattlefieldInfo; }
     public sealed class MSG_B_Clt_LegionCombatRecords : PbMessage<B_Clt_LegionCombatRecords> { public override MSGID ID => MSGID.BCltLegionCombatRecords; }
-    public sealed class MSG_G_Clt_PvpInformation : PbMessage<G_Clt_PvpInformation> { public override MSGID ID => MSGID.GCltPvpInformation; }
-    public sealed class MSG_G_Clt_PvpRecords : PbMessage<G_Clt_PvpRecords> { public override MSGID ID => MSGID.GCltPvpRecords; }
-    public sealed class MSG_G_Clt_RefundPunish : PbMessage<G_Clt_RefundPunish> { public override MSGID ID => MSGID.GCltRefundPunish; }
     public sealed class MSG_Lg_Clt_LegionApply : PbMessage<Lg_Clt_LegionApply> { public override MSGID ID => MSGID.LgCltLegionApply; }
     public sealed class MSG_Lg_Clt_LegionBase : PbMessage<Lg_Clt_LegionBase> { public override MSGID ID => MSGID.LgCltLegionBase; }
     public sealed class MSG_Lg_Clt_LegionListData : PbMessage<Lg_Clt_LegionListData> { public override MSGID ID => MSGID.LgCltLegionListData; }

@@ -1,0 +1,140 @@
+// PvP, defence layout, operation results, mail and refund punishment: server messages fed to the
+// pooled wrappers (Import + Execute) as NetClient does, requests read back from the pool.
+using System.Collections.Generic;
+using Framework.Wrapper.Unit;
+using Gameplay;
+using Gameplay.Net;
+using Google.Protobuf;
+using NORSANIX;
+using Xunit;
+using MSGID = FENRATIA.MSGID;
+using Name = Framework.EventManager.EventName;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class PvpTests
+    {
+        public PvpTests() => NetManager.Instance.Init();
+
+        static void Feed(MSGID id, Google.Protobuf.IMessage pb)
+        {
+            var bytes = pb.ToByteArray();
+            var wrapper = NetManager.Instance.GetMessage(id);
+            wrapper.Import(bytes, 0, bytes.Length);
+            wrapper.Execute(null);
+        }
+
+        static List<object> Listen(Name name)
+        {
+            var got = new List<object>();
+            EventManager.Instance.Register<object>(name, got.Add);
+            return got;
+        }
+
+        [Fact]
+        public void PvpInformationAndRecordsArrive()
+        {
+            var refreshed = Listen(Name.OnPvpRecordsRefreshed);
+            Feed(MSGID.GCltPvpInformation, new G_Clt_PvpInformation { Score = 1250, Order = 4, Rivals = { new MSG_PvpActor { ActorId = 9, Nickname = "Rival" } } });
+            Feed(MSGID.GCltPvpRecords, new G_Clt_PvpRecords { Datas = {
+                new MSG_PvpRecord { ActorId = 9, Nickname = "Rival", Win = 1, ScoreChange = 15, IsAttack = 1 },
+                new MSG_PvpRecord { ActorId = 11, Nickname = "Other", Win = 0, ScoreChange = -8 } } });
+
+            var pvp = PVPManager.Instance;
+            Assert.True(pvp.HasGetInfoSuccess);
+            Assert.Equal((1250u, 4u), (pvp.score, pvp.order));
+            Assert.Equal("Rival", Actor.Instance.Pvp.Rivals[0].Nickname);
+            Assert.Single(refreshed);
+            Assert.Equal(new[] { (true, 15, true), (false, -8, false) },
+                pvp.Records.ConvertAll(r => (r.IsWin, r.ScoreChange, r.IsAttack)));
+        }
+
+        [Fact]
+        public void DefenceLayoutIsEditedSavedAndReloaded()
+        {
+            var saved = Listen(Name.OnDefenceSavePrepareUnitSuc);
+            var start = new List<PVPUnitInfo> { new PVPUnitInfo { unitID = 101, cellIndex = 5, type = UnitType.Character },
+                                                new PVPUnitInfo { unitID = 201, cellIndex = 6, type = UnitType.Vehicle } };
+            Feed(MSGID.GCltActorPvp, new G_Clt_ActorPvp { Datas = PVPUnitInfo.Pack(start) });
+
+            var prepare = PrepareTeamManager.Instance;
+            prepare.InitUnitInfos();
+            var removed = new List<int>();
+            prepare.OnRemoveModel += removed.Add;
+            prepare.AddUnit(new PVPUnitInfo { unitID = 101, cellIndex = 9, type = UnitType.Character });   // moved
+            prepare.AddUnit(new PVPUnitInfo { unitID = 102, cellIndex = 6, type = UnitType.Character });   // takes the vehicle's cell
+            prepare.OnRemoveModel -= removed.Add;
+            Assert.Equal(new[] { 6 }, removed);
+            Assert.True(prepare.CheckIsCellIndexBlank(5));
+
+            PVPManager.Instance.SavePvPDefenderPrepareData(7, prepare.PvpUnitInfos);
+            var request = ((MSG_Clt_G_SetDefenceTeamForPvp)NetManager.Instance.GetMessage(MSGID.CltGSetDefenceTeamForPvp)).mPB;
+            Assert.Equal(new uint[] { 101, 102 }, request.UnitIds);
+            Assert.Equal(2, PVPManager.Instance.DefendUnits.Count);   // the saved layout is unchanged until the server answers
+
+            // the game server keeps the team data and pushes it back with the result
+            Feed(MSGID.GCltActorPvp, new G_Clt_ActorPvp { Datas = request.TeamData });
+            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltGSetDefenceTeamForPvp });
+            Assert.Single(saved);
+            Assert.Equal(new[] { (101u, 9, UnitType.Character), (102u, 6, UnitType.Character) },
+                PVPManager.Instance.DefendUnits.ConvertAll(u => (u.unitID, u.cellIndex, u.type)));
+            prepare.Dispose();
+        }
+
+        [Fact]
+        public void RefusedRequestShowsItsMessageAndReachesTheEvent()
+        {
+            var codes = Listen(Name.SendOpResult);
+            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltGPvpStart, Result = (uint)OpResult.PvpLevelError + 1 });
+            var tip = (UIAirViewController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UIAirView);
+            Assert.Equal("OpResult_" + ((uint)OpResult.PvpLevelError + 1), tip.Text_Content.text);
+
+            tip.CloseWindow(false);
+            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltGPvpStart, Result = (uint)OpResult.PvpTooFast });
+            Assert.False(tip.IsShow());   // a code the handler keeps quiet still reaches the event
+            Assert.Equal(new object[] { (uint)OpResult.PvpLevelError + 1, (uint)OpResult.PvpTooFast }, codes);
+        }
+
+        [Fact]
+        public void MailArrivesAndItsAttachmentsAreClaimed()
+        {
+            var claims = Listen(Name.GetOrOverlookMailPrize);
+            Feed(MSGID.MlCltMailData, new Ml_Clt_MailData { Mails = { new MSG_Mail { Id = 70, Title = "Welcome" } } });
+            Assert.Equal("Welcome", Actor.Instance.Mail.Mails[70].Title);
+
+            Feed(MSGID.GCltItemList, new G_Clt_ItemList { ItemSource = (uint)ItemSource.MailItem, ItemId = { 3 }, ItemCount = { 50 } });
+            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltMlClaimMailItems, MailId = { 70 } });
+
+            var claim = (MailEventUse)Assert.Single(claims);
+            Assert.Equal(new ulong[] { 70 }, claim.listId);
+            Assert.Equal((3u, 50u), (claim.itemList.Ids[0], claim.itemList.Counts[0]));
+            Assert.Equal((uint)MailStatus.Cliamed, Actor.Instance.Mail.Mails[70].Status);
+        }
+
+        [Fact]
+        public void RefundPunishmentCountsDownToTheEndOfTheSession()
+        {
+            var refunds = RefundPunishManager.Instance;
+            uint now = NetManager.Instance.ServerTime;
+            Feed(MSGID.GCltRefundPunish, new G_Clt_RefundPunish { Level = 1, Amount = 30, Products = { "gems_30" }, CountdownEndTime = now + 100 });
+            Assert.InRange(refunds.RemainingSeconds, 99u, 100u);
+            var notice = (UINoticeOneController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UINoticeOne);
+            Assert.Contains("refund_punish_tip", notice.Text_Desc.text);
+            UITipsManager.CloseConfirmOne();
+
+            refunds.Update(0.1f);
+            Assert.Null(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UINoticeOne));
+
+            Feed(MSGID.GCltRefundPunish, new G_Clt_RefundPunish { Level = 1, Amount = 30, CountdownEndTime = now - 1 });
+            UITipsManager.CloseConfirmOne();
+            refunds.Update(0.1f);
+            notice = (UINoticeOneController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UINoticeOne);
+            Assert.Equal("refund_punish_end", notice.Text_Desc.text);
+            UITipsManager.CloseConfirmOne();
+
+            Feed(MSGID.GCltRefundPunish, new G_Clt_RefundPunish { Level = 0 });
+            Assert.False(refunds.IsPunished);
+        }
+    }
+}
