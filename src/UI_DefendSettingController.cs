@@ -139,9 +139,6 @@ public class UI_DefendSettingController : UIWindow
         {
             if (_currSelectedIndex < 0)
                 return 0;
-            // This reads _curUnitInfos, while _OnClickItem and _OnDragStart look the same index up
-            // in _allUnitInfos. Both lists are built together in _SetList and start out with the
-            // same order.
             return _curUnitInfos[_currSelectedIndex].ID;
         }
     }
@@ -218,7 +215,7 @@ public class UI_DefendSettingController : UIWindow
     private void _PreLoadData()
     {
         _prepareTeamManager = Singlenton<PrepareTeamManager>.Instance;
-        _prepareTeamManager._InitUnitInfos();
+        _prepareTeamManager.InitUnitInfos();
         _pvpUnitInfos = _prepareTeamManager.PvpUnitInfos;
         _SetList();
     }
@@ -304,9 +301,9 @@ public class UI_DefendSettingController : UIWindow
         for (int i = 0; i < _pvpUnitInfos.Count; i++)
         {
             uint            ID = _pvpUnitInfos[i].unitID;
-            if (_curUnitInfos.FindIndex(x => x.ID == ID) > 0)
+            if (_curUnitInfos.FindIndex(x => x.ID == ID) >= 0)
             {
-                _curCharacterIDs.Remove(ID);
+                _curUnitInfos.RemoveAll(x => x.ID == ID);
             }
         }
     }
@@ -408,6 +405,7 @@ public class UI_DefendSettingController : UIWindow
             Singlenton<PrepareTeamManager>.Instance.Dispose();
             await Singlenton<GameSceneHelper>.Instance.UnloadSceneForUIView();
             CommonUtils.HomeToMain();
+            return;
         }
         Singlenton<PrepareTeamManager>.Instance.Dispose();
         await Singlenton<GameSceneHelper>.Instance.UnloadSceneForUIView();
@@ -521,7 +519,7 @@ public class UI_DefendSettingController : UIWindow
             return;
         
         _currSelectedIndex = index;
-        _OnSelectUnit(_allUnitInfos[index].ID);
+        _OnSelectUnit(_curUnitInfos[index].ID);
     }
     #endregion
     #region 消除地块回调
@@ -864,7 +862,7 @@ public class UI_DefendSettingController : UIWindow
     /// </summary>
     private async void _OnDragStart(int index)
     {
-        if(_pvpUnitInfos.FindIndex(item => item.unitID == _allUnitInfos[index].ID) < 0)
+        if(_pvpUnitInfos.FindIndex(item => item.unitID == _curUnitInfos[index].ID) < 0)
             return;
 
         // This flag makes the following _HideSelf hide the whole window rather than only its

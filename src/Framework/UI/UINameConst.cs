@@ -26,6 +26,7 @@ public static class UINameConst
     public const string UISkill_LevelUp = "UISkill_LevelUp";
     public const string UIStoryMain = "UIStoryMain";
     public const string UITeamInfo = "UITeamInfo";
+    public const string UIPosterAndSkillInfo = "UIPosterAndSkillInfo";
     public const string UI_Achievement = "UI_Achievement";
     public const string UI_Activity = "UI_Activity";
     public const string UI_AgeTip = "UI_AgeTip";
@@ -109,6 +110,7 @@ public static class UINameConst
     public const string UI_NoticeWindow = "UI_NoticeWindow";
     public const string UI_PVPDefendPrepare = "UI_PVPDefendPrepare";
     public const string UI_PVPMain = "UI_PVPMain";
+    public const string UI_PVPMainNew = "UI_PVPMainNew";
     public const string UI_PVPRankReward = "UI_PVPRankReward";
     public const string UI_PVPSettlement = "UI_PVPSettlement";
     public const string UI_Pay = "UI_Pay";

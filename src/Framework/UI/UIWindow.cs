@@ -27,6 +27,7 @@ public class UIWindow
     internal void Create(object data)
     {
         OnBeforeInit(data);
+        AutoBindField();
         OnInit();
         _created = true;
     }
