@@ -56,7 +56,7 @@ namespace Game.Tests
             var saved = Listen(Name.OnDefenceSavePrepareUnitSuc);
             var start = new List<PVPUnitInfo> { new PVPUnitInfo { unitID = 101, cellIndex = 5, type = UnitType.Character },
                                                 new PVPUnitInfo { unitID = 201, cellIndex = 6, type = UnitType.Vehicle } };
-            Feed(MSGID.GCltActorPvp, new G_Clt_ActorPvp { Datas = PVPUnitInfo.Pack(start) });
+            Feed(MSGID.GCltActorPvp, new G_Clt_ActorPvp { Datas = new Clt_G_SetDefenceTeamForPvp { TeamData = PVPUnitInfo.Pack(start) }.ToByteString() });
 
             var prepare = PrepareTeamManager.Instance;
             prepare.InitUnitInfos();
@@ -73,8 +73,8 @@ namespace Game.Tests
             Assert.Equal(new uint[] { 101, 102 }, request.UnitIds);
             Assert.Equal(2, PVPManager.Instance.DefendUnits.Count);   // the saved layout is unchanged until the server answers
 
-            // the game server keeps the team data and pushes it back with the result
-            Feed(MSGID.GCltActorPvp, new G_Clt_ActorPvp { Datas = request.TeamData });
+            // the game server keeps the defence team as sent and pushes it back with the result
+            Feed(MSGID.GCltActorPvp, new G_Clt_ActorPvp { Datas = request.ToByteString() });
             Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltGSetDefenceTeamForPvp });
             Assert.Single(saved);
             Assert.Equal(new[] { (101u, 9, UnitType.Character), (102u, 6, UnitType.Character) },

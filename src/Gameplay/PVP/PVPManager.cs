@@ -18,7 +18,6 @@ namespace Gameplay
 
         /// <summary>The defence layout the server holds: which unit stands on which cell.</summary>
         public readonly List<PVPUnitInfo> DefendUnits = new List<PVPUnitInfo>();
-        public uint DefendCommander;
 
         public uint score => Actor.Instance.Pvp.Score;
         public uint order => Actor.Instance.Pvp.Order;
@@ -41,11 +40,11 @@ namespace Gameplay
             NetManager.Instance.SendMessage(m);
         }
 
-        /// <summary>The actor's PvP part: the defence layout comes back as it was saved.</summary>
+        /// <summary>The actor's PvP part: Datas is the defence team as it was saved (Clt_G_SetDefenceTeamForPvp).</summary>
         public void OnActorPvp(G_Clt_ActorPvp pb)
         {
             DefendUnits.Clear();
-            DefendUnits.AddRange(PVPUnitInfo.Unpack(pb.Datas));
+            DefendUnits.AddRange(PVPUnitInfo.Unpack(Clt_G_SetDefenceTeamForPvp.Parser.ParseFrom(pb.Datas).TeamData));
         }
 
         /// <summary>Opens the defence preparation; the layout being edited starts from the saved one.</summary>
