@@ -15,9 +15,12 @@ public class GameManager : MonoBehaviour
     {
         foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
             Gameplay.Level.LevelManager.Instance,
+            Gameplay.Legion.LegionManager.Instance,
             Gameplay.Net.AppConfig.Instance,
             Gameplay.RefundPunishManager.Instance,
-            Gameplay.Net.NetManager.Instance })
+            Gameplay.Net.NetManager.Instance,
+            Gameplay.AI.AIManager.Instance,
+            IAPManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }
             if (manager is PhxhSDK.IUpdatable updatable) _updatables.Add(updatable);

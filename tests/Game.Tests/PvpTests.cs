@@ -110,6 +110,9 @@ namespace Game.Tests
             Assert.Equal(new ulong[] { 70 }, claim.listId);
             Assert.Equal((3u, 50u), (claim.itemList.Ids[0], claim.itemList.Counts[0]));
             Assert.Equal((uint)MailStatus.Cliamed, Actor.Instance.Mail.Mails[70].Status);
+            Assert.True(UIManager.Instance.CheckWindowCreated(UINameConst.UI_GetItemWindow));   // the claimed items are shown
+            while (RewardQueueManager.Instance.TryNext(out _)) { }
+            UIManager.Instance.CloseWindow(UINameConst.UI_GetItemWindow);
         }
 
         [Fact]

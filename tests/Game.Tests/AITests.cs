@@ -1,0 +1,268 @@
+// The battle's behaviour-tree AI: each NPC of a level runs the tree of its AI type.
+using System;
+using System.Collections.Generic;
+using Gameplay.AI;
+using Gameplay.Character;
+using Gameplay.CommanderSkill;
+using Gameplay.Skill;
+using Gameplay.Level;
+using Gameplay.Unit;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class AITests : IDisposable
+    {
+        public AITests() => LevelManager.Instance.ExitLevelDirectly();
+        public void Dispose()
+        {
+            LevelManager.Instance.ExitLevelDirectly();
+            EngineLoop.Frame(0.01f);
+        }
+
+        static GameUnit Unit(int localId) =>
+            GameUnitManager.instance.infightUnits.SearchByLocalId(localId) ?? GameUnitManager.instance.deadUnits.SearchByLocalId(localId)
+            ?? GameUnitManager.instance.reserveUnits.SearchByLocalId(localId);
+
+        /// <summary>Runs frames; records for each unit the cells it is ordered to, in turn.</summary>
+        static void Frames(int count, Dictionary<GameUnit, List<int>> orders, Func<bool> until = null)
+        {
+            for (int i = 0; i < count && until?.Invoke() != true; i++)
+            {
+                EngineLoop.Frame(0.05f);
+                foreach (var (unit, list) in orders)
+                {
+                    int cell = unit.controlData.targetCellIndex;
+                    if (cell >= 0 && (list.Count == 0 || list[^1] != cell)) list.Add(cell);
+                }
+            }
+        }
+
+        static Dictionary<GameUnit, List<int>> Watch(params int[] localIds)
+        {
+            var orders = new Dictionary<GameUnit, List<int>>();
+            foreach (int id in localIds) orders[Unit(id)] = new List<int>();
+            return orders;
+        }
+
+        static void Print(Dictionary<GameUnit, List<int>> orders)
+        {
+            foreach (var (unit, list) in orders)
+            {
+                var info = AIManager.Instance.GetBattleInfo(unit);
+                Console.WriteLine($"{unit.GetDescString()} tree {info?.AIName}: target {info?.targetID}, orders {string.Join(" ", list)}");
+            }
+        }
+
+        /// <summary>Runs the body with the client started (its managers, the AI among them, live).</summary>
+        static void WithClient(Action body)
+        {
+            var boot = new GameObject("Boot").AddComponent<GameManager>();
+            EngineLoop.Frame(0.02f);
+            try { body(); }
+            finally { UnityEngine.Object.DestroyImmediate(boot.gameObject); }
+        }
+
+        /// <summary>Takes in a flag once (the way a hit is answered once).</summary>
+        public class TakeFlag : BehaviorDesigner.Runtime.Tasks.Conditional
+        {
+            public Flag flag;
+            public override BehaviorDesigner.Runtime.Tasks.TaskStatus OnUpdate()
+            {
+                if (!flag.Value) return BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure;
+                flag.Value = false;
+                return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
+            }
+        }
+
+        [Fact]
+        public void AbortGoesOnFromTheConditionThatChangedWithoutRunningItAgain()
+        {
+            Work.Log.Clear();
+            var flag = new Flag();
+            var tree = new GameObject("ai").AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+            tree.Parse("Selector\n  Sequence abort=LowerPriority\n    TakeFlag\n    Work tag=hit ticks=1\n  Work tag=patrol ticks=9");
+            tree.SetVariable("flag", flag);
+            tree.EnableBehavior();
+            tree.Tick();
+            flag.Value = true;
+            tree.Tick();
+            Assert.Equal(new[] { "patrol:start", "patrol:end", "hit:start", "hit:end" }, Work.Log);
+            UnityEngine.Object.DestroyImmediate(tree.gameObject);
+        }
+
+        [Fact]
+        public void LevelFromTheClientStartRunsItsDefenderPatrolAndOutflanker() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1101));
+            var scout = Unit(1);
+            var orders = Watch(11, 12, 13);
+            foreach (var unit in orders.Keys)
+            {
+                var type = AIManager.Instance.GetBattleInfo(unit).AIName;
+                Console.WriteLine($"{unit.GetDescString()} runs AI/{type}:\n{Resources.Load<TextAsset>("AI/" + type).text}");
+            }
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(600, orders);
+            Print(orders);
+
+            // The guard, hit by the scout from beyond its sight, turns on it.
+            Assert.Equal(scout.GetID(), AIManager.Instance.GetBattleInfo(Unit(11)).targetID);
+            Assert.Equal(scout.transData.cellIndex, orders[Unit(11)][0]);
+            // The sentry loops its patrol from the nearest point.
+            Assert.Equal(new[] { 21, 23, 45, 21, 23 }, orders[Unit(12)].GetRange(0, 5));
+            // The flanker goes to the cell off the scout's far corner, then at the scout.
+            Assert.Equal(new[] { 72, scout.transData.cellIndex }, orders[Unit(13)].GetRange(0, 2));
+        });
+
+        /// <summary>An NPC four steps from an enemy that never shoots (a friendly truck near): its personality's tree decides what it does, hit or not.</summary>
+        [Theory]
+        [InlineData("BASIC", true, new[] { 50 })]
+        [InlineData("BASIC", false, new int[0])]
+        [InlineData("DEFENSE", false, new[] { 50 })]
+        [InlineData("STUPIDDEFENSE", false, new int[0])]
+        [InlineData("STUPIDDEFENSE", true, new[] { 50 })]
+        [InlineData("OUTFLANK", false, new[] { 51 })]
+        [InlineData("FALLBACK", true, new int[0])]
+        [InlineData("FALLBACK2", true, new[] { 7, 29 })]
+        public void EachPersonalityTreeTakesItsBranch(string aiType, bool hit, int[] firstOrders) => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var npc = Unit(11);
+            AIManager.Instance.GetTree(npc).LoadTree("AI/" + aiType);
+            AIManager.Instance.GetBattleInfo(npc).AIName = Enum.Parse<LevelData.AIType>(aiType);
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            if (hit) npc.TakeDamage(Unit(1), 1, 0);
+            var orders = Watch(11);
+            Frames(160, orders);
+            Print(orders);
+            Assert.Equal(firstOrders, orders[npc].GetRange(0, Math.Min(firstOrders.Length, orders[npc].Count)));
+            Assert.Equal(aiType == "FALLBACK", npc.statusData.isInVehicle);
+        });
+
+        /// <summary>The unit's skill: cast at its enemy within 3 cells, over after half a second.</summary>
+        static void GiveSkill(GameUnit unit)
+        {
+            var logic = new SkillLogicData { actionList = new List<SkillLogicActionData> { new SkillLogicActionData { actionType = ESkillActionType.SKILL_END, triggerTime = 0.5f } } };
+            var config = new cfg.SkillCfg.DataSkill { ID = 7, SkillActionId = 1, TargetType = cfg.SkillCfg.ETargetType.AssignObject, ReleaseArea = 3 };
+            var manager = SkillManager.instance.GetUnitSkillManager(unit);
+            manager.handleDict[7] = manager.positiveSkill = new SkillHandle(unit, new SkillRuntimeData(config) { logicData = logic });
+            ((UnitCharacter)unit).runtimeData.configData.skillId = 7;
+        }
+
+        [Fact]
+        public void RaidFromTheClientStartBringsFriendsInCastsCallsTheReserveAndMovesTheSquad() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1103));
+            var (scout, caller, buddy) = (Unit(1), Unit(11), Unit(12));
+            GiveSkill(caller);
+            var orders = Watch(1, 2, 3, 11, 12, 13);
+            bool cast = false;
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            var reserve = Unit(14);
+            Frames(440, orders, () =>
+            {
+                cast |= caller.statusData.isInSkilling && SkillManager.instance.inSkillingUnitAI == caller;
+                if (reserve.transData.cellIndex >= 0) orders.TryAdd(reserve, new List<int>());
+                return false;
+            });
+
+            // The caller, hit by the scout, calls its friend in sight: the buddy takes on the scout.
+            Assert.Equal(scout.GetID(), AIManager.Instance.GetBattleInfo(buddy).targetID);
+            Assert.Equal(scout.transData.cellIndex, orders[buddy][0]);
+            Assert.True(cast);
+            // The guard, hurt, brings the reserve in at the head of its road, and it walks the road.
+            Assert.Contains(reserve, GameUnitManager.instance.infightUnits.unitList);
+            Assert.Equal(new[] { 35, 59 }, orders[reserve].GetRange(0, 2));
+
+            var squad = new[] { scout, Unit(2), Unit(3) };
+            foreach (var unit in squad) orders[unit].Clear();
+            var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
+            Assert.True(skill.CanExecute(60));
+            skill.Execute(new CommanderSkillParams { CellIndices = { 60, 12 } });
+            Frames(1200, orders, () => !skill.IsExecuting);
+            Print(orders);
+            Assert.False(skill.IsExecuting);
+            foreach (var unit in squad) Assert.Equal(new[] { 60, 12 }, orders[unit].FindAll(c => c == 60 || c == 12).GetRange(0, 2));
+        });
+
+        [Fact]
+        public void StoppedTreeNoLongerAnswersCalls() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var (npc, target) = (Unit(11), Unit(1));
+            var caller = new UnitCharacter("Caller") { commonData = { troopId = 1 } };
+            var call = new EventDataSpecialAI { owner = caller, friendsInOwnerSight = { npc }, target = target.GetID() };
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(2, new Dictionary<GameUnit, List<int>>());
+            PhxhSDK.Singlenton<EventManager>.Instance.Send(EventManager.EventName.EVENT_CHAIN_CALL, call);
+            Assert.True(npc.statusData.isAttackActive);
+            Assert.Equal(target.GetID(), AIManager.Instance.GetBattleInfo(npc).targetID);
+
+            npc.statusData.isAttackActive = false;
+            AIManager.Instance.GetTree(npc).DisableBehavior();
+            PhxhSDK.Singlenton<EventManager>.Instance.Send(EventManager.EventName.EVENT_CHAIN_CALL, call);
+            UnityEngine.Object.DestroyImmediate(caller.Node.GameObject);
+            Assert.False(npc.statusData.isAttackActive);
+        });
+
+        [Fact]
+        public void CastAtTheEnemyInReachPutsTheNpcInItsSkill() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var npc = Unit(11);
+            GiveSkill(npc);
+            npc.transData.pos = AIUtils.GetCellPosFromIndex(51);
+            AIManager.Instance.GetTree(npc).Parse("Sequence\n  BT_HasPower\n  BT_CanCastSpell\n  BT_CastSpell");
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(3, new Dictionary<GameUnit, List<int>>());
+            Assert.True(npc.statusData.isInSkilling);
+            Assert.Same(npc, SkillManager.instance.inSkillingUnitAI);
+            Assert.Equal(50, npc.controlData.skillCellIndex);
+        });
+
+        [Fact]
+        public void AttackArriveTargetsTheEnemyOnItsCellOrSpreadsTheSquadRoundAnEmptyOne() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var squad = new[] { Unit(1), Unit(2), Unit(3) };
+            var skill = new AttackArriveSkill(new CommanderSkillInfo(911));
+            skill.Execute(Unit(11).transData.cellIndex);
+            Assert.All(squad, unit => Assert.Same(Unit(11), unit.controlData.targetEnemy));
+
+            skill.Execute(62);
+            var cells = Array.ConvertAll(squad, unit => unit.controlData.targetCellIndex);
+            Assert.Equal(62, cells[0]);
+            Assert.All(cells, cell => Assert.InRange(AIUtils.GetDistance(62, cell), 0, 1));
+            Assert.Equal(3, new HashSet<int>(cells).Count);
+            Assert.False(skill.IsExecuting);
+
+            var hold = new ActiveAttackSkill(new CommanderSkillInfo(912));
+            hold.Execute(-1);
+            Assert.All(squad, unit => Assert.False(unit.statusData.isAllowAttackAI));
+            hold.Stop();
+            Assert.All(squad, unit => Assert.True(unit.statusData.isAllowAttackAI));
+        });
+
+        [Fact]
+        public void MultiPointMoveEndsWhenTheSquadHasPassedEveryPoint() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
+            static bool Shown(int cell) => GameObject.Find("[MultiPointPath]").transform.Find("Marker" + cell).gameObject.activeSelf;
+            Assert.True(skill.CanExecute(48));
+            skill.Execute(new CommanderSkillParams { CellIndices = { 48, 26 } });
+            bool firstPassed = false;
+            var orders = Watch(1, 2, 3);
+            Frames(1200, orders, () => (firstPassed |= skill.IsExecuting && !Shown(48) && Shown(26)) && !skill.IsExecuting);
+            Print(orders);
+            Assert.True(firstPassed);
+            Assert.False(skill.IsExecuting);
+            Assert.Null(GameObject.Find("[MultiPointPath]"));
+            Assert.Equal(0, Unit(1).unitLevelData.IsExecutePlayerSkillID);
+        });
+    }
+}
