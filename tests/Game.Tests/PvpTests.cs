@@ -1,5 +1,6 @@
 // PvP, defence layout, operation results, mail and refund punishment: server messages fed to the
 // pooled wrappers (Import + Execute) as NetClient does, requests read back from the pool.
+using System;
 using System.Collections.Generic;
 using Framework.Wrapper.Unit;
 using Gameplay;
@@ -13,9 +14,10 @@ using Name = Framework.EventManager.EventName;
 namespace Game.Tests
 {
     [Collection("Engine")]
-    public class PvpTests
+    public class PvpTests : IDisposable
     {
         public PvpTests() => NetManager.Instance.Init();
+        public void Dispose() => NetManager.Instance.CloseClient();
 
         static void Feed(MSGID id, Google.Protobuf.IMessage pb)
         {
@@ -82,34 +84,52 @@ namespace Game.Tests
             prepare.Dispose();
         }
 
+        static void Send(MSGID id, Action<Gameplay.Net.IMessage> fill)
+        {
+            var request = NetManager.Instance.GetMessage(id);
+            fill(request);
+            NetManager.Instance.SendMessage(request);
+        }
+
         [Fact]
         public void RefusedRequestShowsItsMessageAndReachesTheEvent()
         {
+            var server = NetTests.LoggedIn("refused");
             var codes = Listen(Name.SendOpResult);
-            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltGPvpStart, Result = (uint)OpResult.PvpLevelError + 1 });
+            Send(MSGID.CltMlOpenMail, m => ((MSG_Clt_Ml_OpenMail)m).mPB.Id = 999);   // no such mail
+            Assert.True(NetTests.Pump(() => codes.Count == 1));
             var tip = (UIAirViewController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UIAirView);
-            Assert.Equal("OpResult_" + ((uint)OpResult.PvpLevelError + 1), tip.Text_Content.text);
+            Assert.Equal("OpResult_" + (uint)OpResult.MailNotExist, tip.Text_Content.text);
+            server.Stop();
 
             tip.CloseWindow(false);
             Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltGPvpStart, Result = (uint)OpResult.PvpTooFast });
             Assert.False(tip.IsShow());   // a code the handler keeps quiet still reaches the event
-            Assert.Equal(new object[] { (uint)OpResult.PvpLevelError + 1, (uint)OpResult.PvpTooFast }, codes);
+            Assert.Equal(new object[] { (uint)OpResult.MailNotExist, (uint)OpResult.PvpTooFast }, codes);
         }
 
         [Fact]
-        public void MailArrivesAndItsAttachmentsAreClaimed()
+        public void MailArrivesIsReadAndItsAttachmentsAreClaimed()
         {
-            var claims = Listen(Name.GetOrOverlookMailPrize);
-            Feed(MSGID.MlCltMailData, new Ml_Clt_MailData { Mails = { new MSG_Mail { Id = 70, Title = "Welcome" } } });
-            Assert.Equal("Welcome", Actor.Instance.Mail.Mails[70].Title);
+            var server = NetTests.LoggedIn("mailreader");
+            var mails = Actor.Instance.Mail.Mails;
+            mails.Clear();
+            Send(MSGID.CltMlMailRequest, m => ((MSG_Clt_Ml_MailRequest)m).mPB.NeedAll = true);
+            Assert.True(NetTests.Pump(() => mails.Count == 1));
+            ulong id = new List<ulong>(mails.Keys)[0];
+            Send(MSGID.CltMlOpenMail, m => ((MSG_Clt_Ml_OpenMail)m).mPB.Id = id);
+            Assert.True(NetTests.Pump(() => mails[id].Status == (uint)MailStatus.Opened && Actor.Instance.Mail.Count == 0));
+            server.Stop();
 
+            // the claim's answer as the game server would send it: the items, then the result
+            var claims = Listen(Name.GetOrOverlookMailPrize);
             Feed(MSGID.GCltItemList, new G_Clt_ItemList { ItemSource = (uint)ItemSource.MailItem, ItemId = { 3 }, ItemCount = { 50 } });
-            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltMlClaimMailItems, MailId = { 70 } });
+            Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)MSGID.CltMlClaimMailItems, MailId = { id } });
 
             var claim = (MailEventUse)Assert.Single(claims);
-            Assert.Equal(new ulong[] { 70 }, claim.listId);
+            Assert.Equal(new[] { id }, claim.listId);
             Assert.Equal((3u, 50u), (claim.itemList.Ids[0], claim.itemList.Counts[0]));
-            Assert.Equal((uint)MailStatus.Cliamed, Actor.Instance.Mail.Mails[70].Status);
+            Assert.Equal((uint)MailStatus.Cliamed, mails[id].Status);
             Assert.True(UIManager.Instance.CheckWindowCreated(UINameConst.UI_GetItemWindow));   // the claimed items are shown
             while (RewardQueueManager.Instance.TryNext(out _)) { }
             UIManager.Instance.CloseWindow(UINameConst.UI_GetItemWindow);
