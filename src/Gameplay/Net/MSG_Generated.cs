@@ -36,7 +36,6 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_PvpInformation : PbMessage<Clt_G_PvpInformation> { public override MSGID ID => MSGID.CltGPvpInformation; }
     public sealed class MSG_Clt_G_PvpStart : PbMessage<Clt_G_PvpStart> { public override MSGID ID => MSGID.CltGPvpStart; }
     public sealed class MSG_Clt_G_PvpResult : PbMessage<Clt_G_PvpResult> { public override MSGID ID => MSGID.CltGPvpResult; }
-    public sealed class MSG_G_Clt_ActorPvp : PbMessage<G_Clt_ActorPvp> { public override MSGID ID => MSGID.GCltActorPvp; }
     public sealed class MSG_Clt_G_PvpRecords : PbMessage<Clt_G_PvpRecords> { public override MSGID ID => MSGID.CltGPvpRecords; }
     public sealed class MSG_Clt_Mg_PvpOrderList : PbMessage<Clt_Mg_PvpOrderList> { public override MSGID ID => MSGID.CltMgPvpOrderList; }
     public sealed class MSG_Mg_Clt_PvpOrderListData : PbMessage<Mg_Clt_PvpOrderListData> { public override MSGID ID => MSGID.MgCltPvpOrderListData; }
