@@ -43,7 +43,7 @@ public class SignObjAccumulate : SignObjBase
     {
         _itemList = new List<ItemCounts>();
         _ParseCount();
-        var dataList = Singlenton<Framework.TableManager>.Instance.Tables.SignCfg.DataList;
+        var dataList = Singlenton<TableManager>.Instance.Tables.SignCfg.DataList;
         var signData = dataList[_signIndex];
         _cfg = signData;
         _totalCount = signData.Rewards.Count;

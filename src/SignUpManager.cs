@@ -26,8 +26,7 @@ public class SignUpManager : Singlenton<SignUpManager>, IInitable
     {
         get
         {
-            // The dictionary is only ever cleared here, never filled, so this getter returns false
-            // unless something else adds key 1.
+            // The cumulative object is kept under key 1 (false until one is built).
             if (_accumulateDic !=null)
             {
                 SignObjAccumulate signUpObj;
@@ -80,11 +79,12 @@ public class SignUpManager : Singlenton<SignUpManager>, IInitable
     }
 
     /// <summary>
-    /// The created object replaces _accumulateObj. It is not added to _accumulateDic.
+    /// The created object replaces _accumulateObj and is kept in _accumulateDic under key 1.
     /// </summary>
     private void _CreateAccumulateObj()
     {
         _accumulateObj = SignObjAccumulate.CreateObj();
+        _accumulateDic[1] = _accumulateObj;
     }
 
     #endregion

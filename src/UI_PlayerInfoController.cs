@@ -95,8 +95,8 @@ public class UI_PlayerInfoController : UIWindow
         BindButton(Button_HeadPic, OnHeadChangeClick);
 
         // Level and experience are read once at init. OnShow and OnResume do not update them.
-        cfg.ActorCfg.DataActorLevel cfg = Singlenton<ActorLevelTableHelper>.Instance.Get((int)Singlenton<Actor>.Instance.Base.GetProp(NORSANIX.ActorProp.Level));
-        int Level = cfg.Level;
+        cfg.ActorCfg.DataActorLevel levelCfg = Singlenton<ActorLevelTableHelper>.Instance.Get((int)Singlenton<Actor>.Instance.Base.GetProp(NORSANIX.ActorProp.Level));
+        int Level = levelCfg.Level;
         Text_Level.text = Level.ToString();
 
         OnChangeInfo();
@@ -106,7 +106,7 @@ public class UI_PlayerInfoController : UIWindow
         float Exp = Singlenton<Actor>.Instance.Base.GetProp(NORSANIX.ActorProp.Exp);
         // The ring fills by the fraction of this level's requirement. For example, 50 exp toward
         // 200 gives 0.25.
-        Image_ExpCircle.fillAmount = Exp / Singlenton<ActorLevelTableHelper>.Instance.GetLevelUpExp(cfg.Level);
+        Image_ExpCircle.fillAmount = Exp / Singlenton<ActorLevelTableHelper>.Instance.GetLevelUpExp(levelCfg.Level);
 
         // These registrations are paired with the Unregister calls in OnRelease. Both lists must
         // change together, or handlers will outlive the window.

@@ -32,7 +32,7 @@ public class UI_PlayerLevelUpInfoController : UIWindow
 
     public static async UniTask<UIWindow> Open(int oldLv, int newLv)
     {
-        return await Singlenton<UIManager>.Instance.CreateAndOpenWindow(UINameConst.UI_PlayerLevelUp, new Levels(oldLv, newLv), UIManager.ECanvasRoot.WindowCommon);
+        return await Singlenton<UIManager>.Instance.CreateAndOpenWindow(UINameConst.UI_PlayerLevelUp, new Levels(oldLv, newLv), ECanvasRoot.WindowCommon);
     }
     
     Levels _levels;

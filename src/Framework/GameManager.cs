@@ -15,6 +15,7 @@ public class GameManager : MonoBehaviour
     {
         foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
             Gameplay.Level.LevelManager.Instance,
+            SignUpManager.Instance,
             Gameplay.Net.AppConfig.Instance,
             Gameplay.Net.NetManager.Instance })
         {

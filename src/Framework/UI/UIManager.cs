@@ -112,6 +112,15 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_VehicleSkin] = typeof(UI_VehicleSkinController),
         [UINameConst.UI_VehicleTechTree] = typeof(UI_VehicleTechTreeController),
         [UINameConst.UI_WaveTip] = typeof(UI_WaveTipController),
+        [UINameConst.UI_Notice] = typeof(UI_NoticeController),
+        [UINameConst.UI_NoticeWindow] = typeof(UI_NoticeWindowController),
+        [UINameConst.UIScrollNotice] = typeof(UIScrollNoticeController),
+        [UINameConst.UI_PlayerInfo] = typeof(UI_PlayerInfoController),
+        [UINameConst.UI_PlayerLevelUp] = typeof(UI_PlayerLevelUpInfoController),
+        [UINameConst.UI_WriteTeamName] = typeof(UI_EditTeamNameController),
+        [UINameConst.UI_MissionPannel] = typeof(UI_MissionPannelController),
+        [UINameConst.UI_HeadIconChoose] = typeof(UI_HeadIconChooseController),
+        [UINameConst.UI_ChoosePerson] = typeof(UI_ChoosePersonController),
     };
 
     readonly Dictionary<string, UIWindow> _loaded = new Dictionary<string, UIWindow>();

@@ -139,4 +139,7 @@ public static class UINameConst
     public const string UI_WaveTip = "UI_WaveTip";
     public const string UI_WriteTeamName = "UI_WriteTeamName";
     public const string UI_StartGameInterface = "UI_StartGameInterface";
+    public const string UI_MissionPannel = "UI_MissionPannel";
+    public const string UI_HeadIconChoose = "UI_HeadIconChoose";
+    public const string UI_ChoosePerson = "UI_ChoosePerson";
 }

@@ -115,6 +115,9 @@ namespace Gameplay.Net
 				// draw, which raises its fail event.
 				switch (m_PB.MsgId)
 				{
+					case (uint)FENRATIA.MSGID.CltGStringCheck:
+						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send<uint>(Framework.EventManager.EventName.EventNickNameIllegal, mPB.Result);
+						break;
 #if OTHER_PROTOCOL_VERSION // these cases name message ids of another protocol version, none of them in FENRATIA.MSGID
 					case (uint)FENRATIA.MSGID.GCltDrawMoonCardFullReward:
 						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.MONTH_CARD_FULL_REWARD_FAIL);
@@ -127,6 +130,13 @@ namespace Gameplay.Net
 			DebugUtil.Log("Op Result:OK msgID:" + ((FENRATIA.MSGID)(int)m_PB.MsgId).ToString() + " ");
 			switch (m_PB.MsgId)
 			{
+				case (uint)FENRATIA.MSGID.CltGStringCheck:
+					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.EventNickNameLegal);
+					break;
+				case (uint)FENRATIA.MSGID.CltGSetNickname:
+				case (uint)FENRATIA.MSGID.CltGSetActorBase:
+					EventManager.Instance.Send(EventManager.EventName.PlayerInfoChange);
+					break;
 #if OTHER_PROTOCOL_VERSION // these cases name message ids of another protocol version, none of them in FENRATIA.MSGID
 				case (uint)FENRATIA.MSGID.CltUpgrade:
 					// Param picks the upgrade kind. Values 3 and 4 map to UtUltraSkill and

@@ -9,7 +9,7 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_L_Login : PbMessage<Clt_L_Login> { public override MSGID ID => MSGID.CltLLogin; }
     public sealed class MSG_G_Clt_ActorCharacter : PbMessage<G_Clt_ActorCharacter> { public override MSGID ID => MSGID.GCltActorCharacter; }
     public sealed class MSG_Clt_G_CharacterUpgrade : PbMessage<Clt_G_CharacterUpgrade> { public override MSGID ID => MSGID.CltGCharacterUpgrade; }
-    public sealed class MSG_G_Clt_ActorTask : PbMessage<G_Clt_ActorTask> { public override MSGID ID => MSGID.GCltActorTask; }
+    public sealed class MSG_G_Clt_ActorTask : PbMessage<G_Clt_ActorTask> { public override MSGID ID => MSGID.GCltActorTask; public override void Execute(NetClient client) => Gameplay.TaskManager.Instance.OnActorTask(mPB); }
     public sealed class MSG_Clt_G_SetNickname : PbMessage<Clt_G_SetNickname> { public override MSGID ID => MSGID.CltGSetNickname; }
     public sealed class MSG_G_Clt_ActorLevel : PbMessage<G_Clt_ActorLevel> { public override MSGID ID => MSGID.GCltActorLevel; }
     public sealed class MSG_Clt_G_EnterLevel : PbMessage<Clt_G_EnterLevel> { public override MSGID ID => MSGID.CltGEnterLevel; }
@@ -49,7 +49,7 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_SetHeadicon : PbMessage<Clt_G_SetHeadicon> { public override MSGID ID => MSGID.CltGSetHeadicon; }
     public sealed class MSG_Clt_G_BuyAlbum : PbMessage<Clt_G_BuyAlbum> { public override MSGID ID => MSGID.CltGBuyAlbum; }
     public sealed class MSG_Clt_G_LevelSweep : PbMessage<Clt_G_LevelSweep> { public override MSGID ID => MSGID.CltGLevelSweep; }
-    public sealed class MSG_G_Clt_HorseLight : PbMessage<G_Clt_HorseLight> { public override MSGID ID => MSGID.GCltHorseLight; }
+    public sealed class MSG_G_Clt_HorseLight : PbMessage<G_Clt_HorseLight> { public override MSGID ID => MSGID.GCltHorseLight; public override void Execute(NetClient client) => ScrollNoticeManager.Instance.AddNotice(mPB.Content); }
     public sealed class MSG_Clt_G_SetActorBase : PbMessage<Clt_G_SetActorBase> { public override MSGID ID => MSGID.CltGSetActorBase; }
     public sealed class MSG_Clt_G_StringCheck : PbMessage<Clt_G_StringCheck> { public override MSGID ID => MSGID.CltGStringCheck; }
     public sealed class MSG_Clt_G_InAppPurchaseTest : PbMessage<Clt_G_InAppPurchaseTest> { public override MSGID ID => MSGID.CltGInAppPurchaseTest; }

@@ -71,7 +71,14 @@ namespace Gameplay.Net
     { public override MSGID ID => MSGID.GCltActorItem; public override void Execute(NetClient client) => Actor.Instance.Item.Apply(mPB); }
 
     public sealed class MSG_G_Clt_ActorLogic : PbMessage<G_Clt_ActorLogic>
-    { public override MSGID ID => MSGID.GCltActorLogic; public override void Execute(NetClient client) => Actor.Instance.Logic.Apply(mPB); }
+    {
+        public override MSGID ID => MSGID.GCltActorLogic;
+        public override void Execute(NetClient client)
+        {
+            Actor.Instance.Logic.Apply(mPB);
+            EventManager.Instance.Send(EventManager.EventName.OnPartLogicRefresh);
+        }
+    }
 
     /// <summary>The items an operation gave; Index 0 starts a new batch.</summary>
     public sealed class MSG_G_Clt_ItemList : PbMessage<G_Clt_ItemList>

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace Gameplay.Common
+{
+    public partial class GLConfig
+    {
+        public DataConfig data = new DataConfig();
+        public TaskConfig Task = new TaskConfig();
+
+        /// <summary>Item ids of the currencies and of the task activity points.</summary>
+        public class DataConfig
+        {
+            public int DiamondItemId = 1;
+            public int GoldItemId = 2;
+            public int DailyTaskActivityItem = 11;
+            public int WeeklyTaskActivityItem = 12;
+        }
+
+        public class TaskConfig
+        {
+            /// <summary>The tags of the achievement tab; None shows every kind.</summary>
+            public List<TaskSubType> DisplayInMissonAchievementTabs = new List<TaskSubType> { TaskSubType.None, TaskSubType.Battle, TaskSubType.Growth, TaskSubType.Collection };
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stands in for UnityEngine.GUIUtility: the system clipboard, kept in memory.
+namespace UnityEngine
+{
+    public static class GUIUtility
+    {
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+}
