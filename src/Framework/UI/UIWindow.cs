@@ -7,8 +7,8 @@ using RenterelSDK;
 public enum UIWindowCloseType { Normal, Destroy, DestroyGameObject }
 
 /// <summary>
-/// A window: a controller over a view instantiated by UIManager. The manager calls OnBeforeInit
-/// and OnInit once, then the show steps (OnBeforeShow, OnShow, OnAfterShow) each time it is shown,
+/// A window: a controller over a view instantiated by UIManager. The manager calls OnBeforeInit,
+/// AutoBindField and OnInit once, then the show steps (OnBeforeShow, OnShow, OnAfterShow) each time it is shown,
 /// OnUpdate each frame while shown, OnHide when closed and OnRelease when destroyed.
 /// </summary>
 public class UIWindow
@@ -27,6 +27,7 @@ public class UIWindow
     internal void Create(object data)
     {
         OnBeforeInit(data);
+        AutoBindField();
         OnInit();
         _created = true;
     }
