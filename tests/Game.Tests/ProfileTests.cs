@@ -199,5 +199,25 @@ namespace Game.Tests
             Tap(window, "Image_NoticeBG/Button_Close");
             Assert.False(web.IsShown);
         }
+
+        [Fact]
+        public void TeamConditionsFollowTheTeamsTheServerPushes()
+        {
+            Feed(MSGID.GCltActorCharacter, new G_Clt_ActorCharacter { IsAll = true,
+                Infos = { new MSG_CharacterInfo { Id = 1, Level = 10, BreakLevel = 2, AwakeLevel = 1 }, new MSG_CharacterInfo { Id = 2, Level = 5 } },
+                Vehicles = { new MSG_VehicleInfo { Id = 900 }, new MSG_VehicleInfo { Id = 901 } } });
+            Feed(MSGID.GCltActorTeam, new G_Clt_ActorTeam { IsAll = true, Infos = { new MSG_TeamInfo { Index = 0, UnitIds = { 1, 2, 900 } } } });
+            var results = new List<bool>();
+            var reactor = Framework.Condition.ConditionReactor.Instance;
+            int id = reactor.AddReaction("TeamTrainingLevel:1,2,1,10;TeamVehicleCount:2,3", (ok, _, _) => results.Add(ok));
+            var (vehicles, args) = Framework.Condition.ConditionReactor.Parse("TeamVehicleCount:2,3")[0];
+            Assert.Equal(0f, vehicles.GetProgress(args));
+
+            Feed(MSGID.GCltActorTeam, new G_Clt_ActorTeam { Infos = { new MSG_TeamInfo { Index = 1, UnitIds = { 1, 901 } } } });
+            Assert.Equal(1f, vehicles.GetProgress(args));
+            Assert.Equal(new[] { false, true }, results);
+            Assert.Throws<Framework.Condition.ConditionException>(() => vehicles.Check(new List<float> { 1 }));
+            reactor.RemoveReaction(id);
+        }
     }
 }

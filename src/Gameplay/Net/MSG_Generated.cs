@@ -7,7 +7,7 @@ using MSGID = FENRATIA.MSGID;
 namespace Gameplay.Net
 {
     public sealed class MSG_Clt_L_Login : PbMessage<Clt_L_Login> { public override MSGID ID => MSGID.CltLLogin; }
-    public sealed class MSG_G_Clt_ActorCharacter : PbMessage<G_Clt_ActorCharacter> { public override MSGID ID => MSGID.GCltActorCharacter; }
+    public sealed class MSG_G_Clt_ActorCharacter : PbMessage<G_Clt_ActorCharacter> { public override MSGID ID => MSGID.GCltActorCharacter; public override void Execute(NetClient client) => CharacterDataInfoManager.Instance.OnActorCharacter(mPB); }
     public sealed class MSG_Clt_G_CharacterUpgrade : PbMessage<Clt_G_CharacterUpgrade> { public override MSGID ID => MSGID.CltGCharacterUpgrade; }
     public sealed class MSG_G_Clt_ActorTask : PbMessage<G_Clt_ActorTask> { public override MSGID ID => MSGID.GCltActorTask; public override void Execute(NetClient client) => Gameplay.TaskManager.Instance.OnActorTask(mPB); }
     public sealed class MSG_Clt_G_SetNickname : PbMessage<Clt_G_SetNickname> { public override MSGID ID => MSGID.CltGSetNickname; }
@@ -18,7 +18,7 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_Raffle : PbMessage<Clt_G_Raffle> { public override MSGID ID => MSGID.CltGRaffle; }
     public sealed class MSG_Clt_G_GroupReward : PbMessage<Clt_G_GroupReward> { public override MSGID ID => MSGID.CltGGroupReward; }
     public sealed class MSG_Clt_G_VehicleUpgrade : PbMessage<Clt_G_VehicleUpgrade> { public override MSGID ID => MSGID.CltGVehicleUpgrade; }
-    public sealed class MSG_G_Clt_ActorTeam : PbMessage<G_Clt_ActorTeam> { public override MSGID ID => MSGID.GCltActorTeam; }
+    public sealed class MSG_G_Clt_ActorTeam : PbMessage<G_Clt_ActorTeam> { public override MSGID ID => MSGID.GCltActorTeam; public override void Execute(NetClient client) => TeamEditManager.Instance.OnActorTeam(mPB); }
     public sealed class MSG_Clt_G_CreateTeam : PbMessage<Clt_G_CreateTeam> { public override MSGID ID => MSGID.CltGCreateTeam; }
     public sealed class MSG_Clt_G_UseItem : PbMessage<Clt_G_UseItem> { public override MSGID ID => MSGID.CltGUseItem; }
     public sealed class MSG_Clt_G_TestInit : PbMessage<Clt_G_TestInit> { public override MSGID ID => MSGID.CltGTestInit; }
