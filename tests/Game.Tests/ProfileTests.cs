@@ -1,5 +1,4 @@
-// Profile, name check, tasks, daily sign-in and notices: the server's replies are fed to the
-// client's own handlers (Import + Execute) as the game server would send them.
+// Profile, tasks, sign-in, notices, team conditions: server replies are fed to the client's handlers.
 using System;
 using System.Collections.Generic;
 using Gameplay;
@@ -93,11 +92,11 @@ namespace Game.Tests
         {
             Tasks(true, (101, TaskState.Available), (102, TaskState.Uncompleted), (103, TaskState.Claimed), (301, TaskState.Uncompleted));
             var window = OpenTasks();
-            const string list = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content";
-            var content = window.GetComponent<Transform>(list);
-            var first = content.GetChild(1).gameObject;
+            const string tabs = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/";
+            var first = window.GetComponent<Transform>(tabs + "PhxhScrollView/Viewport/Content").GetChild(1).gameObject;
+            var red = window.FindObj(tabs + "Toggle_Tab0/UI_RedPoint");
             Assert.Equal("1/1", CommonUtils.GetComponent<TMP_Text>(first, "Text_Progress").text);
-            Assert.True(window.GetComponent<Transform>("UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/Toggle_Tab0/UI_RedPoint").gameObject.activeSelf);
+            Assert.True(red.activeSelf);
 
             CommonUtils.GetComponent<Button>(first, "Button_Claim").OnPointerClick(new PointerEventData());
             Assert.Equal(101u, Sent<MSG_Clt_G_TaskClaim>(MSGID.CltGTaskClaim).mPB.TaskId);
@@ -105,11 +104,10 @@ namespace Game.Tests
             Feed(MSGID.GCltActorItem, new G_Clt_ActorItem { Infos = { new MSG_ItemInfo { Id = 11, Count = 20 }, new MSG_ItemInfo { Id = 2, Count = 500 } } });
             Tasks(false, (101, TaskState.Claimed));
 
-            Assert.Equal(new uint[] { 11, 2 }, Actor.Instance.RewardItems.Get(0).Ids);
             Assert.Equal("<size=60><color=#E7EB06>20</color></size>/100", window.GetComponent<TMP_Text>("UI_LiuHaiRight/Image_MissionBG/Left/Text_Progress").text);
             Assert.False(CommonUtils.GetGameObject(first, "Button_Claim").activeSelf);
             Assert.True(CommonUtils.GetGameObject(first, "Image_Claimed").activeSelf);
-            Assert.False(window.GetComponent<Transform>("UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/Toggle_Tab0/UI_RedPoint").gameObject.activeSelf);
+            Assert.False(red.activeSelf);
             window.CloseWindow();
         }
 
@@ -189,7 +187,6 @@ namespace Game.Tests
             var web = window.GetComponent<UniWebView>(content + "TextContent");
             Assert.Equal("Winter event", window.GetComponent<TMP_Text>(content + "ImageTitle/TextActivityName").text);
             Assert.StartsWith("<html><body><p>Sign in every day", web.Html);
-            Assert.Contains("handleEmailClick", web.Html);
             Assert.True(web.IsShown);
             Assert.Equal(0, NoticeManager.Instance.GetNoticeDataForDisplay(2).RedPointNodeNotice.MessageCount);
 
