@@ -23,7 +23,7 @@ namespace Framework.Condition
         public bool Check(List<float> args)
         {
             // Expects args as count, break level, awaken level and character level, in that order.
-            if (args.Count < 4) throw new ConditionException(string.Format("{0}上阵指定职业成员参数错误, 需要4个参数, 当前只有{1}个参数", "ConditionTeamCount", args.Count));
+            if (args.Count < 4) throw new ConditionException(string.Format("{0}上阵角色培养等级参数错误, 需要4个参数, 当前只有{1}个参数", "ConditionTeamTrainingLevel", args.Count));
 
             int count = (int)args[0];
             this.breakLevel = (int)args[1];
@@ -37,7 +37,7 @@ namespace Framework.Condition
 
         public string[] GetArgLocalizations(List<float> args)
         {
-            if (args.Count < 4) throw new ConditionException(string.Format("{0}上阵指定职业成员参数错误, 需要4个参数, 当前只有{1}个参数", "ConditionTeamCount", args.Count));
+            if (args.Count < 4) throw new ConditionException(string.Format("{0}上阵角色培养等级参数错误, 需要4个参数, 当前只有{1}个参数", "ConditionTeamTrainingLevel", args.Count));
 
             // Only the first two args are localized; a break level of 3 yields the strings "2" and
             // "3" for a count of 2.
