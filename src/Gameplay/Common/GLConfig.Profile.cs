@@ -8,7 +8,7 @@ namespace Gameplay.Common
         public TaskConfig Task = new TaskConfig();
 
         /// <summary>Item ids of the currencies and of the task activity points.</summary>
-        public class DataConfig
+        public partial class DataConfig
         {
             public int DiamondItemId = 1;
             public int GoldItemId = 2;
@@ -16,7 +16,7 @@ namespace Gameplay.Common
             public int WeeklyTaskActivityItem = 12;
         }
 
-        public class TaskConfig
+        public partial class TaskConfig
         {
             /// <summary>The tags of the achievement tab; None shows every kind.</summary>
             public List<TaskSubType> DisplayInMissonAchievementTabs = new List<TaskSubType> { TaskSubType.None, TaskSubType.Battle, TaskSubType.Growth, TaskSubType.Collection };
