@@ -5,7 +5,7 @@ using Gameplay.Common;
 /// Energy points (an item, GLConfig's EnergyPointID): which items convert into them and how many
 /// of those can be used before the points pass their cap (the point item's MaxCount).
 /// </summary>
-public class EnergyManager : Singlenton<EnergyManager>
+public partial class EnergyManager : Singlenton<EnergyManager>
 {
     public enum ItemLimitedReason { None, NotEnoughItem, EnergyFull }
 

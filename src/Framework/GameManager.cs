@@ -17,6 +17,7 @@ public class GameManager : MonoBehaviour
             Gameplay.Level.LevelManager.Instance,
             StorageMgr.Instance, AppleLoginManager.Instance,
             Gameplay.Legion.LegionManager.Instance,
+            SignUpManager.Instance,
             Gameplay.Net.AppConfig.Instance,
             Gameplay.RefundPunishManager.Instance,
             Gameplay.Net.NetManager.Instance,

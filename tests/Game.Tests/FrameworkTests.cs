@@ -36,6 +36,7 @@ namespace Game.Tests
         public void WindowsOpenStackGoBackAndCloseByName()
         {
             var ui = UIManager.Instance;
+            foreach (var open in ui.OpenWindows.ToList()) open.CloseWindow();
             var rule = UI_CommonRuleController.Open("Rules", "Be kind").GetAwaiter().GetResult();
             Assert.Equal("Rules", rule.GetComponent<TMPro.TMP_Text>("Image_BG/Image_BG (1)/Text (TMP)").text);
             EngineLoop.Frame(0.1f);

@@ -13,7 +13,13 @@ namespace Game.Tests
     [Collection("Engine")]
     public class ItemsShopTests
     {
-        public ItemsShopTests() => NetManager.Instance.Init();
+        public ItemsShopTests()
+        {
+            NetManager.Instance.Init();
+            // Rewards that other tests left waiting are not this test's.
+            while (RewardQueueManager.Instance.TryNext(out _)) { }
+            UIManager.Instance.CloseWindow(UINameConst.UI_GetItemWindow);
+        }
 
         static void Hold(params uint[] idCount)
         {

@@ -132,10 +132,10 @@ namespace cfg.ChargeCfg
 
 namespace cfg
 {
-    public static class FunctionLockCfg
+    public static partial class FunctionLockCfg
     {
         /// <summary>A feature that unlocks: its banner icon and where its banner jumps.</summary>
-        public class DataFunctionLock
+        public partial class DataFunctionLock
         {
             public int Id;
             public string IconPath;

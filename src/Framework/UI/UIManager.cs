@@ -109,6 +109,8 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_Transition] = typeof(UI_TransitionController),
         [UINameConst.UI_Update] = typeof(UI_UpdateController),
         [UINameConst.UI_UsingItem] = typeof(UI_UsingItemController),
+        [UINameConst.UI_ItemDetailInfo] = typeof(UI_ItemDetailInfoController),
+        [UINameConst.UI_ItemSourcePanel] = typeof(UI_ItemSourcePanelController),
         [UINameConst.UI_CulDetailNewTemp] = typeof(UI_CulDetailNewTempController),
         [UINameConst.UI_VehicleChoose] = typeof(UI_VehicleChooseController),
         [UINameConst.UI_VehicleCultivate] = typeof(UI_VehicleCultivateController),
@@ -127,6 +129,15 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_FunctionLock] = typeof(UI_FunctionLockController),
         [UINameConst.UI_GiftItem] = typeof(UI_GiftItemController),
         [UINameConst.UI_Pay] = typeof(UI_PayWindowController),
+        [UINameConst.UI_Notice] = typeof(UI_NoticeController),
+        [UINameConst.UI_NoticeWindow] = typeof(UI_NoticeWindowController),
+        [UINameConst.UIScrollNotice] = typeof(UIScrollNoticeController),
+        [UINameConst.UI_PlayerInfo] = typeof(UI_PlayerInfoController),
+        [UINameConst.UI_PlayerLevelUp] = typeof(UI_PlayerLevelUpInfoController),
+        [UINameConst.UI_WriteTeamName] = typeof(UI_EditTeamNameController),
+        [UINameConst.UI_MissionPannel] = typeof(UI_MissionPannelController),
+        [UINameConst.UI_HeadIconChoose] = typeof(UI_HeadIconChooseController),
+        [UINameConst.UI_ChoosePerson] = typeof(UI_ChoosePersonController),
     };
 
     readonly Dictionary<string, UIWindow> _loaded = new Dictionary<string, UIWindow>();

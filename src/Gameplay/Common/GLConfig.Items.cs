@@ -2,9 +2,7 @@ namespace Gameplay.Common
 {
     public partial class GLConfig
     {
-        public DataConfig data = new DataConfig();
-
-        public class DataConfig
+        public partial class DataConfig
         {
             /// <summary>The item that holds the player's energy points.</summary>
             public int EnergyPointID = 1003;

@@ -8,7 +8,7 @@ namespace Gameplay.Net
 {
     public sealed class MSG_Clt_L_Login : PbMessage<Clt_L_Login> { public override MSGID ID => MSGID.CltLLogin; }
     public sealed class MSG_Clt_G_CharacterUpgrade : PbMessage<Clt_G_CharacterUpgrade> { public override MSGID ID => MSGID.CltGCharacterUpgrade; }
-    public sealed class MSG_G_Clt_ActorTask : PbMessage<G_Clt_ActorTask> { public override MSGID ID => MSGID.GCltActorTask; }
+    public sealed class MSG_G_Clt_ActorTask : PbMessage<G_Clt_ActorTask> { public override MSGID ID => MSGID.GCltActorTask; public override void Execute(NetClient client) => Gameplay.TaskManager.Instance.OnActorTask(mPB); }
     public sealed class MSG_Clt_G_SetNickname : PbMessage<Clt_G_SetNickname> { public override MSGID ID => MSGID.CltGSetNickname; }
     public sealed class MSG_G_Clt_ActorLevel : PbMessage<G_Clt_ActorLevel> { public override MSGID ID => MSGID.GCltActorLevel; }
     public sealed class MSG_Clt_G_EnterLevel : PbMessage<Clt_G_EnterLevel> { public override MSGID ID => MSGID.CltGEnterLevel; }
@@ -17,7 +17,7 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_Raffle : PbMessage<Clt_G_Raffle> { public override MSGID ID => MSGID.CltGRaffle; }
     public sealed class MSG_Clt_G_GroupReward : PbMessage<Clt_G_GroupReward> { public override MSGID ID => MSGID.CltGGroupReward; }
     public sealed class MSG_Clt_G_VehicleUpgrade : PbMessage<Clt_G_VehicleUpgrade> { public override MSGID ID => MSGID.CltGVehicleUpgrade; }
-    public sealed class MSG_G_Clt_ActorTeam : PbMessage<G_Clt_ActorTeam> { public override MSGID ID => MSGID.GCltActorTeam; }
+    public sealed class MSG_G_Clt_ActorTeam : PbMessage<G_Clt_ActorTeam> { public override MSGID ID => MSGID.GCltActorTeam; public override void Execute(NetClient client) => TeamEditManager.Instance.OnActorTeam(mPB); }
     public sealed class MSG_Clt_G_CreateTeam : PbMessage<Clt_G_CreateTeam> { public override MSGID ID => MSGID.CltGCreateTeam; }
     public sealed class MSG_Clt_G_UseItem : PbMessage<Clt_G_UseItem> { public override MSGID ID => MSGID.CltGUseItem; }
     public sealed class MSG_Clt_G_TestInit : PbMessage<Clt_G_TestInit> { public override MSGID ID => MSGID.CltGTestInit; }
@@ -47,7 +47,7 @@ namespace Gameplay.Net
     public sealed class MSG_Clt_G_SetHeadicon : PbMessage<Clt_G_SetHeadicon> { public override MSGID ID => MSGID.CltGSetHeadicon; }
     public sealed class MSG_Clt_G_BuyAlbum : PbMessage<Clt_G_BuyAlbum> { public override MSGID ID => MSGID.CltGBuyAlbum; }
     public sealed class MSG_Clt_G_LevelSweep : PbMessage<Clt_G_LevelSweep> { public override MSGID ID => MSGID.CltGLevelSweep; }
-    public sealed class MSG_G_Clt_HorseLight : PbMessage<G_Clt_HorseLight> { public override MSGID ID => MSGID.GCltHorseLight; }
+    public sealed class MSG_G_Clt_HorseLight : PbMessage<G_Clt_HorseLight> { public override MSGID ID => MSGID.GCltHorseLight; public override void Execute(NetClient client) => ScrollNoticeManager.Instance.AddNotice(mPB.Content); }
     public sealed class MSG_Clt_G_SetActorBase : PbMessage<Clt_G_SetActorBase> { public override MSGID ID => MSGID.CltGSetActorBase; }
     public sealed class MSG_Clt_G_StringCheck : PbMessage<Clt_G_StringCheck> { public override MSGID ID => MSGID.CltGStringCheck; }
     public sealed class MSG_Clt_G_InAppPurchaseTest : PbMessage<Clt_G_InAppPurchaseTest> { public override MSGID ID => MSGID.CltGInAppPurchaseTest; }
