@@ -12,10 +12,9 @@ public class CameraController : MonoBehaviour
 }
 
 /// <summary>The scene's cameras: the battle camera and the UI camera.</summary>
-public class CameraManager : Singlenton<CameraManager>
+public partial class CameraManager : Singlenton<CameraManager>
 {
-    Camera _main, _ui;
+    Camera _ui;
 
-    public Camera MainCamera => _main ??= new GameObject("MainCamera", typeof(Camera), typeof(CameraController)).GetComponent<Camera>();
     public Camera UICamera => _ui ??= new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>();
 }

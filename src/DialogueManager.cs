@@ -3,7 +3,7 @@ using cfg.DialogueCfg;
 using RenterelSDK;
 
 /// <summary>Lines the characters say: the Dialogue table's line of a character for an occasion, voiced and shown.</summary>
-public class DialogueManager : Singlenton<DialogueManager>
+public partial class DialogueManager : Singlenton<DialogueManager>
 {
     /// <summary>Plays the character's line of the type: onText gets its text and voice key; returns the voice's id, -1 when there is no line.</summary>
     public int PlayDialogue(int characterId, E_DialogueType type, Action onEnd = null, Action<string, string> onText = null)

@@ -1,17 +1,19 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cysharp.Threading.Tasks;
+using NORSANIX;
 using UnityEngine;
 
-/// <summary>A team: its name and its members by character id (0: an empty slot).</summary>
+/// <summary>A team of the player, as the server pushed it: its name and its members by id (0: an empty slot).</summary>
 public class Team
 {
-    public string Name;
-    public readonly List<uint> Characters = new List<uint>();
+    public MSG_TeamInfo Info { get; internal set; }
+    public string Name => Info.Name;
+    public List<uint> Characters => Info.UnitIds.ToList();
 
-    public bool IsMemberEmpty() => Characters.All(id => id == 0);
+    public bool IsMemberEmpty() => Info.UnitIds.All(id => id == 0);
 
-    public List<uint> GetAllCharacters() => new List<uint>(Characters);
+    public List<uint> GetAllCharacters() => Characters;
 }
 
 /// <summary>The scene part that shows a team before a fight: one model per member, drawn into a texture.</summary>
@@ -19,7 +21,7 @@ public class TeamPreviewNode
 {
     public readonly GameObject Root;
     public readonly RenderTexture RTexture = new RenderTexture(1024, 512, 24);
-    public string Owner;
+    public readonly string Owner;
 
     public TeamPreviewNode(Team team, string owner)
     {
@@ -32,24 +34,27 @@ public class TeamPreviewNode
     public void Release() => Object.Destroy(Root);
 }
 
-/// <summary>
-/// The player's teams (from the Team table until the player's own data comes in), the selected
-/// one per mode, and the preview of a team shown by the team windows.
-/// </summary>
-public class TeamEditManager : Singlenton<TeamEditManager>
+/// <summary>The player's teams in order, the selected one per mode, and the preview of a team shown by the team windows.</summary>
+public partial class TeamEditManager
 {
-    List<Team> _teams;
+    readonly Dictionary<uint, Team> _teamViews = new Dictionary<uint, Team>();
     readonly Dictionary<TeamMode, int> _selected = new Dictionary<TeamMode, int>();
 
-    public List<Team> TeamList => _teams ??= TableManager.Instance.Tables.Team.DataList
-        .Select(row => { var t = new Team { Name = row.Name }; t.Characters.AddRange(row.Characters); return t; }).ToList();
+    /// <summary>The pushed teams by index; a team keeps its object while the server keeps its index.</summary>
+    public List<Team> TeamList => _teams.Values.Select(info =>
+    {
+        if (!_teamViews.TryGetValue(info.Index, out var team)) _teamViews[info.Index] = team = new Team();
+        team.Info = info;
+        return team;
+    }).ToList();
 
     public TeamPreviewNode TeamPreviewNode { get; private set; }
 
     public Team GetSelectTeam(TeamMode mode = TeamMode.Normal)
     {
+        var list = TeamList;
         int index = _selected.TryGetValue(mode, out var i) ? i : 0;
-        return index < TeamList.Count ? TeamList[index] : null;
+        return index < list.Count ? list[index] : null;
     }
 
     public void SetSelectTeam(int index, TeamMode mode = TeamMode.Normal) => _selected[mode] = index;

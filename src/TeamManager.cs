@@ -4,14 +4,6 @@ using Gameplay.Unit;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 
-/// <summary>The data of a team member in the fight.</summary>
-public class CharacterDataInfo
-{
-    public uint ID;
-    public uint SkinID;
-    public cfg.CharacterCfg.DataCharacterAttri Cfg;
-}
-
 /// <summary>A unit of the fight as a team member: its character data.</summary>
 public class TeamUnitInfo
 {
@@ -51,21 +43,22 @@ public class TeamManager : Singlenton<TeamManager>
         else level.UnSelectUnit();
     }
 
-    /// <summary>The member info of a unit of the selected team, null for a unit that is not one.</summary>
+    /// <summary>The player's character data of a unit of the selected team, null for a unit that is not one.</summary>
     public CharacterDataInfo GetCharacterDataInfo(uint uid)
     {
         var unit = GameUnitManager.instance.infightUnits.Search(uid);
         var team = TeamEditManager.Instance.GetSelectTeam();
         if (unit == null || team == null || !team.Characters.Contains((uint)unit.localId)) return null;
-        return new CharacterDataInfo { ID = (uint)unit.localId };
+        return CharacterDataInfoManager.Instance.DataDic.TryGetValue((uint)unit.localId, out var info) ? info : null;
     }
 
-    /// <summary>The fighter's character data by its level id (its config row, NPCs too).</summary>
+    /// <summary>The fighter as a team member: the player's character data of its level id (null for a fighter the player does not own).</summary>
     public TeamUnitInfo GetTeamUnitInfoByUid(uint uid)
     {
         var unit = GameUnitManager.instance.infightUnits.Search(uid);
-        uint id = unit == null ? 0 : (uint)unit.localId;
-        return new TeamUnitInfo(new CharacterDataInfo { ID = id, Cfg = TableManager.Instance.Tables.CharacterAttri.GetOrDefault((int)id) });
+        CharacterDataInfo info = null;
+        if (unit != null) CharacterDataInfoManager.Instance.DataDic.TryGetValue((uint)unit.localId, out info);
+        return new TeamUnitInfo(info);
     }
 
     public int GetFightPastMinute() => (int)(LevelManager.Instance.CurrentLevel?.LevelTime ?? 0) / 60;

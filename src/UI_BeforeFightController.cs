@@ -241,7 +241,7 @@ public partial class UI_BeforeFightController : UIWindow
         var teamInfo = teamList[_currTeamIndex];
         Singlenton<UIManager>.Instance
                                 .CreateAndOpenWindow(UINameConst.UITeamInfo,teamInfo,
-                                                        ECanvasRoot.Middle);
+                                                        UIManager.ECanvasRoot.Middle);
     }
 
     private void OnEnterLevelFinished()

@@ -14,7 +14,7 @@ public class UI_GetItemWindow_New2Controller : UIWindow
 
     public static async UniTask OpenWithoutClassify(ItemList itemList)
     {
-        var window = await UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_GetItemWindow_New2, itemList, ECanvasRoot.Popup);
+        var window = await UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_GetItemWindow_New2, itemList, UIManager.ECanvasRoot.Popup);
         if (window != null) await UniTask.WaitUntil(() => !window.IsShow());
     }
 

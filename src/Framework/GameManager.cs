@@ -15,6 +15,14 @@ public class GameManager : MonoBehaviour
     {
         foreach (var manager in new object[] { UIManager.Instance, UITipsManager.Instance,
             Gameplay.Level.LevelManager.Instance,
+            StorageMgr.Instance, AppleLoginManager.Instance,
+            Gameplay.Legion.LegionManager.Instance,
+            SignUpManager.Instance,
+            Gameplay.Net.AppConfig.Instance,
+            Gameplay.RefundPunishManager.Instance,
+            Gameplay.Net.NetManager.Instance,
+            Gameplay.AI.AIManager.Instance,
+            IAPManager.Instance,
             Gameplay.Level.LevelUIManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }

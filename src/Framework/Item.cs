@@ -5,12 +5,12 @@ namespace Framework
     /// <summary>A number of one item.</summary>
     public sealed class Item
     {
-        public uint ID { get; }
-        public uint Count { get; private set; }
+        public int ID { get; }
+        public int Count { get; private set; }
 
-        public Item(uint id, uint count) { ID = id; Count = count; }
+        public Item(int id, int count) { ID = id; Count = count; }
 
-        public void AddCount(uint count) => Count += count;
+        public void AddCount(int count) => Count += count;
     }
 
     /// <summary>The items of one ItemCounts, one Item per id.</summary>
@@ -20,7 +20,7 @@ namespace Framework
 
         public ListItem(ItemCounts counts)
         {
-            for (int i = 0; i < counts.Ids.Count && i < counts.Counts.Count; i++) List.Add(new Item(counts.Ids[i], counts.Counts[i]));
+            for (int i = 0; i < counts.Ids.Count && i < counts.Counts.Count; i++) List.Add(new Item((int)counts.Ids[i], (int)counts.Counts[i]));
         }
     }
 }

@@ -5,6 +5,8 @@ using System;
 using System.Linq;
 using Gameplay.FirstTimeFlow;
 using Gameplay.Level;
+using Gameplay.Net;
+using NORSANIX;
 using Gameplay.Unit;
 using TMPro;
 using UnityEngine;
@@ -20,9 +22,15 @@ namespace Game.Tests
         public BattleScreensTests()
         {
             LevelManager.Instance.ExitLevelDirectly();
+            // The player's teams and characters as the server pushes them.
+            TeamEditManager.Instance.OnActorTeam(new G_Clt_ActorTeam { IsAll = true, Infos = {
+                new MSG_TeamInfo { Index = 1, Name = "Assault", UnitIds = { 1, 2, 3 } },
+                new MSG_TeamInfo { Index = 2, Name = "Recon", UnitIds = { 2, 0, 0 } },
+                new MSG_TeamInfo { Index = 3, Name = "Reserve", UnitIds = { 0, 0, 0 } } } });
             TeamEditManager.Instance.SetSelectTeam(0);
             _boot = new GameObject("Boot").AddComponent<GameManager>();
             Frames(() => false, 2);
+            Actor.Instance.Character.Apply(new G_Clt_ActorCharacter { IsAll = true, Infos = { new MSG_CharacterInfo { Id = 1 }, new MSG_CharacterInfo { Id = 2 } } });
         }
 
         public void Dispose()

@@ -8,21 +8,7 @@ using UnityEngine.UI;
 
 public partial class CommonUtils
 {
-    static Texture2D _screenTexture;
-
-    /// <summary>Keeps a picture of the screen for the next window's backdrop.</summary>
-    public static void CaptureScreenshot(bool isBlur = false) => _screenTexture = new Texture2D { name = isBlur ? "ScreenBlur" : "Screen" };
-
-    public static Texture2D GetScreenTexture2D() => _screenTexture;
-
     public static void SetImageGray(Image image, bool isGray) => image.color = isGray ? new Color(0.5f, 0.5f, 0.5f, 1) : Color.white;
-
-    /// <summary>Closes a window and the scene shown behind it.</summary>
-    public static async UniTask CloseUIWithScene(string windowName)
-    {
-        UIManager.Instance.CloseWindow(windowName);
-        await Singlenton<GameSceneHelper>.Instance.UnLoadSceneForRt();
-    }
 
     /// <summary>Seconds as mm:ss.</summary>
     public static string GetMinSecond(float seconds)
@@ -30,9 +16,6 @@ public partial class CommonUtils
         int total = Mathf.FloorToInt(seconds);
         return $"{total / 60:00}:{total % 60:00}";
     }
-
-    public static string GetCharacterName(int characterId) =>
-        TableManager.Instance.Tables.CharacterName.GetOrDefault(characterId)?.Name ?? characterId.ToString();
 
     /// <summary>The energy the level costs: the count of its energy cost item.</summary>
     public static int GetLevelCostEnergy(LevelInfo levelInfo) =>
@@ -45,7 +28,7 @@ public partial class CommonUtils
 
     public enum ECharacterPicPathType { HeadPic, HalfPic, FullPic }
 
-    public static string GetCharacterPicPath(uint roleId, ECharacterPicPathType type, int skinId) =>
+    public static string GetCharacterPicPath(int roleId, ECharacterPicPathType type, int skinId) =>
         $"Assets/Art_Out/UI/Texture/Character/{type}/{roleId}_{skinId}.png";
 
     public static string GetNPCHeadPicPath(int configId) => $"Assets/Art_Out/UI/Texture/Character/NPC/{configId}.png";

@@ -4,7 +4,6 @@ using System.Linq;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 
-public enum ECanvasRoot { WindowCommon, Middle, Popup }
 public enum UICanvasLayer { Layer1, Layer2, Layer3, Layer4, Layer5 }
 
 /// <summary>
@@ -14,6 +13,7 @@ public enum UICanvasLayer { Layer1, Layer2, Layer3, Layer4, Layer5 }
 /// </summary>
 public class UIManager : Singlenton<UIManager>, IUpdatable
 {
+    public enum ECanvasRoot { WindowCommon, Middle, Popup }
     // Window name to controller class. Several names differ from their class.
     static readonly Dictionary<string, Type> Windows = new Dictionary<string, Type>
     {
@@ -33,10 +33,13 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UIFightTeamHP] = typeof(UIFightTeamHPController),
         [UINameConst.UILevelUp] = typeof(UILevelUpController),
         [UINameConst.UIPassGame] = typeof(UIPassGameController),
+        [UINameConst.PVPWarningPanel] = typeof(PVPWarningPanelController),
         [UINameConst.UIRank] = typeof(UIRankController),
         [UINameConst.UISkill_LevelUp] = typeof(UISkill_LevelUpController),
+        [UINameConst.UISkillPut] = typeof(UISkillPutController),
         [UINameConst.UIStoryMain] = typeof(UIStoryMainController),
         [UINameConst.UITeamInfo] = typeof(UI_TeamInfoController),
+        [UINameConst.UIPosterAndSkillInfo] = typeof(UIPosterAndSkillInfoController),
         [UINameConst.UI_Achievement] = typeof(UI_AchievementController),
         [UINameConst.UI_Activity] = typeof(UI_ActivityController),
         [UINameConst.UI_AgeTip] = typeof(UI_AgeTipController),
@@ -91,11 +94,14 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_MusicPannel] = typeof(UI_MusicPannelController),
         [UINameConst.UI_PVPDefendPrepare] = typeof(UI_PVPDefendPrepareController),
         [UINameConst.UI_PVPMain] = typeof(UI_PVPMainController),
+        [UINameConst.UI_PVPMainNew] = typeof(UI_PVPMainNewController),
         [UINameConst.UI_PVPRankReward] = typeof(UI_PVPRankRewardController),
         [UINameConst.UI_PVPSettlement] = typeof(UI_PVPSettlementController),
         [UINameConst.UI_RealNameIdentify] = typeof(UI_RealNameIdentifyController),
         [UINameConst.UI_RoleFirstShow] = typeof(UI_RoleFirstShowController),
         [UINameConst.UI_Setting] = typeof(UI_SettingController),
+        [UINameConst.UI_LegionSettingPanel] = typeof(UI_LegionSettingPanelController),
+        [UINameConst.UI_NoticeWindow] = typeof(UI_NoticeWindowController),
         [UINameConst.UI_Shop] = typeof(UI_ShopController),
         [UINameConst.UI_SkipPlot] = typeof(UI_SkipPlotController),
         [UINameConst.UI_TeamMarkChoose] = typeof(UI_TeamMarkChooseController),
@@ -103,6 +109,9 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_Transition] = typeof(UI_TransitionController),
         [UINameConst.UI_Update] = typeof(UI_UpdateController),
         [UINameConst.UI_UsingItem] = typeof(UI_UsingItemController),
+        [UINameConst.UI_ItemDetailInfo] = typeof(UI_ItemDetailInfoController),
+        [UINameConst.UI_ItemSourcePanel] = typeof(UI_ItemSourcePanelController),
+        [UINameConst.UI_CulDetailNewTemp] = typeof(UI_CulDetailNewTempController),
         [UINameConst.UI_VehicleChoose] = typeof(UI_VehicleChooseController),
         [UINameConst.UI_VehicleCultivate] = typeof(UI_VehicleCultivateController),
         [UINameConst.UI_VehicleCultivatePro] = typeof(UI_VehicleCultivateProController),
@@ -120,6 +129,23 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_CountDownTip] = typeof(UI_CountDownTipController),
         [UINameConst.UI_GetItemWindow_New2] = typeof(UI_GetItemWindow_New2Controller),
         [UINameConst.UI_TeamAndSkillSelect] = typeof(UI_TeamAndSkillSelectController),
+        [UINameConst.UIGiftCode] = typeof(UIGiftCodeController),
+        [UINameConst.UIGiftCodeAwards] = typeof(UIGiftCodeAwardsController),
+        [UINameConst.UI_BuyDiamond] = typeof(UI_BuyDiamondController),
+        [UINameConst.UI_ChargeShopPurchase] = typeof(UI_ChargeShopPurchaseController),
+        [UINameConst.UI_ExchangePanel] = typeof(UI_ExchangePanelController),
+        [UINameConst.UI_FunctionLock] = typeof(UI_FunctionLockController),
+        [UINameConst.UI_GiftItem] = typeof(UI_GiftItemController),
+        [UINameConst.UI_Pay] = typeof(UI_PayWindowController),
+        [UINameConst.UI_Notice] = typeof(UI_NoticeController),
+        [UINameConst.UI_NoticeWindow] = typeof(UI_NoticeWindowController),
+        [UINameConst.UIScrollNotice] = typeof(UIScrollNoticeController),
+        [UINameConst.UI_PlayerInfo] = typeof(UI_PlayerInfoController),
+        [UINameConst.UI_PlayerLevelUp] = typeof(UI_PlayerLevelUpInfoController),
+        [UINameConst.UI_WriteTeamName] = typeof(UI_EditTeamNameController),
+        [UINameConst.UI_MissionPannel] = typeof(UI_MissionPannelController),
+        [UINameConst.UI_HeadIconChoose] = typeof(UI_HeadIconChooseController),
+        [UINameConst.UI_ChoosePerson] = typeof(UI_ChoosePersonController),
     };
 
     readonly Dictionary<string, UIWindow> _loaded = new Dictionary<string, UIWindow>();

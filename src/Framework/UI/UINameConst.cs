@@ -8,6 +8,8 @@ public static class UINameConst
     public const string UIDefeatGame = "UIDefeatGame";
     public const string UIFavorable = "UIFavorable";
     public const string UIFightClockDynamic = "UIFightClockDynamic";
+    public const string UIGiftCode = "UIGiftCode";
+    public const string UIGiftCodeAwards = "UIGiftCodeAwards";
     public const string UIFightInfoTip = "UIFightInfoTip";
     public const string UIFightTarget = "UIFightTarget";
     public const string UIFightTeam = "UIFightTeam";
@@ -19,13 +21,16 @@ public static class UINameConst
     public const string UINoticeOne = "UINoticeOne";
     public const string UINoticeTwo = "UINoticeTwo";
     public const string UIPassGame = "UIPassGame";
+    public const string PVPWarningPanel = "PVPWarningPanel";
     public const string UIRank = "UIRank";
     public const string UIRankNew = "UIRankNew";
     public const string UIScrollNotice = "UIScrollNotice";
     public const string UISelectCharacter = "UISelectCharacter";
     public const string UISkill_LevelUp = "UISkill_LevelUp";
+    public const string UISkillPut = "UISkillPut";
     public const string UIStoryMain = "UIStoryMain";
     public const string UITeamInfo = "UITeamInfo";
+    public const string UIPosterAndSkillInfo = "UIPosterAndSkillInfo";
     public const string UI_Achievement = "UI_Achievement";
     public const string UI_Activity = "UI_Activity";
     public const string UI_AgeTip = "UI_AgeTip";
@@ -36,6 +41,7 @@ public static class UINameConst
     public const string UI_BeforeFight = "UI_BeforeFight";
     public const string UI_BindAccount = "UI_BindAccount";
     public const string UI_BuyDiamond = "UI_BuyDiamond";
+    public const string UI_ChargeShopPurchase = "UI_ChargeShopPurchase";
     public const string UI_BuyEnergy = "UI_BuyEnergy";
     public const string UI_CameraChange = "UI_CameraChange";
     public const string UI_Camp = "UI_Camp";
@@ -110,6 +116,7 @@ public static class UINameConst
     public const string UI_NoticeWindow = "UI_NoticeWindow";
     public const string UI_PVPDefendPrepare = "UI_PVPDefendPrepare";
     public const string UI_PVPMain = "UI_PVPMain";
+    public const string UI_PVPMainNew = "UI_PVPMainNew";
     public const string UI_PVPRankReward = "UI_PVPRankReward";
     public const string UI_PVPSettlement = "UI_PVPSettlement";
     public const string UI_Pay = "UI_Pay";
@@ -141,4 +148,7 @@ public static class UINameConst
     public const string UI_WaveTip = "UI_WaveTip";
     public const string UI_WriteTeamName = "UI_WriteTeamName";
     public const string UI_StartGameInterface = "UI_StartGameInterface";
+    public const string UI_MissionPannel = "UI_MissionPannel";
+    public const string UI_HeadIconChoose = "UI_HeadIconChoose";
+    public const string UI_ChoosePerson = "UI_ChoosePerson";
 }

@@ -7,8 +7,8 @@ using RenterelSDK;
 public enum UIWindowCloseType { Normal, Destroy, DestroyGameObject }
 
 /// <summary>
-/// A window: a controller over a view instantiated by UIManager. The manager calls OnBeforeInit
-/// and OnInit once, then the show steps (OnBeforeShow, OnShow, OnAfterShow) each time it is shown,
+/// A window: a controller over a view instantiated by UIManager. The manager calls OnBeforeInit,
+/// AutoBindField and OnInit once, then the show steps (OnBeforeShow, OnShow, OnAfterShow) each time it is shown,
 /// OnUpdate each frame while shown, OnHide when closed and OnRelease when destroyed.
 /// </summary>
 public class UIWindow
@@ -27,6 +27,7 @@ public class UIWindow
     internal void Create(object data)
     {
         OnBeforeInit(data);
+        AutoBindField();
         OnInit();
         _created = true;
     }
@@ -109,6 +110,10 @@ public class UIWindow
     }
 
     public void BindButton(string path, Action onClick, bool playSound = true) => BindButton(GetComponent<Button>(path), onClick, playSound);
+    /// <summary>A button of a list: the click passes the item's index.</summary>
+    public void BindButton(Button button, Action<int> onClick, int index) => BindButton(button, () => onClick?.Invoke(index));
+    /// <summary>A click on the window's background (its root) runs onClose.</summary>
+    protected void AddBgClose(Action onClose) => BindButton(gameObject.GetComponent<Button>() ?? gameObject.AddComponent<Button>(), onClose, false);
 
     protected UniTask<T> LoadAssetAsync<T>(string path) where T : UnityEngine.Object => AssetManager.Instance.LoadAssetAsync<T>(path);
     protected T GetPreLoadResult<T>(string path) where T : UnityEngine.Object => AssetManager.Instance.GetPreLoadResult<T>(path);

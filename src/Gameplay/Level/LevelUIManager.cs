@@ -77,6 +77,10 @@ namespace Gameplay.Level
                 unit.unitUIData.uiIndex = index;
                 unit.unitUIData.isNPC = index < 0;
             }
+            // The battle camera, which the start button sends back to where it started.
+            var camera = CameraManager.Instance.MainCamera;
+            if (camera == null) new GameObject("MainCamera", typeof(Camera), typeof(CameraController));
+            else if (camera.GetComponent<CameraController>() == null) camera.gameObject.AddComponent<CameraController>();
             _hudRoot = new GameObject("FightHUD", typeof(RectTransform));
             var view = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UICharacterStateBar");
             var buildView = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UIEnemyBuildingStateBar");
@@ -96,12 +100,13 @@ namespace Gameplay.Level
             EventManager.Instance.Send(EventManager.EventName.EDBattleWarningTimeStart);
         }
 
-        /// <summary>The battle begins: a portrait for each fighter of the team, in team order; a tap selects it.</summary>
+        /// <summary>The battle begins: a portrait for each fighter of the team the player owns, in team order; a tap selects it.</summary>
         void _OnFightStart()
         {
             var view = AssetManager.Instance.GetPreLoadResult<GameObject>(HeadView);
             if (_hudRoot == null || view == null) return;
-            var members = GameUnitManager.instance.infightUnits.GetListByTroop(0).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC);
+            var members = GameUnitManager.instance.infightUnits.GetListByTroop(0).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC
+                && TeamManager.Instance.GetTeamUnitInfoByUid(u.GetID()).GetConfigInfo() != null);
             members.Sort((a, b) => a.unitUIData.uiIndex.CompareTo(b.unitUIData.uiIndex));
             foreach (var unit in members)
             {

@@ -1,4 +1,5 @@
 using Gameplay.Character;
+using Gameplay.Skill;
 using Gameplay.Unit;
 using Gameplay.Vehicle.Impl;
 
@@ -30,8 +31,11 @@ namespace Gameplay.Level
             weapon.attackEndTime = data.interval;
             unit.fightData.moveSpeed = data.speed;
             unit.fightData.InvestigateRange = data.sight;
-            if (unit is UnitCharacter character) character.runtimeData.configData = new CharacterConfigData { maxHp = data.hp, maxShield = data.shield, maxMorale = data.morale };
+            if (unit is UnitCharacter character) { var c = character.runtimeData.configData; c.maxHp = data.hp; c.maxShield = data.shield; c.maxMorale = data.morale; }
+            unit.fightData.maxShield = data.shield;
+            unit.fightData.InitBase();
             unit.unitLevelData.RoadCellIndex.AddRange(data.road);
+            if (data.skill != 0) SkillManager.instance.SetPositiveSkill(unit, data.skill);
             return unit;
         }
     }

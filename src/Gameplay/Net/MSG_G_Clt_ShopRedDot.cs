@@ -1,6 +1,5 @@
 using Gameplay.Net;
 using RenterelSDK;
-using Gameplay.Shop;
 
 namespace Gameplay.Net
 {
