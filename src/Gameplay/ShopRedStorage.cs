@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using cfg;
 using cfg.ActorCfg;
 using RenterelSDK;
 using Newtonsoft.Json;

@@ -19,7 +19,7 @@ namespace Gameplay.AI
         public override TaskStatus OnUpdate()
         {
             // Succeeds only while the owner's attack-end flag is set; it never returns Running.
-            return owner.statusData.isAttackEnd ? TaskStatus.Success : TaskStatus.Failure;
+            return owner.fightData.mainWeaponData.isInAttackEnd ? TaskStatus.Success : TaskStatus.Failure;
         }
     }
 }
