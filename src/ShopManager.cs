@@ -7,7 +7,7 @@ using Gameplay.Net;
 /// The shops: their rows, the goods the server lists for each (Actor.Shop), and buying. A
 /// purchase the player's currency does not cover is refused here and nothing is sent.
 /// </summary>
-public class ShopManager : Singlenton<ShopManager>
+public partial class ShopManager : Singlenton<ShopManager>
 {
     /// <summary>A product as the analytics events describe it.</summary>
     public class product_info

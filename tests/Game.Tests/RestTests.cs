@@ -1,0 +1,38 @@
+// Files brought in last (issue 21): the shop's display goods with their limits, prices and free red dots.
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Engine")]
+    public class RestTests
+    {
+        static ShopItemForDisplay Good(uint id, uint bought) =>
+            new ShopItemForDisplay(new ShopItem { id = id, PurchaseCount = bought, PriceCount = 7 }, 9001);
+
+        [Fact]
+        public void TableLimitsAndPriceCountDown()
+        {
+            var box = Good(1, 4);
+            Assert.Equal((10, 6, 50, false, true), (box.GetMaxPurchaseCount(), box.RemainSoldCount(), box.GetPriceCount(), box.IsFree(), box.CanPurchase()));
+            var drink = Good(2, 500);
+            Assert.Equal((999, 999, false), (drink.GetMaxPurchaseCount(), drink.RemainSoldCount(), drink.IsSoldOut()));
+            Assert.True(Good(3, 1).IsSoldOut());
+        }
+
+        [Fact]
+        public void FreeGoodIsRedUntilSoldOutOrDisposed()
+        {
+            var root = new RedPointNodeShop(990001);
+            var free = Good(3, 0);
+            free.InitShopRedNode(root);
+            Assert.Equal(1, root.MessageCount);
+            free.Dispose();
+            Assert.Equal(0, root.MessageCount);
+
+            var soldOut = Good(3, 1);
+            soldOut.InitShopRedNode(root);
+            Assert.Equal(0, root.MessageCount);
+            Assert.False(ShopManager.Instance.RedStorage.CheckStorageShopItemRed(9001, 3));
+        }
+    }
+}
