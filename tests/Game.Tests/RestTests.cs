@@ -34,5 +34,17 @@ namespace Game.Tests
             Assert.Equal(0, root.MessageCount);
             Assert.False(ShopManager.Instance.RedStorage.CheckStorageShopItemRed(9001, 3));
         }
+
+        [Fact]
+        public void PatioListsEachGoodWithItsPrice()
+        {
+            var data = new NormalShopDataForGacha();
+            data.normalShopItemDatas.Add(new NormalShopItemData { id = 2001, price = 30 });
+            data.normalShopItemDatas.Add(new NormalShopItemData { id = 2003, price = 45 });
+            var patio = (UI_PatioController)UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_Patio, data).GetAwaiter().GetResult();
+            var prices = patio.gameObject.GetComponentsInChildren<TMPro.TextMeshProUGUI>();
+            Assert.Equal(new[] { "30", "45" }, System.Array.ConvertAll(prices, t => t.text));
+            patio.CloseWindow();
+        }
     }
 }

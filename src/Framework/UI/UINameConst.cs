@@ -118,6 +118,7 @@ public static class UINameConst
     public const string UI_PVPMainNew = "UI_PVPMainNew";
     public const string UI_PVPRankReward = "UI_PVPRankReward";
     public const string UI_PVPSettlement = "UI_PVPSettlement";
+    public const string UI_Patio = "UI_Patio";
     public const string UI_Pay = "UI_Pay";
     public const string UI_PlayerInfo = "UI_PlayerInfo";
     public const string UI_PlayerLevelUp = "UI_PlayerLevelUp";
