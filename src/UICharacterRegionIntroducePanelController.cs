@@ -21,7 +21,6 @@ using Gameplay.ChatData;
 using Gameplay.Net;
 using Gameplay.Net.ChatNetController;
 using Gameplay.Savedata;
-using Gameplay.Table;
 using LuaInterface;
 using NetWork;
 using RenterelSDK;

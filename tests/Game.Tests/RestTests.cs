@@ -46,5 +46,15 @@ namespace Game.Tests
             Assert.Equal(new[] { "30", "45" }, System.Array.ConvertAll(prices, t => t.text));
             patio.CloseWindow();
         }
+
+        [Fact]
+        public void FactionIntroShowsEachFactionsBondTiers()
+        {
+            var panel = (UICharacterRegionIntroducePanelController)UICharacterRegionIntroducePanelController.Open().GetAwaiter().GetResult();
+            var texts = System.Array.ConvertAll(panel.ScrollView_JobIntro.gameObject.GetComponentsInChildren<TMPro.TextMeshProUGUI>(), t => t.name + "=" + t.text);
+            Assert.Contains("Text_Effective=Bounds_Desc_\n101<color=#797A78>|</color>102", texts);
+            Assert.Contains("Text_Effective=Bounds_Desc_\n201", texts);
+            panel.CloseWindow();
+        }
     }
 }

@@ -53,7 +53,7 @@ public partial class CommonUtils
 }
 
 /// <summary>Localised strings by key (the Localize table).</summary>
-public class StringManager : Singlenton<StringManager>
+public partial class StringManager : Singlenton<StringManager>
 {
     public string GetTextByKey(string key) => CommonUtils.GetLocalizeText(key);
 }

@@ -129,6 +129,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_FunctionLock] = typeof(UI_FunctionLockController),
         [UINameConst.UI_GiftItem] = typeof(UI_GiftItemController),
         [UINameConst.UI_Patio] = typeof(UI_PatioController),
+        [UINameConst.UICharacterRegionIntroducePanel] = typeof(UICharacterRegionIntroducePanelController),
         [UINameConst.UI_Pay] = typeof(UI_PayWindowController),
         [UINameConst.UI_Notice] = typeof(UI_NoticeController),
         [UINameConst.UI_NoticeWindow] = typeof(UI_NoticeWindowController),
