@@ -22,11 +22,12 @@ public class RedPointManager : Singlenton<RedPointManager>
         return node;
     }
 
-    /// <summary>Takes the node off its parent, which recounts without it.</summary>
+    /// <summary>Takes the node off its parent, which recounts without it; the node stops listening.</summary>
     public void RemoveDynamicNode(RedPointNode node)
     {
         if (!_parents.Remove(node, out var parent)) return;
         node.SetParent(null);
+        if (node is RedPointNodeShop) EventManager.Instance.Unregister(EventManager.EventName.OnGetShopRedDot, node.Refresh);
         parent?.Refresh();
     }
 }
