@@ -15,11 +15,14 @@ namespace Gameplay.Skill
         public readonly SkillRuntimeData runtimeData;
         /// <summary>Seconds left before the skill can be used again.</summary>
         public float remainTime { get; private set; }
+        /// <summary>The skill's charge (what the HUD's charge display shows): filled over the cool-down.</summary>
+        public readonly Charge.ISkillCharge chargeLogic;
 
         public SkillHandle(GameUnit owner, SkillRuntimeData runtimeData)
         {
             this.owner = owner;
             this.runtimeData = runtimeData;
+            chargeLogic = new Charge.SkillChargeTime(owner, runtimeData.configData.CD);
         }
 
         /// <summary>Cooled down, and the owner alive and free to act (not in a skill, stunned, retreating or aboard).</summary>
@@ -33,12 +36,14 @@ namespace Gameplay.Skill
             owner.controlData.skillCellIndex = cellIndex;
             owner.statusData.isInSkilling = true;
             remainTime = runtimeData.configData.CD * Math.Max(0f, 1f - owner.fightData.skillCdReduceScale);
+            chargeLogic.TriggerUse();
             owner.Log($"uses skill {runtimeData.configData.ID} at cell {cellIndex}");
         }
 
         public void LogicUpdate(float dt)
         {
             if (remainTime > 0) remainTime = Math.Max(0f, remainTime - dt);
+            chargeLogic.TriggerTimeChange(dt);
         }
 
         /// <summary>The skill's state is over (whether it ran out or was cut short): its highlight goes.</summary>
