@@ -22,7 +22,7 @@ public class CommonSkillManager
 /// The player's troop in the fight in play: its units, the selected one, the fight time, and the
 /// poster shown while a commander skill is dragged (the fight HUD hides meanwhile).
 /// </summary>
-public class TeamManager : Singlenton<TeamManager>
+public partial class TeamManager : Singlenton<TeamManager>
 {
     /// <summary>Set while a commander skill is dragged: the fight HUD is hidden.</summary>
     public static bool IsHideAllUI;

@@ -245,7 +245,7 @@ public class UICharacterDamage : MonoBehaviour
         target.x = pos.x + offset.x;
         target.y = pos.y + offset.y;
         target.z = pos.z;
-        Vector2 screenPos = RenterelSDK.Utils.WorldPosToUIScreenPos(target, Singlenton<CameraManager>.Instance.MainCamera, Singlenton<UIManager>.Instance.Size);
+        Vector2 screenPos = UIUtils.WorldToUIScreen(target, Singlenton<CameraManager>.Instance.MainCamera, Singlenton<UIManager>.Instance.Size);
         return screenPos;
     }
 
