@@ -23,6 +23,7 @@ public class GameManager : MonoBehaviour
             Gameplay.Net.NetManager.Instance,
             Gameplay.AI.AIManager.Instance,
             IAPManager.Instance,
+            Gameplay.HeroSelect.HeroSelectManager.Instance,
             Gameplay.Level.LevelUIManager.Instance })
         {
             if (manager is PhxhSDK.IInitable initable) { initable.Init(); _initables.Add(initable); }

@@ -5,7 +5,7 @@ using UnityEngine.Timeline;
 namespace Gameplay.Story
 {
     /// <summary>The story player as its animation parts reach it: the first-show flag (animation waits while it is set) and the story camera.</summary>
-    public class StoryManager
+    public partial class StoryManager
     {
         public static StoryManager instance { get; } = new StoryManager();
         public bool isFirstShowFlag;
