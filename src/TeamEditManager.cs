@@ -5,7 +5,7 @@ using NORSANIX;
 using UnityEngine;
 
 /// <summary>A team of the player, as the server pushed it: its name and its members by id (0: an empty slot).</summary>
-public class Team
+public partial class Team
 {
     public MSG_TeamInfo Info { get; internal set; }
     public string Name => Info.Name;

@@ -5,6 +5,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Framework;
 using cfg;
+using LevelCfg = cfg.LevelCfg;
 using Gameplay;
 using Gameplay.DisplayShow;
 using Gameplay.Helpers;
@@ -369,7 +370,7 @@ public sealed class UI_FiringRangeSelectController : UIWindow
         if (isFromBattleEnter)
             return;
         
-        CommonUtils.HomeToCamp();
+        CommonUtils.HomeToMain();
     }
 
     /// <summary>
@@ -623,7 +624,7 @@ public sealed class UI_FiringRangeSelectController : UIWindow
             // Extra entries are cloned from the first template entry when the config has more
             // levels than the prefab.
             while (listLevel.Count < curCfg.ListLevel.Length)
-                listLevel.Add(new UI_Level(listLevel[0].GameObject, listLevel.Count));
+                listLevel.Add(new UI_Level(listLevel[0].GoRoot, listLevel.Count));
 
             // Entries are filled in reverse, so entry 0 shows the last configured level. For
             // example, with levels [10,20,30], entries show 30,20,10. Scroll index and selectIndex

@@ -20,6 +20,13 @@ namespace RenterelSDK
             IsScaleShow = isScaleShow;
         }
 
+        /// <summary>Wraps a copy of the template made beside it (a further cell of a list), named with its index.</summary>
+        public UIGameObjectWrapper(GameObject template, int index, bool isScaleShow = true)
+            : this(UnityEngine.Object.Instantiate(template, template.transform.parent), isScaleShow)
+        {
+            GoRoot.name = template.name + index;
+        }
+
         /// <summary>Shown at full scale, hidden at scale 0 (the node stays active).</summary>
         public bool IsScaleShow
         {
@@ -27,7 +34,11 @@ namespace RenterelSDK
             set { if (GoRoot != null) GoRoot.IsScaleShow(value); }
         }
 
-        public bool IsActive => GoRoot != null && GoRoot.activeSelf;
+        public bool IsActive
+        {
+            get => GoRoot != null && GoRoot.activeSelf;
+            set => GoRoot?.SetActive(value);
+        }
 
         public T GetComponent<T>(string path) where T : class => CommonUtils.GetComponent<T>(GoRoot, path);
         public GameObject FindObj(string path) => CommonUtils.GetGameObject(GoRoot, path);
@@ -51,6 +62,7 @@ namespace RenterelSDK
 public class UIGameObjectWrapper : RenterelSDK.UIGameObjectWrapper
 {
     public UIGameObjectWrapper(GameObject go, bool isScaleShow = true) : base(go, isScaleShow) { }
+    public UIGameObjectWrapper(GameObject template, int index, bool isScaleShow = true) : base(template, index, isScaleShow) { }
 }
 
 public static class UIExtensions

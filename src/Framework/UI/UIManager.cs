@@ -125,6 +125,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_StartBtn_CMSBtn] = typeof(UI_StartBtn_CMSBtnController),
         [UINameConst.UI_GetItemSettle] = typeof(UI_GetItemSettleController),
         [UINameConst.UI_FightFailure] = typeof(UI_FightFailureController),
+        [UINameConst.UI_FiringRangeSelect] = typeof(UI_FiringRangeSelectController),
         [UINameConst.UIDefeatGame] = typeof(UIDefeatGameController),
         [UINameConst.UI_CountDownTip] = typeof(UI_CountDownTipController),
         [UINameConst.UI_GetItemWindow_New2] = typeof(UI_GetItemWindow_New2Controller),
