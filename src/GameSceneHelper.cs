@@ -1,7 +1,7 @@
 using Cysharp.Threading.Tasks;
 
 /// <summary>The scenes shown behind windows: the one drawn into textures (team previews) is unloaded here.</summary>
-public class GameSceneHelper : Singlenton<GameSceneHelper>
+public partial class GameSceneHelper : Singlenton<GameSceneHelper>
 {
     public UniTask UnLoadSceneForRt()
     {

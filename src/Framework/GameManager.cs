@@ -18,6 +18,7 @@ public class GameManager : MonoBehaviour
             StorageMgr.Instance, AppleLoginManager.Instance,
             Gameplay.Legion.LegionManager.Instance,
             SignUpManager.Instance,
+            ShowManager.Instance,
             Gameplay.Net.AppConfig.Instance,
             Gameplay.RefundPunishManager.Instance,
             Gameplay.Net.NetManager.Instance,
