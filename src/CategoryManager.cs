@@ -7,7 +7,7 @@ using Gameplay.Net;
 /// count and a param; or a gift's chosen rewards). A use the player can't pay for is refused here
 /// and nothing is sent.
 /// </summary>
-public class CategoryManager : Singlenton<CategoryManager>
+public partial class CategoryManager : Singlenton<CategoryManager>
 {
     public DataItem GetItemData(int itemId) => TableManager.Instance.Tables.Item.GetOrDefault(itemId);
 

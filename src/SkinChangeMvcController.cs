@@ -238,7 +238,7 @@ public class SkinChangeMvcController : IDisposable
 
                 // The main show scene refresh is requested right after sending the use request,
                 // without waiting for its reply.
-                ShowManager.Instance.RefreshShow(cfg.ShowCfg.E_ShowSceneType.ShowSceneMain);
+                ShowManager.Instance.RefreshShow(cfg.ShowCfg.E_ShowSceneType.MainScene);
             }
         }
         else
@@ -336,9 +336,8 @@ public class SkinChangeMvcController : IDisposable
 
         if (model.currentMode == SkinDisplayMode.Wardrobe)
         {
-            // In Wardrobe mode the scroll position is the skin ID, relying on the same
-            // ID-equals-index layout.
-            view.skinScrollView.ScrollTo(model.curSelectSkinId);
+            // The selected skin's scroll index: its place in the list plus the leading padding cell.
+            view.skinScrollView.ScrollTo(SkinIndex(model.curSelectSkinId) + 1);
         }
         else
         {
@@ -367,10 +366,10 @@ public class SkinChangeMvcController : IDisposable
         int nFrom = model.curSelectSkinId;
         model.curSelectSkinId = to;
 
-        // Item indices are skin ID minus one. This assumes skin IDs run 1, 2, 3 in list order.
+        // Cells are indexed as the skin list, so each skin ID is looked up in it.
         view.skinScrollView.DoTwoItemScale(
-            to - 1,
-            nFrom - 1,
+            SkinIndex(to),
+            SkinIndex(nFrom),
             view.skinScrollView.ItemFullRectTrans.rect.size,
             view.skinScrollView.ItemRectTrans.rect.size,
             0.1f,
@@ -379,7 +378,7 @@ public class SkinChangeMvcController : IDisposable
             {
                 // The scroll to the new selection and the info panel refresh happen only after the
                 // scale animation finishes.
-                view.skinScrollView.AnimScrollTo(to);
+                view.skinScrollView.AnimScrollTo(SkinIndex(to) + 1);
                 view.SetSkinInfoAndButton();
             });
 
@@ -392,6 +391,8 @@ public class SkinChangeMvcController : IDisposable
     }
 
     #endregion
+
+    private int SkinIndex(int skinId) => model.characterSkinList.FindIndex(s => s.SkinID == skinId);
 
     #region ScrollView数据方法
 

@@ -13,4 +13,5 @@ namespace Framework
 public class UIRoot : MonoBehaviour
 {
     public GameObject UINormalRoot => gameObject;
+    public GameObject UINormalCanvas => gameObject;
 }

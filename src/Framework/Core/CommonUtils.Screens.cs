@@ -26,7 +26,7 @@ public partial class CommonUtils
     /// <summary>Keeps a world-space widget the same size on screen: scaled by the battle camera's zoom (none in the stand-in's camera: scale 1).</summary>
     public static void SetScaleWithCameraOrgSize(GameObject go) => go.transform.localScale = Vector3.one;
 
-    public enum ECharacterPicPathType { HeadPic, HalfPic, FullPic }
+    public enum ECharacterPicPathType { HeadPic, HalfPic, FullPic, Poster, Favorable }
 
     public static string GetCharacterPicPath(int roleId, ECharacterPicPathType type, int skinId) =>
         $"Assets/Art_Out/UI/Texture/Character/{type}/{roleId}_{skinId}.png";

@@ -119,6 +119,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_VehiclePartTree] = typeof(UI_VehiclePartTreeController),
         [UINameConst.UI_VehiclePartTreeDetail] = typeof(UI_VehiclePartTreeDetailController),
         [UINameConst.UI_VehicleSkin] = typeof(UI_VehicleSkinController),
+        [UINameConst.SkinChange] = typeof(SkinChangeController),
         [UINameConst.UI_VehicleTechTree] = typeof(UI_VehicleTechTreeController),
         [UINameConst.UI_WaveTip] = typeof(UI_WaveTipController),
         [UINameConst.UI_BeforeFight] = typeof(UI_BeforeFightController),

@@ -145,6 +145,7 @@ public static class UINameConst
     public const string UI_VehiclePartTree = "UI_VehiclePartTree";
     public const string UI_VehiclePartTreeDetail = "UI_VehiclePartTreeDetail";
     public const string UI_VehicleSkin = "UI_VehicleSkin";
+    public const string SkinChange = "UI_SkinChange";
     public const string UI_VehicleTechTree = "UI_VehicleTechTree";
     public const string UI_WaveTip = "UI_WaveTip";
     public const string UI_WriteTeamName = "UI_WriteTeamName";

@@ -4,5 +4,10 @@ using UnityEngine;
 public class UIScrollViewItemCell : MonoBehaviour
 {
     public RectTransform rectTransform => transform as RectTransform;
-    public float localPosY => transform.localPosition.y;
+    public float localPosY
+    {
+        get => transform.localPosition.y;
+        set => transform.localPosition = new Vector3(transform.localPosition.x, value, transform.localPosition.z);
+    }
+    public Vector2 size { get => rectTransform.sizeDelta; set => rectTransform.sizeDelta = value; }
 }
