@@ -33,6 +33,7 @@ namespace Framework.EventManager
         LevelFightEnd, NetDisconnect, DayChange,
         LevelExit,
         ItemCountChanged,
+        debugShowVersion,
         UpdateTimeLimitSignInState, UpdateVehicleListInfo, WatchPvpReplay, WearEquipSuccess
     }
 }

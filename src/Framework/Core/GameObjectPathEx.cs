@@ -1,9 +1,9 @@
 using UnityEngine;
 
-/// <summary>A child of an object by its path (null when missing), or a component on it.</summary>
+/// <summary>A child of an object by its path (null when missing), or a component on it (CommonUtils' lookups as extensions).</summary>
 public static class GameObjectPathEx
 {
-    public static GameObject GetGameObject(this GameObject go, string path) => go.transform.Find(path)?.gameObject;
+    public static GameObject GetGameObject(this GameObject go, string path) => CommonUtils.GetGameObject(go, path);
 
-    public static T GetComponent<T>(this GameObject go, string path) where T : class => go.GetGameObject(path)?.GetComponent<T>();
+    public static T GetComponent<T>(this GameObject go, string path) where T : class => CommonUtils.GetComponent<T>(go, path);
 }

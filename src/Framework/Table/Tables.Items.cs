@@ -78,7 +78,12 @@ namespace cfg.ActorCfg
         public JumpFuncType JumpType;
         public int JumpToParam;
         public List<item.ItemCounts> Selections = new List<item.ItemCounts>();
+        public string CoinIconPath;
+        public StorageItemType StorageType;
     }
+
+    /// <summary>Where an item is kept: the bag, or as a character (a drawn character's item).</summary>
+    public enum StorageItemType { Normal = 0, Char = 1 }
 
     public class DataRewards
     {
@@ -147,12 +152,14 @@ namespace cfg
 
 namespace cfg.CharacterCfg
 {
+    public enum StartStar { One_star = 1, Two_star, Three_star, Four_star, Five_star, Six_star }
+
     public class DataCharacterAttri
     {
         public int ID;
         public int RoleID;
         public Ejob Job;
-        public int StartStar;
+        public StartStar StartStar;
         public string NameLocal;
         public string HeadPath;
         public int WeaponId;

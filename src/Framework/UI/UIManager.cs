@@ -59,6 +59,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_CreditPointExchangeTip] = typeof(UI_CreditPointExchangeTipController),
         [UINameConst.UI_CultivateDetailNew] = typeof(UI_CultivateDetailNewController),
         [UINameConst.UI_DailyBonus] = typeof(UI_DailyBonusController),
+        [UINameConst.UI_DrawResultCharacters] = typeof(UI_DrawResultCharactersController),
         [UINameConst.UI_EditBirthday] = typeof(UI_EditBirthdayController),
         [UINameConst.UI_EditIntroduction] = typeof(UI_EditIntroductionController),
         [UINameConst.UI_Email] = typeof(UI_EmailController),
