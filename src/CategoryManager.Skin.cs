@@ -1,7 +1,7 @@
 using cfg;
 using cfg.ActorCfg;
 
-/// <summary>Skins as items: a skin item (use 5) names its skin row in Param2; using it wears the skin.</summary>
+/// <summary>Skins as items: a skin row's id is its skin item's (use 5); using it wears the skin, an exchange to it buys it.</summary>
 public partial class CategoryManager
 {
     public const int SkinItemUse = 5;
@@ -9,8 +9,8 @@ public partial class CategoryManager
     public bool TryGetSkinItemInfo(int roleId, int skinId, out DataItem skinItem)
     {
         var skin = TableManager.Instance.Tables.SkinCfg.Get(skinId, roleId);
-        skinItem = skin == null ? null
-            : TableManager.Instance.Tables.Item.DataList.Find(i => i.Param1 == SkinItemUse && i.Param2 == skin.ID);
+        skinItem = skin == null ? null : GetItemData(skin.ID);
+        if (skinItem?.Param1 != SkinItemUse) skinItem = null;
         return skinItem != null;
     }
 

@@ -28,7 +28,7 @@ namespace Game.Tests
         {
             NetManager.Instance.Init();
             Feed(new MSG_G_Clt_ActorCharacter(), new G_Clt_ActorCharacter { Infos = { new MSG_CharacterInfo { Id = 101, Level = 1, SkinId = 1 } } });
-            Feed(new MSG_G_Clt_ActorItem(), new G_Clt_ActorItem { IsAll = true, Infos = { new MSG_ItemInfo { Id = 3103, Count = 1 }, new MSG_ItemInfo { Id = 2, Count = 1 } } });
+            Feed(new MSG_G_Clt_ActorItem(), new G_Clt_ActorItem { IsAll = true, Infos = { new MSG_ItemInfo { Id = 10103, Count = 1 }, new MSG_ItemInfo { Id = 2, Count = 1 } } });
             var window = (SkinChangeController)SkinChangeController.Open(new SkinChangeRequest
             {
                 Mode = SkinDisplayMode.Wardrobe, CharacterID = 101,
@@ -47,7 +47,7 @@ namespace Game.Tests
             Tap(2); // skin 3, owned through its item
             Assert.Equal("Skin_101_3", window.CurrentSkinCfg.NameLocal);
             window.Button_Wear.onClick.Invoke();
-            Assert.Equal(3103u, Sent<MSG_Clt_G_UseItem>(MSGID.CltGUseItem).mPB.Id);
+            Assert.Equal(10103u, Sent<MSG_Clt_G_UseItem>(MSGID.CltGUseItem).mPB.Id);
 
             Tap(3); // skin 5: its place in the list is 2, not 5 - 1
             Assert.False(window.Button_Wear.gameObject.activeSelf);
