@@ -14,6 +14,9 @@ public class Team
     public bool IsMemberEmpty() => Info.UnitIds.All(id => id == 0);
 
     public List<uint> GetAllCharacters() => Characters;
+
+    /// <summary>Shows the team's red dot whatever the stored list says.</summary>
+    public bool ShowRedNode;
 }
 
 /// <summary>The scene part that shows a team before a fight: one model per member, drawn into a texture.</summary>

@@ -130,8 +130,8 @@ namespace Gameplay.Level {
         /// </summary>
         public PVPSettleData()
         {
-			Score = Singlenton<PVPManager>.Instance.score;
-			Rank = Singlenton<PVPManager>.Instance.order;
+			Score = (int)Singlenton<PVPManager>.Instance.score;
+			Rank = (int)Singlenton<PVPManager>.Instance.order;
         }
     }
 }

@@ -1,0 +1,11 @@
+namespace Gameplay.Common
+{
+    public partial class GLConfig
+    {
+        public partial class DataConfig
+        {
+            /// <summary>The shared hero-experience item (any character can use it).</summary>
+            public int HeroExpItem = 2005;
+        }
+    }
+}
