@@ -17,6 +17,11 @@ public class Team
 
     /// <summary>Shows the team's red dot whatever the stored list says.</summary>
     public bool ShowRedNode;
+
+    public int TeamIndex => (int)Info.Index;
+    public uint Commander => Info.Commander;
+
+    public bool IsContainsVehicle() => Characters.Any(Gameplay.Net.Actor.Instance.Character.Vehicles.ContainsKey);
 }
 
 /// <summary>The scene part that shows a team before a fight: one model per member, drawn into a texture.</summary>
@@ -66,7 +71,7 @@ public partial class TeamEditManager
     public UniTask LoadTeamPreviewNode(int index, string owner)
     {
         TeamPreviewNode?.Release();
-        TeamPreviewNode = new TeamPreviewNode(TeamList[index], owner);
+        TeamPreviewNode = new TeamPreviewNode(index == PvpDefendTeamIndex ? PvpDefendTeam : TeamList[index], owner);
         return UniTask.CompletedTask;
     }
 

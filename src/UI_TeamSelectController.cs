@@ -208,7 +208,7 @@ public class UI_TeamSelectController : UIWindow
     {
         preLoadPath = new List<string>();
 
-        foreach (CharacterCfg.ProvideJob job in System.Enum.GetValues(typeof(CharacterCfg.ProvideJob)))
+        foreach (cfg.CharacterCfg.ProvideJob job in System.Enum.GetValues(typeof(cfg.CharacterCfg.ProvideJob)))
         {
             string path = TeamEditManager.GetIconPath(job);
             string iconpath = TeamEditManager.GetProNameIconPath(job);

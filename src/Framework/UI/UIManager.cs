@@ -94,6 +94,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_MusicPannel] = typeof(UI_MusicPannelController),
         [UINameConst.UI_PVPDefendPrepare] = typeof(UI_PVPDefendPrepareController),
         [UINameConst.UI_PVPMain] = typeof(UI_PVPMainController),
+        [UINameConst.UI_TeamSelect] = typeof(UI_TeamSelectController),
         [UINameConst.UI_PVPMainNew] = typeof(UI_PVPMainNewController),
         [UINameConst.UI_PVPRankReward] = typeof(UI_PVPRankRewardController),
         [UINameConst.UI_PVPSettlement] = typeof(UI_PVPSettlementController),

@@ -17,6 +17,8 @@ public class UIWindow
     public Transform transform => gameObject != null ? gameObject.transform : null;
     public string WindowName { get; internal set; }
     public bool IsShowAnim { get; set; }
+    GraphicRaycasterManager _raycaster;
+    protected GraphicRaycasterManager GraphicRaycasterManager => gameObject == null ? null : _raycaster ??= new GraphicRaycasterManager(gameObject);
     protected bool _isShow;
     bool _created;
 

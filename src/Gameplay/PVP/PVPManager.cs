@@ -44,7 +44,8 @@ namespace Gameplay
         public void OnActorPvp(G_Clt_ActorPvp pb)
         {
             DefendUnits.Clear();
-            DefendUnits.AddRange(PVPUnitInfo.Unpack(Clt_G_SetDefenceTeamForPvp.Parser.ParseFrom(pb.Datas).TeamData));
+            Actor.Instance.Pvp.DefenceTeam = Clt_G_SetDefenceTeamForPvp.Parser.ParseFrom(pb.Datas);
+            DefendUnits.AddRange(PVPUnitInfo.Unpack(Actor.Instance.Pvp.DefenceTeam.TeamData));
         }
 
         /// <summary>Opens the defence preparation; the layout being edited starts from the saved one.</summary>

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class GameObjectPathEx
+{
+    /// <summary>The component of the node at path under go (null when the node is missing).</summary>
+    public static T GetComponent<T>(this GameObject go, string path) where T : class => go.transform.Find(path)?.gameObject.GetComponent<T>();
+}
