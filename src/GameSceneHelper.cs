@@ -8,4 +8,6 @@ public class GameSceneHelper : Singlenton<GameSceneHelper>
         TeamEditManager.Instance.CompulsoryReleasePreviewNode();
         return UniTask.CompletedTask;
     }
+
+    public UniTask UnloadSceneForUIView() => UnLoadSceneForRt();
 }

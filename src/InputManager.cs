@@ -6,6 +6,7 @@ public class InputManager : SingletonMono<InputManager>
 {
     public delegate void OnFingerUpEvent(Vector2 pos);
     public OnFingerUpEvent OnFingerUpUI;
+    public OnFingerUpEvent OnFingerUp, OnFingerMove, OnFingerMoveUI;
 
     public Vector2 GetTouchPosition() => Input.mousePosition;
 }

@@ -22,6 +22,8 @@ public class Team
     public uint Commander => Info.Commander;
 
     public bool IsContainsVehicle() => Characters.Any(Gameplay.Net.Actor.Instance.Character.Vehicles.ContainsKey);
+
+    public List<uint> GetVehicleIDs() => Characters.Where(id => id != 0 && Gameplay.Net.Actor.Instance.Character.Vehicles.ContainsKey(id)).ToList();
 }
 
 /// <summary>The scene part that shows a team before a fight: one model per member, drawn into a texture.</summary>

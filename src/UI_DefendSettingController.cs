@@ -9,14 +9,12 @@ using Gameplay.Common;
 using Gameplay.Level;
 using Gameplay.Performance;
 using Gameplay.Scene;
-using Gameplay.Team;
 using Gameplay.Utils;
 using PhxhSDK;
 using SRF;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using EventManager = PhxhSDK.EventManager<Framework.EventManager.EventName>;
 using RecycleView = PhxhSDK.RecycleView;
 
 public class UI_DefendSettingController : UIWindow

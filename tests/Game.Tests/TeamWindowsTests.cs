@@ -1,8 +1,10 @@
-// The team windows: the PvP team pick shows the defence team the server saved and leads into its preparation.
+// The team windows: the PvP team pick shows the defence team the server saved and leads into its
+// preparation; the defence setting fills a cell and saves the layout.
 using System;
 using System.Linq;
 using Gameplay;
 using Gameplay.Net;
+using Framework.Wrapper.Unit;
 using Google.Protobuf;
 using NORSANIX;
 using UnityEngine;
@@ -22,13 +24,18 @@ namespace Game.Tests
             NetManager.Instance.CloseClient();
         }
 
-        [Fact]
-        public void TeamSelectShowsTheSavedDefenceTeamAndStartsItsPreparation()
+        static void FeedSavedDefence(params uint[] unitIds)
         {
-            var bytes = new G_Clt_ActorPvp { Datas = new Clt_G_SetDefenceTeamForPvp { Commander = 7, UnitIds = { 101, 102 } }.ToByteString() }.ToByteArray();
+            var bytes = new G_Clt_ActorPvp { Datas = new Clt_G_SetDefenceTeamForPvp { Commander = 7, UnitIds = { unitIds } }.ToByteString() }.ToByteArray();
             var wrapper = NetManager.Instance.GetMessage(MSGID.GCltActorPvp);
             wrapper.Import(bytes, 0, bytes.Length);
             wrapper.Execute(null);
+        }
+
+        [Fact]
+        public void TeamSelectShowsTheSavedDefenceTeamAndStartsItsPreparation()
+        {
+            FeedSavedDefence(101, 102);
 
             UI_TeamSelectController.Open().Forget();
             for (int i = 0; i < 20; i++) EngineLoop.Frame(0.05f);
@@ -42,6 +49,28 @@ namespace Game.Tests
             Assert.True(UI_PVPMainController.IsEnteringDefense);
             for (int i = 0; i < 5; i++) EngineLoop.Frame(0.05f);
             Assert.True(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_PVPDefendPrepare)?.IsShow());
+            PVPManager.Instance.ExitDefendPrepare();
+        }
+    
+
+        [Fact]
+        public void DefendSettingAutoFillsACellAndSavesTheLayout()
+        {
+            Actor.Instance.Character.Apply(new G_Clt_ActorCharacter { IsAll = true, Vehicles = { new MSG_VehicleInfo { Id = 2 } } });
+            FeedSavedDefence(2);
+            UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_DefendSetting).Forget();
+            for (int i = 0; i < 20; i++) EngineLoop.Frame(0.05f);
+            var window = (UI_DefendSettingController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_DefendSetting);
+
+            window.Button_Auto.onClick.Invoke();
+            var placed = PrepareTeamManager.Instance.PvpUnitInfos.Single();
+            Assert.Equal((2u, 0, UnitType.Vehicle), (placed.unitID, placed.cellIndex, placed.type));
+            Assert.True(PrepareTeamManager.Instance.Models.ContainsKey(0));
+
+            window.GetComponent<UnityEngine.UI.Button>("Image_BG/Image_DownBG/Image_SaveBG/Image_Save/Button").onClick.Invoke();
+            var sent = ((MSG_Clt_G_SetDefenceTeamForPvp)NetManager.Instance.GetMessage(MSGID.CltGSetDefenceTeamForPvp)).mPB;
+            Assert.Equal(7u, sent.Commander);
+            Assert.Equal(new[] { (2u, 0) }, PVPUnitInfo.Unpack(sent.TeamData).Select(u => (u.unitID, u.cellIndex)));
             PVPManager.Instance.ExitDefendPrepare();
         }
     }

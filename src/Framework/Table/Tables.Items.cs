@@ -156,6 +156,8 @@ namespace cfg.CharacterCfg
         public string NameLocal;
         public string HeadPath;
         public int WeaponId;
+        /// <summary>The role whose model the character uses.</summary>
+        public int NameID => RoleID;
         public System.Collections.Generic.Dictionary<ActorCfg.AttributeType, float> AttributeGroup = new System.Collections.Generic.Dictionary<ActorCfg.AttributeType, float>();
     }
 

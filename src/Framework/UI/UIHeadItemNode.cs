@@ -6,6 +6,9 @@ public class UIHeadInfo
 {
     public uint CharacterId;
     public bool IsShowBg = true;
+    public bool IsShowName = true, IsShowRarity = true, IsShowPro;
+    /// <summary>Called with the head's click param when the head is tapped.</summary>
+    public System.Action<int> ClickCb;
 
     public UIHeadInfo(uint characterId) => CharacterId = characterId;
 }
@@ -19,6 +22,23 @@ public class UIHeadItemNodeLogic : MonoBehaviour
     Image _icon;
     GameObject _bg;
     UIHeadInfo _info;
+    int _clickParam;
+    public Button buttonHead;
+    public ButtonUpDrag buttonUpDrag;
+
+    /// <summary>Finds the nodes; the head's own button calls the info's ClickCb with the click param, a drag up from it starts its drag hooks.</summary>
+    public void Init()
+    {
+        GetComponents();
+        if (buttonHead != null) return;
+        buttonHead = gameObject.GetComponentOrAdd<Button>();
+        buttonUpDrag = gameObject.GetComponentOrAdd<ButtonUpDrag>();
+        buttonHead.onClick.AddListener(() => _info?.ClickCb?.Invoke(_clickParam));
+    }
+
+    public void SetClickCbParam(int param) => _clickParam = param;
+
+    public void Refresh(bool force) => Refresh();
 
     public void GetComponents()
     {

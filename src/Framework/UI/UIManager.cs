@@ -95,6 +95,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UI_PVPDefendPrepare] = typeof(UI_PVPDefendPrepareController),
         [UINameConst.UI_PVPMain] = typeof(UI_PVPMainController),
         [UINameConst.UI_TeamSelect] = typeof(UI_TeamSelectController),
+        [UINameConst.UI_DefendSetting] = typeof(UI_DefendSettingController),
         [UINameConst.UI_PVPMainNew] = typeof(UI_PVPMainNewController),
         [UINameConst.UI_PVPRankReward] = typeof(UI_PVPRankRewardController),
         [UINameConst.UI_PVPSettlement] = typeof(UI_PVPSettlementController),

@@ -134,6 +134,7 @@ public static class UINameConst
     public const string UI_TeamAndSkillSelect = "UI_TeamAndSkillSelect";
     public const string UI_TeamMarkChoose = "UI_TeamMarkChoose";
     public const string UI_TeamSelect = "UI_TeamSelect";
+    public const string UI_DefendSetting = "UI_DefendSetting";
     public const string UI_Tip = "UI_Tip";
     public const string UI_Transition = "UI_Transition";
     public const string UI_Update = "UI_Update";

@@ -114,6 +114,7 @@ public class UIWindow
     public void BindButton(string path, Action onClick, bool playSound = true) => BindButton(GetComponent<Button>(path), onClick, playSound);
     /// <summary>A button of a list: the click passes the item's index.</summary>
     public void BindButton(Button button, Action<int> onClick, int index) => BindButton(button, () => onClick?.Invoke(index));
+    public void BindButton<T>(Button button, Action<T> onClick, T param) => BindButton(button, () => onClick?.Invoke(param));
     public void BindButton(GameObject go, Action<GameObject> onClick, GameObject param) => BindButton(go?.GetComponent<Button>(), () => onClick?.Invoke(param));
     /// <summary>A click on the window's background (its root) runs onClose.</summary>
     protected void AddBgClose(Action onClose) => BindButton(gameObject.GetComponent<Button>() ?? gameObject.AddComponent<Button>(), onClose, false);

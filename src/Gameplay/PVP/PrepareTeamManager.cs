@@ -8,7 +8,7 @@ namespace Gameplay
     /// The defence layout while it is being edited: a copy of the saved one (PVPManager.DefendUnits)
     /// that units are placed on, moved within and taken off, until it is saved or dropped.
     /// </summary>
-    public sealed class PrepareTeamManager : Singlenton<PrepareTeamManager>
+    public sealed partial class PrepareTeamManager : Singlenton<PrepareTeamManager>
     {
         /// <summary>A saved layout exists (set on entering the preparation and on a confirmed save).</summary>
         public static bool IsPrepared;
@@ -47,7 +47,9 @@ namespace Gameplay
 
         void RemoveAt(int cellIndex)
         {
-            if (PvpUnitInfos.RemoveAll(unit => unit.cellIndex == cellIndex) > 0) OnRemoveModel?.Invoke(cellIndex);
+            if (PvpUnitInfos.RemoveAll(unit => unit.cellIndex == cellIndex) == 0) return;
+            if (_models.Remove(cellIndex, out var model)) UnityEngine.Object.Destroy(model);
+            OnRemoveModel?.Invoke(cellIndex);
         }
 
         /// <summary>Drops the edit: the next preparation starts from the saved layout again.</summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using cfg.CharacterCfg;
 using NORSANIX;
 
@@ -17,6 +19,19 @@ public partial class TeamEditManager
             _pvpDefendTeam.Info = new MSG_TeamInfo { Index = PvpDefendTeamIndex, Name = CommonUtils.GetLocalizeText("PVP_defentteam"), Commander = saved.Commander, UnitIds = { saved.UnitIds }, PlayerSkills = { saved.PlayerSkills } };
             return _pvpDefendTeam;
         }
+    }
+
+    /// <summary>The defence cell of each unit (unit id to cell index).</summary>
+    public Dictionary<uint, int> AllMap { get; } = new Dictionary<uint, int>();
+
+    /// <summary>Gives the team's units the defence cells in the configured order (a saved layout keeps its cells).</summary>
+    public void AutoSetDefenseTeamData(Team team)
+    {
+        AllMap.Clear();
+        foreach (var unit in Gameplay.PVPManager.Instance.DefendUnits) AllMap[unit.unitID] = unit.cellIndex;
+        var free = Gameplay.Common.GLConfig.Inst.data.PvpDefendCellList.Where(cell => !AllMap.ContainsValue(cell)).GetEnumerator();
+        foreach (var id in team.GetAllCharacters().Where(id => id != 0 && !AllMap.ContainsKey(id)))
+            if (free.MoveNext()) AllMap[id] = free.Current;
     }
 
     public static string GetIconPath(ProvideJob job) => job == ProvideJob.None ? "" : $"Assets/Art_Out/UI/Texture/Icon/Job/Icon_{job}_01.png";
