@@ -14,6 +14,16 @@ public partial class Team
     public bool IsMemberEmpty() => Info.UnitIds.All(id => id == 0);
 
     public List<uint> GetAllCharacters() => Characters;
+
+    /// <summary>Shows the team's red dot whatever the stored list says.</summary>
+    public bool ShowRedNode;
+
+    public int TeamIndex => (int)Info.Index;
+    public uint Commander => Info.Commander;
+
+    public bool IsContainsVehicle() => Characters.Any(Gameplay.Net.Actor.Instance.Character.Vehicles.ContainsKey);
+
+    public List<uint> GetVehicleIDs() => Characters.Where(id => id != 0 && Gameplay.Net.Actor.Instance.Character.Vehicles.ContainsKey(id)).ToList();
 }
 
 /// <summary>The scene part that shows a team before a fight: one model per member, drawn into a texture.</summary>
@@ -63,7 +73,7 @@ public partial class TeamEditManager
     public UniTask LoadTeamPreviewNode(int index, string owner)
     {
         TeamPreviewNode?.Release();
-        TeamPreviewNode = new TeamPreviewNode(TeamList[index], owner);
+        TeamPreviewNode = new TeamPreviewNode(index == PvpDefendTeamIndex ? PvpDefendTeam : TeamList[index], owner);
         return UniTask.CompletedTask;
     }
 

@@ -7,3 +7,8 @@ public static class GameObjectPathEx
 
     public static T GetComponent<T>(this GameObject go, string path) where T : class => CommonUtils.GetComponent<T>(go, path);
 }
+
+public static class GameObjectComponentEx
+{
+    public static T GetComponentOrAdd<T>(this GameObject go) where T : Component => go.GetComponent<T>() ?? go.AddComponent<T>();
+}

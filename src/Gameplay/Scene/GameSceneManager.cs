@@ -23,5 +23,9 @@ namespace Gameplay.Scene
 
         public T GetShowComponent<T>(E_SceneType type) where T : Component
             => scenes.TryGetValue(type, out var root) ? SceneHandle.GetSceneRootComponent<T>(root) : null;
+
+        public E_SceneType CurSceneType { get; private set; } = E_SceneType.MainScene;
+
+        public void ChangeScene(E_SceneType type) => CurSceneType = type;
     }
 }
