@@ -119,6 +119,7 @@ namespace GameServer
             Send(MSGID.GCltActorLogic, logic);
             SendMailInfo();
             PushCharacters(true, a.Characters.Values, a.Vehicles.Values);
+            PushPvp();
             Send(MSGID.GCltLoginReady, new G_Clt_LoginReady());
         }
 
@@ -253,7 +254,7 @@ namespace GameServer
                     return OpResult.Ok;
                 }
                 default:
-                    return OpResult.PathNotExist; // a request this stand-in does not serve
+                    return Reply(id, body);
             }
         }
     }

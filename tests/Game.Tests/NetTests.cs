@@ -157,5 +157,26 @@ namespace Game.Tests
             Assert.Equal(1, changes);
             listener.Stop();
         }
+
+        [Fact]
+        public void TheSavedDefenceTeamComesBackAtTheNextLogin()
+        {
+            var server = LoggedIn("dora");
+            bool saved = false;
+            Action onSaved = () => saved = true;
+            EventManager<EventName>.Instance.Register(EventName.OnDefenceSavePrepareUnitSuc, onSaved);
+            var units = new System.Collections.Generic.List<Gameplay.PVPUnitInfo> { new Gameplay.PVPUnitInfo { unitID = 101, cellIndex = 5, type = Framework.Wrapper.Unit.UnitType.Vehicle } };
+            Gameplay.PVPManager.Instance.SavePvPDefenderPrepareData(7, units);
+            Assert.True(Pump(() => saved));
+            EventManager<EventName>.Instance.Unregister(EventName.OnDefenceSavePrepareUnitSuc, onSaved);
+
+            Gameplay.PVPManager.Instance.DefendUnits.Clear();
+            NetManager.Instance.CloseClient();
+            LoginController.Instance.OnLogout();
+            Actor.Instance.StartLogin(LoginType.Phxh, "dora");
+            Assert.True(Pump(() => LoginController.Instance.IsLogin && Gameplay.PVPManager.Instance.DefendUnits.Count == 1));
+            Assert.Equal((7u, 101u, 5), (Actor.Instance.Pvp.DefenceTeam.Commander, Gameplay.PVPManager.Instance.DefendUnits[0].unitID, Gameplay.PVPManager.Instance.DefendUnits[0].cellIndex));
+            server.Stop();
+        }
     }
 }
