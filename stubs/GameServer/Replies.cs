@@ -1,5 +1,6 @@
-// Stand-in for the game server: the PvP defence team, PvP information and records, and the
-// real-name (adult) check, answered from what the account keeps.
+// Stand-in for the game server: the PvP defence team, PvP information and records, the tasks
+// (rows of Config/Task.json, the same table the client reads) and the real-name (adult) check,
+// answered from what the account keeps.
 using System.Collections.Generic;
 using System.Linq;
 using FENRATIA;
@@ -14,10 +15,46 @@ namespace GameServer
         public ByteString DefenceTeam;
         public uint PvpScore = 1000;
         public readonly List<MSG_PvpRecord> PvpRecords = new List<MSG_PvpRecord>();
+        /// <summary>The task counters (a task row's CountID) and the tasks claimed.</summary>
+        public readonly SortedDictionary<uint, uint> TaskCounts = new SortedDictionary<uint, uint>();
+        public readonly HashSet<uint> ClaimedTasks = new HashSet<uint>();
+
+        /// <summary>Claimed, else finished (its counter reached the row's first check parameter), else not.</summary>
+        public TaskState TaskStatus(cfg.DataTask row) => ClaimedTasks.Contains((uint)row.ID) ? TaskState.Claimed
+            : TaskCounts.GetValueOrDefault((uint)row.CountID) >= row.CheckParam1 ? TaskState.Available : TaskState.Uncompleted;
     }
 
     sealed partial class Session
     {
+        static List<cfg.DataTask> TaskRows => TableManager.Instance.Tables.Task.DataList;
+
+        /// <summary>At login: every task with its status and the counters, then the PvP part.</summary>
+        void PushLoginParts()
+        {
+            PushTasks(true, TaskRows);
+            PushPvp();
+        }
+
+        void PushTasks(bool all, IEnumerable<cfg.DataTask> rows)
+        {
+            var push = new G_Clt_ActorTask { IsAll = all };
+            push.Infos.Add(rows.Select(r => new MSG_TaskInfo { Id = (uint)r.ID, Status = (uint)_account.TaskStatus(r) }));
+            push.Counts.Add(_account.TaskCounts.Select(c => new MSG_TaskCount { Id = c.Key, Count = c.Value }));
+            Send(MSGID.GCltActorTask, push);
+        }
+
+        /// <summary>Claims the finished tasks: their rewards reach the bag, their new status is pushed.</summary>
+        OpResult Claim(List<cfg.DataTask> rows)
+        {
+            if (rows.Count == 0) return OpResult.TaskNotDone; // nothing finished to claim
+            foreach (var r in rows) _account.ClaimedTasks.Add((uint)r.ID);
+            var given = rows.SelectMany(r => r.Rewards).GroupBy(i => (uint)i.Id, i => (uint)i.Count).Select(g => (g.Key, (uint)g.Sum(c => c))).ToArray();
+            foreach (var (item, count) in given) _account.Items[item] = _account.Items.GetValueOrDefault(item) + count;
+            PushItems(ItemSource.Task, rows.Count == 1 ? (uint)rows[0].ID : 0, given);
+            PushTasks(false, rows);
+            return OpResult.Ok;
+        }
+
         /// <summary>The actor's PvP part with its saved defence team, if it has one.</summary>
         void PushPvp()
         {
@@ -55,6 +92,19 @@ namespace GameServer
                 case MSGID.CltGPvpRecords:
                     Send(MSGID.GCltPvpRecords, new G_Clt_PvpRecords { Datas = { a.PvpRecords } });
                     return OpResult.Ok;
+                case MSGID.CltGTaskClaim:
+                {
+                    var row = TableManager.Instance.Tables.Task.GetOrDefault((int)Clt_G_TaskClaim.Parser.ParseFrom(body).TaskId);
+                    if (row == null) return OpResult.TaskSchemaNotExist;
+                    var status = a.TaskStatus(row);
+                    if (status != TaskState.Available) return status == TaskState.Claimed ? OpResult.TaskAlreadyClaimed : OpResult.TaskNotDone;
+                    return Claim(new List<cfg.DataTask> { row });
+                }
+                case MSGID.CltGTaskClaimAll:
+                {
+                    var types = Clt_G_TaskClaimAll.Parser.ParseFrom(body).TaskTypes;
+                    return Claim(TaskRows.Where(r => types.Contains((uint)r.Type) && a.TaskStatus(r) == TaskState.Available).ToList());
+                }
                 case MSGID.CltGAdultAuth:
                     return OpResult.Ok;
                 default:

@@ -119,7 +119,7 @@ namespace GameServer
             Send(MSGID.GCltActorLogic, logic);
             SendMailInfo();
             PushCharacters(true, a.Characters.Values, a.Vehicles.Values);
-            PushPvp();
+            PushLoginParts();
             Send(MSGID.GCltLoginReady, new G_Clt_LoginReady());
         }
 
@@ -201,8 +201,8 @@ namespace GameServer
                     return OpResult.Ok;
                 case MSGID.CltGSign:
                 {
-                    uint today = _server.NowSeconds / 86400;
-                    if (a.Logic.TryGetValue((uint)LogicID.SignTime, out uint last) && last == today) return OpResult.SignDone;
+                    uint today = (uint)new DateTimeOffset(DateTimeOffset.FromUnixTimeSeconds(_server.NowSeconds).LocalDateTime.Date.AddHours(5)).ToUnixTimeSeconds(); // the sign-in day starts at 05:00; the client reads that time
+                    if (a.Logic.TryGetValue((uint)LogicID.SignTime, out uint last) && last >= today) return OpResult.SignDone;
                     a.Logic[(uint)LogicID.SignTime] = today;
                     a.Logic[(uint)LogicID.SignCount] = a.Logic.GetValueOrDefault((uint)LogicID.SignCount) + 1;
                     PushLogic((uint)LogicID.SignTime, (uint)LogicID.SignCount);
