@@ -87,8 +87,8 @@ static class Program
         Selectable s = b != null ? b : t;
         if (s == null) Console.WriteLine($"{path}: nothing to tap");
         else if (!s.isActiveAndEnabled || !s.interactable) Console.WriteLine($"{path}: not interactable");
-        else if (b != null) { Console.WriteLine($"tap {path}"); Run(b.onClick.Invoke); }
-        else { Run(() => t.isOn = !t.isOn); Console.WriteLine($"tap {path}: {(t.isOn ? "on" : "off")}"); }
+        else if (b != null) { Console.WriteLine($"tap {path}"); Run(() => b.OnPointerClick(null)); }
+        else { Run(() => t.OnPointerClick(null)); Console.WriteLine($"tap {path}: {(t.isOn ? "on" : "off")}"); }
     }
 
     // Names may hold spaces: the path is the longest leading part of the line that names a node.

@@ -7,12 +7,13 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
+using static Game.Tests.TestKit;
+
 namespace Game.Tests
 {
     [Collection("Engine")]
     public class FrameworkTests
     {
-        static void Tap(UIWindow window, string path) => window.GetComponent<Button>(path).OnPointerClick(new PointerEventData());
 
         [Fact]
         public void EventReachesListenersOfEverySpellingUntilUnregistered()

@@ -8,6 +8,8 @@ using UnityEngine.UI;
 using Xunit;
 using MSGID = FENRATIA.MSGID;
 
+using static Game.Tests.TestKit;
+
 namespace Game.Tests
 {
     [Collection("Engine")]
@@ -28,14 +30,7 @@ namespace Game.Tests
             Feed(new MSG_G_Clt_ActorItem(), pb);
         }
 
-        static void Feed<T>(PbMessage<T> message, T pb) where T : class, Google.Protobuf.IMessage<T>, new()
-        {
-            var bytes = pb.ToByteArray();
-            message.Import(bytes, 0, bytes.Length);
-            message.Execute(null);
-        }
 
-        static T Sent<T>(MSGID id) where T : Gameplay.Net.IMessage => (T)NetManager.Instance.GetMessage(id);
         static T Open<T>(string name) where T : UIWindow => (T)UIManager.Instance.GetLoadedWindowByPath(name);
 
         static void Reward(ItemSource source, uint id, uint count) =>

@@ -41,11 +41,6 @@ namespace Game.Tests
             _server.Stop();
         }
 
-        static void Pump(Func<bool> done)
-        {
-            for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < 5000; Thread.Sleep(5))
-                NetManager.Instance.Update(0);
-        }
 
         void Type(string path, string text) => _start.GetComponent<TMP_InputField>(Panels + path).text = text;
 
@@ -59,7 +54,7 @@ namespace Game.Tests
             _start.Button_Login_1.onClick.Invoke();
 
             Assert.False(_start.FindObj("UI_LoginWindow").activeSelf);
-            Pump(() => LoginController.Instance.IsLogin);
+            NetTests.Pump(() => LoginController.Instance.IsLogin);
             UIManager.Instance.Update(0);
             var account = _server.GetAccount(NORSANIX.LoginType.Phxh, "alice");
             Assert.Equal("UID:" + account.ActorId, _start.Text_UID.text);
@@ -92,7 +87,7 @@ namespace Game.Tests
             _start.Button_Login_1.onClick.Invoke();
             Assert.False(_start.FindObj("UI_LoginWindow").activeSelf);
 
-            Pump(() => Actor.Instance.Login.Result != NORSANIX.LoginResult.Success);
+            NetTests.Pump(() => Actor.Instance.Login.Result != NORSANIX.LoginResult.Success);
             Assert.Equal(NORSANIX.LoginResult.LoginParamError, Actor.Instance.Login.Result);
             Assert.False(LoginController.Instance.IsLogin);
             Assert.True(_start.FindObj("UI_LoginWindow").activeSelf);

@@ -12,6 +12,8 @@ using UnityEngine.UI;
 using Xunit;
 using MSGID = FENRATIA.MSGID;
 
+using static Game.Tests.TestKit;
+
 namespace Game.Tests
 {
     [Collection("Engine")]
@@ -19,16 +21,7 @@ namespace Game.Tests
     {
         public ProfileTests() => NetManager.Instance.Init();
 
-        static void Feed(MSGID id, Google.Protobuf.IMessage pb)
-        {
-            var bytes = pb.ToByteArray();
-            var wrapper = NetManager.Instance.GetMessage(id);
-            wrapper.Import(bytes, 0, bytes.Length);
-            wrapper.Execute(null);
-        }
 
-        static T Sent<T>(MSGID id) => (T)(object)NetManager.Instance.GetMessage(id);
-        static void Tap(UIWindow w, string path) => w.GetComponent<Button>(path).OnPointerClick(new PointerEventData());
         static void OpResult(MSGID request, NORSANIX.OpResult result) => Feed(MSGID.GCltOpResult, new G_Clt_OpResult { MsgId = (uint)request, Result = (uint)result });
         // The task window's OnShow waits half a second (async void): frames let it finish.
         static UIWindow OpenTasks(object page = null)

@@ -11,6 +11,8 @@ using Xunit;
 using MSGID = FENRATIA.MSGID;
 using Name = Framework.EventManager.EventName;
 
+using static Game.Tests.TestKit;
+
 namespace Game.Tests
 {
     [Collection("Engine")]
@@ -19,13 +21,6 @@ namespace Game.Tests
         public PvpTests() => NetManager.Instance.Init();
         public void Dispose() => NetManager.Instance.CloseClient();
 
-        static void Feed(MSGID id, Google.Protobuf.IMessage pb)
-        {
-            var bytes = pb.ToByteArray();
-            var wrapper = NetManager.Instance.GetMessage(id);
-            wrapper.Import(bytes, 0, bytes.Length);
-            wrapper.Execute(null);
-        }
 
         static List<object> Listen(Name name)
         {

@@ -9,19 +9,14 @@ using UnityEngine.UI;
 using Xunit;
 using MSGID = FENRATIA.MSGID;
 
+using static Game.Tests.TestKit;
+
 namespace Game.Tests
 {
     [Collection("Engine")]
     public class ShowSkinTests
     {
-        static void Feed<T>(PbMessage<T> message, T pb) where T : class, Google.Protobuf.IMessage<T>, new()
-        {
-            var bytes = pb.ToByteArray();
-            message.Import(bytes, 0, bytes.Length);
-            message.Execute(null);
-        }
 
-        static T Sent<T>(MSGID id) where T : Gameplay.Net.IMessage => (T)NetManager.Instance.GetMessage(id);
 
         [Fact]
         public void TheWardrobeWearsAnOwnedSkinAndOffersOneNotOwned()

@@ -92,13 +92,9 @@ public class UIWindow
         UIManager.Instance.OnWindowClosed(this, closeType != UIWindowCloseType.Normal);
     }
 
-    public T GetComponent<T>(string path) where T : class
-    {
-        var node = string.IsNullOrEmpty(path) ? transform : transform.Find(path);
-        return node == null ? null : node.GetComponent<T>();
-    }
+    public T GetComponent<T>(string path) where T : class => CommonUtils.GetComponent<T>(gameObject, path);
 
-    public GameObject FindObj(string path) => transform.Find(path)?.gameObject;
+    public GameObject FindObj(string path) => CommonUtils.GetGameObject(gameObject, path);
 
     public void BindButton(Button button, Action onClick, bool playSound = true)
     {
