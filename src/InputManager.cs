@@ -9,4 +9,9 @@ public class InputManager : SingletonMono<InputManager>
     public OnFingerUpEvent OnFingerUp, OnFingerMove, OnFingerMoveUI;
 
     public Vector2 GetTouchPosition() => Input.mousePosition;
+
+    void Update()
+    {
+        if (Input.GetMouseButtonUp(0)) OnFingerUpUI?.Invoke(Input.mousePosition);
+    }
 }

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using Gameplay.Level;
 using Gameplay.Unit;
 using Cysharp.Threading.Tasks;
+using Gameplay.AI;
+using Gameplay.Common;
+using Gameplay.CommanderSkill;
 using UnityEngine;
 
 /// <summary>A unit of the fight as a team member: its character data.</summary>
@@ -12,10 +15,55 @@ public class TeamUnitInfo
     public CharacterDataInfo GetConfigInfo() => _info;
 }
 
-/// <summary>The commander skills the fight HUD offers.</summary>
+/// <summary>
+/// The commander skills the fight HUD offers, and the one the player puts: a dragged node opens the
+/// skill put, the cells tapped meanwhile (as many as the skill asks for) are its cells, and the
+/// release executes it; a skill that needs no cell toggles on and off.
+/// </summary>
 public class CommonSkillManager
 {
     public int[] CommandSkillIDs => TableManager.Instance.Tables.GlobalConfig.CommandSkillIDs;
+    readonly Dictionary<int, CommanderSkillBase> _skills = new Dictionary<int, CommanderSkillBase>();
+    readonly List<int> _cells = new List<int>();
+    CommanderSkillBase _putting;
+
+    /// <summary>The skill of a row of PlayerSkill.json, by its id (a CommanderSkillID).</summary>
+    public CommanderSkillBase GetSkill(int id)
+    {
+        if (_skills.TryGetValue(id, out var skill) || TableManager.Instance.Tables.PlayerSkillConfig.GetOrDefault(id) == null) return skill;
+        var info = new CommanderSkillInfo(id);
+        return _skills[id] = (CommanderSkillID)id switch
+        {
+            CommanderSkillID.AttackMove => new AttackArriveSkill(info),
+            CommanderSkillID.ActiveAttack => new ActiveAttackSkill(info),
+            CommanderSkillID.MultiPointMove => new MultiPointMoveSkill(info),
+            _ => null,
+        };
+    }
+
+    public void OnReadySkillPut(EDReadyPlayerSkill data)
+    {
+        _cells.Clear();
+        _putting = LevelManager.Instance.CurrentLevel?.IsInBattle() == true ? GetSkill(data.playerSkillId) : null;
+        if (_putting != null) FightSkillPutManager.Instance.EnterSkillPut(data.playerSkillId);
+    }
+
+    public void OnCellInput(int cellIndex)
+    {
+        if (_putting != null && _cells.Count < _putting.InteractCount) _cells.Add(cellIndex);
+    }
+
+    public void OnReleaseSkill(EDReleasePlayerSkill info)
+    {
+        var skill = _putting;
+        _putting = null;
+        if (skill == null) return;
+        FightSkillPutManager.Instance.ExitSkillPut();
+        if (info.isCancel) return;
+        if (!skill.CanPreExecuting && skill.IsExecuting) skill.Stop();
+        else if (skill.InteractCount == 1 && (_cells.Count > 0 || !skill.CanPreExecuting)) skill.Execute(_cells.Count > 0 ? _cells[0] : -1);
+        else if (_cells.Count > 0) skill.Execute(new CommanderSkillParams { CellIndex = _cells[0], CellIndices = new List<int>(_cells) });
+    }
 }
 
 /// <summary>

@@ -94,6 +94,13 @@ public class UI_StartBtn_CMSBtnController : UIWindow
         EventManager.Instance.Register(EventManager.EventName.EDBattleStart, OnStartChange);
         
         _skillIDs = TeamManager.Instance.CommonSkillMgr.CommandSkillIDs;
+        BindButton(Button_CMSkillMainPress, OnClickMainPress);
+        var skillMgr = TeamManager.Instance.CommonSkillMgr;
+        EventManager.Instance.Register(EventManager.EventName.EVENT_PREP_DRAG_SKILL, OnPrepDragSkill);
+        EventManager.Instance.Register<EDReadyPlayerSkill>(EventManager.EventName.ON_READY_AID_SKILL_PUT, skillMgr.OnReadySkillPut);
+        EventManager.Instance.Register<int>(EventManager.EventName.OnClickCellInput, skillMgr.OnCellInput);
+        EventManager.Instance.Register<EDReleasePlayerSkill>(EventManager.EventName.EDSkillPlayerRelease, skillMgr.OnReleaseSkill);
+        InitCommonSkillsNode();
     }
 
     protected override void OnUpdate(float dt)
@@ -107,6 +114,9 @@ public class UI_StartBtn_CMSBtnController : UIWindow
         {
             return;
         }
+        // No show/hide animation of the nodes here: it ends as soon as it starts.
+        if (_skillNodesAnim == null) _isPlayingAnim = false;
+        UpdateNodes();
     }
 
     protected override void OnHide()
@@ -123,7 +133,15 @@ public class UI_StartBtn_CMSBtnController : UIWindow
 
         EventManager.Instance.Unregister(EventManager.EventName.EDBattleWarningTimeStart, OnStartChange);
         EventManager.Instance.Unregister(EventManager.EventName.EDBattleStart, OnStartChange);
+        var skillMgr = TeamManager.Instance.CommonSkillMgr;
+        EventManager.Instance.Unregister(EventManager.EventName.EVENT_PREP_DRAG_SKILL, OnPrepDragSkill);
+        EventManager.Instance.Unregister<EDReadyPlayerSkill>(EventManager.EventName.ON_READY_AID_SKILL_PUT, skillMgr.OnReadySkillPut);
+        EventManager.Instance.Unregister<int>(EventManager.EventName.OnClickCellInput, skillMgr.OnCellInput);
+        EventManager.Instance.Unregister<EDReleasePlayerSkill>(EventManager.EventName.EDSkillPlayerRelease, skillMgr.OnReleaseSkill);
     }
+
+    /// <summary>A commander skill is picked up: the cancel zone shows until it is let go.</summary>
+    void OnPrepDragSkill() => GoCancelSkill?.SetActive(true);
 
     public void SetStartBtnState(bool state)
     {
@@ -276,10 +294,20 @@ public class UI_StartBtn_CMSBtnController : UIWindow
     private async void ShowCommandSkills()
     {
         StartPartTrans.gameObject.SetActive(false);
+        SetNodesData();
+        _isShowNodes = true;
     }
     
     private async void InitCommonSkillsNode()
     {
+        var view = await LoadAssetAsync<GameObject>("UI/Fight/UICommandSkillNode");
+        for (var index = 0; index < _skillNodeArray.Length; index++)
+        {
+            var go = UnityEngine.Object.Instantiate(view, transform.Find("UICMSBtn/Skill" + index));
+            go.name = "UICommandSkillNode";
+            _skillNodeArray[index] = go.AddComponent<UICommandSkillNode>();
+            _skillNodeArray[index].BindWindow(this);
+        }
     }
 
     private void SetNodesData()

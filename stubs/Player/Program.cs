@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: loads the game, creates the first scene's object with the
 // bootstrap component (--boot <TypeName>, default GameManager), runs frames of 1/30 s, and reads
-// typed lines standing in for touches: tap <path>, type <path> <text>, wait <N>, show, quit.
+// typed lines standing in for touches: tap <path>, type <path> <text>, drag <path>, release [<path>], wait <N>, show, quit.
 // Each command is followed by one frame; "wait N" runs N frames in all. EOF quits.
 using System;
 using System.Diagnostics;
@@ -37,10 +37,12 @@ static class Program
                 case null: break;
                 case "tap": Tap(arg); break;
                 case "type": TypeInto(arg); break;
+                case "drag": Drag(arg); break;
+                case "release": Release(arg); break;
                 case "wait": for (int n = int.TryParse(arg, out n) ? n : 1; n > 1; n--) Frame(); break;
                 case "show": Show(); break;
                 case "quit": Application.Quit(); return 0;
-                default: Console.WriteLine("? commands: tap <path>, type <path> <text>, wait <N>, show, quit"); break;
+                default: Console.WriteLine("? commands: tap <path>, type <path> <text>, drag <path>, release [<path>], wait <N>, show, quit"); break;
             }
         }
         Application.Quit();
@@ -89,6 +91,25 @@ static class Program
         else if (!s.isActiveAndEnabled || !s.interactable) Console.WriteLine($"{path}: not interactable");
         else if (b != null) { Console.WriteLine($"tap {path}"); Run(() => b.OnPointerClick(null)); }
         else { Run(() => t.OnPointerClick(null)); Console.WriteLine($"tap {path}: {(t.isOn ? "on" : "off")}"); }
+    }
+
+    // A finger pressed on the node starts dragging it; "release" lifts it.
+    static void Drag(string path)
+    {
+        var go = Find(path);
+        var handlers = go?.GetComponents<UnityEngine.EventSystems.IBeginDragHandler>() ?? new UnityEngine.EventSystems.IBeginDragHandler[0];
+        if (go != null && handlers.Length == 0) Console.WriteLine($"{path}: nothing to drag");
+        foreach (var h in handlers) { Console.WriteLine($"drag {path}"); Run(() => h.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData())); }
+    }
+
+    // The finger is lifted over the node, or else over the middle of the screen (the battle map, away from the HUD).
+    static void Release(string path)
+    {
+        var go = path.Length > 0 ? Find(path) : null;
+        if (path.Length > 0 && go == null) return;
+        Input.mousePosition = go != null ? go.transform.position : new Vector3(Screen.width / 2f, Screen.height / 2f);
+        Console.WriteLine("release " + path);
+        Input.LiftFinger();
     }
 
     // Names may hold spaces: the path is the longest leading part of the line that names a node.

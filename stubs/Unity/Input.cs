@@ -1,4 +1,4 @@
-// Stand-in for Unity's pointer input, render textures and RectTransformUtility as the battle HUD
+// Stand-in for Unity's pointer input (the position, the finger lifted), render textures and RectTransformUtility as the battle HUD
 // uses them: the pointer is where the last touch (or a test) put it; a screen point is inside a
 // rect transform when it falls within the rect around the transform's position.
 namespace UnityEngine
@@ -6,6 +6,10 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
+        static int _upFrame = -1;
+        // The player lifts the finger: the next frame sees it go up.
+        public static void LiftFinger() => _upFrame = Time.frameCount + 1;
+        public static bool GetMouseButtonUp(int button) => button == 0 && Time.frameCount == _upFrame;
     }
 
     public class RenderTexture : Texture

@@ -179,7 +179,7 @@ namespace Game.Tests
 
             var squad = new[] { scout, Unit(2), Unit(3) };
             foreach (var unit in squad) orders[unit].Clear();
-            var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
+            var skill = new MultiPointMoveSkill(new CommanderSkillInfo((int)CommanderSkillID.MultiPointMove));
             Assert.True(skill.CanExecute(60));
             skill.Execute(new CommanderSkillParams { CellIndices = { 60, 12 } });
             Frames(1200, orders, () => !skill.IsExecuting);
@@ -228,7 +228,7 @@ namespace Game.Tests
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1102));
             var squad = new[] { Unit(1), Unit(2), Unit(3) };
-            var skill = new AttackArriveSkill(new CommanderSkillInfo(911));
+            var skill = new AttackArriveSkill(new CommanderSkillInfo((int)CommanderSkillID.AttackMove));
             skill.Execute(Unit(11).transData.cellIndex);
             Assert.All(squad, unit => Assert.Same(Unit(11), unit.controlData.targetEnemy));
 
@@ -239,7 +239,7 @@ namespace Game.Tests
             Assert.Equal(3, new HashSet<int>(cells).Count);
             Assert.False(skill.IsExecuting);
 
-            var hold = new ActiveAttackSkill(new CommanderSkillInfo(912));
+            var hold = new ActiveAttackSkill(new CommanderSkillInfo((int)CommanderSkillID.ActiveAttack));
             hold.Execute(-1);
             Assert.All(squad, unit => Assert.False(unit.statusData.isAllowAttackAI));
             hold.Stop();
@@ -251,7 +251,7 @@ namespace Game.Tests
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1102));
             LevelManager.Instance.CurrentLevel.BeginBattle();
-            var skill = new MultiPointMoveSkill(new CommanderSkillInfo(913));
+            var skill = new MultiPointMoveSkill(new CommanderSkillInfo((int)CommanderSkillID.MultiPointMove));
             static bool Shown(int cell) => GameObject.Find("[MultiPointPath]").transform.Find("Marker" + cell).gameObject.activeSelf;
             Assert.True(skill.CanExecute(48));
             skill.Execute(new CommanderSkillParams { CellIndices = { 48, 26 } });

@@ -163,6 +163,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACommanderSkillDraggedOnACellAndReleasedSendsTheSquadThere()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var start = Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn);
+            var node = start.transform.Find("UICMSBtn/Skill0/UICommandSkillNode").GetComponent<UICommandSkillNode>();
+            node.Button_CMSkillPress.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData());
+            Assert.True(FightSkillPutManager.Instance.CheckIsSkillPutWindowActive());
+            Assert.True(start.GoCancelSkill.activeSelf);
+            var cell = AIUtils.GetCellPosFromIndex(28) * BaseLevelStateOnMap.ScreenUnitsPerCell;
+            Input.mousePosition = new Vector3(cell.x, cell.z);
+            level.CurrentState.ClickFromScreen(Input.mousePosition);
+            Input.LiftFinger();
+            Frames(() => false, 1);
+
+            Assert.False(FightSkillPutManager.Instance.CheckIsSkillPutWindowActive());
+            Assert.Equal(28, GameUnitManager.instance.canControlUnits.unitList[0].controlData.targetCellIndex);
+            start.Button_CMSkillMainPress.onClick.Invoke();
+            Assert.False(node.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void TheCountDownShowsTheSecondsLeftOfTheDefenceCondition()
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1002));
