@@ -83,6 +83,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FlowFightsAreWonByOrdersAndLostWhenLeftAlone()
+        {
+            foreach (var (levelId, unitId, cell, win, time) in new[] { (1003, 1, 19, true, 10f), (1003, 1, -1, false, 61f), (1005, 2, 40, true, 5f) })
+            {
+                LevelManager.Instance.ExitLevelDirectly();
+                var level = Fight(levelId);
+                if (cell >= 0) Unit(unitId).MoveTo(cell);
+                RunUntil(level.IsEnd, 70);
+                Assert.Equal(win, level.IsWin);
+                Assert.InRange(level.LevelTime, 1, time);
+            }
+        }
+
+        [Fact]
         public void ShotsTakeHpUntilDeathAndTheLevelIsLost()
         {
             var level = Fight(1002);
