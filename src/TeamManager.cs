@@ -58,8 +58,9 @@ public class CommonSkillManager
         var skill = _putting;
         _putting = null;
         if (skill == null) return;
+        bool put = FightSkillPutManager.Instance.CheckIsSkillPutWindowActive();
         FightSkillPutManager.Instance.ExitSkillPut();
-        if (info.isCancel) return;
+        if (info.isCancel || !put) return;
         if (!skill.CanPreExecuting && skill.IsExecuting) skill.Stop();
         else if (skill.InteractCount == 1 && (_cells.Count > 0 || !skill.CanPreExecuting)) skill.Execute(_cells.Count > 0 ? _cells[0] : -1);
         else if (_cells.Count > 0) skill.Execute(new CommanderSkillParams { CellIndex = _cells[0], CellIndices = new List<int>(_cells) });

@@ -181,16 +181,17 @@ namespace Game.Tests
             Assert.Equal(28, GameUnitManager.instance.canControlUnits.unitList[0].controlData.targetCellIndex);
             start.Button_CMSkillMainPress.onClick.Invoke();
             Assert.False(node.gameObject.activeSelf);
+            Assert.Null(Window<UI_CountDownTipController>(UINameConst.UI_CountDownTip));
         }
 
         [Fact]
-        public void TheCountDownShowsTheSecondsLeftOfTheDefenceCondition()
+        public void ASurviveLevelsFightOpensTheCountDownOfTheSecondsLeft()
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1002));
             LevelManager.Instance.CurrentLevel.BeginBattle();
             Frames(() => LevelManager.Instance.CurrentLevel.LevelTime >= 12.5f);
-            var tip = (UI_CountDownTipController)UI_CountDownTipController.Open().GetAwaiter().GetResult();
-            Frames(() => false, 1);
+            var tip = Window<UI_CountDownTipController>(UINameConst.UI_CountDownTip);
+            Assert.True(tip.IsShow());
 
             Assert.Equal("60", LevelManager.Instance.CurrentLevel.SuccessTask.TaskCondition.Split(' ')[1]);
             Assert.Equal(((int)(60 - LevelManager.Instance.CurrentLevel.LevelTime)).ToString(), tip.Text_TickTime.text);

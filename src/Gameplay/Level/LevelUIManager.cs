@@ -12,7 +12,8 @@ namespace Gameplay.Level
 {
     /// <summary>
     /// The fight's screens around the level in play: when a level is entered, the start window and a
-    /// status bar over each unit; at the end, the settle screen with the level's rewards (a win) or
+    /// status bar over each unit; when the battle begins, the portraits and a survive level's
+    /// countdown; at the end, the settle screen with the level's rewards (a win) or
     /// the defeat screen; when the level is left, back to the main state.
     /// </summary>
     public class LevelUIManager : Singlenton<LevelUIManager>, PhxhSDK.IInitable, PhxhSDK.IUpdatable
@@ -105,6 +106,7 @@ namespace Gameplay.Level
         /// <summary>The battle begins: a portrait for each fighter of the team the player owns, in team order; a tap selects it.</summary>
         void _OnFightStart()
         {
+            if (LevelManager.Instance.CurrentLevel?.GetLevelData().winType == LevelData.EWinType.Survive) UI_CountDownTipController.Open().Forget();
             var view = AssetManager.Instance.GetPreLoadResult<GameObject>(HeadView);
             if (_hudRoot == null || view == null) return;
             var members = GameUnitManager.instance.infightUnits.GetListByTroop(0).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC
@@ -150,7 +152,7 @@ namespace Gameplay.Level
         void _CloseScreens()
         {
             _level = null;
-            foreach (var name in new[] { UINameConst.UI_StartBtn_CMSBtn, UINameConst.UIFightTeam, UINameConst.UI_GetItemSettle, UINameConst.UI_FightFailure, UINameConst.UIDefeatGame, UINameConst.UI_LevelTransition })
+            foreach (var name in new[] { UINameConst.UI_StartBtn_CMSBtn, UINameConst.UIFightTeam, UINameConst.UI_GetItemSettle, UINameConst.UI_FightFailure, UINameConst.UIDefeatGame, UINameConst.UI_LevelTransition, UINameConst.UI_CountDownTip })
                 UIManager.Instance.CloseWindow(name);
             if (_hudRoot != null) Object.DestroyImmediate(_hudRoot);
             _hudRoot = null;
