@@ -23,6 +23,7 @@ public class UIManager : Singlenton<UIManager>, IUpdatable
         [UINameConst.UINoticeTwo] = typeof(UINoticeTwoController),
         [UINameConst.UI_CommonRule] = typeof(UI_CommonRuleController),
         [UINameConst.UI_StartGameInterface] = typeof(UI_StartGameInterfaceController),
+        [UINameConst.UI_MainPanel] = typeof(UI_MainPanelController),
         [UINameConst.UIFavorable] = typeof(UIFavorableController),
         [UINameConst.UIFightClockDynamic] = typeof(UIFightClockDynamicController),
         [UINameConst.UIFightInfoTip] = typeof(UIFightInfoTipController),
