@@ -63,6 +63,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterLoginStartOpensTheMainScreenWhoseFightButtonOpensTheFlowsTeamPick()
+        {
+            Type("AccountPanel/Mid/Account/InputField_Account", "fern");
+            Type("AccountPanel/Mid/Password/InputField_Password", "secret");
+            _start.Toggle_Agreement_1.isOn = true;
+            _start.Button_Login_1.onClick.Invoke();
+            Assert.True(NetTests.Pump(() => LoginController.Instance.IsLogin));
+            _start.Button_StartGame.onClick.Invoke();
+            for (int i = 0; i < 5; i++) UnityEngine.EngineLoop.Frame(0.02f);
+
+            var main = UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_MainPanel);
+            Assert.True(main.IsShow());
+            TestKit.Tap(main, "Button_Fight");
+            for (int i = 0; i < 5; i++) UnityEngine.EngineLoop.Frame(0.02f);
+            Assert.True(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_BeforeFight)?.IsShow());
+            foreach (var w in System.Linq.Enumerable.ToList(UIManager.Instance.OpenWindows)) w.CloseWindow();
+        }
+
+        [Fact]
         public void WithoutTheAgreementOrWithAnEmptyAccountNoLoginStarts()
         {
             Type("AccountPanel/Mid/Account/InputField_Account", "bob");
