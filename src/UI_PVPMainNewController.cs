@@ -1,5 +1,6 @@
 #region auto binding
 
+using Cysharp.Threading.Tasks;
 using Framework;
 using Gameplay;
 using RenterelSDK;
@@ -119,6 +120,13 @@ public class UI_PVPMainNewController : UIWindow
 		// The top and bottom black bars are bound by the same names as in the item source panel.
 		Image_TopBlackBar = GetComponent<Image>("Image_TopBlackBar");
 		Image_BottomBlackBar = GetComponent<Image>("Image_BottomBlackBar");
+	}
+
+	protected override void OnInit()
+	{
+		BindButton(Button_Defend, () => UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_DefendSetting).Forget());
+		BindButton(Button_back, () => CloseWindow());
+		BindButton(Button_Home, () => CloseWindow());
 	}
 }
 #endregion
