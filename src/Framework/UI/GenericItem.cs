@@ -36,7 +36,7 @@ public class GenericItem : UIGameObjectWrapper
 public static class GenericItemEx
 {
     /// <summary>A tap on an item cell: the item's details.</summary>
-    public static void OpenItemInfoNew(GenericItem item, int itemId) => UI_ItemDetailInfoController.Open(itemId, null).Forget();
+    public static void OpenItemInfoNew(GenericItem item, int itemId) => UI_UsingItemController.Open(itemId, null, isShowDetail: true).Forget();
 }
 
 /// <summary>The currency bar at the top of a window: the player's count of each item it is set to.</summary>
