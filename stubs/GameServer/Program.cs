@@ -2,7 +2,7 @@
 // --port N; --clock-offset MS shifts its clock) and serves the client's protocol from state it
 // keeps. Typed commands on stdin: disconnect [reason] (sends Gt_Clt_Disconnect to every client,
 // then drops them), give <actorId> <itemId> <count>, character <actorId> <id>, vehicle <actorId>
-// <id> [partId ...], sessions, quit.
+// <id> [partId ...], legion <actorId> <name>, sessions, quit.
 using System;
 using NORSANIX;
 
@@ -42,11 +42,16 @@ namespace GameServer
                             && (p[0] == "character" ? c.Length == 2 && server.GiveCharacter(owner, id) : Array.TrueForAll(c[2..], x => long.TryParse(x, out _)) && server.GiveVehicle(owner, id, Array.ConvertAll(c[2..], long.Parse)));
                         Console.WriteLine(granted ? "granted" : $"usage: {p[0]} <actorId> <id>{(p[0] == "vehicle" ? " [partId ...]" : "")} (a known actor, not owning it yet)");
                         break;
+                    case "legion":
+                        var l = p.Length > 1 ? p[1].Split(' ', 2, StringSplitOptions.RemoveEmptyEntries) : new string[0];
+                        var made = l.Length == 2 && uint.TryParse(l[0], out uint leader) ? server.CreateLegion(leader, l[1]) : OpResult.ActorDataNotExist;
+                        Console.WriteLine(made == OpResult.Ok ? "created" : $"usage: legion <actorId> <name> (a known actor in no legion, a name of 3 to 7 characters): {made}");
+                        break;
                     case "sessions":
                         foreach (var s in server.Sessions()) Console.WriteLine(s);
                         break;
                     case "quit": server.Stop(); return 0;
-                    default: Console.WriteLine("? commands: disconnect [reason], give <actorId> <itemId> <count>, character <actorId> <id>, vehicle <actorId> <id> [partId ...], sessions, quit"); break;
+                    default: Console.WriteLine("? commands: disconnect [reason], give <actorId> <itemId> <count>, character <actorId> <id>, vehicle <actorId> <id> [partId ...], legion <actorId> <name>, sessions, quit"); break;
                 }
             }
             server.Stop();

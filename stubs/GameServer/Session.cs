@@ -95,6 +95,11 @@ namespace GameServer
                 Send(MSGID.LCltLoginResult, new L_Clt_LoginResult { Result = (uint)LoginResult.LoginParamError });
                 return;
             }
+            if (type != LoginType.Phxh) // the other ways rest on a sign-in service this stand-in can't ask
+            {
+                Send(MSGID.LCltLoginResult, new L_Clt_LoginResult { Result = (uint)LoginResult.LoginAuthError });
+                return;
+            }
             _account = _server.Login(type, name, this);
             Send(MSGID.LCltLoginResult, new L_Clt_LoginResult { Result = (uint)LoginResult.Success });
             Send(MSGID.LCltNldToken, new L_Clt_NldToken { NldToken = Guid.NewGuid().ToString("N"), Expires = _server.NowSeconds + 7 * 86400L });
@@ -159,7 +164,7 @@ namespace GameServer
             Send(MSGID.GCltItemList, list);
         }
 
-        static bool ValidText(string text, int max) => !string.IsNullOrWhiteSpace(text) && text.Length <= max && !text.Any(char.IsControl) && text.IndexOfAny(new[] { '<', '>' }) < 0;
+        internal static bool ValidText(string text, int max) => !string.IsNullOrWhiteSpace(text) && text.Length <= max && !text.Any(char.IsControl) && text.IndexOfAny(new[] { '<', '>' }) < 0;
 
         /// <summary>A logged-in request: its reply pushes, and the result its OpResult carries.</summary>
         OpResult Request(MSGID id, byte[] body)
@@ -206,26 +211,6 @@ namespace GameServer
                     a.Logic[(uint)LogicID.SignTime] = today;
                     a.Logic[(uint)LogicID.SignCount] = a.Logic.GetValueOrDefault((uint)LogicID.SignCount) + 1;
                     PushLogic((uint)LogicID.SignTime, (uint)LogicID.SignCount);
-                    return OpResult.Ok;
-                }
-                case MSGID.CltGUseItem:
-                {
-                    var r = Clt_G_UseItem.Parser.ParseFrom(body);
-                    if (r.Count == 0) return OpResult.ItemUseCountError;
-                    if (a.Items.GetValueOrDefault(r.Id) < r.Count) return OpResult.ItemNotEnough;
-                    return OpResult.ItemCannotUse; // this server has no item table that says what an item does
-                }
-                case MSGID.CltGExchangeItem:
-                {
-                    var r = Clt_G_ExchangeItem.Parser.ParseFrom(body);
-                    if (r.Count == 0 || r.TargetId == 0 || r.TargetId == r.Id) return OpResult.ItemExchangeParamError;
-                    if (a.Items.GetValueOrDefault(r.Id) < r.Count) return OpResult.ItemNotEnough;
-                    a.Items[r.Id] -= r.Count;
-                    a.Items[r.TargetId] = a.Items.GetValueOrDefault(r.TargetId) + 1;
-                    PushItems(ItemSource.ExchangeItem, r.Id, (r.TargetId, 1));
-                    var spent = new G_Clt_ActorItem();
-                    spent.Infos.Add(new MSG_ItemInfo { Id = r.Id, Count = a.Items[r.Id] });
-                    Send(MSGID.GCltActorItem, spent);
                     return OpResult.Ok;
                 }
                 case MSGID.CltMlMailRequest:

@@ -124,7 +124,7 @@ namespace Game.Tests
             Push(MSGID.LgCltLoseLegion);
             Until(() => lost);
             EventManager.Instance.Unregister(EventName.LoseLegion, onLose);
-            Assert.Null(Lg.MyLegion);
+            Assert.Equal(0u, Lg.MyLegion.ID);
             Assert.Empty(Lg.MyLegionMembers);
         }
 

@@ -81,7 +81,8 @@ namespace Gameplay.Legion
         public readonly List<Legion> LegionList = new List<Legion>();
         /// <summary>The list holds every legion the server counts.</summary>
         public bool LegionListIsAll;
-        public Legion MyLegion;
+        /// <summary>My legion (ID 0: none).</summary>
+        public Legion MyLegion = new Legion();
         public readonly Dictionary<uint, MSG_LegionActorData> MyLegionMembers = new Dictionary<uint, MSG_LegionActorData>();
         public readonly Dictionary<uint, MSG_LegionActorData> MyLegionApplyMembers = new Dictionary<uint, MSG_LegionActorData>();
         /// <summary>My applications to legions, by legion id (G_Clt_ActorLegion).</summary>
@@ -130,7 +131,7 @@ namespace Gameplay.Legion
         public void SetMyLegionMembers(bool isAll)
         {
             Merge(MyLegionMembers, NetLegionMemberList, isAll, m => m.IsDelete != 0);
-            if (MyLegion != null) MyLegion.MemberCount = MyLegionMembers.Count;
+            MyLegion.MemberCount = MyLegionMembers.Count;
         }
 
         /// <summary>The pushed applications are taken in; an examined one leaves the list.</summary>
@@ -157,7 +158,7 @@ namespace Gameplay.Legion
         /// <summary>I left or was dismissed: my legion and its lists are gone.</summary>
         public void LoseLegion()
         {
-            MyLegion = null;
+            MyLegion = new Legion();
             MyLegionMembers.Clear();
             MyLegionApplyMembers.Clear();
             _saving = false;
