@@ -1,6 +1,6 @@
 // Stand-in for the game server: the PvP defence team, PvP information and records, the tasks
-// (rows of Config/Task.json, the same table the client reads) and the real-name (adult) check
-// (refused: no identity service here), answered from what the account keeps.
+// (rows of Config/Task.json, the same table the client reads) and the real-name (adult) check,
+// answered from what the account keeps.
 using System.Collections.Generic;
 using System.Linq;
 using FENRATIA;
