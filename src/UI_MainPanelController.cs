@@ -63,7 +63,7 @@ public class UI_MainPanelController : UIWindow
 
     void _Refresh()
     {
-        Button_UI_LegionSettingPanel.gameObject.SetActive(LegionManager.Instance.MyLegion != null);
+        Button_UI_LegionSettingPanel.gameObject.SetActive(LegionManager.Instance.MyLegion.ID != 0);
         bool hasCharacter = _FirstCharacter() != null;
         FindObj("Button_UI_CulDetailNewTemp").SetActive(hasCharacter);
         FindObj("Button_UI_SkinChange").SetActive(hasCharacter);
