@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Analytics events: each one is kept, with its fields, in Events (no analytics service is
-/// reachable here) and logged.
+/// Stand-in for the analytics service (none is reachable here): each event is kept, with its
+/// fields, in Events and logged.
 /// </summary>
 public class BIManager : Singlenton<BIManager>
 {

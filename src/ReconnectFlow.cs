@@ -1,4 +1,5 @@
 using System;
+using Framework.EventManager;
 using Gameplay.Net;
 using PhxhSDK;
 
@@ -13,9 +14,15 @@ public static class ReconnectFlow
     }
 }
 
-/// <summary>The notices that end a session.</summary>
-public sealed class ReconnectUIManager : Singlenton<ReconnectUIManager>
+/// <summary>The notices that end a session: a lost connection (NetClient.Disconnect) shows its reason.</summary>
+public sealed class ReconnectUIManager : Singlenton<ReconnectUIManager>, IInitable
 {
+    public void Init() => EventManager<EventName>.Instance.Register<NORSANIX.DisconnectReason>(EventName.NetDisconnect, OnDisconnect);
+
+    public void Release() => EventManager<EventName>.Instance.Unregister<NORSANIX.DisconnectReason>(EventName.NetDisconnect, OnDisconnect);
+
+    void OnDisconnect(NORSANIX.DisconnectReason reason) => ShowLogoutNotice(reason.ToString());
+
     /// <summary>Tells the player the session is over; confirming goes back to the start.</summary>
     public void ShowLogoutNotice(string reason) =>
         UITipsManager.ShowConfirmOne(CommonUtils.GetLocalizeText("ui_tip"), reason, (Action)ReconnectFlow.BackToStart);

@@ -27,8 +27,8 @@ public class UI_PatioController : UIWindow
 
     protected override void OnShow(object data)
     {
-        // Expects a NormalShopDataForGacha. The previous list is replaced, not merged.
-        NormalShopDataForGacha normalShopDataForGacha = data as NormalShopDataForGacha;
+        // A NormalShopDataForGacha, else the patio goods of the client's shops. The previous list is replaced, not merged.
+        NormalShopDataForGacha normalShopDataForGacha = data as NormalShopDataForGacha ?? NormalShopDataForGacha.FromShops();
         mShopDataList = normalShopDataForGacha.normalShopItemDatas;
         CreateScrollView();
     }
@@ -68,7 +68,7 @@ public class UI_PatioController : UIWindow
     private void SetScrollviewItemButton(GameObject obj)
     {
         GameObject clickBtnGo = CommonUtils.GetGameObject(obj, "ClickBtn");
-        BindButton(clickBtnGo, OnShopItemClick, clickBtnGo);
+        BindButton(clickBtnGo, OnShopItemClick, obj);
     }
 
     private void OnShopItemClick(GameObject obj)

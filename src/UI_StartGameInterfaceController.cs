@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Cysharp.Threading.Tasks;
 using Framework.EventManager;
 using Gameplay.Net;
@@ -11,9 +12,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start screen. It loads the config (server list, forced update) when shown. Start opens
-/// its login window while nobody is logged in, else enters the main scene. The login window
-/// holds the login strategies' panels (account; phone while available) and the Apple button; a
-/// started login closes it, and LoginReady shows the player's UID.
+/// its login window while nobody is logged in (with a remembered password it logs in by itself),
+/// else enters the main scene. The login window holds the login strategies' panels (account;
+/// phone while available) and the Apple button; a started login closes it, and LoginReady shows
+/// the player's UID.
 /// </summary>
 public class UI_StartGameInterfaceController : UIWindow
 {
@@ -142,7 +144,14 @@ public class UI_StartGameInterfaceController : UIWindow
     void _OnClickStart()
     {
         if (LoginController.Instance.IsLogin) GameStateManager.Instance.ChangeState(new GameStateMainScene());
+        else if (LoginController.Instance.AutoLogin && _HasRememberedPassword()) _strategies.OfType<AccountLoginStrategy>().First().AutoLogin();
         else _ShowLoginWindow(true);
+    }
+
+    static bool _HasRememberedPassword()
+    {
+        var data = LoginManager.Instance.GetLoginData();
+        return data.LoginByAccount && data.rememberPassword && !string.IsNullOrEmpty(data.account) && !string.IsNullOrEmpty(data.password);
     }
 
     /// <summary>Opens the login window on the way the last login went (the account panel if that way is unavailable).</summary>

@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
             SignUpManager.Instance,
             ShowManager.Instance,
             Gameplay.Net.AppConfig.Instance,
-            Gameplay.RefundPunishManager.Instance,
+            Gameplay.RefundPunishManager.Instance, ReconnectUIManager.Instance,
             Gameplay.Net.NetManager.Instance,
             Gameplay.AI.AIManager.Instance,
             IAPManager.Instance,

@@ -1,12 +1,14 @@
 // The start screen's login window against the game-server stand-in (in-process, on a free port):
-// the account strategy's login, its refusals, and the phone strategy's code request, which the
-// HTTP stand-in refuses.
+// the account strategy's login, its refusals, the phone strategy's code request, which the
+// HTTP stand-in refuses, the auto-login and the session's end.
 using System;
 using System.Diagnostics;
+using System.Net.Sockets;
 using System.Threading;
 using Framework.EventManager;
 using Gameplay.Net;
 using Gameplay.UI.Login;
+using Google.Protobuf;
 using PhxhSDK;
 using TMPro;
 using UnityEngine.UI;
@@ -60,6 +62,41 @@ namespace Game.Tests
             Assert.Equal("UID:" + account.ActorId, _start.Text_UID.text);
             var saved = LoginManager.Instance.GetLoginData();
             Assert.Equal(("alice", "", true), (saved.account, saved.password, saved.agreement));
+        }
+
+        [Fact]
+        public void ASecondDeviceOnTheAccountEndsTheSessionWithANoticeBackToTheStart()
+        {
+            ReconnectUIManager.Instance.Init();
+            Actor.Instance.StartLogin(NORSANIX.LoginType.Phxh, "erin");
+            NetTests.Pump(() => LoginController.Instance.IsLogin);
+            using (var device = new TcpClient("127.0.0.1", _server.Port))
+            {
+                var login = new NORSANIX.Clt_L_Login { LoginType = (uint)NORSANIX.LoginType.Phxh, LoginDatas = { "erin" } };
+                device.GetStream().Write(NetFrame.Pack((int)FENRATIA.MSGID.CltLLogin, login.ToByteArray()));
+                Assert.True(NetTests.Pump(() => UIManager.Instance.CheckWindowCreated(UINameConst.UINoticeOne)));
+            }
+            ReconnectUIManager.Instance.Release();
+            var notice = (UINoticeOneController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UINoticeOne);
+            Assert.Equal(NORSANIX.DisconnectReason.DrclientLogin.ToString(), notice.Text_Desc.text);
+
+            notice.Button_Confirm.onClick.Invoke();
+            Assert.False(LoginController.Instance.IsLogin);
+            Assert.Null(NetManager.Instance.mClient);
+            UIManager.Instance.Update(0);
+            Assert.Equal("", _start.Text_UID.text);
+            Assert.False(UIManager.Instance.CheckWindowCreated(UINameConst.UINoticeOne));
+        }
+
+        [Fact]
+        public void StartLogsInByItselfWithARememberedPassword()
+        {
+            LoginManager.Instance.SaveLoginData(new LoginData { LoginByAccount = true, account = "frank", password = "secret", rememberPassword = true, agreement = true });
+            _start.FindObj("UI_LoginWindow").SetActive(false);
+            _start.Button_StartGame.onClick.Invoke();
+            Assert.False(_start.FindObj("UI_LoginWindow").activeSelf);
+            Assert.True(NetTests.Pump(() => LoginController.Instance.IsLogin));
+            Assert.Equal("frank", Actor.Instance.Login.AccountID);
         }
 
         [Fact]

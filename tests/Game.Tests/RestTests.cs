@@ -1,4 +1,4 @@
-// Files brought in last (issue 21): the shop's display goods with their limits, prices and free red dots.
+// Files brought in last (issue 21): the shop's display goods with their limits, prices and free red dots; the patio; a scroll view's static content.
 using Xunit;
 
 namespace Game.Tests
@@ -45,6 +45,29 @@ namespace Game.Tests
             var prices = patio.gameObject.GetComponentsInChildren<TMPro.TextMeshProUGUI>();
             Assert.Equal(new[] { "30", "45" }, System.Array.ConvertAll(prices, t => t.text));
             patio.CloseWindow();
+        }
+
+        [Fact]
+        public void PatioWithoutDataListsThePatioGoodsOfTheShopsAndTakesATap()
+        {
+            Gameplay.Net.NetManager.Instance.Init();
+            TestKit.Feed(FENRATIA.MSGID.GCltShopDatas, new NORSANIX.G_Clt_ShopDatas { ShopId = 2, Items = {
+                new NORSANIX.MSG_ShopItem { Id = 1, PriceId = 1004, PriceCount = 30 },
+                new NORSANIX.MSG_ShopItem { Id = 2, PriceId = 1001, PriceCount = 10 } } });
+            var patio = (UI_PatioController)UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_Patio).GetAwaiter().GetResult();
+            var prices = patio.gameObject.GetComponentsInChildren<TMPro.TextMeshProUGUI>();
+            Assert.Equal(new[] { "30" }, System.Array.ConvertAll(prices, t => t.text));
+            TestKit.Tap(patio, "Scroll View/Viewport/Content/Item(Clone)/ClickBtn");
+            patio.CloseWindow();
+            Gameplay.Net.Actor.Instance.Shop.GetShop(2).Items.Clear();
+        }
+
+        [Fact]
+        public void ScrollViewsNotFilledAsListsKeepTheirContent()
+        {
+            var tip = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_AgeTip).GetAwaiter().GetResult();
+            Assert.True(((UI_AgeTipController)tip).Text_Content.gameObject.activeInHierarchy);
+            tip.CloseWindow();
         }
 
         [Fact]

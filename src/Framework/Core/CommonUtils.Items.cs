@@ -73,5 +73,6 @@ public class ItemObj : MonoBehaviour
 
 namespace Framework
 {
-    public class TableManager : global::TableManager { }
+    /// <summary>The spelling some windows use: its tables are the ones the program loads.</summary>
+    public class TableManager : global::TableManager { public new cfg.Tables Tables => Instance.Tables; }
 }

@@ -7,7 +7,7 @@ namespace PhxhSDK
 {
     /// <summary>
     /// A scroll view that fills its content with one item per index: the content's first child is
-    /// the item template (kept inactive), copies of it are stacked along the scroll axis, and the
+    /// the item template (hidden once the view is filled as a list), copies of it are stacked along the scroll axis, and the
     /// update callback fills each shown item. Items beyond the count are hidden, not destroyed.
     /// </summary>
     public class PhxhScrollView : ScrollRect
@@ -29,8 +29,6 @@ namespace PhxhSDK
             _onCreate = onCreate;
             foreach (var item in _items) onCreate?.Invoke(item.gameObject);
         }
-
-        void Awake() => Template();
 
         GameObject Template()
         {
