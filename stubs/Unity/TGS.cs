@@ -61,8 +61,10 @@ namespace TGS
         public int CellGetRow(int cellIndex) => cells[cellIndex].row;
         public int CellGetColumn(int cellIndex) => cells[cellIndex].column;
 
+        /// <summary>A cell's centre; zero for an index off the grid, as the asset answers.</summary>
         public Vector3 CellGetPosition(int cellIndex)
         {
+            if (cellIndex < 0 || cellIndex >= cells.Count) return Vector3.zero;
             var cell = cells[cellIndex];
             return new Vector3((cell.column + 0.5f * (cell.row & 1)) * CellSize, 0, cell.row * RowStep);
         }

@@ -97,8 +97,6 @@ namespace Gameplay.Level
                 _bars[unit] = bar;
             }
             await AssetManager.Instance.PostPreload<GameObject>(HeadView);
-            // The skill-put window registers itself with FightSkillPutManager, which shows it when a skill is put.
-            if (!UIManager.Instance.CheckWindowCreated(UINameConst.UISkillPut)) (await UISkillPutController.Open())?.CloseWindow(false);
             await UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_StartBtn_CMSBtn);
             EventManager.Instance.Send(EventManager.EventName.EDBattleWarningTimeStart);
         }
