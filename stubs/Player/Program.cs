@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: loads the game, creates the first scene's object with the
 // bootstrap component (--boot <TypeName>, default GameManager), runs frames of 1/30 s, and reads
-// typed lines standing in for touches: tap <path>, type <path> <text>, drag <path>, release [<path>], wait <N>, show, quit.
+// typed lines standing in for touches: tap <path>, type <path> <text>, drag <path>,
+// release [<path>], wait <N>, show, quit.
 // Each command is followed by one frame; "wait N" runs N frames in all. EOF quits.
 using System;
 using System.Diagnostics;
@@ -102,7 +103,8 @@ static class Program
         foreach (var h in handlers) { Console.WriteLine($"drag {path}"); Run(() => h.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData())); }
     }
 
-    // The finger is lifted over the node, or else over the middle of the screen (the battle map, away from the HUD).
+    // The finger is lifted over the node, or else over the middle of the screen (the battle map,
+    // away from the HUD).
     static void Release(string path)
     {
         var go = path.Length > 0 ? Find(path) : null;

@@ -1,6 +1,7 @@
-// Stand-in for Unity's pointer input (the position, the finger lifted), render textures and RectTransformUtility as the battle HUD
-// uses them: the pointer is where the last touch (or a test) put it; a screen point is inside a
-// rect transform when it falls within the rect around the transform's position.
+// Stand-in for Unity's pointer input, render textures and RectTransformUtility as the battle HUD
+// uses them: the pointer is where the last touch (or a test) put it, and the finger lifted is seen
+// in the next frame; a screen point is inside a rect transform when it falls within the rect
+// around the transform's position.
 namespace UnityEngine
 {
     public static class Input
