@@ -12,8 +12,7 @@ namespace Gameplay.Level
 {
     /// <summary>
     /// The fight's screens around the level in play: when a level is entered, the start window and a
-    /// status bar over each unit; when the battle begins, the portraits and a survive level's
-    /// countdown; at the end, the settle screen with the level's rewards (a win) or
+    /// status bar over each unit; at the end, the settle screen with the level's rewards (a win) or
     /// the defeat screen; when the level is left, back to the main state.
     /// </summary>
     public class LevelUIManager : Singlenton<LevelUIManager>, PhxhSDK.IInitable, PhxhSDK.IUpdatable
@@ -101,7 +100,7 @@ namespace Gameplay.Level
             EventManager.Instance.Send(EventManager.EventName.EDBattleWarningTimeStart);
         }
 
-        /// <summary>The battle begins: a portrait for each fighter of the team the player owns, in team order; a tap selects it.</summary>
+        /// <summary>The battle begins: a survive level's countdown, and a portrait for each fighter of the team the player owns, in team order; a tap selects it.</summary>
         void _OnFightStart()
         {
             if (LevelManager.Instance.CurrentLevel?.GetLevelData().winType == LevelData.EWinType.Survive) UI_CountDownTipController.Open().Forget();
