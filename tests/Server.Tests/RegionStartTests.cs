@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using CoreUtil.XML.ClusterConfig;
@@ -8,67 +9,144 @@ using Xunit;
 
 namespace Server.Tests
 {
-    /// <summary>The region started as Program starts it, with the char DB and a client over TCP on 127.0.0.1.</summary>
-    public class RegionStartTests
+    /// <summary>The region started as Program starts it, with the char DB and clients over TCP on 127.0.0.1; console output is kept.</summary>
+    sealed class Peers : IDisposable
     {
-        static void WaitFor(Func<bool> _done, params MessageModule[] _peers)
+        public readonly StringWriter Output = new StringWriter();
+        public readonly CharDB.CharDBStandIn CharDB;
+        readonly TextWriter console = Console.Out;
+        readonly List<MessageSystem> systems = new List<MessageSystem>();
+        readonly List<MessageModule> pumped = new List<MessageModule>();
+        readonly Dictionary<MessageModule, MessageSystem> clientSystems = new Dictionary<MessageModule, MessageSystem>();
+        readonly int port;
+
+        public Peers(string _charDBFile = null)
+        {
+            Console.SetOut(TextWriter.Synchronized(Output));
+            GameplaySettings settings = GameplaySettings.CreateFromConfig(ClusterConfig.Load(Path.Combine(Region.Rundir, "ServerConfig.xml")));
+            settings.RundirPath = Region.Rundir;
+            settings.LogPath = Path.Combine(Path.GetTempPath(), "region-test-logs");
+            MessageSystem region = NewSystem();
+            GameplayModule.Instantiate(settings, region);
+            port = RemoteMessageProcessor.InstantiateServer(region, "GameplayToClient", 0, RemoteMessageProcessor.AllNamespaces).ListenPort;
+            MessageSystem charDBSide = NewSystem();
+            CharDB = new CharDB.CharDBStandIn(charDBSide, _charDBFile ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chardb"));
+            pumped.Add(CharDB);
+            RemoteMessageProcessor.InstantiateClient(charDBSide, "CharDBToRegion", "127.0.0.1", port, true, 0, RemoteMessageProcessor.AllNamespaces);
+            WaitFor(() => GameplayModule.ServerInstance.AcceptingUsers);
+        }
+
+        MessageSystem NewSystem()
+        {
+            MessageSystem system = new MessageSystem();
+            systems.Add(system);
+            return system;
+        }
+
+        public RegionClient.ClientModule Client()
+        {
+            MessageSystem clientSide = NewSystem();
+            RegionClient.ClientModule client = new RegionClient.ClientModule(clientSide);
+            pumped.Add(client);
+            clientSystems[client] = clientSide;
+            RemoteMessageProcessor.InstantiateClient(clientSide, "ClientToRegion", "127.0.0.1", port, false, 0, RemoteMessageProcessor.AllNamespaces);
+            WaitFor(() => client.Connected);
+            return client;
+        }
+
+        /// <summary>Closes a client's connection, as quitting it does.</summary>
+        public void Quit(RegionClient.ClientModule _client)
+        {
+            pumped.Remove(_client);
+            clientSystems[_client].Shutdown();
+        }
+
+        public int Count(string _text)
+        {
+            string output = Output.ToString();
+            int count = 0;
+            for (int at = output.IndexOf(_text); at >= 0; at = output.IndexOf(_text, at + 1))
+                count++;
+            return count;
+        }
+
+        /// <summary>Pumps the char DB and clients until the condition holds (fails after 15 s).</summary>
+        public void WaitFor(Func<bool> _done)
         {
             DateTime end = DateTime.UtcNow.AddSeconds(15);
             while (!_done())
             {
                 Assert.True(DateTime.UtcNow < end, "timed out");
-                foreach (MessageModule peer in _peers)
+                foreach (MessageModule peer in pumped.ToArray())
                     peer.ProcessMessages();
                 Thread.Sleep(10);
             }
         }
 
+        /// <summary>Stops the region (users are logged out and saved) and waits for it.</summary>
+        public void StopRegion()
+        {
+            GameplayModule.ServerInstance.ShutdownState.ShouldShutdown = true;
+            WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete);
+            CharDB.ProcessMessages();
+        }
+
+        public void Dispose()
+        {
+            if (GameplayModule.ServerInstance != null && GameplayModule.ServerInstance.ShutdownState.ShutdownComplete)
+                GameplayModule.DestroyInstance();
+            Console.SetOut(console);
+            foreach (MessageSystem system in systems)
+                system.Shutdown();
+        }
+    }
+
+    public class RegionStartTests
+    {
+        /// <summary>Logs in, creates (or selects) Bob and waits for the player script's welcome.</summary>
+        static RegionClient.ClientModule Play(Peers _peers, bool _create)
+        {
+            RegionClient.ClientModule client = _peers.Client();
+            int welcomes = _peers.Count("Welcome, Bob!");
+            client.Send("login alice");
+            _peers.WaitFor(() => _peers.Count("CharListMessage") > 0);
+            client.Send(_create ? "create Bob" : "select 0");
+            _peers.WaitFor(() => _peers.Count("Client.WorldStateMessage") > welcomes);
+            client.Send("loaded");
+            _peers.WaitFor(() => _peers.Count("Welcome, Bob!") > welcomes);
+            return client;
+        }
+
         [Fact]
         public void ClientLogsInCreatesACharacterAndRunsScriptsUntilShutdownSavesIt()
         {
-            GameplaySettings settings = GameplaySettings.CreateFromConfig(ClusterConfig.Load(Path.Combine(Region.Rundir, "ServerConfig.xml")));
-            settings.RundirPath = Region.Rundir;
-            settings.LogPath = Path.Combine(Path.GetTempPath(), "region-test-logs");
-            MessageSystem region = new MessageSystem(), charDBSide = new MessageSystem(), clientSide = new MessageSystem();
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(TextWriter.Synchronized(output));
-            try
-            {
-                GameplayModule.Instantiate(settings, region);
-                int port = RemoteMessageProcessor.InstantiateServer(region, "GameplayToClient", 0, RemoteMessageProcessor.AllNamespaces).ListenPort;
-                CharDB.CharDBStandIn charDB = new CharDB.CharDBStandIn(charDBSide, Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chardb"));
-                RemoteMessageProcessor.InstantiateClient(charDBSide, "CharDBToRegion", "127.0.0.1", port, true, 0, RemoteMessageProcessor.AllNamespaces);
-                WaitFor(() => GameplayModule.ServerInstance.AcceptingUsers, charDB);
-                RegionClient.ClientModule client = new RegionClient.ClientModule(clientSide);
-                RemoteMessageProcessor.InstantiateClient(clientSide, "ClientToRegion", "127.0.0.1", port, false, 0, RemoteMessageProcessor.AllNamespaces);
-                WaitFor(() => client.Connected, charDB, client);
+            using Peers peers = new Peers();
+            RegionClient.ClientModule client = Play(peers, true);
+            client.Send("say .x status");
+            peers.WaitFor(() => peers.Count("Client.OpenDynamicWindowMessage") > 0);
+            File.WriteAllText("s.command", "tell Hello from the admin\n");
+            peers.WaitFor(() => peers.Count("Message=Hello from the admin") > 0);
+            peers.StopRegion();
 
-                client.Send("login alice");
-                WaitFor(() => output.ToString().Contains("CharListMessage"), charDB, client);
-                client.Send("create Bob");
-                WaitFor(() => output.ToString().Contains("Client.WorldStateMessage"), charDB, client);
-                client.Send("loaded");
-                WaitFor(() => output.ToString().Contains("Welcome, Bob!"), charDB, client);
-                client.Send("say .x status");
-                WaitFor(() => output.ToString().Contains("Client.OpenDynamicWindowMessage"), charDB, client);
-                File.WriteAllText("s.command", "tell Hello from the admin\n");
-                WaitFor(() => output.ToString().Contains("Message=Hello from the admin"), charDB, client);
+            Assert.Contains("WindowId=status", peers.Output.ToString());
+            Assert.Contains("[chardb] saved character Bob", peers.Output.ToString());
+        }
 
-                GameplayModule.ServerInstance.ShutdownState.ShouldShutdown = true;
-                WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete, charDB, client);
-                charDB.ProcessMessages();
-                GameplayModule.DestroyInstance();
-            }
-            finally
-            {
-                Console.SetOut(console);
-                region.Shutdown();
-                charDBSide.Shutdown();
-                clientSide.Shutdown();
-            }
-            Assert.Contains("WindowId=status", output.ToString());
-            Assert.Contains("[chardb] saved character Bob", output.ToString());
+        [Fact]
+        public void QuitSavesAtOnceAndANewLoginListsTheCharacter()
+        {
+            using Peers peers = new Peers();
+            peers.Quit(Play(peers, true));
+            peers.WaitFor(() => peers.Count("[chardb] saved character Bob") > 0);
+
+            RegionClient.ClientModule again = peers.Client();
+            again.Send("login alice");
+            peers.WaitFor(() => peers.Count("CharacterName=Bob") > 0);
+            again.Send("select 0");
+            peers.WaitFor(() => peers.Count("Client.WorldStateMessage") == 2);
+            again.Send("loaded");
+            peers.WaitFor(() => peers.Count("Welcome, Bob!") == 2);
+            peers.StopRegion();
         }
     }
 }

@@ -1,5 +1,5 @@
--- The player's module: welcomes the user, answers the "status" and "remind" commands, and
--- repeats what the player says to the player.
+-- The player's module: welcomes the user, answers the "status" and "remind" commands, repeats
+-- what the player says to the player, and on logout has the character saved at once.
 
 RegisterEventHandler(EventType.UserLogin, "", function(reason)
     this:SetObjVar("Logins", (this:GetObjVar("Logins") or 0) + 1)
@@ -23,4 +23,8 @@ end)
 
 RegisterEventHandler(EventType.ClientUserCommand, "say", function(text)
     this:SystemMessage("You say: " .. tostring(text))
+end)
+
+RegisterEventHandler(EventType.UserLogout, "", function(reason)
+    this:CompleteLogout()
 end)
