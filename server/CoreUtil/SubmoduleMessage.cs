@@ -34,9 +34,13 @@ namespace CoreUtil
             lock (handlers) handlers.Remove(_type);
         }
 
+        /// <summary>Handles the message at once when sync messages are allowed and _forceAsync is false, else queues it.</summary>
         public void EnqueueMessage(SubmoduleMessage _message, bool _forceAsync = false)
         {
-            queue.Enqueue(_message);
+            if (_forceAsync || !AllowSyncMessages)
+                queue.Enqueue(_message);
+            else
+                Dispatch(_message);
         }
 
         /// <summary>Handles the message now if sync messages are allowed (returns whether a handler took it), else queues it.</summary>

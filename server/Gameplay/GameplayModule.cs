@@ -112,6 +112,7 @@ namespace Gameplay
 
         public GameplaySettings Settings;
         private bool simulationStarted;
+        private bool shutdownBackupStarted;
         private string charDBSessionId;
         private string clusterControlSessionId;
         private bool loginServerConnected;
@@ -448,8 +449,8 @@ namespace Gameplay
                     int acceptUsersDelayCounter = 10;
                     // The loop keeps running while a backup is pending, or users are still
                     // connected, even after shutdown is requested. That lets players be logged out
-                    // and a requested backup finish before teardown.
-                    while (pendingBackupRequest || !ShutdownState.ShouldShutdown || User.Count > 0)
+                    // and a requested backup (every shutdown asks for one) finish before teardown.
+                    while (pendingBackupRequest || !ShutdownState.ShouldShutdown || User.Count > 0 || (simulationStarted && !shutdownBackupStarted))
                     {
                         using (var scope = new FrameTimeScope("Gameplay"))
                         {
@@ -482,6 +483,17 @@ namespace Gameplay
                             // The loop then waits for User.Count to reach zero before exiting.
                             if (ShutdownState.ShouldShutdown)
                             {
+                                // A shutdown asked for otherwise than by the char DB (a signal)
+                                // takes the same path: users logged out, then the world backed up.
+                                if (!shutdownBackupStarted)
+                                {
+                                    StartBackup(new ShardsMessages.CharDBToRegion.StartBackupMessage
+                                    {
+                                        BackupTag = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ".shutdown",
+                                        BackupType = ShardsMessages.CharDBToRegion.StartBackupMessage.RequestedBackupType.Hourly,
+                                        ShutdownOnComplete = true,
+                                    });
+                                }
                                 User.LogoutAllUsers();
                             }
 
@@ -490,7 +502,8 @@ namespace Gameplay
                                 ProcessMessages();
                             }
 
-                            ObjectDatabase.Instance.DoUpdate();
+                            // No world yet while the region waits for the char DB.
+                            ObjectDatabase.Instance?.DoUpdate();
 
                             using (new FrameTimeScope("Users"))
                             {
@@ -1834,8 +1847,13 @@ namespace Gameplay
 
         private void HandleStartBackupMessage(IncomingMessage _message)
         {
-            ShardsMessages.CharDBToRegion.StartBackupMessage message = messageSystem.DeserializeData<ShardsMessages.CharDBToRegion.StartBackupMessage>(_message.Message.Data);
+            StartBackup(messageSystem.DeserializeData<ShardsMessages.CharDBToRegion.StartBackupMessage>(_message.Message.Data));
+        }
 
+        /// <summary>Flags the backup a StartBackupMessage asks for; with ShutdownOnComplete users are logged out first and the region stops after it.</summary>
+        private void StartBackup(ShardsMessages.CharDBToRegion.StartBackupMessage message)
+        {
+            shutdownBackupStarted |= message.ShutdownOnComplete;
             // If the simulation has not started there is no world to save. Completion is reported
             // at once so the backup coordinator does not wait on this region.
             if (!simulationStarted)

@@ -410,6 +410,16 @@ namespace Gameplay
                                     {
                                         if (ShutdownState.ShouldShutdown)
                                         {
+                                            // The updates still pending are written before the thread ends.
+                                            this.ProcessPendingQueue();
+                                            storageSystem.BeginTransaction();
+                                            foreach (WorldStateUpdate update in currentBackupUpdates)
+                                            {
+                                                update.Commit(storageSystem);
+                                                WSUPool.Instance.Put(update);
+                                            }
+                                            storageSystem.EndTransation();
+                                            currentBackupUpdates.Clear();
                                             ShutdownState.ShutdownComplete = true;
                                             storageSystem.Shutdown();
                                             return;

@@ -40,6 +40,7 @@ namespace Server.Tests
             ObjectDatabase.Instance.GetObjectIdPool(out ulong next, out ulong last);
             if (next == 0 || next >= last)
                 ObjectDatabase.Instance.UpdateObjectIdPool(1000, 1000000);
+            ObjectDatabase.Instance.DoUpdate();
             return module;
         }
 

@@ -20,7 +20,7 @@ namespace Server.Tests
         readonly Dictionary<MessageModule, MessageSystem> clientSystems = new Dictionary<MessageModule, MessageSystem>();
         readonly int port;
 
-        public Peers(string _charDBFile = null)
+        public Peers(string _charDBFile = null, bool _startCharDB = true)
         {
             Console.SetOut(TextWriter.Synchronized(Output));
             GameplaySettings settings = GameplaySettings.CreateFromConfig(ClusterConfig.Load(Path.Combine(Region.Rundir, "ServerConfig.xml")));
@@ -29,6 +29,8 @@ namespace Server.Tests
             MessageSystem region = NewSystem();
             GameplayModule.Instantiate(settings, region);
             port = RemoteMessageProcessor.InstantiateServer(region, "GameplayToClient", 0, RemoteMessageProcessor.AllNamespaces).ListenPort;
+            if (!_startCharDB)
+                return;
             MessageSystem charDBSide = NewSystem();
             CharDB = new CharDB.CharDBStandIn(charDBSide, _charDBFile ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chardb"));
             pumped.Add(CharDB);
@@ -88,7 +90,7 @@ namespace Server.Tests
         {
             GameplayModule.ServerInstance.ShutdownState.ShouldShutdown = true;
             WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete);
-            CharDB.ProcessMessages();
+            CharDB?.ProcessMessages();
         }
 
         public void Dispose()
@@ -147,6 +149,41 @@ namespace Server.Tests
             again.Send("loaded");
             peers.WaitFor(() => peers.Count("Welcome, Bob!") == 2);
             peers.StopRegion();
+        }
+
+        [Fact]
+        public void AfterTheCharDBShutdownAndARestartTheSamePlayerLogsInAgain()
+        {
+            string charDBFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chardb");
+            using (Peers peers = new Peers(charDBFile))
+            {
+                Play(peers, true);
+                peers.CharDB.StartBackup(true);
+                peers.WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete);
+            }
+            using (Peers peers = new Peers(charDBFile))
+            {
+                Play(peers, false);
+                peers.StopRegion();
+                Assert.False(GameplayModule.ServerInstance.ShutdownState.Error);
+            }
+        }
+
+        [Fact]
+        public void ASignalShutdownBacksTheWorldUpAndNeedsNoCharDB()
+        {
+            using (Peers peers = new Peers())
+            {
+                Play(peers, true);
+                peers.StopRegion();
+                Assert.Matches(@"\[chardb\] backup \d+\.shutdown complete", peers.Output.ToString());
+            }
+            using (Peers waiting = new Peers(null, false))
+            {
+                waiting.Client();
+                waiting.StopRegion();
+                Assert.False(GameplayModule.ServerInstance.ShutdownState.Error);
+            }
         }
     }
 }
