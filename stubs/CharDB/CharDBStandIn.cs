@@ -29,6 +29,15 @@ namespace CharDB
         [ProtoMember(2)] public ulong NextCharacterId = 1;
         [ProtoMember(3)] public List<StoredCharacter> Characters = new List<StoredCharacter>();
         [ProtoMember(4)] public Dictionary<string, byte[]> GlobalVars = new Dictionary<string, byte[]>();
+        [ProtoMember(5)] public Dictionary<string, StoredItem> Storage = new Dictionary<string, StoredItem>();
+    }
+
+    [ProtoContract]
+    public class StoredItem
+    {
+        [ProtoMember(1)] public ulong ObjectId;
+        [ProtoMember(2)] public byte[] Header;
+        [ProtoMember(3)] public byte[] Data;
     }
 
     public class CharDBStandIn : MessageModule
@@ -36,6 +45,9 @@ namespace CharDB
         public const ulong c_BlockSize = 100000;
         private readonly string stateFile;
         private readonly CharDBState state;
+        // Global-variable locks: the record's holding transaction, and the transactions waiting for it in order.
+        private readonly Dictionary<string, string> lockHolders = new Dictionary<string, string>();
+        private readonly Dictionary<string, Queue<string>> lockWaiters = new Dictionary<string, Queue<string>>();
 
         public CharDBStandIn(MessageSystem _messageSystem, string _stateFile)
             : base(_messageSystem, "chardb", new List<string> { "CharDB", "SharedCharDB", "SharedClient" })
@@ -46,7 +58,7 @@ namespace CharDB
                 using (FileStream file = File.OpenRead(_stateFile))
                     state = Serializer.Deserialize<CharDBState>(file);
             _messageSystem.RegisterModule(this);
-            RegisterHandler(RegionHandshakeMessage.MessageName, m => Log("region " + Read<RegionHandshakeMessage>(m).RegionAddress + " connected"));
+            RegisterHandler(RegionHandshakeMessage.MessageName, HandleRegionHandshake);
             RegisterHandler(RequestObjectIdBlockMessage.MessageName, HandleRequestObjectIdBlock);
             RegisterHandler(CharListMessage.MessageName, HandleCharList);
             RegisterHandler(CreateCharacterMessage.MessageName, HandleCreateCharacter);
@@ -55,6 +67,10 @@ namespace CharDB
             RegisterHandler(BackupCompleteMessage.MessageName, m => Log("backup " + Read<BackupCompleteMessage>(m).BackupTag + " complete"));
             RegisterHandler(GlobalVarLockRequestMessage.MessageName, HandleGlobalVarLockRequest);
             RegisterHandler(GlobalVarWriteMessage.MessageName, HandleGlobalVarWrite);
+            RegisterHandler(UpdateCharacterNameMessage.MessageName, HandleUpdateCharacterName);
+            RegisterHandler(DeleteCharacterMessage.MessageName, HandleDeleteCharacter);
+            RegisterHandler(SaveItemToStorageMessage.MessageName, HandleSaveItemToStorage);
+            RegisterHandler(BackupRequestMessage.MessageName, m => StartBackup(false, StartBackupMessage.RequestedBackupType.Incremental));
         }
 
         private static void Log(string _text) { Console.WriteLine("[chardb] " + _text); }
@@ -65,6 +81,16 @@ namespace CharDB
         {
             using (FileStream file = File.Create(stateFile))
                 Serializer.Serialize(file, state);
+        }
+
+        /// <summary>A region that connects gets the global variables kept so far.</summary>
+        private void HandleRegionHandshake(IncomingMessage _message)
+        {
+            Log("region " + Read<RegionHandshakeMessage>(_message).RegionAddress + " connected");
+            messageSystem.SerializeAndSendMessage(GlobalVarUpdateMessage.MessageName, new GlobalVarUpdateMessage
+            {
+                Records = state.GlobalVars.Select(v => new GlobalVarRecord { RecordName = v.Key, RecordData = v.Value }).ToArray()
+            });
         }
 
         private void HandleRequestObjectIdBlock(IncomingMessage _message)
@@ -120,32 +146,90 @@ namespace CharDB
             Log("saved character " + character.Name + " (" + update.CharacterData.Length + " bytes)");
         }
 
+        private void HandleUpdateCharacterName(IncomingMessage _message)
+        {
+            UpdateCharacterNameMessage update = Read<UpdateCharacterNameMessage>(_message);
+            StoredCharacter character = state.Characters.FirstOrDefault(c => c.CharacterId == update.CharacterId);
+            if (character == null)
+                return;
+            Log("renamed " + character.Name + " (" + character.CharacterId + ") to " + update.Name);
+            character.Name = update.Name;
+            Save();
+            messageSystem.SerializeAndSendMessage(CachedCharHeaderUpdateMessage.MessageName, new CachedCharHeaderUpdateMessage { HeaderUpdates = HeadersOf(character.UserId) });
+        }
+
+        private void HandleDeleteCharacter(IncomingMessage _message)
+        {
+            DeleteCharacterMessage delete = Read<DeleteCharacterMessage>(_message);
+            bool deleted = state.Characters.RemoveAll(c => c.UserId == delete.UserId && c.CharacterId == delete.CharacterId) > 0;
+            if (deleted)
+            {
+                Save();
+                Log("deleted character " + delete.CharacterId + " of " + delete.UserId);
+            }
+            messageSystem.SerializeAndSendMessage(DeleteCharacterResponseMessage.MessageName, new DeleteCharacterResponseMessage { UserId = delete.UserId, Success = deleted });
+        }
+
+        private void HandleSaveItemToStorage(IncomingMessage _message)
+        {
+            SaveItemToStorageMessage save = Read<SaveItemToStorageMessage>(_message);
+            state.Storage[save.StorageKey] = new StoredItem { ObjectId = save.ObjectId, Header = save.ObjectHeader, Data = save.ObjectData };
+            Save();
+            Log("stored object " + save.ObjectId + " under " + save.StorageKey);
+            messageSystem.SerializeAndSendMessage(SaveItemToStorageResponseMessage.MessageName, new SaveItemToStorageResponseMessage { RequestObject = save.RequestObject, RequestIdentifier = save.RequestIdentifier, Success = true });
+        }
+
+        private void GrantLock(string _recordName, string _transactionId)
+        {
+            lockHolders[_recordName] = _transactionId;
+            messageSystem.SerializeAndSendMessage(GlobalVarLockGrantedMessage.MessageName, new GlobalVarLockGrantedMessage { RecordName = _recordName, TransactionId = _transactionId });
+        }
+
+        /// <summary>A free record's lock is granted at once; a held one is granted in turn when its holder writes.</summary>
         private void HandleGlobalVarLockRequest(IncomingMessage _message)
         {
             GlobalVarLockRequestMessage request = Read<GlobalVarLockRequestMessage>(_message);
-            messageSystem.SerializeAndSendMessage(GlobalVarLockGrantedMessage.MessageName, new GlobalVarLockGrantedMessage { RecordName = request.RecordName, TransactionId = request.TransactionId });
+            if (!lockHolders.ContainsKey(request.RecordName))
+                GrantLock(request.RecordName, request.TransactionId);
+            else
+            {
+                if (!lockWaiters.TryGetValue(request.RecordName, out Queue<string> waiters))
+                    lockWaiters[request.RecordName] = waiters = new Queue<string>();
+                waiters.Enqueue(request.TransactionId);
+                Log("lock on " + request.RecordName + " held; request waits");
+            }
         }
 
+        /// <summary>The lock holder's write (or release, when not successful) frees the lock for the next waiter.</summary>
         private void HandleGlobalVarWrite(IncomingMessage _message)
         {
             GlobalVarWriteMessage write = Read<GlobalVarWriteMessage>(_message);
+            if (!lockHolders.TryGetValue(write.RecordName, out string holder) || holder != write.TransactionId)
+            {
+                Log("write to " + write.RecordName + " without its lock refused");
+                return;
+            }
+            lockHolders.Remove(write.RecordName);
+            if (lockWaiters.TryGetValue(write.RecordName, out Queue<string> waiters) && waiters.Count > 0)
+                GrantLock(write.RecordName, waiters.Dequeue());
             if (!write.Success)
                 return;
             state.GlobalVars[write.RecordName] = write.RecordData;
             Save();
+            Log("global variable " + write.RecordName + " written");
             messageSystem.SerializeAndSendMessage(GlobalVarUpdateMessage.MessageName, new GlobalVarUpdateMessage
             {
                 Records = new[] { new GlobalVarRecord { RecordName = write.RecordName, RecordData = write.RecordData } }
             });
         }
 
-        /// <summary>Asks the region for a backup; with _shutdown the region shuts down after it.</summary>
-        public void StartBackup(bool _shutdown)
+        /// <summary>Asks the region for a backup of the given type; with _shutdown the region shuts down after it.</summary>
+        public void StartBackup(bool _shutdown, StartBackupMessage.RequestedBackupType _type = StartBackupMessage.RequestedBackupType.Hourly)
         {
             messageSystem.SerializeAndSendMessage(StartBackupMessage.MessageName, new StartBackupMessage
             {
                 BackupTag = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + ".chardb",
-                BackupType = StartBackupMessage.RequestedBackupType.Hourly,
+                BackupType = _type,
                 ShutdownOnComplete = _shutdown,
             });
         }

@@ -1,8 +1,10 @@
 // Stands in for the character database server: connects to a region on 127.0.0.1 and serves it.
-// Typed lines: "backup", "shutdown" (backup, then the region stops), "quit".
+// Typed lines: "backup [incremental|hourly|daily]" (hourly if none is named), "shutdown" (backup,
+// then the region stops), "quit".
 using System;
 using System.Threading;
 using MessageCore;
+using ShardsMessages.CharDBToRegion;
 
 namespace CharDB
 {
@@ -20,8 +22,15 @@ namespace CharDB
                 string line;
                 while (!quit && (line = Console.ReadLine()) != null)
                 {
-                    if (line == "backup" || line == "shutdown")
-                        charDB.StartBackup(line == "shutdown");
+                    string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (words.Length > 0 && (words[0] == "backup" || words[0] == "shutdown"))
+                    {
+                        StartBackupMessage.RequestedBackupType type = StartBackupMessage.RequestedBackupType.Hourly;
+                        if (words.Length < 2 || Enum.TryParse(words[1], true, out type))
+                            charDB.StartBackup(words[0] == "shutdown", type);
+                        else
+                            Console.WriteLine("backup types: incremental, hourly, daily");
+                    }
                     else if (line == "quit")
                         quit = true;
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using CoreUtil.XML.ClusterConfig;
 using Gameplay;
@@ -9,19 +10,25 @@ using Xunit;
 
 namespace Server.Tests
 {
-    /// <summary>The region started as Program starts it, with the char DB and clients over TCP on 127.0.0.1; console output is kept.</summary>
+    /// <summary>
+    /// The region started as Program starts it, with the char DB and clients over TCP on 127.0.0.1;
+    /// console output is kept. The world state and the char DB's file are kept in the given working
+    /// folder (a new one if none is given).
+    /// </summary>
     sealed class Peers : IDisposable
     {
         public readonly StringWriter Output = new StringWriter();
         public readonly CharDB.CharDBStandIn CharDB;
         readonly TextWriter console = Console.Out;
+        readonly string previousDir = Directory.GetCurrentDirectory();
         readonly List<MessageSystem> systems = new List<MessageSystem>();
         readonly List<MessageModule> pumped = new List<MessageModule>();
         readonly Dictionary<MessageModule, MessageSystem> clientSystems = new Dictionary<MessageModule, MessageSystem>();
         readonly int port;
 
-        public Peers(string _charDBFile = null, bool _startCharDB = true)
+        public Peers(string _stateDir = null, bool _startCharDB = true)
         {
+            Directory.SetCurrentDirectory(Directory.CreateDirectory(_stateDir ?? Path.Combine(Path.GetTempPath(), "region-" + Guid.NewGuid())).FullName);
             Console.SetOut(TextWriter.Synchronized(Output));
             GameplaySettings settings = GameplaySettings.CreateFromConfig(ClusterConfig.Load(Path.Combine(Region.Rundir, "ServerConfig.xml")));
             settings.RundirPath = Region.Rundir;
@@ -32,7 +39,7 @@ namespace Server.Tests
             if (!_startCharDB)
                 return;
             MessageSystem charDBSide = NewSystem();
-            CharDB = new CharDB.CharDBStandIn(charDBSide, _charDBFile ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chardb"));
+            CharDB = new CharDB.CharDBStandIn(charDBSide, "chardb.state");
             pumped.Add(CharDB);
             RemoteMessageProcessor.InstantiateClient(charDBSide, "CharDBToRegion", "127.0.0.1", port, true, 0, RemoteMessageProcessor.AllNamespaces);
             WaitFor(() => GameplayModule.ServerInstance.AcceptingUsers);
@@ -98,6 +105,7 @@ namespace Server.Tests
             if (GameplayModule.ServerInstance != null && GameplayModule.ServerInstance.ShutdownState.ShutdownComplete)
                 GameplayModule.DestroyInstance();
             Console.SetOut(console);
+            Directory.SetCurrentDirectory(previousDir);
             foreach (MessageSystem system in systems)
                 system.Shutdown();
         }
@@ -152,16 +160,41 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ThePlayerAnswersAWindowUsesAChestMovesIntoTheWallAndRenamesThenDeletesTheCharacter()
+        {
+            using Peers peers = new Peers();
+            RegionClient.ClientModule client = Play(peers, true);
+            client.Send("say .x status");
+            peers.WaitFor(() => peers.Count("WindowId=status") > 0);
+            client.Send("answer close");
+            peers.WaitFor(() => peers.Count("Status window answered: close") > 0);
+            ulong chest = ObjectDatabase.Instance.SearchTag("Chest").First().ObjectId;
+            client.Send("menu " + chest);
+            peers.WaitFor(() => peers.Count("MenuItems=[Use, Examine]") > 0);
+            client.Send("use " + chest + " Examine");
+            peers.WaitFor(() => peers.Count("A chest of town.") > 0);
+            client.Send("move 0 20.5");
+            client.Send("move 1 1");
+            peers.WaitFor(() => peers.Count("bumped: the region puts the player at 0,0,0") > 0);
+            client.Send("say .x rename Robert");
+            peers.WaitFor(() => peers.Count("[chardb] renamed Bob (1) to Robert") > 0);
+            client.Send("say .x delete");
+            peers.WaitFor(() => peers.Count("disconnected from gameplay") > 0);
+            Assert.Contains("[chardb] deleted character 1 of alice", peers.Output.ToString());
+            peers.StopRegion();
+        }
+
+        [Fact]
         public void AfterTheCharDBShutdownAndARestartTheSamePlayerLogsInAgain()
         {
-            string charDBFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".chardb");
-            using (Peers peers = new Peers(charDBFile))
+            string stateDir = Path.Combine(Path.GetTempPath(), "region-" + Guid.NewGuid());
+            using (Peers peers = new Peers(stateDir))
             {
                 Play(peers, true);
                 peers.CharDB.StartBackup(true);
                 peers.WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete);
             }
-            using (Peers peers = new Peers(charDBFile))
+            using (Peers peers = new Peers(stateDir))
             {
                 Play(peers, false);
                 peers.StopRegion();

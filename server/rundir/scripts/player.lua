@@ -1,5 +1,6 @@
--- The player's module: welcomes the user, answers the "status" and "remind" commands, repeats
--- what the player says to the player, and on logout has the character saved at once.
+-- The player's module: welcomes the user, answers the "status" (and its window), "remind",
+-- "rename" and "delete" commands, repeats what the player says to the player, and on logout has
+-- the character saved at once.
 
 RegisterEventHandler(EventType.UserLogin, "", function(reason)
     this:SetObjVar("Logins", (this:GetObjVar("Logins") or 0) + 1)
@@ -12,6 +13,10 @@ RegisterEventHandler(EventType.ClientUserCommand, "status", function()
     this:OpenDynamicWindow(window)
 end)
 
+RegisterEventHandler(EventType.DynamicWindowResponse, "status", function(user, button)
+    this:SystemMessage("Status window answered: " .. tostring(button))
+end)
+
 RegisterEventHandler(EventType.ClientUserCommand, "remind", function(seconds, text)
     this:ScheduleTimerDelay(Seconds(tonumber(seconds) or 1), "remind", text)
 end)
@@ -19,6 +24,15 @@ end)
 RegisterEventHandler(EventType.Timer, "remind", function(text)
     this:SetObjVar("Reminded", text)
     this:SystemMessage("Reminder: " .. tostring(text))
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "rename", function(name)
+    this:SetName(name)
+    this:SystemMessage("You are now " .. tostring(name) .. ".")
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "delete", function()
+    this:DeleteCharacter()
 end)
 
 RegisterEventHandler(EventType.ClientUserCommand, "say", function(text)
