@@ -43,6 +43,16 @@ namespace Gameplay
 
         public LuaPermanentObj(uint _id) { Id = _id; }
 
+        /// <summary>Sets the visual state by name (ObjectTagDefinitions.xml; "Default" is the first), with its collision.</summary>
+        public void SetVisualState(string _stateName)
+        {
+            ObjectDatabase.Instance.EnqueueMessage(new SetVisualStateRequest { PermanentId = Id, StateName = _stateName }, true);
+        }
+
+        public string GetVisualState() { return ObjectDatabase.Instance.GetPermanentObjectState(Id); }
+
+        public CoreUtil.ShardEngineMath.Vec3 GetLoc() { return ObjectDatabase.Instance.GetPermanentObject(Id).WorldPosition; }
+
         public override bool Equals(object _other) { return _other is LuaPermanentObj p && p.Id == Id; }
 
         public override int GetHashCode() { return Id.GetHashCode(); }

@@ -17,7 +17,8 @@ namespace Gameplay
     /// environment "object&lt;id&gt;" over the globals and each module attached to it an
     /// environment over that, with `this` set to the object. [LuaClass] and [LuaEnum] types are
     /// published under their Lua names, and scripts register event handlers with
-    /// RegisterEventHandler / RegisterSingleEventHandler / UnregisterEventHandler.
+    /// RegisterEventHandler / RegisterSingleEventHandler / UnregisterEventHandler and call the
+    /// functions of LuaGlobalFunctions.
     /// </summary>
     public class LuaVM
     {
@@ -83,6 +84,8 @@ namespace Gameplay
             lua.RegisterFunction("RegisterEventHandler", this, GetType().GetMethod(nameof(RegisterEventHandler)));
             lua.RegisterFunction("RegisterSingleEventHandler", this, GetType().GetMethod(nameof(RegisterSingleEventHandler)));
             lua.RegisterFunction("UnregisterEventHandler", this, GetType().GetMethod(nameof(UnregisterEventHandler)));
+            foreach (MethodInfo function in typeof(LuaGlobalFunctions).GetMethods(BindingFlags.Public | BindingFlags.Static))
+                lua.RegisterFunction(function.Name, null, function);
             lua.DoString("function __RunModule(path, env) local chunk, err = loadfile(path, 't', env) if not chunk then error(err) end chunk() end");
             string globals = ScriptPath("globals.lua");
             if (File.Exists(globals))

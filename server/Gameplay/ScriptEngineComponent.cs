@@ -1032,6 +1032,7 @@ namespace Gameplay
 
                         //Call the globalvar write complete function
                         GameplayModule.ServerInstance.GlobalVars.CompleteWrite(request.Event.RecordName, writeSuccess, new LuaTableProxy(varData));
+                        this.EnqueueScriptAction(new LuaEventAction(LuaEventType.GlobalVarUpdateResult, request.Event.RecordName, new LuaArgs(LuaTableItem.Create(writeSuccess))));
                     };
 
                     //Enqueue a lua call to execute the event function

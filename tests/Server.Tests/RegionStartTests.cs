@@ -185,6 +185,37 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ScriptCommandsCreateThePrefabSpawnOpenTheWallKeepAGlobalVariableAndPatrol()
+        {
+            string stateDir = Path.Combine(Path.GetTempPath(), "region-" + Guid.NewGuid());
+            using (Peers peers = new Peers(stateDir))
+            {
+                RegionClient.ClientModule client = Play(peers, true);
+                client.Send("say .x camp");
+                peers.WaitFor(() => peers.Count("Message=Created Chest") > 0);
+                client.Send("say .x spawn item");
+                peers.WaitFor(() => peers.Count("Message=Created Coin") > 0);
+                client.Send("say .x spawn decaying_object");
+                peers.WaitFor(() => peers.Count("Message=Created Ash") > 0);
+                string ash = peers.Output.ToString().Split("Message=Created Ash ")[1].Split(',')[0];
+                peers.WaitFor(() => peers.Count("ObjectId=" + ash + ", ObjectUpdateType=Destroyed") > 0);
+                client.Send("say .x wall open");
+                peers.WaitFor(() => peers.Count("PermanentId=1, StateIndex=1") > 0);
+                client.Send("say .x setvar hello world");
+                peers.WaitFor(() => peers.Count("Motd written: true") > 0);
+                client.Send("say .x patrol");
+                peers.WaitFor(() => peers.Count("MovementType=MoveTo") > 0);
+                peers.StopRegion();
+            }
+            using (Peers peers = new Peers(stateDir))
+            {
+                Play(peers, false).Send("say .x getvar");
+                peers.WaitFor(() => peers.Count("Motd: hello world") > 0);
+                peers.StopRegion();
+            }
+        }
+
+        [Fact]
         public void AfterTheCharDBShutdownAndARestartTheSamePlayerLogsInAgain()
         {
             string stateDir = Path.Combine(Path.GetTempPath(), "region-" + Guid.NewGuid());

@@ -35,7 +35,7 @@ namespace Server.Tests
                 CreateParams = new DynamicObjectCreationParams { TemplateId = "player", Position = new Vec3(1, 0, 1) }
             }, false);
             ThreadSafeObjectHandle player = null;
-            Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("Player").FirstOrDefault()) != null);
+            Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("AttachedUser").FirstOrDefault()) != null);
             Region.RunUntil(() => new LuaGameObj(player.ObjectId).HasModule("player"));
 
             Command(player, "remind", "0.3", "feed the cat");
@@ -56,7 +56,7 @@ namespace Server.Tests
                 CreateParams = new DynamicObjectCreationParams { TemplateId = "player", Position = new Vec3(1, 0, 1) }
             }, false);
             ThreadSafeObjectHandle player = null;
-            Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("Player").FirstOrDefault()) != null);
+            Region.RunUntil(() => (player = ObjectDatabase.Instance.SearchTag("AttachedUser").FirstOrDefault()) != null);
             LuaGameObj script = new LuaGameObj(player.ObjectId);
             Region.RunUntil(() => script.HasModule("player"));
 

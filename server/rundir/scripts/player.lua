@@ -1,6 +1,6 @@
 -- The player's module: welcomes the user, answers the "status" (and its window), "remind",
--- "rename" and "delete" commands, repeats what the player says to the player, and on logout has
--- the character saved at once.
+-- "rename", "delete" and the world commands, repeats what the player says to the player, and on
+-- logout has the character saved at once.
 
 RegisterEventHandler(EventType.UserLogin, "", function(reason)
     this:SetObjVar("Logins", (this:GetObjVar("Logins") or 0) + 1)
@@ -33,6 +33,49 @@ end)
 
 RegisterEventHandler(EventType.ClientUserCommand, "delete", function()
     this:DeleteCharacter()
+end)
+
+-- World commands: camp | spawn <template> | wall open|close | setvar <text> | getvar | patrol
+local function Ahead()
+    local loc = this:GetLoc()
+    return Loc(loc.X + 2, 0, loc.Z + 2)
+end
+
+RegisterEventHandler(EventType.ClientUserCommand, "camp", function()
+    CreatePrefab("Camp", Ahead(), Loc(0, 0, 0), "created")
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "spawn", function(template)
+    CreateObject(template, Ahead(), "created")
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "patrol", function()
+    CreateObject("guard", Ahead(), "created")
+end)
+
+RegisterEventHandler(EventType.CreatedObject, "created", function(success, object)
+    if success then this:SystemMessage("Created " .. object:GetName() .. " " .. string.format("%d", object.Id)) end
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "wall", function(state)
+    PermanentObj(1):SetVisualState(state == "open" and "Open" or "Default")
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "setvar", function(...)
+    local text = table.concat({ ... }, " ")
+    WriteGlobalVar("Motd", function(record)
+        record.Text = text
+        return true
+    end)
+end)
+
+RegisterEventHandler(EventType.GlobalVarUpdateResult, "Motd", function(success)
+    this:SystemMessage("Motd written: " .. tostring(success))
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "getvar", function()
+    local record = GetGlobalVar("Motd")
+    this:SystemMessage("Motd: " .. tostring(record and record.Text))
 end)
 
 RegisterEventHandler(EventType.ClientUserCommand, "say", function(text)
