@@ -122,6 +122,13 @@ namespace Gameplay
             return GameplayModule.ServerInstance.GlobalVars.GetGlobalVar(_recordName)?.ToLuaTable(LuaVM.ActiveVM);
         }
 
+        /// <summary>Asks the char DB for the user's characters; CharacterListRequestResult (name to id) follows.</summary>
+        public static void RequestCharactersForUserID(string _userId, string _eventIdentifier)
+        {
+            GameplayModule.ServerInstance.MessageSystem.SerializeAndSendMessage(GameplayModule.ServerInstance.CharDBSessionId, ShardsMessages.RegionToCharDB.RequestCharactersForUserIDMessage.MessageName,
+                new ShardsMessages.RegionToCharDB.RequestCharactersForUserIDMessage { LuaRequestId = LuaNetworkDispatch.AddRequest(This, _eventIdentifier), UserId = _userId });
+        }
+
         /// <summary>The points of the world data's path of that name, in order, or nil.</summary>
         public static LuaTable GetPath(string _pathName)
         {

@@ -17,6 +17,14 @@ namespace ShardsMessages.RegionToCharDB
     }
 
     [ProtoContract]
+    public class RequestCharactersForUserIDMessage
+    {
+        public const string MessageName = "CharDB.RequestCharactersForUserIDMessage";
+        [ProtoMember(1)] public string LuaRequestId;
+        [ProtoMember(2)] public string UserId;
+    }
+
+    [ProtoContract]
     public class RegionHandshakeMessage
     {
         public const string MessageName = "CharDB.RegionHandshakeMessage";

@@ -70,6 +70,7 @@ namespace CharDB
             RegisterHandler(UpdateCharacterNameMessage.MessageName, HandleUpdateCharacterName);
             RegisterHandler(DeleteCharacterMessage.MessageName, HandleDeleteCharacter);
             RegisterHandler(SaveItemToStorageMessage.MessageName, HandleSaveItemToStorage);
+            RegisterHandler(RequestCharactersForUserIDMessage.MessageName, HandleRequestCharactersForUserID);
             RegisterHandler(BackupRequestMessage.MessageName, m => StartBackup(false, StartBackupMessage.RequestedBackupType.Incremental));
         }
 
@@ -110,6 +111,18 @@ namespace CharDB
         {
             string userId = Read<CharListMessage>(_message).UserId;
             messageSystem.SerializeAndSendMessage(CharListMessage.MessageName, new CharListMessage { UserId = userId, Headers = HeadersOf(userId) });
+        }
+
+        private void HandleRequestCharactersForUserID(IncomingMessage _message)
+        {
+            RequestCharactersForUserIDMessage request = Read<RequestCharactersForUserIDMessage>(_message);
+            CachedCharHeader[] headers = HeadersOf(request.UserId);
+            messageSystem.SerializeAndSendMessage(ResponseCharactersForUserID.MessageName, new ResponseCharactersForUserID
+            {
+                LuaRequestId = request.LuaRequestId,
+                CharacterIds = headers.Select(h => h.CharacterId).ToArray(),
+                CharacterNames = headers.Select(h => h.CharacterName).ToArray(),
+            });
         }
 
         private void HandleCreateCharacter(IncomingMessage _message)

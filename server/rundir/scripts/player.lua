@@ -35,7 +35,8 @@ RegisterEventHandler(EventType.ClientUserCommand, "delete", function()
     this:DeleteCharacter()
 end)
 
--- World commands: camp | spawn <template> | wall open|close | setvar <text> | getvar | patrol
+-- World commands: camp | spawn <template> | wall open|close | setvar <text> | getvar | patrol |
+-- store <objectId> (to the char DB) | chars (the user's characters, from the char DB)
 local function Ahead()
     local loc = this:GetLoc()
     return Loc(loc.X + 2, 0, loc.Z + 2)
@@ -76,6 +77,23 @@ end)
 RegisterEventHandler(EventType.ClientUserCommand, "getvar", function()
     local record = GetGlobalVar("Motd")
     this:SystemMessage("Motd: " .. tostring(record and record.Text))
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "store", function(objectId)
+    local object = ReadObject(tonumber(objectId) or 0)
+    if object then SendItemToStorage(object, "stash", nil, "stored") end
+end)
+
+RegisterEventHandler(EventType.SendItemToStorageResult, "stored", function(success)
+    this:SystemMessage("Stored: " .. tostring(success))
+end)
+
+RegisterEventHandler(EventType.ClientUserCommand, "chars", function()
+    RequestCharactersForUserID(this:GetAttachedUserId(), "chars")
+end)
+
+RegisterEventHandler(EventType.CharacterListRequestResult, "chars", function(list)
+    for name, id in pairs(list) do this:SystemMessage("Character " .. name .. " " .. id) end
 end)
 
 RegisterEventHandler(EventType.ClientUserCommand, "say", function(text)
