@@ -5,7 +5,7 @@ using NORSANIX;
 /// <summary>
 /// Shows what the server gave: a gift code's items in the code's awards window, any other
 /// batch item by item in the reward window, the next one when the last is closed. Raffle
-/// results are shown by the draw window itself.
+/// results are shown by the draw window itself, a level's rewards by its settle screen.
 /// </summary>
 public class RewardQueueManager : Singlenton<RewardQueueManager>
 {
@@ -14,7 +14,7 @@ public class RewardQueueManager : Singlenton<RewardQueueManager>
 
     public void OnItemList(G_Clt_ItemList pb)
     {
-        if (pb.ItemSource == (uint)ItemSource.Raffle) return;
+        if (pb.ItemSource == (uint)ItemSource.Raffle || pb.ItemSource <= (uint)ItemSource.LevelPassStar3) return;
         if (pb.ItemSource == (uint)ItemSource.GiftCode)
         {
             var awards = new ItemCounts();

@@ -107,6 +107,7 @@ namespace GameServer
                 a.Strings[(uint)ActorProp.Nickname] = "Player" + a.ActorId;
                 a.Strings[(uint)ActorProp.Desc] = "";
                 a.Mails[1] = new MSG_Mail { Id = 1, SendTime = NowSeconds, Title = "Welcome", Body = "Welcome to the local server.", Status = (uint)MailStatus.New, ExpireTime = NowSeconds + 30 * 86400 };
+                GiveStarter(a);
             }
             if (a.Session != null && a.Session != session) a.Session.Disconnect(DisconnectReason.DrclientLogin);
             a.Session = session;

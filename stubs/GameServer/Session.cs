@@ -119,6 +119,7 @@ namespace GameServer
             Send(MSGID.GCltActorLogic, logic);
             SendMailInfo();
             PushCharacters(true, a.Characters.Values, a.Vehicles.Values);
+            OnLogin();
             PushLoginParts();
             Send(MSGID.GCltLoginReady, new G_Clt_LoginReady());
         }
@@ -253,6 +254,10 @@ namespace GameServer
                     SendMailInfo();
                     return OpResult.Ok;
                 }
+                case MSGID.CltGCreateTeam:
+                case MSGID.CltGEnterLevel:
+                case MSGID.CltGExitLevel:
+                    return LevelRequest(id, body);
                 default:
                     return Reply(id, body);
             }

@@ -33,22 +33,26 @@ namespace Game.Tests
             Actor.Instance.Character.Apply(new G_Clt_ActorCharacter { IsAll = true, Infos = { new MSG_CharacterInfo { Id = 1 }, new MSG_CharacterInfo { Id = 2 } } });
         }
 
-        public void Dispose()
+        public void Dispose() => TearDown(_boot);
+
+        /// <summary>Leaves the level, closes the windows, the engine and the connection.</summary>
+        internal static void TearDown(GameManager boot)
         {
             LevelManager.Instance.ExitLevelDirectly();
             Frames(() => false, 2);
             foreach (var w in UIManager.Instance.OpenWindows.ToList()) w.CloseWindow();
-            UnityEngine.Object.DestroyImmediate(_boot.gameObject);
+            UnityEngine.Object.DestroyImmediate(boot.gameObject);
+            NetManager.Instance.CloseClient();
         }
 
-        static void Frames(Func<bool> until, int max = 2000)
+        internal static void Frames(Func<bool> until, int max = 2000)
         {
             for (int i = 0; i < max && !until(); i++) EngineLoop.Frame(0.05f);
         }
 
-        static T Window<T>(string name) where T : UIWindow => UIManager.Instance.GetLoadedWindowByPath(name) as T;
+        internal static T Window<T>(string name) where T : UIWindow => UIManager.Instance.GetLoadedWindowByPath(name) as T;
 
-        static UI_BeforeFightController JumpToBeforeFight(FirstTimeFlowStep step)
+        internal static UI_BeforeFightController JumpToBeforeFight(FirstTimeFlowStep step)
         {
             step.Run();
             Frames(() => Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight)?.IsShow() == true);
@@ -112,8 +116,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWinOpensTheSettleScreenWithTheLevelsRewardsAndContinueLeaves()
+        public void AWinOpensTheSettleScreenWithWhatTheServerGrantedAndContinueLeaves()
         {
+            var server = NetTests.LoggedIn("winner");
             var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
             Assert.NotNull(Window<UIFightTeamController>(UINameConst.UIFightTeam));
             var heads = LevelUIManager.Instance.Heads;
@@ -132,12 +137,14 @@ namespace Game.Tests
             Assert.True(content.GetChild(1).Find("ImageYellow").gameObject.activeSelf);
             settle.Button_Continue.onClick.Invoke();
             Assert.Equal("10", Counts());
+            Assert.Equal(new uint[] { 94, 60, 120, 2 }, new[] { 1003, 2, 3, 4 }.Select(id => Actor.Instance.Item.GetItemCount(id)));
             settle.Button_Continue.onClick.Invoke();
             Frames(() => !settle.IsShow());
 
             Assert.Null(LevelManager.Instance.CurrentLevel);
             Assert.IsType<GameStateMainScene>(GameStateManager.Instance.GetCurState());
             Assert.Empty(LevelUIManager.Instance.Bars);
+            server.Stop();
         }
 
         [Fact]

@@ -68,7 +68,7 @@ namespace Game.Tests
             NetManager.Instance.Init();
             var server = NetTests.LoggedIn("grower");
             uint actor = Actor.Instance.Base.GetProp(ActorProp.ActorId);
-            Assert.Empty(CharacterDataInfoManager.Instance.DataList); // the login's full push: nothing owned yet
+            Assert.Equal(new uint[] { 1, 2 }, CharacterDataInfoManager.Instance.DataDic.Keys.OrderBy(k => k)); // the login's full push: the first fight's characters
             Assert.True(server.GiveCharacter(actor, 102) && server.GiveVehicle(actor, 1, 10101));
             Assert.False(server.GiveCharacter(actor, 102));
             Assert.True(NetTests.Pump(() => VehicleCultivateDataManager.Instance.DataDic.ContainsKey(1)));

@@ -51,6 +51,7 @@ namespace Gameplay.Level
             CurrentLevel = new Level(info.Cfg, new Map(mapData), JsonConvert.DeserializeObject<LevelData>(dataAsset.text));
             IsInLevel = true;
             CurrentLevel.Enter();
+            _SendEnter(CurrentLevel);
             DebugUtil.Log("enter level {0} {1}", levelId, info.Cfg.Name);
             onFinished?.Invoke();
             return true;
@@ -77,6 +78,7 @@ namespace Gameplay.Level
         internal void OnLevelEnd(Level level)
         {
             LastResult = level.IsWin;
+            _SendExit(level);
             DebugUtil.Log("level {0} ends: {1} after {2:0.0}s", level.ID, level.IsWin == true ? "win" : "loss", level.LevelTime);
             Singlenton<EventManager<EventName>>.Instance.Send(EventName.LevelFightEnd, level);
         }

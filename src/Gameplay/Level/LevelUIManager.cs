@@ -12,7 +12,7 @@ namespace Gameplay.Level
 {
     /// <summary>
     /// The fight's screens around the level in play: when a level is entered, the start window and a
-    /// status bar over each unit; at the end, the settle screen with the level's rewards (a win) or
+    /// status bar over each unit; at the end, the settle screen with what the server granted (a win) or
     /// the defeat screen; when the level is left, back to the main state.
     /// </summary>
     public class LevelUIManager : Singlenton<LevelUIManager>, PhxhSDK.IInitable, PhxhSDK.IUpdatable
@@ -21,7 +21,6 @@ namespace Gameplay.Level
         GameObject _hudRoot;
         readonly Dictionary<GameUnit, UIUnitStateBar> _bars = new Dictionary<GameUnit, UIUnitStateBar>();
         const string HeadView = "UI/Fight/UIFightCharacterHead";
-        readonly HashSet<int> _cleared = new HashSet<int>();
         readonly List<UIFightHeadBase> _heads = new List<UIFightHeadBase>();
 
         public static string GetMoralePic(bool isInDanger) => $"Assets/Art_Out/UI/Texture/UI_Pic_Level/Morale_{(isInDanger ? "Danger" : "Normal")}.png";
@@ -128,15 +127,9 @@ namespace Gameplay.Level
             await ShowTransitionMgr.Instance.ShowLevelTransition(win ? UI_LevelTransitionController.OpenType.Success : UI_LevelTransitionController.OpenType.Failed);
             if (LevelManager.Instance.CurrentLevel != level) return;
             if (!win) { await UI_FightFailureController.Open(); return; }
-            var rewards = new ItemList();
-            if (_cleared.Add(level.ID)) _AddRewards(rewards, ItemSource.LevelPassFirst, level.Cfg.FirstRewards);
-            _AddRewards(rewards, ItemSource.LevelPassNormal, level.Cfg.NormalRewards);
-            _AddRewards(rewards, ItemSource.LevelPassStar1, level.Cfg.StarRewards);
-            await UI_GetItemSettleController.Open(rewards);
+            var rewards = await LevelManager.Instance.ExitRewards();
+            if (LevelManager.Instance.CurrentLevel == level) await UI_GetItemSettleController.Open(rewards);
         }
-
-        static void _AddRewards(ItemList list, ItemSource source, List<cfg.item.ItemCounts> items) =>
-            list.Add((int)source, items.ConvertAll(i => (uint)i.Id), items.ConvertAll(i => (uint)i.Count));
 
         /// <summary>The level is being left: its screens close and its bars go before its units do.</summary>
         void _OnLevelExit(Level level)

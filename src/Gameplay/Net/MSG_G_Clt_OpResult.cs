@@ -110,6 +110,10 @@ namespace Gameplay.Net
 					case (uint)FENRATIA.MSGID.CltGStringCheck:
 						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send<uint>(Framework.EventManager.EventName.EventNickNameIllegal, mPB.Result);
 						break;
+					case (uint)FENRATIA.MSGID.CltGEnterLevel:
+					case (uint)FENRATIA.MSGID.CltGExitLevel:
+						Singlenton<Gameplay.Level.LevelManager>.Instance.OnServerAnswer((FENRATIA.MSGID)m_PB.MsgId, false);
+						break;
 #if OTHER_PROTOCOL_VERSION // these cases name message ids of another protocol version, none of them in FENRATIA.MSGID
 					case (uint)FENRATIA.MSGID.GCltDrawMoonCardFullReward:
 						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.MONTH_CARD_FULL_REWARD_FAIL);
@@ -229,6 +233,9 @@ namespace Gameplay.Net
 					break;
 				case (uint)FENRATIA.MSGID.CltGSetDefenceTeamForPvp:
 					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.OnDefenceSavePrepareUnitSuc);
+					break;
+				case (uint)FENRATIA.MSGID.CltGExitLevel:
+					Singlenton<Gameplay.Level.LevelManager>.Instance.OnServerAnswer(FENRATIA.MSGID.CltGExitLevel, true);
 					break;
 #if OTHER_PROTOCOL_VERSION
 				case (uint)FENRATIA.MSGID.GCltLegionAssaultSweepResult:
