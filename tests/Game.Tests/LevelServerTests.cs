@@ -55,22 +55,37 @@ namespace Game.Tests
             server.Stop();
         }
 
+        static uint Progress(TaskInfo task)
+        {
+            TaskManager.Instance.SetTaskRequestCount(task, out var progress, out _);
+            return progress;
+        }
+
+        /// <summary>Enters level 1001, wins it at once and waits for the server's counters; then leaves it.</summary>
+        static void Win(TaskInfo wins, uint count)
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1001));
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            foreach (var enemy in Gameplay.Unit.GameUnitManager.instance.infightUnits.GetListByTroop(1).ToList()) enemy.TakeDamage(null, 100000, 0);
+            Frames(() => Progress(wins) == count);
+            LevelManager.Instance.ExitLevelDirectly();
+        }
+
         [Fact]
-        public void TheDayFirstLoginAndAWonLevelRaiseTheTaskCounters()
+        public void TheDayFirstLoginAndWonLevelsRaiseTheTaskCountersAndTheFirstClearComesOnce()
         {
             var server = NetTests.LoggedIn("busy");
             var daily = TaskManager.Instance.GetTaskMap(FunctionType.DayTask).List;
             Assert.Equal(TaskState.Available, daily.Single(t => t.Cfg.Describe == "Task_Daily_Login").Status);
-
-            Assert.True(LevelManager.Instance.TryEnterLevel(1001));
-            LevelManager.Instance.CurrentLevel.BeginBattle();
-            foreach (var enemy in Gameplay.Unit.GameUnitManager.instance.infightUnits.GetListByTroop(1).ToList()) enemy.TakeDamage(null, 100000, 0);
             var wins = TaskManager.Instance.GetTaskMap(FunctionType.AchievementTask).List.Single(t => t.Cfg.Describe == "Task_Achieve_Win");
-            uint Progress(TaskInfo task) { TaskManager.Instance.SetTaskRequestCount(task, out var p, out _); return p; }
-            Frames(() => Progress(wins) == 1);
+            var first = Actor.Instance.RewardItems.Get((int)ItemSource.LevelPassFirst).Ids;
 
-            Assert.Equal(1u, Progress(wins));
-            Assert.Equal(1u, Progress(daily.Single(t => t.Cfg.Describe == "Task_Daily_Battle")));
+            Win(wins, 1);
+            Assert.Equal(new uint[] { 2 }, first);
+            Win(wins, 2);
+            Assert.Empty(first);
+            Assert.Equal(2u, Progress(daily.Single(t => t.Cfg.Describe == "Task_Daily_Battle")));
+            Assert.Equal(new uint[] { 3 }, Actor.Instance.RewardItems.Get((int)ItemSource.LevelPassNormal).Ids.Take(1));
             server.Stop();
         }
     }
