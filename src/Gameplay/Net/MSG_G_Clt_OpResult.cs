@@ -103,8 +103,8 @@ namespace Gameplay.Net
 				}
 				// Every failure code is broadcast here, including the ones that skip logging.
 				Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send<uint>(Framework.EventManager.EventName.SendOpResult, mPB.Result);
-				// The only failure that gets extra handling by request id is a month card reward
-				// draw, which raises its fail event.
+				// Failures with extra handling by request id: the name check, the level requests
+				// (LevelManager) and a month card reward draw, which raises its fail event.
 				switch (m_PB.MsgId)
 				{
 					case (uint)FENRATIA.MSGID.CltGStringCheck:
