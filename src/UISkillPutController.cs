@@ -23,8 +23,22 @@ public class UISkillPutController : UIWindow
         FightSkillPutManager.Instance.SetSKillPutWindow(this);
     }
 
+    object _put;
+
+    /// <summary>A cell tapped while the put is shown: a unit's skill is used there and the put ends; false when there is no unit's put.</summary>
+    public bool PutOnCell(int cellIndex)
+    {
+        if (!IsShow() || _put is not GameUnit unit) return false;
+        Gameplay.Skill.SkillManager.instance.UseSkill(unit, cellIndex);
+        FightSkillPutManager.Instance.ExitSkillPut();
+        return true;
+    }
+
+    protected override void OnRefresh(object data = null) => OnShow(data);
+
     protected override void OnShow(object data = null)
     {
+        _put = data;
         if (Text_Tip == null) return;
         Text_Tip.text = data is GameUnit unit ? $"Choose a cell for {unit.commonData.name}'s skill" : $"Choose a cell for command skill {data}";
     }

@@ -265,6 +265,10 @@ public partial class UI_BeforeFightController : UIWindow
     protected override void OnShowWindow(object data = null)
     {
         RegisterSignal();
+        OnReloadWindow(data);
+    }
+    protected override void OnReloadWindow(object data = null)
+    {
         // Team info loads only when a level id is passed; data must be a boxed int.
         if(data != null)
         {
@@ -272,9 +276,6 @@ public partial class UI_BeforeFightController : UIWindow
             InitTeamInfo();
             Refresh();
         }
-    }
-    protected override void OnReloadWindow(object data = null)
-    {
     }
     protected override void OnHideWindow()
     {

@@ -1,7 +1,8 @@
 // Stand-in for Terrain Grid System (TGS), the grid asset the battle map lies on: a hex grid of
 // rows and columns in "odd-r" offset layout (odd rows shifted half a cell to the right), cell
 // index = row * columnCount + column, cell centres on the ground plane (x, z), crossing flags per
-// cell, neighbours and rings by hex distance.
+// cell, neighbours and rings by hex distance. Each cell is a node TerrainGridSystem/Cell_<index>
+// whose tap (a button) raises OnCellClick, as a touch on the grid does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +21,8 @@ namespace TGS
         public readonly List<Cell> neighbours = new List<Cell>();
     }
 
+    public delegate void CellClickEvent(TerrainGridSystem sender, int cellIndex, int buttonIndex);
+
     public class TerrainGridSystem
     {
         /// <summary>The grid of the loaded map (the last one created).</summary>
@@ -33,6 +36,8 @@ namespace TGS
         public int rowCount { get; }
         public int columnCount { get; }
         public int cellCount => cells.Count;
+        public GameObject gameObject { get; } = new GameObject("TerrainGridSystem");
+        public event CellClickEvent OnCellClick;
 
         public TerrainGridSystem(int rows, int columns)
         {
@@ -40,7 +45,13 @@ namespace TGS
             columnCount = columns;
             for (int r = 0; r < rows; r++)
                 for (int c = 0; c < columns; c++)
-                    cells.Add(new Cell { index = r * columns + c, row = r, column = c });
+                {
+                    int index = r * columns + c;
+                    cells.Add(new Cell { index = index, row = r, column = c });
+                    var node = new GameObject("Cell_" + index);
+                    node.transform.SetParent(gameObject.transform);
+                    node.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => OnCellClick?.Invoke(this, index, 0));
+                }
             foreach (var cell in cells)
                 foreach (var (dr, dc) in Offsets(cell.row))
                 {

@@ -72,6 +72,57 @@ namespace Game.Tests
             return level;
         }
 
+        /// <summary>A touch on the grid's cell node, as the player's tap TerrainGridSystem/Cell_&lt;index&gt;.</summary>
+        static void TapCell(Level level, int cellIndex) =>
+            level.Map.TerrainGridSystem.gameObject.transform.Find("Cell_" + cellIndex).GetComponent<UnityEngine.UI.Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+
+        [Fact]
+        public void APortraitThenACellTapOrdersThatUnitThere()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var head = LevelUIManager.Instance.Heads[0];
+            head.transform.Find("ButtonCharacterPicRect").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            TapCell(level, 16);
+            Frames(() => head.unit.transData.cellIndex == 16, 200);
+
+            Assert.Equal(16, head.unit.transData.cellIndex);
+        }
+
+        [Fact]
+        public void ASkillChargeTapPutsTheSkillAndACellTapCastsIt()
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1004));
+            Frames(() => Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn)?.IsShow() == true);
+            var level = LevelManager.Instance.CurrentLevel;
+            Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn).Button_StartBtn.onClick.Invoke();
+            Frames(() => level.IsInBattle() && LevelUIManager.Instance.Heads.Count > 0);
+            var head = LevelUIManager.Instance.Heads[0];
+            var ready = head.transform.Find("UIHerosHeadIteamCD/ImageBattleReady");
+            Frames(() => ready.gameObject.activeSelf, 5);
+
+            ready.GetComponent<UnityEngine.UI.Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+            var put = Window<UISkillPutController>(UINameConst.UISkillPut);
+            Assert.True(put.IsShow());
+            Assert.Same(head.unit, level.selectUnit);
+            Assert.Equal("Choose a cell for Grenadier's skill", put.Text_Tip.text);
+            TapCell(level, 30);
+
+            Assert.False(put.IsShow());
+            Assert.True(head.unit.statusData.isInSkilling);
+            Assert.Equal(30, head.unit.controlData.skillCellIndex);
+        }
+
+        [Fact]
+        public void TheNextFlowStepOpensItsOwnLevelsTeamPick()
+        {
+            var window = JumpToBeforeFight(Level2EditTeamStep.Create());
+            Assert.Same(window, JumpToBeforeFight(Level3EditTeamStep.Create()));
+            window.Button_FightStart.onClick.Invoke();
+            Frames(() => LevelManager.Instance.CurrentLevel != null, 5);
+
+            Assert.Equal(TableManager.Instance.Tables.GlobalConfig.FirstTimeFlowFight3Id, LevelManager.Instance.CurrentLevel.ID);
+        }
+
         [Fact]
         public void TheArrowsSwitchTeamsAndAnEmptyTeamIsNotSelected()
         {

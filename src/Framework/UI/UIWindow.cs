@@ -57,11 +57,11 @@ public class UIWindow
     internal void Pause() => OnPause();
     internal void Resume() => OnResume();
 
-    /// <summary>Shows the window; a window already shown gets OnRefresh with the new data.</summary>
+    /// <summary>Shows the window; a window already shown gets OnRefresh and OnReloadWindow with the new data.</summary>
     public void ShowWindow(object data = null)
     {
         if (gameObject == null) return;
-        if (_isShow) { OnRefresh(data); return; }
+        if (_isShow) { OnRefresh(data); OnReloadWindow(data); return; }
         if (!OnBeforeShow(data)) return;
         gameObject.SetActive(true);
         _isShow = true;

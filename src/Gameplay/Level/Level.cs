@@ -140,6 +140,7 @@ namespace Gameplay.Level
             LevelFightSystems.Dispose();
             GameUnitManager.instance.Clear();
             selectUnit = null;
+            UnityEngine.Object.Destroy(Map.TerrainGridSystem.gameObject);
         }
     }
 }

@@ -14,7 +14,11 @@ namespace Gameplay.Level
     {
         public const float ScreenUnitsPerCell = 100f;
 
-        protected BaseLevelStateOnMap(Level level, int stateId) : base(level, stateId) { }
+        /// <summary>A tap on the grid's cell reaches the level's current state.</summary>
+        protected BaseLevelStateOnMap(Level level, int stateId) : base(level, stateId)
+        {
+            level.Map.TerrainGridSystem.OnCellClick += (tgs, cellIndex, buttonIndex) => { if (_level.CurrentState == this) CheckCellClick(tgs, cellIndex, buttonIndex); };
+        }
 
         protected override void _OnClick(Vector2 screenPosition)
         {
@@ -23,9 +27,10 @@ namespace Gameplay.Level
             if (cell != null) CheckCellClick(tgs, cell.index, 0);
         }
 
-        /// <summary>A tap on a cell with an own unit selects it; a tap elsewhere orders the selected unit there.</summary>
+        /// <summary>A tap while a skill is put casts it there; else a tap on a cell with an own unit selects it, and a tap elsewhere orders the selected unit there.</summary>
         protected override void _OnCellClick(TerrainGridSystem tgs, int cellIndex, int buttonIndex)
         {
+            if ((UIManager.Instance.GetLoadedWindowByPath(UINameConst.UISkillPut) as UISkillPutController)?.PutOnCell(cellIndex) == true) return;
             foreach (var unit in Area.AreaManager.instance.GetUnitsByCellIndex(cellIndex))
                 if (GameUnitManager.instance.canControlUnits.unitList.Contains(unit)) { _level.SelectUnit(unit); return; }
             var selected = _level.selectUnit;

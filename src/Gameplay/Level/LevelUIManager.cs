@@ -116,6 +116,13 @@ namespace Gameplay.Level
                 head.SetData(unit);
                 head.Refresh();
                 head.AddClick<int>(TeamManager.Instance.SetSelectID, (int)unit.GetID());
+                // Its skill charge: a tap on the ready mark selects the unit and puts its skill.
+                go.AddComponent<UIFightSkillCD>().SetData(unit);
+                CommonUtils.BindButton(CommonUtils.GetComponent<UnityEngine.UI.Button>(go, "UIHerosHeadIteamCD/ImageBattleReady"), () =>
+                {
+                    TeamManager.Instance.SetSelectID((int)unit.GetID());
+                    FightSkillPutManager.Instance.EnterSkillPut(unit);
+                });
                 _heads.Add(head);
             }
         }
