@@ -12,6 +12,7 @@ public class UISkillPutController : UIWindow
 {
     public TMP_Text Text_Tip;
     public Button Button_Cancel;
+    object _put;
 
     public static UniTask<UIWindow> Open() => UIManager.Instance.CreateAndOpenWindow(UINameConst.UISkillPut);
 
@@ -23,12 +24,11 @@ public class UISkillPutController : UIWindow
         FightSkillPutManager.Instance.SetSKillPutWindow(this);
     }
 
-    object _put;
-
-    /// <summary>A cell tapped while the put is shown: a unit's skill is used there and the put ends; false when there is no unit's put.</summary>
+    /// <summary>A cell tapped while the put is shown belongs to the put (false when hidden): a unit's skill is used there and the put ends.</summary>
     public bool PutOnCell(int cellIndex)
     {
-        if (!IsShow() || _put is not GameUnit unit) return false;
+        if (!IsShow()) return false;
+        if (_put is not GameUnit unit) return true;
         Gameplay.Skill.SkillManager.instance.UseSkill(unit, cellIndex);
         FightSkillPutManager.Instance.ExitSkillPut();
         return true;

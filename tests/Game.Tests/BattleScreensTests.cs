@@ -91,11 +91,7 @@ namespace Game.Tests
         [Fact]
         public void ASkillChargeTapPutsTheSkillAndACellTapCastsIt()
         {
-            Assert.True(LevelManager.Instance.TryEnterLevel(1004));
-            Frames(() => Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn)?.IsShow() == true);
-            var level = LevelManager.Instance.CurrentLevel;
-            Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn).Button_StartBtn.onClick.Invoke();
-            Frames(() => level.IsInBattle() && LevelUIManager.Instance.Heads.Count > 0);
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
             var head = LevelUIManager.Instance.Heads[0];
             var ready = head.transform.Find("UIHerosHeadIteamCD/ImageBattleReady");
             Frames(() => ready.gameObject.activeSelf, 5);
@@ -104,12 +100,12 @@ namespace Game.Tests
             var put = Window<UISkillPutController>(UINameConst.UISkillPut);
             Assert.True(put.IsShow());
             Assert.Same(head.unit, level.selectUnit);
-            Assert.Equal("Choose a cell for Grenadier's skill", put.Text_Tip.text);
-            TapCell(level, 30);
+            Assert.Equal("Choose a cell for Rifleman's skill", put.Text_Tip.text);
+            TapCell(level, 15);
 
             Assert.False(put.IsShow());
             Assert.True(head.unit.statusData.isInSkilling);
-            Assert.Equal(30, head.unit.controlData.skillCellIndex);
+            Assert.Equal(15, head.unit.controlData.skillCellIndex);
         }
 
         [Fact]
