@@ -34,6 +34,7 @@ namespace Gameplay.Level
             EnvironmentManager.instance?.Dispose();
             CaptureManager.instance?.Dispose();
             SkillPauseCacheManager.Ins?.Dispose();
+            FightSkillPutManager.Instance.ExitSkillPut();
             SkillManager.instance.Dispose();
             EffectManager.instance.Clear();
             FightDebugLog.instance.Clear();
