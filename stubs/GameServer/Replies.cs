@@ -106,9 +106,9 @@ namespace GameServer
                     return Claim(TaskRows.Where(r => types.Contains((uint)r.Type) && a.TaskStatus(r) == TaskState.Available).ToList());
                 }
                 case MSGID.CltGAdultAuth:
-                    return OpResult.Ok;
+                    return OpResult.IdentityAuthFailed; // no identity service to ask here
                 default:
-                    return OpResult.PathNotExist; // a request this stand-in does not serve
+                    return Serve(id, body);
             }
         }
     }
