@@ -62,6 +62,7 @@ namespace GameServer
                         return OpResult.ShopItemNotEnough;
                     _account.Bought[(r.ShopId, r.ItemId)] = bought + r.Count;
                     PushShop(r.ShopId);
+                    RaiseTasks("Shop", true);
                     return OpResult.Ok;
                 }
                 default:

@@ -103,12 +103,16 @@ namespace Gameplay.Net
 				}
 				// Every failure code is broadcast here, including the ones that skip logging.
 				Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send<uint>(Framework.EventManager.EventName.SendOpResult, mPB.Result);
-				// The only failure that gets extra handling by request id is a month card reward
-				// draw, which raises its fail event.
+				// Failures with extra handling by request id: the name check, the level requests
+				// (LevelManager) and a month card reward draw, which raises its fail event.
 				switch (m_PB.MsgId)
 				{
 					case (uint)FENRATIA.MSGID.CltGStringCheck:
 						Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send<uint>(Framework.EventManager.EventName.EventNickNameIllegal, mPB.Result);
+						break;
+					case (uint)FENRATIA.MSGID.CltGEnterLevel:
+					case (uint)FENRATIA.MSGID.CltGExitLevel:
+						Singlenton<Gameplay.Level.LevelManager>.Instance.OnServerAnswer((FENRATIA.MSGID)m_PB.MsgId, false);
 						break;
 #if OTHER_PROTOCOL_VERSION // these cases name message ids of another protocol version, none of them in FENRATIA.MSGID
 					case (uint)FENRATIA.MSGID.GCltDrawMoonCardFullReward:
@@ -229,6 +233,9 @@ namespace Gameplay.Net
 					break;
 				case (uint)FENRATIA.MSGID.CltGSetDefenceTeamForPvp:
 					Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.OnDefenceSavePrepareUnitSuc);
+					break;
+				case (uint)FENRATIA.MSGID.CltGExitLevel:
+					Singlenton<Gameplay.Level.LevelManager>.Instance.OnServerAnswer(FENRATIA.MSGID.CltGExitLevel, true);
 					break;
 #if OTHER_PROTOCOL_VERSION
 				case (uint)FENRATIA.MSGID.GCltLegionAssaultSweepResult:
