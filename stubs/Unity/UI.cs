@@ -48,10 +48,6 @@ namespace UnityEngine.EventSystems
     }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -116,7 +112,6 @@ namespace UnityEngine.UI
             set { _group?.toggles.Remove(this); _group = value; value?.toggles.Add(this); if (_isOn) value?.NotifyOn(this); }
         }
         public bool isOn { get => _isOn; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
         {
             if (_isOn == value) return;
@@ -133,12 +128,6 @@ namespace UnityEngine.UI
         internal readonly List<Toggle> toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
         internal void NotifyOn(Toggle on) { foreach (var t in toggles.ToArray()) if (t != on) t.isOn = false; }
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = allowSwitchOff; allowSwitchOff = true;
-            foreach (var t in toggles.ToArray()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            allowSwitchOff = old;
-        }
     }
 
     public class Slider : Selectable
@@ -153,7 +142,6 @@ namespace UnityEngine.UI
             get => _value;
             set { var v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
         }
-        public void SetValueWithoutNotify(float v) => _value = Mathf.Clamp(v, minValue, maxValue);
     }
 
     public class ScrollRect : UIBehaviour
@@ -186,10 +174,8 @@ namespace UnityEngine.UI
     public class LayoutGroup : UIBehaviour { public void SetLayoutVertical() { } }
     public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } }
     public class ContentSizeFitter : UIBehaviour { public void SetLayoutVertical() { } }
-    public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { } }
 }
 
 namespace TMPro
@@ -204,7 +190,6 @@ namespace TMPro
         public void SetText(string format, float arg0) => text = string.Format(format.Replace("{0}", "{0:0.##}"), arg0);
     }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 
     public class TMP_InputField : Selectable
     {
@@ -217,17 +202,7 @@ namespace TMPro
         public string text { get => _text; set { if (_text == value) return; _text = value ?? ""; onValueChanged.Invoke(_text); } }
     }
 
-    public class TMP_Dropdown : Selectable
-    {
-        public class OptionData { public string text; public OptionData(string text) { this.text = text; } }
-        public class DropdownEvent : UnityEngine.Events.UnityEvent<int> { }
-        int _value;
-        public List<OptionData> options { get; set; } = new List<OptionData>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public int value { get => _value; set { if (_value == value) return; _value = value; onValueChanged.Invoke(value); } }
-        public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
-        public void ClearOptions() { options.Clear(); _value = 0; }
-    }
+    public class TMP_Dropdown : Selectable { }
 }
 
 namespace UnityEngine

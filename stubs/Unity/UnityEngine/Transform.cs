@@ -43,16 +43,6 @@ namespace UnityEngine
             return node;
         }
 
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(System.Math.Clamp(index, 0, _parent.children.Count), this);
-        }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
         public Vector3 position
         {
             get => _parent == null ? localPosition : _parent.TransformPoint(localPosition);
