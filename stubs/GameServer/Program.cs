@@ -1,5 +1,5 @@
 // Stand-in for the game server: listens on 127.0.0.1 (port 40000, the one AppConfig lists, or
-// --port N; --clock-offset MS shifts its clock) and serves the client's protocol from state it
+// --port N) and serves the client's protocol from state it
 // keeps. Typed commands on stdin: disconnect [reason] (sends Gt_Clt_Disconnect to every client,
 // then drops them), give <actorId> <itemId> <count>, character <actorId> <id>, vehicle <actorId>
 // <id> [partId ...], legion <actorId> <name>, sessions, quit.
@@ -15,8 +15,6 @@ namespace GameServer
             int i = Array.IndexOf(args, "--port");
             int port = i >= 0 && i + 1 < args.Length ? int.Parse(args[i + 1]) : Server.DefaultPort;
             var server = new Server(port);
-            i = Array.IndexOf(args, "--clock-offset");
-            if (i >= 0 && i + 1 < args.Length) server.ClockOffsetMS = long.Parse(args[i + 1]);
             server.Start();
             Console.WriteLine($"game server on 127.0.0.1:{server.Port}");
             for (string line; (line = Console.ReadLine()) != null;)

@@ -29,8 +29,6 @@ namespace GameServer
     {
         public const int DefaultPort = 40000;
         public const uint ServerId = 1;
-        /// <summary>Added to this machine's clock to give the server's (a test may set it).</summary>
-        public long ClockOffsetMS;
         internal readonly object Lock = new object();
         readonly TcpListener _listener;
         readonly List<Session> _sessions = new List<Session>();
@@ -39,7 +37,7 @@ namespace GameServer
 
         public Server(int port) { _listener = new TcpListener(IPAddress.Loopback, port); }
         public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
-        public ulong NowMS => (ulong)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ClockOffsetMS);
+        public ulong NowMS => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         public uint NowSeconds => (uint)(NowMS / 1000);
 
         public void Start()

@@ -1,11 +1,10 @@
 // Stand-in for the Unity player: loads the game, creates the first scene's object with the
-// bootstrap component (--boot <TypeName>, default GameManager), runs frames of 1/30 s, and reads
+// bootstrap component (GameManager), runs frames of 1/30 s, and reads
 // typed lines standing in for touches: tap <path>, type <path> <text>, wait <N>, show, quit.
 // Each command is followed by one frame; "wait N" runs N frames in all. EOF quits.
 using System;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using TMPro;
 using UnityEngine;
@@ -19,14 +18,9 @@ static class Program
 
     static int Main(string[] args)
     {
-        int i = Array.IndexOf(args, "--boot");
-        string boot = i >= 0 && i + 1 < args.Length ? args[i + 1] : "GameManager";
-        var type = Assembly.Load("Game").GetTypes()
-            .FirstOrDefault(t => (t.Name == boot || t.FullName == boot) && typeof(MonoBehaviour).IsAssignableFrom(t));
-        if (type == null) { Console.Error.WriteLine($"error: no MonoBehaviour {boot} in the Game assembly"); return 1; }
         // As in Unity, awaited tasks resume on the main thread, in the frame loop.
         SynchronizationContext.SetSynchronizationContext(new MainThread());
-        new GameObject("GameManager").AddComponent(type);
+        new GameObject("GameManager").AddComponent<GameManager>();
         Frame();
         for (string line; (line = Console.ReadLine()) != null; Frame())
         {
