@@ -41,10 +41,6 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public GameObject pointerPress { get; set; }
-        public Camera pressEventCamera { get; set; }
     }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
@@ -62,7 +58,6 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
     }
     public class MaskableGraphic : Graphic { }
@@ -90,7 +85,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -157,7 +151,6 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 normalizedPosition { get => _position; set { _position = value; onValueChanged.Invoke(value); } }
         public float verticalNormalizedPosition { get => _position.y; set => normalizedPosition = new Vector2(_position.x, value); }
-        public float horizontalNormalizedPosition { get => _position.x; set => normalizedPosition = new Vector2(value, _position.y); }
     }
 
     public class InputField : Selectable
@@ -172,9 +165,9 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour { }
     public class LayoutGroup : UIBehaviour { public void SetLayoutVertical() { } }
-    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } }
+    public class GridLayoutGroup : LayoutGroup { }
     public class ContentSizeFitter : UIBehaviour { public void SetLayoutVertical() { } }
 }
 

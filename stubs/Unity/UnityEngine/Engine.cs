@@ -47,7 +47,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }
@@ -71,7 +70,6 @@ namespace UnityEngine
         {
             get { var p = Path.Combine(AppContext.BaseDirectory, "persistent"); Directory.CreateDirectory(p); return p; }
         }
-        public static string dataPath => AppContext.BaseDirectory;
         // No browser here: the address is printed.
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
         public static event Action quitting;

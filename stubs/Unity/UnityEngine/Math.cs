@@ -159,7 +159,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public Vector2 size => new Vector2(width, height);
         public Vector2 center => new Vector2(x + width / 2, y + height / 2);
-        public float xMin => x; public float yMin => y; public float xMax => x + width; public float yMax => y + height;
         public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
     }
 
@@ -188,13 +187,11 @@ namespace UnityEngine
             float d = DeltaAngle(current, target);
             return -maxDelta < d && d < maxDelta ? target : MoveTowards(current, current + d, maxDelta);
         }
-        public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.2e-45f * 8);
     }
 
     public static class Random
     {
         static System.Random _rng = new System.Random();
-        public static void InitState(int seed) => _rng = new System.Random(seed);
         public static float value => (float)_rng.NextDouble();
         // Unity's int Range excludes max; the float Range includes it.
         public static int Range(int min, int max) => max <= min ? min : _rng.Next(min, max);

@@ -14,7 +14,6 @@ namespace UnityEngine
         readonly int _id = ++_nextId;
         internal bool destroyed;
         public virtual string name { get; set; }
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() => _id;
         public override int GetHashCode() => _id;
@@ -50,7 +49,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) => EngineLoop.DestroyLater(obj);
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) => DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object target) { }
 
         internal static void DestroyNow(Object obj)
         {
@@ -73,9 +71,6 @@ namespace UnityEngine
             return result.ToArray();
         }
     }
-
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 
     public sealed class GameObject : Object
     {
@@ -174,12 +169,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Subtree().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
-        public bool CompareTag(string t) => tag == t;
 
         public static GameObject Find(string name) =>
             roots.Where(r => r.activeInHierarchy).SelectMany(r => r.Subtree()).FirstOrDefault(g => g.activeInHierarchy && g.name == name);
@@ -235,8 +224,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => _go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
-        public bool CompareTag(string t) => _go.CompareTag(t);
 
         // Copies serialised values (fields) from one component to its clone; references inside the
         // cloned tree point at the copies.
