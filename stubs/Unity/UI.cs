@@ -41,17 +41,9 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public GameObject pointerPress { get; set; }
-        public Camera pressEventCamera { get; set; }
     }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -66,7 +58,6 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
     }
     public class MaskableGraphic : Graphic { }
@@ -94,7 +85,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -116,7 +106,6 @@ namespace UnityEngine.UI
             set { _group?.toggles.Remove(this); _group = value; value?.toggles.Add(this); if (_isOn) value?.NotifyOn(this); }
         }
         public bool isOn { get => _isOn; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
         {
             if (_isOn == value) return;
@@ -133,12 +122,6 @@ namespace UnityEngine.UI
         internal readonly List<Toggle> toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
         internal void NotifyOn(Toggle on) { foreach (var t in toggles.ToArray()) if (t != on) t.isOn = false; }
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool old = allowSwitchOff; allowSwitchOff = true;
-            foreach (var t in toggles.ToArray()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            allowSwitchOff = old;
-        }
     }
 
     public class Slider : Selectable
@@ -153,7 +136,6 @@ namespace UnityEngine.UI
             get => _value;
             set { var v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); }
         }
-        public void SetValueWithoutNotify(float v) => _value = Mathf.Clamp(v, minValue, maxValue);
     }
 
     public class ScrollRect : UIBehaviour
@@ -169,7 +151,6 @@ namespace UnityEngine.UI
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         public Vector2 normalizedPosition { get => _position; set { _position = value; onValueChanged.Invoke(value); } }
         public float verticalNormalizedPosition { get => _position.y; set => normalizedPosition = new Vector2(_position.x, value); }
-        public float horizontalNormalizedPosition { get => _position.x; set => normalizedPosition = new Vector2(value, _position.y); }
     }
 
     public class InputField : Selectable
@@ -184,12 +165,10 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour { }
     public class LayoutGroup : UIBehaviour { public void SetLayoutVertical() { } }
-    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { public Vector2 cellSize { get; set; } }
+    public class GridLayoutGroup : LayoutGroup { }
     public class ContentSizeFitter : UIBehaviour { public void SetLayoutVertical() { } }
-    public static class LayoutRebuilder { public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { } }
 }
 
 namespace TMPro
@@ -204,7 +183,6 @@ namespace TMPro
         public void SetText(string format, float arg0) => text = string.Format(format.Replace("{0}", "{0:0.##}"), arg0);
     }
     public class TextMeshProUGUI : TMP_Text { }
-    public class TextMeshPro : TMP_Text { }
 
     public class TMP_InputField : Selectable
     {
@@ -217,17 +195,7 @@ namespace TMPro
         public string text { get => _text; set { if (_text == value) return; _text = value ?? ""; onValueChanged.Invoke(_text); } }
     }
 
-    public class TMP_Dropdown : Selectable
-    {
-        public class OptionData { public string text; public OptionData(string text) { this.text = text; } }
-        public class DropdownEvent : UnityEngine.Events.UnityEvent<int> { }
-        int _value;
-        public List<OptionData> options { get; set; } = new List<OptionData>();
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public int value { get => _value; set { if (_value == value) return; _value = value; onValueChanged.Invoke(value); } }
-        public void AddOptions(List<string> texts) { foreach (var t in texts) options.Add(new OptionData(t)); }
-        public void ClearOptions() { options.Clear(); _value = 0; }
-    }
+    public class TMP_Dropdown : Selectable { }
 }
 
 namespace UnityEngine
