@@ -217,13 +217,35 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCountDownShowsTheSecondsLeftOfTheDefenceCondition()
+        public void ACommanderSkillDraggedOnACellAndReleasedSendsTheSquadThere()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var start = Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn);
+            var node = start.transform.Find("UICMSBtn/Skill0/UICommandSkillNode").GetComponent<UICommandSkillNode>();
+            node.Button_CMSkillPress.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData());
+            Assert.True(FightSkillPutManager.Instance.CheckIsSkillPutWindowActive());
+            Assert.True(start.GoCancelSkill.activeSelf);
+            var cell = AIUtils.GetCellPosFromIndex(28) * BaseLevelStateOnMap.ScreenUnitsPerCell;
+            Input.mousePosition = new Vector3(cell.x, cell.z);
+            level.CurrentState.ClickFromScreen(Input.mousePosition);
+            Input.LiftFinger();
+            Frames(() => false, 1);
+
+            Assert.False(FightSkillPutManager.Instance.CheckIsSkillPutWindowActive());
+            Assert.Equal(28, GameUnitManager.instance.canControlUnits.unitList[0].controlData.targetCellIndex);
+            start.Button_CMSkillMainPress.onClick.Invoke();
+            Assert.False(node.gameObject.activeSelf);
+            Assert.Null(Window<UI_CountDownTipController>(UINameConst.UI_CountDownTip));
+        }
+
+        [Fact]
+        public void ASurviveLevelsFightOpensTheCountDownOfTheSecondsLeft()
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1002));
             LevelManager.Instance.CurrentLevel.BeginBattle();
             Frames(() => LevelManager.Instance.CurrentLevel.LevelTime >= 12.5f);
-            var tip = (UI_CountDownTipController)UI_CountDownTipController.Open().GetAwaiter().GetResult();
-            Frames(() => false, 1);
+            var tip = Window<UI_CountDownTipController>(UINameConst.UI_CountDownTip);
+            Assert.True(tip.IsShow());
 
             Assert.Equal("60", LevelManager.Instance.CurrentLevel.SuccessTask.TaskCondition.Split(' ')[1]);
             Assert.Equal(((int)(60 - LevelManager.Instance.CurrentLevel.LevelTime)).ToString(), tip.Text_TickTime.text);

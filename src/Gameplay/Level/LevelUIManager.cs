@@ -99,9 +99,10 @@ namespace Gameplay.Level
             EventManager.Instance.Send(EventManager.EventName.EDBattleWarningTimeStart);
         }
 
-        /// <summary>The battle begins: a portrait for each fighter of the team the player owns, in team order; a tap selects it.</summary>
+        /// <summary>The battle begins: a survive level's countdown, and a portrait for each fighter of the team the player owns, in team order; a tap selects it.</summary>
         void _OnFightStart()
         {
+            if (LevelManager.Instance.CurrentLevel?.GetLevelData().winType == LevelData.EWinType.Survive) UI_CountDownTipController.Open().Forget();
             var view = AssetManager.Instance.GetPreLoadResult<GameObject>(HeadView);
             if (_hudRoot == null || view == null) return;
             var members = GameUnitManager.instance.infightUnits.GetListByTroop(0).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC
@@ -148,7 +149,7 @@ namespace Gameplay.Level
         void _CloseScreens()
         {
             _level = null;
-            foreach (var name in new[] { UINameConst.UI_StartBtn_CMSBtn, UINameConst.UIFightTeam, UINameConst.UI_GetItemSettle, UINameConst.UI_FightFailure, UINameConst.UIDefeatGame, UINameConst.UI_LevelTransition })
+            foreach (var name in new[] { UINameConst.UI_StartBtn_CMSBtn, UINameConst.UIFightTeam, UINameConst.UI_GetItemSettle, UINameConst.UI_FightFailure, UINameConst.UIDefeatGame, UINameConst.UI_LevelTransition, UINameConst.UI_CountDownTip })
                 UIManager.Instance.CloseWindow(name);
             if (_hudRoot != null) Object.DestroyImmediate(_hudRoot);
             _hudRoot = null;
