@@ -17,7 +17,8 @@ namespace Server.Tests
     /// </summary>
     sealed class Peers : IDisposable
     {
-        public readonly StringWriter Output = new StringWriter();
+        readonly StringWriter output = new StringWriter();
+        readonly TextWriter synchronizedOutput;
         public readonly CharDB.CharDBStandIn CharDB;
         readonly TextWriter console = Console.Out;
         readonly string previousDir = Directory.GetCurrentDirectory();
@@ -29,7 +30,7 @@ namespace Server.Tests
         public Peers(string _stateDir = null, bool _startCharDB = true)
         {
             Directory.SetCurrentDirectory(Directory.CreateDirectory(_stateDir ?? Path.Combine(Path.GetTempPath(), "region-" + Guid.NewGuid())).FullName);
-            Console.SetOut(TextWriter.Synchronized(Output));
+            Console.SetOut(synchronizedOutput = TextWriter.Synchronized(output));
             GameplaySettings settings = GameplaySettings.CreateFromConfig(ClusterConfig.Load(Path.Combine(Region.Rundir, "ServerConfig.xml")));
             settings.RundirPath = Region.Rundir;
             settings.LogPath = Path.Combine(Path.GetTempPath(), "region-test-logs");
@@ -70,9 +71,12 @@ namespace Server.Tests
             clientSystems[_client].Shutdown();
         }
 
+        /// <summary>The console output so far (the synchronized writer locks itself while it writes).</summary>
+        public string Output { get { lock (synchronizedOutput) return output.ToString(); } }
+
         public int Count(string _text)
         {
-            string output = Output.ToString();
+            string output = Output;
             int count = 0;
             for (int at = output.IndexOf(_text); at >= 0; at = output.IndexOf(_text, at + 1))
                 count++;
@@ -96,7 +100,16 @@ namespace Server.Tests
         public void StopRegion()
         {
             GameplayModule.ServerInstance.ShutdownState.ShouldShutdown = true;
+            WaitForShutdown();
+        }
+
+        /// <summary>Waits until the region has shut down and the char DB has handled all that it sent.</summary>
+        public void WaitForShutdown()
+        {
             WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete);
+            // Once the region has closed the char DB's connection, all it sent has reached the char DB.
+            if (CharDB != null)
+                WaitFor(() => CharDB.MessageSystem.GetIPAddressForSession("") == null);
             CharDB?.ProcessMessages();
         }
 
@@ -138,8 +151,8 @@ namespace Server.Tests
             peers.WaitFor(() => peers.Count("Message=Hello from the admin") > 0);
             peers.StopRegion();
 
-            Assert.Contains("WindowId=status", peers.Output.ToString());
-            Assert.Contains("[chardb] saved character Bob", peers.Output.ToString());
+            Assert.Contains("WindowId=status", peers.Output);
+            Assert.Contains("[chardb] saved character Bob", peers.Output);
         }
 
         [Fact]
@@ -154,8 +167,10 @@ namespace Server.Tests
             peers.WaitFor(() => peers.Count("CharacterName=Bob") > 0);
             again.Send("select 0");
             peers.WaitFor(() => peers.Count("Client.WorldStateMessage") == 2);
+            // The region's log and the client each show a welcome; the first client may have quit before its own.
+            int welcomes = peers.Count("Welcome, Bob!");
             again.Send("loaded");
-            peers.WaitFor(() => peers.Count("Welcome, Bob!") == 2);
+            peers.WaitFor(() => peers.Count("Welcome, Bob!") > welcomes);
             peers.StopRegion();
         }
 
@@ -180,7 +195,7 @@ namespace Server.Tests
             peers.WaitFor(() => peers.Count("[chardb] renamed Bob (1) to Robert") > 0);
             client.Send("say .x delete");
             peers.WaitFor(() => peers.Count("disconnected from gameplay") > 0);
-            Assert.Contains("[chardb] deleted character 1 of alice", peers.Output.ToString());
+            Assert.Contains("[chardb] deleted character 1 of alice", peers.Output);
             peers.StopRegion();
         }
 
@@ -197,7 +212,7 @@ namespace Server.Tests
                 peers.WaitFor(() => peers.Count("Message=Created Coin") > 0);
                 client.Send("say .x spawn decaying_object");
                 peers.WaitFor(() => peers.Count("Message=Created Ash") > 0);
-                string ash = peers.Output.ToString().Split("Message=Created Ash ")[1].Split(',')[0];
+                string ash = peers.Output.Split("Message=Created Ash ")[1].Split(',')[0];
                 peers.WaitFor(() => peers.Count("ObjectId=" + ash + ", ObjectUpdateType=Destroyed") > 0);
                 client.Send("say .x wall open");
                 peers.WaitFor(() => peers.Count("PermanentId=1, StateIndex=1") > 0);
@@ -223,7 +238,7 @@ namespace Server.Tests
             {
                 Play(peers, true);
                 peers.CharDB.StartBackup(true);
-                peers.WaitFor(() => GameplayModule.ServerInstance.ShutdownState.ShutdownComplete);
+                peers.WaitForShutdown();
             }
             using (Peers peers = new Peers(stateDir))
             {
@@ -240,7 +255,7 @@ namespace Server.Tests
             {
                 Play(peers, true);
                 peers.StopRegion();
-                Assert.Matches(@"\[chardb\] backup \d+\.shutdown complete", peers.Output.ToString());
+                Assert.Matches(@"\[chardb\] backup \d+\.shutdown complete", peers.Output);
             }
             using (Peers waiting = new Peers(null, false))
             {
