@@ -1,7 +1,8 @@
 // Stand-in for the BehaviorDesigner package: a behaviour-tree runner. A tree is a text file, one
 // task a line, children indented under their parent by two spaces: "TypeName field=value ...".
 // Composites: Sequence, Selector, Parallel, Inverter, Repeater; "abort=Self|LowerPriority|Both"
-// on a composite re-evaluates its conditional children while a later task runs.
+// on a composite re-evaluates its conditional children (bare or under decorators) while a later
+// task runs. A shared-variable field binds to the tree's variable of its name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -75,9 +76,12 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
             now = TaskStatus.Inactive;
             for (int i = 0; i < Math.Min(upTo, children.Count); i++)
-                if (children[i] is Conditional c && seen.TryGetValue(c, out var was) && (now = c.Tick()) != was) return i;
+                if (IsCondition(children[i]) && seen.TryGetValue(children[i], out var was) && (now = children[i].Tick()) != was) return i;
             return -1;
         }
+
+        // A conditional, or a decorator (a one-child task that is no composite) over one.
+        static bool IsCondition(Task t) => t is Conditional || !(t is Composite) && t.children.Count == 1 && IsCondition(t.children[0]);
 
         // An abort resumes at the conditional that changed, with the result it just gave, so a
         // conditional runs once per tick (one that takes in a hit does not lose it to a rerun).
@@ -182,22 +186,21 @@ namespace BehaviorDesigner.Runtime
 
     public abstract class Behavior : MonoBehaviour
     {
-        readonly List<SharedVariable> _variables = new List<SharedVariable>();
+        readonly Dictionary<string, SharedVariable> _variables = new Dictionary<string, SharedVariable>();
         Task _root;
         bool _running, _paused;
         public bool RestartWhenComplete = true;
         public TaskStatus ExecutionStatus { get; private set; } = TaskStatus.Inactive;
 
-        /// <summary>Shared variables are bound to the tasks' fields of their type.</summary>
+        /// <summary>A shared variable is bound to the tasks' fields of its name.</summary>
         public void SetVariable(string name, SharedVariable value)
         {
-            value.Name = name;
-            _variables.RemoveAll(v => v.Name == name);
-            _variables.Add(value);
+            value.Name ??= name;
+            _variables[name] = value;
             if (_root != null) Bind();
         }
 
-        public SharedVariable GetVariable(string name) => _variables.Find(v => v.Name == name);
+        public SharedVariable GetVariable(string name) => _variables.TryGetValue(name, out var v) ? v : null;
 
         /// <summary>Loads the tree from Resources (e.g. "AI/Defend") or from its text.</summary>
         public void LoadTree(string resource) => Parse(Resources.Load<TextAsset>(resource)?.text ?? throw new ArgumentException("no tree " + resource));
@@ -252,10 +255,7 @@ namespace BehaviorDesigner.Runtime
         {
             foreach (var task in _root.All())
                 foreach (var f in task.GetType().GetFields())
-                {
-                    var v = _variables.FirstOrDefault(x => f.FieldType.IsInstanceOfType(x));
-                    if (v != null) f.SetValue(task, v);
-                }
+                    if (_variables.TryGetValue(f.Name, out var v) && f.FieldType.IsInstanceOfType(v)) f.SetValue(task, v);
         }
 
         public void EnableBehavior()

@@ -94,14 +94,19 @@ namespace Gameplay.AI
             unit.unitLevelData.RegionCellIndex.AddRange(data.region);
             unit.unitLevelData.NpcToward = data.toward;
             unit.fightData.trackRange = data.track;
-            string treeName = unit.commonData.canControl ? StateDataTree : data.aiType == LevelData.AIType.NONE ? null : data.aiType.ToString();
+            string treeName = unit.commonData.canControl ? StateDataTree : data.tree ?? (data.aiType == LevelData.AIType.NONE ? null : data.aiType.ToString());
             if (treeName == null) return;
             var tree = unit.Node.GameObject.AddComponent<BehaviorTree>();
             tree.LoadTree(TreeFolder + treeName);
             if (unit.commonData.canControl)
                 tree.SetVariable("BattleData", new SharedBattleData { Value = new BattleData { Owner = unit } });
             else
-                tree.SetVariable("BattleInfo", new SharedBattleInfo { Value = NewBattleInfo(unit, data, level.GetLevelData()) });
+            {
+                // The tasks name the battle info either way: both names are the one variable.
+                var info = new SharedBattleInfo { Value = NewBattleInfo(unit, data, level.GetLevelData()) };
+                tree.SetVariable("BattleInfo", info);
+                tree.SetVariable("SharedBattleInfo", info);
+            }
             _trees[unit] = tree;
             unit.Log("runs AI " + treeName);
             if (level.IsInBattle() && !level.IsPause()) tree.EnableBehavior();

@@ -73,6 +73,8 @@ namespace Gameplay.Level
         public LevelData.AIType aiType;
         public LevelData.AttachAIType attachAIType;
         public int patrolId;
+        /// <summary>The unit's own behaviour tree in Resources/AI (a level's script), instead of its AI type's.</summary>
+        public string tree;
         /// <summary>The unit's skill (a row of the Skill table; 0: none).</summary>
         public int skill;
         public cfg.CharacterCfg.Ejob job;
