@@ -34,7 +34,7 @@ public class BT_CreateUnitInCreatorPos : Action
         }
 
         // Fails when there is no map, or when the shifted cell equals the start cell.
-        if(!TryCalculateRealPos(target.transData.cellIndex,out int realCellIndex))
+        if(!TryCalculateRealPos(owner.transData.cellIndex,out int realCellIndex))
         {
             return TaskStatus.Failure;
         }

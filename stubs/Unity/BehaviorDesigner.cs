@@ -1,5 +1,6 @@
 // Stand-in for the BehaviorDesigner package: a behaviour-tree runner. A tree is a text file, one
-// task a line, children indented under their parent by two spaces: "TypeName field=value ...".
+// task a line, children indented under their parent by two spaces: "TypeName field=value ..."
+// (a Vector2Int as "x,y").
 // Composites: Sequence, Selector, Parallel, Inverter, Repeater; "abort=Self|LowerPriority|Both"
 // on a composite re-evaluates its conditional children (bare or under decorators) while a later
 // task runs. A shared-variable field binds to the tree's variable of its name.
@@ -239,9 +240,12 @@ namespace BehaviorDesigner.Runtime
             var f = task.GetType().GetField(field) ?? throw new ArgumentException($"{task.GetType().Name} has no field {field}");
             var t = f.FieldType;
             object v = typeof(SharedVariable).IsAssignableFrom(t) ? Shared(t, value)
-                : t.IsEnum ? Enum.Parse(t, value) : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+                : t.IsEnum ? Enum.Parse(t, value) : t == typeof(Vector2Int) ? Vector2IntOf(value.Split(','))
+                : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
             f.SetValue(task, v);
         }
+
+        static Vector2Int Vector2IntOf(string[] xy) => new Vector2Int(int.Parse(xy[0], CultureInfo.InvariantCulture), int.Parse(xy[1], CultureInfo.InvariantCulture));
 
         static SharedVariable Shared(Type t, string value)
         {

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using Gameplay.AI;
+using Gameplay.BT.Variables;
 using Gameplay.Character;
 using Gameplay.CommanderSkill;
 using Gameplay.Skill;
@@ -263,6 +264,64 @@ namespace Game.Tests
             Assert.False(skill.IsExecuting);
             Assert.Null(GameObject.Find("[MultiPointPath]"));
             Assert.Equal(0, Unit(1).unitLevelData.IsExecutePlayerSkillID);
+        });
+
+        /// <summary>Enters a firing-range level from the client start and runs its fight, noting each frame the facts that hold.</summary>
+        static HashSet<string> Fight(int levelId, int frames, int[] watch, Func<Dictionary<GameUnit, List<int>>, (string, bool)[]> facts)
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(levelId));
+            var orders = Watch(watch);
+            var seen = new HashSet<string>();
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(frames, orders, () =>
+            {
+                foreach (var (fact, holds) in facts(orders)) if (holds) seen.Add(fact);
+                return false;
+            });
+            Print(orders);
+            return seen;
+        }
+
+        static BattleInfoData Info(int localId) => AIManager.Instance.GetBattleInfo(Unit(localId)) ?? new BattleInfoData();
+
+        [Fact]
+        public void HuntersTargetChaseAndDropAndTheRunnerWalksItsRoadRegionAndPatrol() => WithClient(() =>
+        {
+            var seen = Fight(1104, 1200, new[] { 11, 13, 14 }, orders => new[]
+            {
+                ("threat locked", Info(11).specialTargetID != 0),
+                ("tracker holds without searching", Unit(12).unitLevelData.StopMove && Info(12).stopGetTarget),
+                ("stalker hunts a player", Info(14).targetID != 0 && orders[Unit(14)].Count > 0),
+                ("hunter moves round its target", new HashSet<int>(orders[Unit(11)]).Count >= 3),
+                ("road line shown", Unit(13).unitLevelData.needShowRoadLine),
+                ("road walked", orders[Unit(13)].IndexOf(93) == 0),
+                ("region reached", Unit(13).unitLevelData.RegionCellIndex.Contains(Unit(13).transData.cellIndex)),
+                ("patrol walked", orders[Unit(13)].Contains(21)),
+                ("fear run", Unit(13).statusData.isFear),
+            });
+            Assert.Equal(new[] { "fear run", "hunter moves round its target", "patrol walked", "region reached", "road line shown", "road walked", "stalker hunts a player", "threat locked", "tracker holds without searching" }, new SortedSet<string>(seen));
+            Assert.False(Unit(13).statusData.isFear);
+        });
+
+        [Fact]
+        public void CommanderScriptsReservesWoundsAndCastsHelpersCallAndTheTruckCarriesItsRider() => WithClient(() =>
+        {
+            bool boarded = false;
+            var seen = Fight(1105, 1200, new[] { 20 }, orders => new[]
+            {
+                ("commander rallies and casts", Unit(11).statusData.isInSkilling && Unit(11).buffManager.CheckHasBuffId(103)),
+                ("aide wounded", Unit(17).aliveData.currentHp <= 40),
+                ("grouper called to the linker", Unit(19).unitLevelData.CellHelpTargetPosition == Unit(18).transData.cellIndex),
+                ("group call answered", Info(19).targetID != 0),
+                ("linker locks a threat", Info(18).specialTargetID != 0),
+                ("rider let off", (boarded |= Unit(21).statusData.isInVehicle) && !Unit(21).statusData.isInVehicle),
+                ("truck drives to its region", orders[Unit(20)].Contains(95)),
+            });
+            Assert.Equal(new[] { "aide wounded", "commander rallies and casts", "group call answered", "grouper called to the linker", "linker locks a threat", "rider let off", "truck drives to its region" }, new SortedSet<string>(seen));
+            // Hurt, the commander fell, and its reserves came in: one on its own born cell, one beside the commander.
+            Assert.Contains(Unit(11), GameUnitManager.instance.deadUnits.unitList);
+            Assert.Equal((2, 27), (Unit(15).transData.bornCellIndex, Unit(16).transData.bornCellIndex));
+            Assert.Empty(GameUnitManager.instance.reserveUnits.unitList);
         });
     }
 }

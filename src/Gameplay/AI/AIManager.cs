@@ -67,11 +67,13 @@ namespace Gameplay.AI
                 {
                     if (pair.Value != null) pair.Value.DisableBehavior();
                     _trees.Remove(pair.Key);
+                    _shown.Remove(pair.Key);
                 }
                 else
                 {
                     GetBattleData(pair.Key)?.UpdateFightState();
                     BoardMarkedVehicle(pair.Key);
+                    LogChanges(pair.Key);
                 }
             AICommanderSkillManager.Instance.Update(deltaTime);
         }
@@ -79,6 +81,20 @@ namespace Gameplay.AI
         public BehaviorTree GetTree(GameUnit unit) => unit != null && _trees.TryGetValue(unit, out var tree) ? tree : null;
         public BattleInfoData GetBattleInfo(GameUnit unit) => (GetTree(unit)?.GetVariable("BattleInfo") as SharedBattleInfo)?.Value;
         public BattleData GetBattleData(GameUnit unit) => (GetTree(unit)?.GetVariable("BattleData") as SharedBattleData)?.Value;
+
+        readonly Dictionary<GameUnit, string> _shown = new Dictionary<GameUnit, string>();
+
+        /// <summary>The battle's log shows what an NPC's tree decided: its target, locked threat, search, fear, help cell, road line and hold.</summary>
+        void LogChanges(GameUnit unit)
+        {
+            var info = GetBattleInfo(unit);
+            if (info == null) return;
+            var level = unit.unitLevelData;
+            string state = $"AI target {info.targetID}, threat {info.specialTargetID}, search {!info.stopGetTarget}, fear {unit.statusData.isFear}, help cell {level.CellHelpTargetPosition}, road line {level.needShowRoadLine}, hold {level.StopMove}";
+            if (_shown.TryGetValue(unit, out var was) && was == state) return;
+            _shown[unit] = state;
+            unit.Log(state);
+        }
 
         void ForEachTree(Action<BehaviorTree> action)
         {

@@ -55,6 +55,7 @@ namespace Gameplay.Level
                 var unit = LevelUtils.CreateUnit(unitData);
                 GameUnitManager.instance.AddUnit(unit, !unitData.reserve);
                 if (!unitData.reserve) unit.Born(unitData.cell, unitData.yaw);
+                else unit.transData.bornCellIndex = unitData.cell;
             }
             _fsm.AddState(new LevelStatePrepare(this));
             _fsm.AddState(new LevelStateBattle(this));

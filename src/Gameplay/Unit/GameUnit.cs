@@ -161,7 +161,7 @@ namespace Gameplay.Unit
         /// <summary>Leaves the fight: off the grid, into the dead list, announced.</summary>
         public void Die()
         {
-            if (statusData.isDead) return;
+            if (GameUnitManager.instance.deadUnits.unitList.Contains(this)) return;
             statusData.isDead = true;
             statusData.isMoving = false;
             statusData.isInFight = false;
