@@ -33,22 +33,26 @@ namespace Game.Tests
             Actor.Instance.Character.Apply(new G_Clt_ActorCharacter { IsAll = true, Infos = { new MSG_CharacterInfo { Id = 1 }, new MSG_CharacterInfo { Id = 2 } } });
         }
 
-        public void Dispose()
+        public void Dispose() => TearDown(_boot);
+
+        /// <summary>Leaves the level, closes the windows, the engine and the connection.</summary>
+        internal static void TearDown(GameManager boot)
         {
             LevelManager.Instance.ExitLevelDirectly();
             Frames(() => false, 2);
             foreach (var w in UIManager.Instance.OpenWindows.ToList()) w.CloseWindow();
-            UnityEngine.Object.DestroyImmediate(_boot.gameObject);
+            UnityEngine.Object.DestroyImmediate(boot.gameObject);
+            NetManager.Instance.CloseClient();
         }
 
-        static void Frames(Func<bool> until, int max = 2000)
+        internal static void Frames(Func<bool> until, int max = 2000)
         {
             for (int i = 0; i < max && !until(); i++) EngineLoop.Frame(0.05f);
         }
 
-        static T Window<T>(string name) where T : UIWindow => UIManager.Instance.GetLoadedWindowByPath(name) as T;
+        internal static T Window<T>(string name) where T : UIWindow => UIManager.Instance.GetLoadedWindowByPath(name) as T;
 
-        static UI_BeforeFightController JumpToBeforeFight(FirstTimeFlowStep step)
+        internal static UI_BeforeFightController JumpToBeforeFight(FirstTimeFlowStep step)
         {
             step.Run();
             Frames(() => Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight)?.IsShow() == true);
@@ -70,6 +74,53 @@ namespace Game.Tests
             start.Button_StartBtn.onClick.Invoke();
             Frames(() => level.IsInBattle());
             return level;
+        }
+
+        /// <summary>A touch on the grid's cell node, as the player's tap TerrainGridSystem/Cell_&lt;index&gt;.</summary>
+        static void TapCell(Level level, int cellIndex) =>
+            level.Map.TerrainGridSystem.gameObject.transform.Find("Cell_" + cellIndex).GetComponent<UnityEngine.UI.Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+
+        [Fact]
+        public void APortraitThenACellTapOrdersThatUnitThere()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var head = LevelUIManager.Instance.Heads[0];
+            head.transform.Find("ButtonCharacterPicRect").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            TapCell(level, 16);
+            Frames(() => head.unit.transData.cellIndex == 16, 200);
+
+            Assert.Equal(16, head.unit.transData.cellIndex);
+        }
+
+        [Fact]
+        public void ASkillChargeTapPutsTheSkillAndACellTapCastsIt()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var head = LevelUIManager.Instance.Heads[0];
+            var ready = head.transform.Find("UIHerosHeadIteamCD/ImageBattleReady");
+            Frames(() => ready.gameObject.activeSelf, 5);
+
+            ready.GetComponent<UnityEngine.UI.Button>().OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
+            var put = Window<UISkillPutController>(UINameConst.UISkillPut);
+            Assert.True(put.IsShow());
+            Assert.Same(head.unit, level.selectUnit);
+            Assert.Equal("Choose a cell for Rifleman's skill", put.Text_Tip.text);
+            TapCell(level, 15);
+
+            Assert.False(put.IsShow());
+            Assert.True(head.unit.statusData.isInSkilling);
+            Assert.Equal(15, head.unit.controlData.skillCellIndex);
+        }
+
+        [Fact]
+        public void TheNextFlowStepOpensItsOwnLevelsTeamPick()
+        {
+            var window = JumpToBeforeFight(Level2EditTeamStep.Create());
+            Assert.Same(window, JumpToBeforeFight(Level3EditTeamStep.Create()));
+            window.Button_FightStart.onClick.Invoke();
+            Frames(() => LevelManager.Instance.CurrentLevel != null, 5);
+
+            Assert.Equal(TableManager.Instance.Tables.GlobalConfig.FirstTimeFlowFight3Id, LevelManager.Instance.CurrentLevel.ID);
         }
 
         [Fact]
@@ -112,8 +163,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWinOpensTheSettleScreenWithTheLevelsRewardsAndContinueLeaves()
+        public void AWinOpensTheSettleScreenWithWhatTheServerGrantedAndContinueLeaves()
         {
+            var server = NetTests.LoggedIn("winner");
             var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
             Assert.NotNull(Window<UIFightTeamController>(UINameConst.UIFightTeam));
             var heads = LevelUIManager.Instance.Heads;
@@ -132,12 +184,14 @@ namespace Game.Tests
             Assert.True(content.GetChild(1).Find("ImageYellow").gameObject.activeSelf);
             settle.Button_Continue.onClick.Invoke();
             Assert.Equal("10", Counts());
+            Assert.Equal(new uint[] { 94, 60, 120, 2 }, new[] { 1003, 2, 3, 4 }.Select(id => Actor.Instance.Item.GetItemCount(id)));
             settle.Button_Continue.onClick.Invoke();
             Frames(() => !settle.IsShow());
 
             Assert.Null(LevelManager.Instance.CurrentLevel);
             Assert.IsType<GameStateMainScene>(GameStateManager.Instance.GetCurState());
             Assert.Empty(LevelUIManager.Instance.Bars);
+            server.Stop();
         }
 
         [Fact]

@@ -60,6 +60,7 @@ namespace Game.Tests
             window.Button_Purchase.onClick.Invoke();
             Assert.True(Pump(() => Held(2001) == 2 && Actor.Instance.Shop.GetShop(1).Items[0].PurchasedCount == 2));
             Assert.Equal(20u, Held(1002));
+            Assert.True(Pump(() => Gameplay.TaskManager.Instance.GetTaskMap(Gameplay.FunctionType.DayTask).List.Exists(t => t.Cfg.Describe == "Task_Daily_Shop" && t.Status == TaskState.Available)));
 
             NetHelper.ShopPurchase(1, 0, 1, 1); // 50 gold, 20 held
             Assert.Equal(OpResult.ShopItemNotEnough, Refusal());
@@ -73,6 +74,7 @@ namespace Game.Tests
         public void ItemsAreUsedByTheirRowsAndExchangedOnlyAsATableSays()
         {
             var (server, actor) = Player("user");
+            server.GetAccount(LoginType.Phxh, "user").Items[1003] = 0; // a new account's full energy spent
             server.Give(actor, 2003, 3);
             server.Give(actor, 2002, 1);
             server.Give(actor, 1004, 50);
