@@ -20,5 +20,14 @@ public class UI_TeamAndSkillSelectController : UIWindow
         UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_TeamAndSkillSelect,
             new OpenData { Mode = mode, IsFight = isFight, LevelInfo = levelInfo, IsSweep = isSweep, Param = param, Originator = originator });
 
+    protected override void OnInit() => BindButton("Button_FightStart", OnClickFight);
+
     protected override void OnShow(object data = null) => Data = data as OpenData;
+
+    /// <summary>A pick made for a fight starts it: the level is entered and the pick closes.</summary>
+    void OnClickFight()
+    {
+        if (Data?.IsFight == true && Data.LevelInfo != null)
+            LevelManager.Instance.TryEnterLevel(Data.LevelInfo.Cfg.Id, () => CloseWindow(UIWindowCloseType.Normal));
+    }
 }

@@ -266,10 +266,14 @@ namespace Game.Tests
             Assert.Equal(0, Unit(1).unitLevelData.IsExecutePlayerSkillID);
         });
 
-        /// <summary>Enters a firing-range level from the client start and runs its fight, noting each frame the facts that hold.</summary>
+        /// <summary>Enters a firing-range level through its team pick's start and runs its fight, noting each frame the facts that hold.</summary>
         static HashSet<string> Fight(int levelId, int frames, int[] watch, Func<Dictionary<GameUnit, List<int>>, (string, bool)[]> facts)
         {
-            Assert.True(LevelManager.Instance.TryEnterLevel(levelId));
+            Assert.True(LevelManager.Instance.TryGetLevelInfoByID(levelId, out var info));
+            var pick = UI_TeamAndSkillSelectController.Open(TeamMode.Normal, true, info, false, 0, E_UIOriginator.FiringRangeLevel).GetAwaiter().GetResult();
+            TestKit.Tap(pick, "Button_FightStart");
+            Assert.Equal(levelId, LevelManager.Instance.CurrentLevel.ID);
+            Assert.False(pick.IsShow());
             var orders = Watch(watch);
             var seen = new HashSet<string>();
             LevelManager.Instance.CurrentLevel.BeginBattle();
