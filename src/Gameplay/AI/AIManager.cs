@@ -67,11 +67,13 @@ namespace Gameplay.AI
                 {
                     if (pair.Value != null) pair.Value.DisableBehavior();
                     _trees.Remove(pair.Key);
+                    _shown.Remove(pair.Key);
                 }
                 else
                 {
                     GetBattleData(pair.Key)?.UpdateFightState();
                     BoardMarkedVehicle(pair.Key);
+                    LogChanges(pair.Key);
                 }
             AICommanderSkillManager.Instance.Update(deltaTime);
         }
@@ -79,6 +81,20 @@ namespace Gameplay.AI
         public BehaviorTree GetTree(GameUnit unit) => unit != null && _trees.TryGetValue(unit, out var tree) ? tree : null;
         public BattleInfoData GetBattleInfo(GameUnit unit) => (GetTree(unit)?.GetVariable("BattleInfo") as SharedBattleInfo)?.Value;
         public BattleData GetBattleData(GameUnit unit) => (GetTree(unit)?.GetVariable("BattleData") as SharedBattleData)?.Value;
+
+        readonly Dictionary<GameUnit, string> _shown = new Dictionary<GameUnit, string>();
+
+        /// <summary>The battle's log shows what an NPC's tree decided: its target, locked threat, search, fear, help cell, road line and hold.</summary>
+        void LogChanges(GameUnit unit)
+        {
+            var info = GetBattleInfo(unit);
+            if (info == null) return;
+            var level = unit.unitLevelData;
+            string state = $"AI target {info.targetID}, threat {info.specialTargetID}, search {!info.stopGetTarget}, fear {unit.statusData.isFear}, help cell {level.CellHelpTargetPosition}, road line {level.needShowRoadLine}, hold {level.StopMove}";
+            if (_shown.TryGetValue(unit, out var was) && was == state) return;
+            _shown[unit] = state;
+            unit.Log(state);
+        }
 
         void ForEachTree(Action<BehaviorTree> action)
         {
@@ -94,14 +110,19 @@ namespace Gameplay.AI
             unit.unitLevelData.RegionCellIndex.AddRange(data.region);
             unit.unitLevelData.NpcToward = data.toward;
             unit.fightData.trackRange = data.track;
-            string treeName = unit.commonData.canControl ? StateDataTree : data.aiType == LevelData.AIType.NONE ? null : data.aiType.ToString();
+            string treeName = unit.commonData.canControl ? StateDataTree : data.tree ?? (data.aiType == LevelData.AIType.NONE ? null : data.aiType.ToString());
             if (treeName == null) return;
             var tree = unit.Node.GameObject.AddComponent<BehaviorTree>();
             tree.LoadTree(TreeFolder + treeName);
             if (unit.commonData.canControl)
                 tree.SetVariable("BattleData", new SharedBattleData { Value = new BattleData { Owner = unit } });
             else
-                tree.SetVariable("BattleInfo", new SharedBattleInfo { Value = NewBattleInfo(unit, data, level.GetLevelData()) });
+            {
+                // The tasks name the battle info either way: both names are the one variable.
+                var info = new SharedBattleInfo { Value = NewBattleInfo(unit, data, level.GetLevelData()) };
+                tree.SetVariable("BattleInfo", info);
+                tree.SetVariable("SharedBattleInfo", info);
+            }
             _trees[unit] = tree;
             unit.Log("runs AI " + treeName);
             if (level.IsInBattle() && !level.IsPause()) tree.EnableBehavior();
