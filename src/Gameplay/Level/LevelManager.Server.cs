@@ -19,7 +19,7 @@ namespace Gameplay.Level
 
         void _SendEnter(Level level)
         {
-            if (isPassServer) return;
+            if (isPassServer || !Connected) return;
             var m = (MSG_Clt_G_EnterLevel)NetManager.Instance.GetMessage(MSGID.CltGEnterLevel);
             m.mPB.LevelId = (uint)level.ID;
             m.mPB.TeamIndex = (uint)(TeamEditManager.Instance.GetSelectTeam()?.TeamIndex ?? 0);
