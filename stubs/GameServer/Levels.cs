@@ -91,11 +91,8 @@ namespace GameServer
                     var r = Clt_G_EnterLevel.Parser.ParseFrom(body);
                     var row = TableManager.Instance.Tables.Level.GetOrDefault((int)r.LevelId);
                     if (row == null) return OpResult.LevelSchemaNotExist;
-                    if (row.CostItems.Any(c => a.Items.GetValueOrDefault((uint)c.Id) < c.Count)) return OpResult.LevelItemNotEnough;
-                    foreach (var c in row.CostItems) a.Items[(uint)c.Id] -= (uint)c.Count;
-                    var spent = new G_Clt_ActorItem();
-                    spent.Infos.Add(row.CostItems.Select(c => new MSG_ItemInfo { Id = (uint)c.Id, Count = a.Items[(uint)c.Id] }));
-                    if (spent.Infos.Count > 0) Send(MSGID.GCltActorItem, spent);
+                    if (Trade(ItemSource.LevelPassNormal, r.LevelId, row.CostItems.Select(c => ((uint)c.Id, (uint)c.Count)).ToArray()) != OpResult.Ok)
+                        return OpResult.LevelItemNotEnough;
                     a.InLevel = r.LevelId;
                     return OpResult.Ok;
                 }
