@@ -93,6 +93,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AClaimedGiftIsUsedFromItsRewardCellAndItsRewardsReachTheBag()
+        {
+            var server = LoggedIn("claimer");
+            var tasks = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MissionPannel).GetAwaiter().GetResult();
+            for (int i = 0; i < 8; i++) UnityEngine.EngineLoop.Frame(0.1f); // the task window's OnShow waits half a second
+            const string row = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content/Item(Clone)/";
+            TestKit.Tap(tasks, row + "Button_Claim"); // the day's login task: a supply box
+            Assert.True(Pump(() => Held(2001) == 1));
+            TestKit.Tap(tasks, row + "GenericItem");
+            TestKit.Tap(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_UsingItem), "MainNode/SourceNode/content/Button_Use");
+            TestKit.Tap(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_GiftItem), "MainNode/SpecialNode/Button_Use_Special");
+            Assert.True(Pump(() => Held(1002) == 100 && Held(1001) == 5)); // the box's Rewards row
+            Assert.Equal(0u, Held(2001));
+            tasks.CloseWindow();
+            server.Stop();
+        }
+
+        [Fact]
         public void AGiftCodeGivesItsRewardsOnceAndAnUnknownOneIsRefused()
         {
             var server = LoggedIn("gifted");
