@@ -99,6 +99,7 @@ public class SignUpManager : Singlenton<SignUpManager>, IInitable
         DebugUtil.LogP("--- 展示签到界面 --- ", "CheckShowSignUp");
 
         await UI_DailyBonusController.Open();
+        ReqAccumulateSignUp();
 
         return true;
     }

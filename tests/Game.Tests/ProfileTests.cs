@@ -140,7 +140,6 @@ namespace Game.Tests
             EventManager.Instance.Send(EventManager.EventName.UIWindowOpen, UINameConst.UI_MainPanel);
             Assert.Equal(1, opened);
 
-            SignUpManager.Instance.ReqAccumulateSignUp();
             Logic(4, dayStart);
             EventManager.Instance.Send(EventManager.EventName.UIWindowOpen, UINameConst.UI_MainPanel);
             var sign = SignUpManager.Instance.GetAccumulateSignObj();
