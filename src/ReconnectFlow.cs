@@ -3,13 +3,15 @@ using Framework.EventManager;
 using Gameplay.Net;
 using PhxhSDK;
 
-/// <summary>Leaves the session: drops the connection, logs out, and shows the start screen again.</summary>
+/// <summary>Leaves the session: drops the connection, logs out, leaves the main scene with its windows, and shows the start screen again.</summary>
 public static class ReconnectFlow
 {
     public static void BackToStart()
     {
         NetManager.Instance.CloseClient();
         LoginController.Instance.OnLogout();
+        GameStateManager.Instance.ChangeState(null);
+        CommonUtils.HomeToMain();
         UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_StartGameInterface).Forget();
     }
 }

@@ -51,13 +51,19 @@ public class UI_MainPanelController : UIWindow
             Mode = SkinDisplayMode.Wardrobe, CharacterID = (int)_FirstCharacter().ID, CharacterData = _FirstCharacter(),
         }).Forget());
         Singlenton<EventManager<EventName>>.Instance.Register<Gameplay.Level.Level>(EventName.LevelFightEnd, _OnFightEnd);
+        Singlenton<EventManager<EventName>>.Instance.Register(EventName.ActLegionUpdateSuccess, _Refresh);
+        Singlenton<EventManager<EventName>>.Instance.Register(EventName.LoseLegion, _Refresh);
     }
 
     protected override void OnShow(object data = null) => _Refresh();
     protected override void OnResume() => _Refresh();
 
-    protected override void OnRelease() =>
+    protected override void OnRelease()
+    {
         Singlenton<EventManager<EventName>>.Instance.Unregister<Gameplay.Level.Level>(EventName.LevelFightEnd, _OnFightEnd);
+        Singlenton<EventManager<EventName>>.Instance.Unregister(EventName.ActLegionUpdateSuccess, _Refresh);
+        Singlenton<EventManager<EventName>>.Instance.Unregister(EventName.LoseLegion, _Refresh);
+    }
 
     static CharacterDataInfo _FirstCharacter() => CharacterDataInfoManager.Instance.DataList.OrderBy(c => c.ID).FirstOrDefault();
 

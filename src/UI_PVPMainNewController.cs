@@ -126,7 +126,7 @@ public class UI_PVPMainNewController : UIWindow
 	{
 		BindButton(Button_Defend, () => UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_DefendSetting).Forget());
 		BindButton(Button_back, () => CloseWindow());
-		BindButton(Button_Home, () => CloseWindow());
+		BindButton(Button_Home, () => UIManager.Instance.CloseAllNormalExcept(UINameConst.UI_MainPanel));
 	}
 }
 #endregion

@@ -28,11 +28,12 @@ namespace GameServer
     {
         static List<cfg.DataTask> TaskRows => TableManager.Instance.Tables.Task.DataList;
 
-        /// <summary>At login: every task with its status and the counters, then the PvP part.</summary>
+        /// <summary>At login: every task with its status and the counters, the PvP part, then a member's legion (Lg_Clt_JoinedLegion, on which the client asks for it).</summary>
         void PushLoginParts()
         {
             PushTasks(true, TaskRows);
             PushPvp();
+            if (_account.LegionId != 0) Joined();
         }
 
         void PushTasks(bool all, IEnumerable<cfg.DataTask> rows)

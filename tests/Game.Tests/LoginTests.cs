@@ -84,11 +84,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ASecondDeviceOnTheAccountEndsTheSessionWithANoticeBackToTheStart()
+        public void ASecondDeviceOnTheAccountEndsTheSessionOnTheMainScreenWithANoticeBackToTheStartAlone()
         {
             ReconnectUIManager.Instance.Init();
             Actor.Instance.StartLogin(NORSANIX.LoginType.Phxh, "erin");
             NetTests.Pump(() => LoginController.Instance.IsLogin);
+            _start.Button_StartGame.onClick.Invoke();
+            for (int i = 0; i < 5; i++) UnityEngine.EngineLoop.Frame(0.02f);
+            Assert.True(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_MainPanel).IsShow());
             using (var device = new TcpClient("127.0.0.1", _server.Port))
             {
                 var login = new NORSANIX.Clt_L_Login { LoginType = (uint)NORSANIX.LoginType.Phxh, LoginDatas = { "erin" } };
@@ -103,8 +106,9 @@ namespace Game.Tests
             Assert.False(LoginController.Instance.IsLogin);
             Assert.Null(NetManager.Instance.mClient);
             UIManager.Instance.Update(0);
-            Assert.Equal("", _start.Text_UID.text);
-            Assert.False(UIManager.Instance.CheckWindowCreated(UINameConst.UINoticeOne));
+            var start = (UI_StartGameInterfaceController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_StartGameInterface);
+            Assert.Equal("", start.Text_UID.text);
+            Assert.Equal(new[] { UINameConst.UI_StartGameInterface }, System.Linq.Enumerable.Select(UIManager.Instance.OpenWindows, w => w.WindowName));
         }
 
         [Fact]

@@ -139,6 +139,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMainScreensLegionButtonTurnsOnWithTheLegionAndAgainAfterANewLogin()
+        {
+            LegionManager.Instance.Init();
+            var (server, actor) = Player("member");
+            TestKit.Feed(FENRATIA.MSGID.LgCltLoseLegion, new Lg_Clt_LoseLegion()); // none held from before
+            var button = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult().FindObj("Button_UI_LegionSettingPanel");
+            Assert.False(button.activeSelf);
+            server.CreateLegion(actor, "Iron");
+            Assert.True(Pump(() => button.activeSelf));
+
+            // a new login on a device that has lost it: the server tells the member of its legion
+            NetManager.Instance.CloseClient();
+            TestKit.Feed(FENRATIA.MSGID.LgCltLoseLegion, new Lg_Clt_LoseLegion());
+            Assert.False(button.activeSelf);
+            LoginController.Instance.OnLogout();
+            Actor.Instance.StartLogin(LoginType.Phxh, "member");
+            Assert.True(Pump(() => button.activeSelf));
+            UIManager.Instance.CloseWindow(UINameConst.UI_MainPanel);
+            LegionManager.Instance.Release();
+            server.Stop();
+        }
+
+        [Fact]
         public void OnlyThePlainAccountLoginIsTakenAndTheRealNameCheckIsRefused()
         {
             var server = LoggedIn("adult");

@@ -106,16 +106,18 @@ namespace Gameplay.Legion
             LegionListIsAll = LegionList.Count >= LegionTotal;
         }
 
+        /// <summary>My legion's base data; its arrival (no legion before) or a save's answer raises ActLegionUpdateSuccess.</summary>
         public void SetMyLegionBase()
         {
             var pb = NetLegionBaseData;
+            bool arrived = MyLegion.ID == 0;
             MyLegion = new Legion
             {
                 ID = pb.Id, Name = pb.Name, Level = (int)pb.Level, HeadIndex = (int)pb.IconId, MinActorLevel = (int)pb.MinActorLevel,
                 ExamineType = (LegionExamineType)pb.ExamineType, ManifestoID = (int)pb.ManifestoId, CommanderID = pb.RegimentalCommanderId,
                 TabIdxList = pb.TagIds.Select(t => (int)t).ToList(), MemberCount = MyLegionMembers.Count,
             };
-            if (!_saving) return;
+            if (!_saving && !arrived) return;
             _saving = false;
             EventManager<EventName>.Instance.Send(EventName.ActLegionUpdateSuccess);
         }
