@@ -38,15 +38,12 @@ namespace Game.Tests
         {
             var ui = UIManager.Instance;
             foreach (var open in ui.OpenWindows.ToList()) open.CloseWindow();
-            var rule = UI_CommonRuleController.Open("Rules", "Be kind").GetAwaiter().GetResult();
-            Assert.Equal("Rules", rule.GetComponent<TMPro.TMP_Text>("Image_BG/Image_BG (1)/Text (TMP)").text);
-            EngineLoop.Frame(0.1f);
-            EngineLoop.Frame(0.1f);
+            var code = ui.CreateAndOpenWindow(UINameConst.UIGiftCode).GetAwaiter().GetResult();
 
             bool ok = false;
             UITipsManager.ShowConfirmTwo("Quit", "Sure?", "Yes", "No", () => ok = true);
             var confirm = ui.GetLoadedWindowByPath(UINameConst.UINoticeTwo);
-            Assert.Equal(new[] { rule, confirm }, ui.OpenWindows.ToArray());
+            Assert.Equal(new[] { code, confirm }, ui.OpenWindows.ToArray());
 
             Tap(confirm, "Image_BG/Button_Confirm");
             Assert.True(ok);
@@ -56,8 +53,8 @@ namespace Game.Tests
             ui.Back().GetAwaiter().GetResult();
             Assert.Null(ui.GetLoadedWindowByPath(UINameConst.UINoticeOne));
 
-            Tap(rule, "Image_BG/Button_Close");
-            Assert.False(ui.CheckWindowCreated(UINameConst.UI_CommonRule));
+            Tap(code, "ReturnBtn");
+            Assert.False(ui.CheckWindowCreated(UINameConst.UIGiftCode));
             Assert.Empty(ui.OpenWindows);
         }
 

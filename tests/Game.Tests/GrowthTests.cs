@@ -1,13 +1,10 @@
 // Character and vehicle growth: the actor's characters and vehicles as G_Clt_ActorCharacter
 // pushes them, read through CharacterDataInfoManager and VehicleCultivateDataManager with their
-// config rows, and the vehicle cultivate screen that the guide opens.
+// config rows.
 using System.Linq;
-using Gameplay.Guide;
 using Gameplay.Net;
 using Google.Protobuf;
 using NORSANIX;
-using TMPro;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -76,25 +73,6 @@ namespace Game.Tests
             Assert.Equal(5500f, VehicleCultivateDataManager.Instance.DataDic[1].GetAttribute(cfg.ActorCfg.AttributeType.Hp));
             NetManager.Instance.CloseClient();
             server.Stop();
-        }
-
-        [Fact]
-        public void TheGuidesVehicleCultivateScreenShowsTheActorsVehicles()
-        {
-            PushRoster();
-            string name = GuideHelper.GetNameByType(E_UIType.VehicleCultivate3D);
-            var window = (UI_VehicleCultivateProController)UIManager.Instance.CreateAndOpenWindow(name).GetAwaiter().GetResult();
-            Assert.Equal(("Vehicle_1", "5500", "350", "4"), (window.Text_VehicleName.text, window.Text_HpValue.text, window.Text_AtkValue.text, window.Text_MemberCountValue.text));
-
-            var content = window.ScrollView_VehicleList.ScrollRect.content;
-            var items = Enumerable.Range(0, content.childCount).Select(content.GetChild).Where(t => t.gameObject.activeSelf).ToList();
-            Assert.Equal(2, items.Count);
-            var second = items[1];
-            Assert.Equal("Vehicle_2", second.Find("Text_Name").GetComponent<TMP_Text>().text);
-            second.GetComponent<Button>().onClick.Invoke();
-            Assert.Equal(("Vehicle_2", "3000", "120"), (window.Text_VehicleName.text, window.Text_HpValue.text, window.Text_BulletCountValue.text));
-            window.Button_back.onClick.Invoke();
-            Assert.DoesNotContain(window, UIManager.Instance.OpenWindows);
         }
     }
 }

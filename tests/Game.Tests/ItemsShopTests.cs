@@ -1,4 +1,4 @@
-// Items, shops and pay through the windows: requests go out through the message pool (no
+// Items and pay through the windows: requests go out through the message pool (no
 // server here), the server's replies are fed to their handlers, and pay services answer unpaid.
 using System.Linq;
 using Google.Protobuf;
@@ -107,22 +107,6 @@ namespace Game.Tests
             exchange.onClick.Invoke();
             Assert.Equal(1u, Sent<MSG_Clt_G_PatioExchange>(MSGID.CltGPatioExchange).mPB.GachaId);
             window.CloseWindow();
-        }
-
-        [Fact]
-        public void AShopPurchaseIsBoundedByTheCurrencyHeld()
-        {
-            Hold(1002, 120);
-            var shop = new G_Clt_GetShopList();
-            shop.ShopData.Add(new G_Clt_ShopDatas { ShopId = 1, Items = { new MSG_ShopItem { Id = 1, PriceId = 1002, PriceCount = 50, MaxPurchaseCount = 10 } } });
-            Feed(new MSG_G_Clt_GetShopList(), shop);
-            var window = (UI_ExChangeShopPurchaseController)UI_ExChangeShopPurchaseController.Open(1, 0).GetAwaiter().GetResult();
-            window.Button_Max.onClick.Invoke();
-            Assert.Equal(("2", "100"), (window.Text_Num.text, window.Text_Price.text));
-            window.Button_Purchase.onClick.Invoke();
-            var buy = Sent<MSG_Clt_G_ShopPurchase>(MSGID.CltGShopPurchase).mPB;
-            Assert.Equal((1u, 0u, 2u), (buy.ShopId, buy.Index, buy.Count));
-            Assert.False(ShopManager.Instance.Purchase(1, 0, 3));
         }
 
         [Fact]

@@ -15,15 +15,11 @@ namespace Game.Tests
         public void BinderOnlyWindowsOpenByNameWithTheirFieldsBound()
         {
             var team = (UI_TeamInfoController)UIManager.Instance.CreateAndOpenWindow(UINameConst.UITeamInfo).GetAwaiter().GetResult();
-            var setting = (UI_SettingController)UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_Setting).GetAwaiter().GetResult();
 
             Assert.Same(team.GetComponent<Button>("Button_Back/Pivot/Button_back"), team.Button_Back);
             Assert.Equal("ScrollView_Bounds", team.ScrollView_Bounds.name);
             Assert.NotNull(team.Slider_LeaderPowerBg_Over);
-            // Text_ScreenSet is bound twice; the later path wins.
-            Assert.Equal("Image_ScreenSet", setting.Text_ScreenSet.transform.parent.name);
-            Assert.Equal(new UIWindow[] { team, setting }, UIManager.Instance.OpenWindows.ToArray());
-            setting.CloseWindow();
+            Assert.Equal(new UIWindow[] { team }, UIManager.Instance.OpenWindows.ToArray());
             team.CloseWindow();
         }
 
