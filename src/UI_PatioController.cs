@@ -27,8 +27,8 @@ public class UI_PatioController : UIWindow
 
     protected override void OnShow(object data)
     {
-        // A NormalShopDataForGacha, else the patio goods of the client's shops. The previous list is replaced, not merged.
-        NormalShopDataForGacha normalShopDataForGacha = data as NormalShopDataForGacha ?? NormalShopDataForGacha.FromShops();
+        // Expects a NormalShopDataForGacha. The previous list is replaced, not merged.
+        NormalShopDataForGacha normalShopDataForGacha = data as NormalShopDataForGacha;
         mShopDataList = normalShopDataForGacha.normalShopItemDatas;
         CreateScrollView();
     }

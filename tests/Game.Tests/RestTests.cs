@@ -48,23 +48,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PatioWithoutDataListsThePatioGoodsOfTheShopsAndTakesATap()
-        {
-            Gameplay.Net.NetManager.Instance.Init();
-            TestKit.Feed(FENRATIA.MSGID.GCltShopDatas, new NORSANIX.G_Clt_ShopDatas { ShopId = 1, Items = {
-                new NORSANIX.MSG_ShopItem { Id = 2, PriceId = 1001, PriceCount = 10 } } });
-            TestKit.Feed(FENRATIA.MSGID.GCltShopDatas, new NORSANIX.G_Clt_ShopDatas { ShopId = 2, Items = {
-                new NORSANIX.MSG_ShopItem { Id = 4, PriceId = 1004, PriceCount = 30 } } });
-            var patio = (UI_PatioController)UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_Patio).GetAwaiter().GetResult();
-            var prices = patio.gameObject.GetComponentsInChildren<TMPro.TextMeshProUGUI>();
-            Assert.Equal(new[] { "30" }, System.Array.ConvertAll(prices, t => t.text));
-            TestKit.Tap(patio, "Scroll View/Viewport/Content/Item(Clone)/ClickBtn");
-            patio.CloseWindow();
-            Gameplay.Net.Actor.Instance.Shop.GetShop(1).Items.Clear();
-            Gameplay.Net.Actor.Instance.Shop.GetShop(2).Items.Clear();
-        }
-
-        [Fact]
         public void ScrollViewsNotFilledAsListsKeepTheirContent()
         {
             var tip = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_AgeTip).GetAwaiter().GetResult();
