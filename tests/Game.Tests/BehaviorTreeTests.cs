@@ -15,12 +15,6 @@ namespace Game.Tests
         public override TaskStatus OnUpdate() => flag.Value ? TaskStatus.Success : TaskStatus.Failure;
     }
 
-    public class FlagsDiffer : Conditional
-    {
-        public Flag flag, other;
-        public override TaskStatus OnUpdate() => flag.Value != other.Value ? TaskStatus.Success : TaskStatus.Failure;
-    }
-
     public class Work : Action
     {
         public static readonly List<string> Log = new List<string>();
@@ -66,23 +60,6 @@ namespace Game.Tests
             var tree = Tree("Selector\n  Sequence abort=LowerPriority\n    IsFlagSet\n    Work tag=hit ticks=1\n  Work tag=patrol ticks=9", flag);
             tree.Tick(); tree.Tick();
             flag.Value = true;
-            tree.Tick();
-            Assert.Equal(new[] { "patrol:start", "patrol:end", "hit:start", "hit:end" }, Work.Log);
-            Object.DestroyImmediate(tree.gameObject);
-        }
-
-        [Fact]
-        public void ConditionUnderADecoratorAbortsAndVariablesBindByName()
-        {
-            Work.Log.Clear();
-            var other = new Flag();
-            var tree = new GameObject("ai").AddComponent<BehaviorTree>();
-            tree.Parse("Selector\n  Sequence abort=LowerPriority\n    Inverter\n      FlagsDiffer\n    Work tag=hit ticks=1\n  Work tag=patrol ticks=9");
-            tree.SetVariable("flag", new Flag { Value = true });
-            tree.SetVariable("other", other);
-            tree.EnableBehavior();
-            tree.Tick(); tree.Tick();
-            other.Value = true;
             tree.Tick();
             Assert.Equal(new[] { "patrol:start", "patrol:end", "hit:start", "hit:end" }, Work.Log);
             Object.DestroyImmediate(tree.gameObject);

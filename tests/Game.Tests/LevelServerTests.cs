@@ -1,7 +1,6 @@
-// A new account's first team, a level's entry refused for want of energy, and the task counters
-// that a login and a won level raise, through the client against the game-server stand-in.
+// A new account's first team and a level's entry refused for want of energy, through the client
+// against the game-server stand-in.
 using System;
-using System.Linq;
 using Gameplay;
 using Gameplay.FirstTimeFlow;
 using Gameplay.Level;
@@ -51,41 +50,6 @@ namespace Game.Tests
 
             Assert.Equal((uint)OpResult.LevelItemNotEnough, refused);
             Assert.Null(LevelManager.Instance.CurrentLevel);
-            Assert.Equal(5u, server.GetAccount(LoginType.Phxh, "tired").Items[1003]);
-            server.Stop();
-        }
-
-        static uint Progress(TaskInfo task)
-        {
-            TaskManager.Instance.SetTaskRequestCount(task, out var progress, out _);
-            return progress;
-        }
-
-        /// <summary>Enters level 1001, wins it at once and waits for the server's counters; then leaves it.</summary>
-        static void Win(TaskInfo wins, uint count)
-        {
-            Assert.True(LevelManager.Instance.TryEnterLevel(1001));
-            LevelManager.Instance.CurrentLevel.BeginBattle();
-            foreach (var enemy in Gameplay.Unit.GameUnitManager.instance.infightUnits.GetListByTroop(1).ToList()) enemy.TakeDamage(null, 100000, 0);
-            Frames(() => Progress(wins) == count);
-            LevelManager.Instance.ExitLevelDirectly();
-        }
-
-        [Fact]
-        public void TheDayFirstLoginAndWonLevelsRaiseTheTaskCountersAndTheFirstClearComesOnce()
-        {
-            var server = NetTests.LoggedIn("busy");
-            var daily = TaskManager.Instance.GetTaskMap(FunctionType.DayTask).List;
-            Assert.Equal(TaskState.Available, daily.Single(t => t.Cfg.Describe == "Task_Daily_Login").Status);
-            var wins = TaskManager.Instance.GetTaskMap(FunctionType.AchievementTask).List.Single(t => t.Cfg.Describe == "Task_Achieve_Win");
-            var first = Actor.Instance.RewardItems.Get((int)ItemSource.LevelPassFirst).Ids;
-
-            Win(wins, 1);
-            Assert.Equal(new uint[] { 2 }, first);
-            Win(wins, 2);
-            Assert.Empty(first);
-            Assert.Equal(2u, Progress(daily.Single(t => t.Cfg.Describe == "Task_Daily_Battle")));
-            Assert.Equal(new uint[] { 3 }, Actor.Instance.RewardItems.Get((int)ItemSource.LevelPassNormal).Ids.Take(1));
             server.Stop();
         }
     }

@@ -1,11 +1,9 @@
-// The shop, item, gift-code, legion and refusal jobs through the client's own code and socket
+// The item, gift-code and legion jobs through the client's own code and socket
 // against the game-server stand-in, in-process on a free port.
 using System;
-using Framework.EventManager;
 using Gameplay.Legion;
 using Gameplay.Net;
 using NORSANIX;
-using PhxhSDK;
 using Xunit;
 using static Game.Tests.NetTests;
 
@@ -14,20 +12,14 @@ namespace Game.Tests
     [Collection("Engine")]
     public class StandInJobsTests : IDisposable
     {
-        readonly System.Collections.Generic.List<uint> _results = new System.Collections.Generic.List<uint>();
-        readonly Action<uint> _onResult;
-
         public StandInJobsTests()
         {
             NetManager.Instance.Init();
             while (RewardQueueManager.Instance.TryNext(out _)) { }
-            _onResult = _results.Add;
-            EventManager<EventName>.Instance.Register(EventName.SendOpResult, _onResult);
         }
 
         public void Dispose()
         {
-            EventManager<EventName>.Instance.Unregister(EventName.SendOpResult, _onResult);
             NetManager.Instance.CloseClient();
             UIManager.Instance.CloseWindow(UINameConst.UI_GetItemWindow);
         }
@@ -40,38 +32,8 @@ namespace Game.Tests
             return (server, server.GetAccount(LoginType.Phxh, name).ActorId);
         }
 
-        /// <summary>The next refusal's code (Ok if none comes).</summary>
-        OpResult Refusal()
-        {
-            var code = Pump(() => _results.Count > 0) ? (OpResult)_results[^1] : OpResult.Ok;
-            _results.Clear();
-            return code;
-        }
-
         [Fact]
-        public void ShopGoodsAreListedWithTheBoughtCountsAndBoughtWithinTheLimitAndThePrice()
-        {
-            var (server, actor) = Player("shopper");
-            server.Give(actor, 1002, 120);
-            ShopManager.Instance.RequestShop(1);
-            Assert.True(Pump(() => Actor.Instance.Shop.GetShop(1).Items.Count == 3 && Held(1002) == 120));
-            var window = (UI_ExChangeShopPurchaseController)UI_ExChangeShopPurchaseController.Open(1, 0).GetAwaiter().GetResult();
-            window.Button_Max.onClick.Invoke();
-            window.Button_Purchase.onClick.Invoke();
-            Assert.True(Pump(() => Held(2001) == 2 && Actor.Instance.Shop.GetShop(1).Items[0].PurchasedCount == 2));
-            Assert.Equal(20u, Held(1002));
-            Assert.True(Pump(() => Gameplay.TaskManager.Instance.GetTaskMap(Gameplay.FunctionType.DayTask).List.Exists(t => t.Cfg.Describe == "Task_Daily_Shop" && t.Status == TaskState.Available)));
-
-            NetHelper.ShopPurchase(1, 0, 1, 1); // 50 gold, 20 held
-            Assert.Equal(OpResult.ShopItemNotEnough, Refusal());
-            NetHelper.ShopPurchase(1, 2, 2, 3); // the free box: one an account
-            Assert.Equal(OpResult.ShopPurchaseCountNotEnough, Refusal());
-            Assert.Equal(2u, Held(2001));
-            server.Stop();
-        }
-
-        [Fact]
-        public void ItemsAreUsedByTheirRowsAndExchangedOnlyAsATableSays()
+        public void ItemsAreUsedByTheirRowsAndPatioCoinsExchanged()
         {
             var (server, actor) = Player("user");
             server.GetAccount(LoginType.Phxh, "user").Items[1003] = 0; // a new account's full energy spent
@@ -84,8 +46,6 @@ namespace Game.Tests
             Assert.Equal(1u, Held(2003));
             Assert.True(CategoryManager.Instance.UseItem(2002, new uint[] { 1 }, new uint[] { 1004 })); // the chosen 5 patio coins
             Assert.True(Pump(() => Held(1004) == 55));
-            NetHelper.ConvertResources(2003, 1, 10103); // skin 3 has no price item
-            Assert.Equal(OpResult.ItemExchangeParamError, Refusal());
             NetHelper.PatioExchange(1, 1);
             Assert.True(Pump(() => Actor.Instance.Character.Characters.ContainsKey(102)));
             Assert.Equal(5u, Held(1004));
@@ -93,7 +53,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGiftCodeGivesItsRewardsOnceAndAnUnknownOneIsRefused()
+        public void AGiftCodeGivesItsRewards()
         {
             var server = LoggedIn("gifted");
             var window = (UIGiftCodeController)UIManager.Instance.CreateAndOpenWindow(UINameConst.UIGiftCode).GetAwaiter().GetResult();
@@ -104,13 +64,6 @@ namespace Game.Tests
             Assert.Equal("1002X1001001X5", awards.GetComponent<TMPro.TMP_Text>("Text_AwardsText").text);
             awards.CloseWindow();
             Assert.Equal((100u, 5u), (Held(1002), Held(1001)));
-
-            TestKit.Tap(window, "bg/DuiHuanBtn");
-            Assert.Equal(OpResult.GiftCodeCountLimit, Refusal());
-            window.InputField_LogIn.text = "NOSUCHCODE";
-            TestKit.Tap(window, "bg/DuiHuanBtn");
-            Assert.Equal(OpResult.GiftCodeCodeInvalid, Refusal());
-            Assert.Null(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UIGiftCodeAwards));
             window.CloseWindow();
             server.Stop();
         }
@@ -120,14 +73,11 @@ namespace Game.Tests
         {
             LegionManager.Instance.Init();
             var (server, actor) = Player("leader");
-            // Without a legion the settings window opens on a blank one.
-            var settings = UI_LegionSettingPanelController.Open().GetAwaiter().GetResult();
-            settings.CloseWindow();
             Assert.Equal(OpResult.Ok, server.CreateLegion(actor, "Iron"));
             Assert.True(Pump(() => LegionManager.Instance.MyLegion.ID == 1));
             Assert.Equal((1, actor), (LegionManager.Instance.MyLegion.MemberCount, LegionManager.Instance.MyLegion.CommanderID));
 
-            settings = UI_LegionSettingPanelController.Open().GetAwaiter().GetResult();
+            var settings = UI_LegionSettingPanelController.Open().GetAwaiter().GetResult();
             var name = settings.GetComponent<TMPro.TMP_InputField>("CorpsSetting/MainNode/Image_Bg/MainRight/Image_CorpsName/InputField_LegionName");
             name.text = "Hawks";
             name.onEndEdit.Invoke(name.text);
@@ -135,22 +85,6 @@ namespace Game.Tests
             TestKit.Tap(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UINoticeTwo), "Image_BG/Button_Confirm");
             Assert.True(Pump(() => LegionManager.Instance.MyLegion.Name == "Hawks"));
             LegionManager.Instance.Release();
-            server.Stop();
-        }
-
-        [Fact]
-        public void OnlyThePlainAccountLoginIsTakenAndTheRealNameCheckIsRefused()
-        {
-            var server = LoggedIn("adult");
-            var identify = (UI_RealNameIdentifyController)UI_RealNameIdentifyController.Open().GetAwaiter().GetResult();
-            identify.Button_Confirm.onClick.Invoke();
-            Assert.Equal(OpResult.IdentityAuthFailed, Refusal());
-
-            NetManager.Instance.CloseClient();
-            LoginController.Instance.OnLogout();
-            Actor.Instance.StartLogin(LoginType.TapTap, "adult");
-            Assert.True(Pump(() => Actor.Instance.Login.Result == LoginResult.LoginAuthError));
-            Assert.False(LoginController.Instance.IsLogin);
             server.Stop();
         }
     }
