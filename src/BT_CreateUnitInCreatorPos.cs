@@ -8,8 +8,8 @@ using Gameplay.Level;
 using Gameplay.AI;
 
 /// <summary>
-/// Moves the friend with monster id SlotID into the fight at its own cell shifted by Offset, facing
-/// along the owner's yaw.
+/// Moves the friend with monster id SlotID into the fight at its creator's (the owner's) cell
+/// shifted by Offset, facing along the owner's yaw.
 /// </summary>
 public class BT_CreateUnitInCreatorPos : Action
 {
