@@ -348,6 +348,7 @@ public class UI_StartBtn_CMSBtnController : UIWindow
             TeamManager.Instance.CloseFightPosterUI();
         }
         EventManager.Instance.Send(EventManager.EventName.EDSkillPlayerRelease, info);
+        GoCancelSkill?.SetActive(false);
     }
 
     

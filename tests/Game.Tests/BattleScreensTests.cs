@@ -239,6 +239,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheActiveAttackSkillHoldsTheSquadsFireUntilTheLevelIsLeft()
+        {
+            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var start = Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn);
+            Assert.False(start.GoCancelSkill.activeSelf);
+            start.transform.Find("UICMSBtn/Skill1/UICommandSkillNode").GetComponent<UICommandSkillNode>().Button_CMSkillPress.OnBeginDrag(new UnityEngine.EventSystems.PointerEventData());
+            TapCell(level, 20);
+            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f);
+            Input.LiftFinger();
+            Frames(() => false, 1);
+            Assert.False(start.GoCancelSkill.activeSelf);
+            int Shots() => TeamManager.Instance.GetFightList().Sum(u => u.statisticData.shotCount);
+            int shots = Shots();
+            Frames(() => false, 200);
+            Assert.Equal(shots, Shots());
+
+            Frames(() => Window<UI_FightFailureController>(UINameConst.UI_FightFailure)?.IsShow() == true, 4000);
+            Window<UI_FightFailureController>(UINameConst.UI_FightFailure).GetComponent<UnityEngine.UI.Button>("Image_FailedBG/Button_Continue").onClick.Invoke();
+            Frames(() => LevelManager.Instance.CurrentLevel == null, 5);
+            Assert.False(TeamManager.Instance.CommonSkillMgr.GetSkill(914).IsExecuting);
+        }
+
+        [Fact]
         public void ASurviveLevelsFightOpensTheCountDownOfTheSecondsLeft()
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1002));

@@ -41,6 +41,8 @@ namespace Gameplay.AI
                 (EventName.GameUnit_Dead, unit => OnUnitDead((GameUnit)unit)),
                 (EventName.LevelFightStart, _ => ForEachTree(t => t.EnableBehavior())),
                 (EventName.LevelFightEnd, _ => ForEachTree(t => t.DisableBehavior())),
+                // The commander skills still running end with the level, so none carries into the next fight.
+                (EventName.LevelExit, _ => AICommanderSkillManager.Instance.StopAll()),
                 (EventName.LevelChangeSpeed, _ => OnSpeedChange()),
                 // A unit's call to its groups goes out to every group member (each keeps the calls of its groups).
                 (global::EventManager.EventName.EVENT_CHAIN_ACTIVE, call => Bus.Send(global::EventManager.EventName.OnReceiveGroupCalled, call)),

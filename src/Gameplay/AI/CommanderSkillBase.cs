@@ -135,6 +135,7 @@ namespace Gameplay.AI
 
         internal void OnSkillStart(CommanderSkillBase skill) { if (!_skills.Contains(skill)) _skills.Add(skill); }
         internal void OnSkillEnd(CommanderSkillBase skill) => _skills.Remove(skill);
+        public void StopAll() { foreach (var skill in _skills.ToArray()) skill.Stop(); }
 
         public void Update(float deltaTime)
         {

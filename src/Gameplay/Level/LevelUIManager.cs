@@ -80,7 +80,7 @@ namespace Gameplay.Level
             var camera = CameraManager.Instance.MainCamera;
             if (camera == null) new GameObject("MainCamera", typeof(Camera), typeof(CameraController));
             else if (camera.GetComponent<CameraController>() == null) camera.gameObject.AddComponent<CameraController>();
-            _hudRoot = new GameObject("FightHUD", typeof(RectTransform));
+            _hudRoot = new GameObject("FightHUD", typeof(RectTransform), typeof(Canvas));
             var view = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UICharacterStateBar");
             var buildView = await AssetManager.Instance.LoadAssetAsync<GameObject>("UI/Fight/UIEnemyBuildingStateBar");
             foreach (var unit in GameUnitManager.instance.infightUnits.unitList)

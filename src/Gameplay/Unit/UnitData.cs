@@ -28,7 +28,7 @@ namespace Gameplay.Unit
         public bool canBeAttack = true;
         /// <summary>Set by the AI: the unit fights back and joins calls for help.</summary>
         public bool isAttackActive;
-        /// <summary>Cleared while a commander skill drives the unit instead of its AI.</summary>
+        /// <summary>Cleared while the active-attack commander skill holds the unit's automatic fire.</summary>
         public bool isAllowAttackAI = true;
         /// <summary>Set by the AI while the unit runs in fear.</summary>
         public bool isFear;
@@ -41,7 +41,7 @@ namespace Gameplay.Unit
             return !isDead && canBeAttack && !isInVehicle && !isInBuild && !isForceHide && weapon != null;
         }
 
-        public bool CheckCanAttackOther() => !isDead && !isStun && !isInRetreat && !isInVehicle && !isInSkilling;
+        public bool CheckCanAttackOther() => !isDead && !isStun && !isInRetreat && !isInVehicle && !isInSkilling && isAllowAttackAI;
     }
 
     public class UnitControlData
