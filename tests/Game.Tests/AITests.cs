@@ -1,6 +1,7 @@
 // The battle's behaviour-tree AI: each NPC of a level runs the tree of its AI type.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Gameplay.AI;
 using Gameplay.BT.Variables;
 using Gameplay.Character;
@@ -27,12 +28,12 @@ namespace Game.Tests
             GameUnitManager.instance.infightUnits.SearchByLocalId(localId) ?? GameUnitManager.instance.deadUnits.SearchByLocalId(localId)
             ?? GameUnitManager.instance.reserveUnits.SearchByLocalId(localId);
 
-        /// <summary>Runs frames; records for each unit the cells it is ordered to, in turn.</summary>
+        /// <summary>Runs frames of the Player's step (1/30 s); records for each unit the cells it is ordered to, in turn.</summary>
         static void Frames(int count, Dictionary<GameUnit, List<int>> orders, Func<bool> until = null)
         {
             for (int i = 0; i < count && until?.Invoke() != true; i++)
             {
-                EngineLoop.Frame(0.05f);
+                EngineLoop.Frame(1f / 30);
                 foreach (var (unit, list) in orders)
                 {
                     int cell = unit.controlData.targetCellIndex;
@@ -106,7 +107,7 @@ namespace Game.Tests
                 Console.WriteLine($"{unit.GetDescString()} runs AI/{type}:\n{Resources.Load<TextAsset>("AI/" + type).text}");
             }
             LevelManager.Instance.CurrentLevel.BeginBattle();
-            Frames(600, orders);
+            Frames(900, orders);
             Print(orders);
 
             // The guard, hit by the scout from beyond its sight, turns on it.
@@ -137,7 +138,7 @@ namespace Game.Tests
             LevelManager.Instance.CurrentLevel.BeginBattle();
             if (hit) npc.TakeDamage(Unit(1), 1, 0);
             var orders = Watch(11);
-            Frames(160, orders);
+            Frames(240, orders);
             Print(orders);
             Assert.Equal(firstOrders, orders[npc].GetRange(0, Math.Min(firstOrders.Length, orders[npc].Count)));
             Assert.Equal(aiType == "FALLBACK", npc.statusData.isInVehicle);
@@ -163,7 +164,7 @@ namespace Game.Tests
             bool cast = false;
             LevelManager.Instance.CurrentLevel.BeginBattle();
             var reserve = Unit(14);
-            Frames(440, orders, () =>
+            Frames(660, orders, () =>
             {
                 cast |= caller.statusData.isInSkilling && SkillManager.instance.inSkillingUnitAI == caller;
                 if (reserve.transData.cellIndex >= 0) orders.TryAdd(reserve, new List<int>());
@@ -183,7 +184,7 @@ namespace Game.Tests
             var skill = new MultiPointMoveSkill(new CommanderSkillInfo((int)CommanderSkillID.MultiPointMove));
             Assert.True(skill.CanExecute(60));
             skill.Execute(new CommanderSkillParams { CellIndices = { 60, 12 } });
-            Frames(1200, orders, () => !skill.IsExecuting);
+            Frames(1800, orders, () => !skill.IsExecuting);
             Print(orders);
             Assert.False(skill.IsExecuting);
             foreach (var unit in squad) Assert.Equal(new[] { 60, 12 }, orders[unit].FindAll(c => c == 60 || c == 12).GetRange(0, 2));
@@ -258,7 +259,7 @@ namespace Game.Tests
             skill.Execute(new CommanderSkillParams { CellIndices = { 48, 26 } });
             bool firstPassed = false;
             var orders = Watch(1, 2, 3);
-            Frames(1200, orders, () => (firstPassed |= skill.IsExecuting && !Shown(48) && Shown(26)) && !skill.IsExecuting);
+            Frames(1800, orders, () => (firstPassed |= skill.IsExecuting && !Shown(48) && Shown(26)) && !skill.IsExecuting);
             Print(orders);
             Assert.True(firstPassed);
             Assert.False(skill.IsExecuting);
@@ -266,23 +267,36 @@ namespace Game.Tests
             Assert.Equal(0, Unit(1).unitLevelData.IsExecutePlayerSkillID);
         });
 
-        /// <summary>Enters a firing-range level through its team pick's start and runs its fight, noting each frame the facts that hold.</summary>
+        /// <summary>A tap on a window's button, then a frame, as the Player does.</summary>
+        static UIWindow Tap(string window, string path)
+        {
+            var shown = UIManager.Instance.GetLoadedWindowByPath(window);
+            Assert.True(shown?.IsShow(), window);
+            TestKit.Tap(shown, path);
+            Frames(1, new Dictionary<GameUnit, List<int>>());
+            return shown;
+        }
+
+        /// <summary>Enters a firing-range level as the player does (the main screen's firing range, its plus once per level up the list, enter, the team pick's start, the fight's start) and runs its fight, noting each frame the facts that hold.</summary>
         static HashSet<string> Fight(int levelId, int frames, int[] watch, Func<Dictionary<GameUnit, List<int>>, (string, bool)[]> facts)
         {
-            Assert.True(LevelManager.Instance.TryGetLevelInfoByID(levelId, out var info));
-            var pick = UI_TeamAndSkillSelectController.Open(TeamMode.Normal, true, info, false, 0, E_UIOriginator.FiringRangeLevel).GetAwaiter().GetResult();
-            TestKit.Tap(pick, "Button_FightStart");
+            UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult();
+            Tap(UINameConst.UI_MainPanel, "Button_UI_FiringRangeSelect");
+            for (int id = 1101; id < levelId; id++) Tap(UINameConst.UI_FiringRangeSelect, "Right/UI_LevelPlusAndMinus/Button_Plus");
+            Tap(UINameConst.UI_FiringRangeSelect, "Button_Enter");
+            var pick = Tap(UINameConst.UI_TeamAndSkillSelect, "Button_FightStart");
             Assert.Equal(levelId, LevelManager.Instance.CurrentLevel.ID);
             Assert.False(pick.IsShow());
             var orders = Watch(watch);
             var seen = new HashSet<string>();
-            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Tap(UINameConst.UI_StartBtn_CMSBtn, "UIStartBtn/Button_StartBtn");
             Frames(frames, orders, () =>
             {
                 foreach (var (fact, holds) in facts(orders)) if (holds) seen.Add(fact);
                 return false;
             });
             Print(orders);
+            foreach (var w in UIManager.Instance.OpenWindows.ToList()) w.CloseWindow();
             return seen;
         }
 
@@ -291,7 +305,7 @@ namespace Game.Tests
         [Fact]
         public void HuntersTargetChaseAndDropAndTheRunnerWalksItsRoadRegionAndPatrol() => WithClient(() =>
         {
-            var seen = Fight(1104, 1200, new[] { 11, 13, 14 }, orders => new[]
+            var seen = Fight(1104, 1800, new[] { 11, 13, 14 }, orders => new[]
             {
                 ("threat locked", Info(11).specialTargetID != 0),
                 ("tracker holds without searching", Unit(12).unitLevelData.StopMove && Info(12).stopGetTarget),
@@ -308,20 +322,23 @@ namespace Game.Tests
         });
 
         [Fact]
-        public void CommanderScriptsReservesWoundsAndCastsHelpersCallAndTheTruckCarriesItsRider() => WithClient(() =>
+        public void CommanderScriptsHelpersCallAndDropTheTruckLetsItsRiderOffAndHolderAndReturnerKeepTheirCells() => WithClient(() =>
         {
-            bool boarded = false;
-            var seen = Fight(1105, 1200, new[] { 20 }, orders => new[]
+            bool boarded = false, answered = false;
+            var seen = Fight(1105, 1800, new[] { 20, 23 }, orders => new[]
             {
                 ("commander rallies and casts", Unit(11).statusData.isInSkilling && Unit(11).buffManager.CheckHasBuffId(103)),
                 ("aide wounded", Unit(17).aliveData.currentHp <= 40),
                 ("grouper called to the linker", Unit(19).unitLevelData.CellHelpTargetPosition == Unit(18).transData.cellIndex),
-                ("group call answered", Info(19).targetID != 0),
+                ("group call answered", answered |= Info(19).targetID != 0),
+                ("grouper drops the call's target beyond its tracking range", answered && Info(19).targetID == 0),
                 ("linker locks a threat", Info(18).specialTargetID != 0),
-                ("rider let off", (boarded |= Unit(21).statusData.isInVehicle) && !Unit(21).statusData.isInVehicle),
-                ("truck drives to its region", orders[Unit(20)].Contains(95)),
+                ("truck, hit, lets its rider off", (boarded |= Unit(21).statusData.isInVehicle) && !Unit(21).statusData.isInVehicle && !Unit(20).statusData.isDead),
+                ("truck drives to its region", orders[Unit(20)].Contains(86)),
+                ("holder takes on the enemy in its range", Info(22).targetID == Unit(1).GetID()),
+                ("returner walks back to its born cell", orders[Unit(23)].IndexOf(Unit(23).transData.bornCellIndex) > 0),
             });
-            Assert.Equal(new[] { "aide wounded", "commander rallies and casts", "group call answered", "grouper called to the linker", "linker locks a threat", "rider let off", "truck drives to its region" }, new SortedSet<string>(seen));
+            Assert.Equal(new[] { "aide wounded", "commander rallies and casts", "group call answered", "grouper called to the linker", "grouper drops the call's target beyond its tracking range", "holder takes on the enemy in its range", "linker locks a threat", "returner walks back to its born cell", "truck drives to its region", "truck, hit, lets its rider off" }, new SortedSet<string>(seen));
             // Hurt, the commander fell, and its reserves came in: one on its own born cell, one beside the commander.
             Assert.Contains(Unit(11), GameUnitManager.instance.deadUnits.unitList);
             Assert.Equal((2, 27), (Unit(15).transData.bornCellIndex, Unit(16).transData.bornCellIndex));
