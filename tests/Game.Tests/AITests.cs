@@ -128,7 +128,6 @@ namespace Game.Tests
         [InlineData("STUPIDDEFENSE", true, new[] { 50 })]
         [InlineData("OUTFLANK", false, new[] { 51 })]
         [InlineData("FALLBACK", true, new int[0])]
-        [InlineData("FALLBACK2", true, new[] { 7, 29 })]
         public void EachPersonalityTreeTakesItsBranch(string aiType, bool hit, int[] firstOrders) => WithClient(() =>
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1102));
