@@ -51,28 +51,6 @@ public partial class ShopManager : Singlenton<ShopManager>
         return item != null;
     }
 
-    /// <summary>
-    /// Buys count of the good at index of the shop: refused when the good is unknown, sold out, or
-    /// its price (PriceCount of item PriceId, each) is more than the player holds.
-    /// </summary>
-    public bool Purchase(int shopId, int index, int count)
-    {
-        var item = GetShopItem(shopId, index);
-        if (item == null || count <= 0) return false;
-        if (item.MaxPurchaseCount >= 0 && item.PurchasedCount + count > item.MaxPurchaseCount)
-        {
-            CommonUtils.ShowMessageTips(CommonUtils.GetLocalizeText("shop_SoldOut"));
-            return false;
-        }
-        if (Actor.Instance.Item.GetItemCount(item.PriceId) < (long)item.PriceCount * count)
-        {
-            UITipsManager.ShowTips(CommonUtils.GetLocalizeText("Gacha_ItemNotEnough2", CommonUtils.GetItemName((int)item.PriceId)), EShowTipType.Error);
-            return false;
-        }
-        NetHelper.ShopPurchase((uint)shopId, (uint)index, (uint)count, item.Id);
-        return true;
-    }
-
     /// <summary>The server's time (the local clock corrected by the heartbeat).</summary>
     public DateTime GetCurrentServerTime() => DateTimeOffset.FromUnixTimeSeconds(NetManager.Instance.ServerTime).UtcDateTime;
 }

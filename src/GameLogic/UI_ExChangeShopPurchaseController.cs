@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Buying one shop good for currency: the good's item, the count to buy (1 up to what the
-/// currency held pays for) with its total price, and the purchase.
+/// currency held pays for) with its total price (nothing opens it, so its purchase is not bound).
 /// </summary>
 public class UI_ExChangeShopPurchaseController : UIWindow
 {
@@ -30,7 +30,7 @@ public class UI_ExChangeShopPurchaseController : UIWindow
     public Image Image_TopBlackBar;
     public Image Image_BottomBlackBar;
 
-    int _shopId, _index, _count = 1;
+    int _count = 1;
     NORSANIX.MSG_ShopItem _good;
 
     /// <summary>Opens the purchase of the good at index of the shop's list (Actor.Shop).</summary>
@@ -44,14 +44,12 @@ public class UI_ExChangeShopPurchaseController : UIWindow
         BindButton(Button_Minus, () => SetCount(_count - 1));
         BindButton(Button_Plus, () => SetCount(_count + 1));
         BindButton(Button_Max, () => SetCount(int.MaxValue));
-        BindButton(Button_Purchase, () => { if (ShopManager.Instance.Purchase(_shopId, _index, _count)) CloseWindow(); });
         AddBgClose(() => CloseWindow());
     }
 
     protected override async void OnShow(object data = null)
     {
         if (!(data is (int shopId, int index))) return;
-        (_shopId, _index) = (shopId, index);
         if (!ShopManager.Instance.TryGetGood(shopId, index, out _good, out var item)) return;
         Text_TopDesc.text = CommonUtils.GetLocalizeText(item.NameLocal);
         Text_ItemDesc.text = CommonUtils.GetLocalizeText(item.IntroductionKey);

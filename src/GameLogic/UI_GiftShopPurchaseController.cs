@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Buying one gift from a shop: the gift, what it holds (its reward rows, or the rewards to
-/// choose from), when the offer ends, its price, and the purchase.
+/// choose from), when the offer ends and its price (nothing opens it, so its purchase is not bound).
 /// </summary>
 public class UI_GiftShopPurchaseController : UIWindow
 {
@@ -28,7 +28,6 @@ public class UI_GiftShopPurchaseController : UIWindow
     public Image TopImg;
     public TMP_Text Text_ChooseItem;
 
-    int _shopId, _index;
     readonly List<(int Id, int Count)> _contents = new List<(int, int)>();
 
     public static UniTask<UIWindow> Open(int shopId, int index) =>
@@ -38,14 +37,12 @@ public class UI_GiftShopPurchaseController : UIWindow
     {
         GameLogic.UI_GiftShopPurchaseBinder.GetComponents(this);
         ScrollView_ItemList.Init(RefreshContent);
-        BindButton(Button_Purchase, () => { if (ShopManager.Instance.Purchase(_shopId, _index, 1)) CloseWindow(); });
         AddBgClose(() => CloseWindow());
     }
 
     protected override async void OnShow(object data = null)
     {
         if (!(data is (int shopId, int index))) return;
-        (_shopId, _index) = (shopId, index);
         if (!ShopManager.Instance.TryGetGood(shopId, index, out var good, out var item)) return;
         Text_ItemName.text = Text_ItemName1.text = CommonUtils.GetLocalizeText(item.NameLocal);
         Text_Price.text = good.PriceCount.ToString();

@@ -24,15 +24,5 @@ namespace Gameplay.Net
             m.mPB.ShopId = shopId;
             Send(m);
         }
-
-        public static void ShopPurchase(uint shopId, uint index, uint count, uint itemId)
-        {
-            var m = Get<MSG_Clt_G_ShopPurchase>(MSGID.CltGShopPurchase);
-            m.mPB.ShopId = shopId;
-            m.mPB.Index = index;
-            m.mPB.Count = count;
-            m.mPB.ItemId = itemId;
-            Send(m);
-        }
     }
 }
