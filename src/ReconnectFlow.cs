@@ -3,13 +3,14 @@ using Framework.EventManager;
 using Gameplay.Net;
 using PhxhSDK;
 
-/// <summary>Leaves the session: drops the connection, logs out, leaves the main scene with its windows, and shows the start screen again.</summary>
+/// <summary>Leaves the session: drops the connection, logs out, loses the legion, leaves the main scene with its windows, and shows the start screen again.</summary>
 public static class ReconnectFlow
 {
     public static void BackToStart()
     {
         NetManager.Instance.CloseClient();
         LoginController.Instance.OnLogout();
+        Gameplay.Legion.LegionManager.Instance.LoseLegion();
         GameStateManager.Instance.ChangeState(null);
         CommonUtils.HomeToMain();
         UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_StartGameInterface).Forget();

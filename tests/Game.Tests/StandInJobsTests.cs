@@ -4,6 +4,7 @@ using System;
 using Gameplay.Legion;
 using Gameplay.Net;
 using NORSANIX;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.NetTests;
 
@@ -107,24 +108,29 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMainScreensLegionButtonTurnsOnWithTheLegionAndAgainAfterANewLogin()
+        public void TheMainScreensLegionButtonTurnsOnWithTheLegionAndTheSessionEndLosesIt()
         {
             LegionManager.Instance.Init();
             var (server, actor) = Player("member");
             TestKit.Feed(FENRATIA.MSGID.LgCltLoseLegion, new Lg_Clt_LoseLegion()); // none held from before
-            var button = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult().FindObj("Button_UI_LegionSettingPanel");
+            GameObject Button() => UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult().FindObj("Button_UI_LegionSettingPanel");
+            var button = Button();
             Assert.False(button.activeSelf);
             server.CreateLegion(actor, "Iron");
             Assert.True(Pump(() => button.activeSelf));
 
-            // a new login on a device that has lost it: the server tells the member of its legion
-            NetManager.Instance.CloseClient();
-            TestKit.Feed(FENRATIA.MSGID.LgCltLoseLegion, new Lg_Clt_LoseLegion());
-            Assert.False(button.activeSelf);
-            LoginController.Instance.OnLogout();
+            // the session ends (the notice's confirm) and another account, without a legion, logs in on the client
+            ReconnectFlow.BackToStart();
+            Actor.Instance.StartLogin(LoginType.Phxh, "loner");
+            Assert.True(Pump(() => LoginController.Instance.IsLogin));
+            Assert.False(Button().activeSelf);
+
+            // the member again: the server tells it of its legion
+            ReconnectFlow.BackToStart();
             Actor.Instance.StartLogin(LoginType.Phxh, "member");
+            button = Button();
             Assert.True(Pump(() => button.activeSelf));
-            UIManager.Instance.CloseWindow(UINameConst.UI_MainPanel);
+            foreach (var w in System.Linq.Enumerable.ToList(UIManager.Instance.OpenWindows)) w.CloseWindow();
             LegionManager.Instance.Release();
             server.Stop();
         }

@@ -11,8 +11,8 @@ using UnityEngine;
 namespace Gameplay.Level
 {
     /// <summary>
-    /// The fight's screens around the level in play: when a level is entered, the start window and a
-    /// status bar over each unit; at the end, the settle screen with what the server granted (a win) or
+    /// The fight's screens around the level in play: when a level is entered, the windows open over the
+    /// main scene close and the start window and a status bar over each unit open; at the end, the settle screen with what the server granted (a win) or
     /// the defeat screen; when the level is left, back to the main state.
     /// </summary>
     public class LevelUIManager : Singlenton<LevelUIManager>, PhxhSDK.IInitable, PhxhSDK.IUpdatable
@@ -69,6 +69,7 @@ namespace Gameplay.Level
 
         async UniTask _OnLevelEnter()
         {
+            UIManager.Instance.CloseAllNormalExcept(UINameConst.UI_StartBtn_CMSBtn);
             var team = TeamEditManager.Instance.GetSelectTeam();
             foreach (var unit in GameUnitManager.instance.infightUnits.GetListByTroop(0))
             {
