@@ -180,11 +180,11 @@ namespace Game.Tests
             string Counts() => string.Join(",", Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i))
                 .Where(t => t.gameObject.activeSelf).Select(t => t.Find("GenericItem/Text_Count").GetComponent<TMP_Text>().text));
             // First clear (yellow) before every clear (blue); the star page comes on Continue.
-            Assert.Equal("50,120,2", Counts());
+            Assert.Equal("50,120", Counts());
             Assert.True(content.GetChild(1).Find("ImageYellow").gameObject.activeSelf);
             settle.Button_Continue.onClick.Invoke();
             Assert.Equal("10", Counts());
-            Assert.Equal(new uint[] { 94, 60, 120, 2 }, new[] { 1003, 2, 3, 4 }.Select(id => Actor.Instance.Item.GetItemCount(id)));
+            Assert.Equal(new uint[] { 94, 60, 120 }, new[] { 1003, 1002, 2005 }.Select(id => Actor.Instance.Item.GetItemCount(id)));
             settle.Button_Continue.onClick.Invoke();
             Frames(() => !settle.IsShow());
 

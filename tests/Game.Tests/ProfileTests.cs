@@ -93,8 +93,8 @@ namespace Game.Tests
 
             CommonUtils.GetComponent<Button>(first, "Button_Claim").OnPointerClick(new PointerEventData());
             Assert.Equal(101u, Sent<MSG_Clt_G_TaskClaim>(MSGID.CltGTaskClaim).mPB.TaskId);
-            Feed(MSGID.GCltItemList, new G_Clt_ItemList { ItemSource = 0, ItemId = { 11, 2 }, ItemCount = { 20, 500 } });
-            Feed(MSGID.GCltActorItem, new G_Clt_ActorItem { Infos = { new MSG_ItemInfo { Id = 11, Count = 20 }, new MSG_ItemInfo { Id = 2, Count = 500 } } });
+            Feed(MSGID.GCltItemList, new G_Clt_ItemList { ItemSource = 0, ItemId = { 11, 1002 }, ItemCount = { 20, 500 } });
+            Feed(MSGID.GCltActorItem, new G_Clt_ActorItem { Infos = { new MSG_ItemInfo { Id = 11, Count = 20 }, new MSG_ItemInfo { Id = 1002, Count = 500 } } });
             Tasks(false, (101, TaskState.Claimed));
 
             Assert.Equal("<size=60><color=#E7EB06>20</color></size>/100", window.GetComponent<TMP_Text>("UI_LiuHaiRight/Image_MissionBG/Left/Text_Progress").text);
@@ -144,7 +144,7 @@ namespace Game.Tests
             EventManager.Instance.Send(EventManager.EventName.UIWindowOpen, UINameConst.UI_MainPanel);
             var sign = SignUpManager.Instance.GetAccumulateSignObj();
             Assert.Equal((1, 4, false), (opened, sign.AccumulateCount, sign.IsNeedToShow));
-            Assert.Equal(2, sign.ItemList[sign.AccumulateCount].Id);
+            Assert.Equal(1002, sign.ItemList[sign.AccumulateCount].Id);
 
             ServerTime(noon.AddDays(1));
             Logic(4, dayStart);

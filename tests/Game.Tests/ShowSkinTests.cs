@@ -23,7 +23,7 @@ namespace Game.Tests
         {
             NetManager.Instance.Init();
             Feed(new MSG_G_Clt_ActorCharacter(), new G_Clt_ActorCharacter { Infos = { new MSG_CharacterInfo { Id = 101, Level = 1, SkinId = 1 } } });
-            Feed(new MSG_G_Clt_ActorItem(), new G_Clt_ActorItem { IsAll = true, Infos = { new MSG_ItemInfo { Id = 10103, Count = 1 }, new MSG_ItemInfo { Id = 2, Count = 1 } } });
+            Feed(new MSG_G_Clt_ActorItem(), new G_Clt_ActorItem { IsAll = true, Infos = { new MSG_ItemInfo { Id = 10103, Count = 1 }, new MSG_ItemInfo { Id = 1002, Count = 1 } } });
             var window = (SkinChangeController)SkinChangeController.Open(new SkinChangeRequest
             {
                 Mode = SkinDisplayMode.Wardrobe, CharacterID = 101,
@@ -52,7 +52,7 @@ namespace Game.Tests
             var confirm = (UINoticeTwoController)UIManager.Instance.GetLoadedWindowByPath(UINameConst.UINoticeTwo);
             confirm.Button_Confirm.onClick.Invoke();
             var exchange = Sent<MSG_Clt_G_ExchangeItem>(MSGID.CltGExchangeItem).mPB;
-            Assert.Equal((2u, 1u, 10105u), (exchange.Id, exchange.Count, exchange.TargetId));
+            Assert.Equal((1002u, 1u, 10105u), (exchange.Id, exchange.Count, exchange.TargetId));
             window.CloseWindow();
         }
     }

@@ -10,8 +10,8 @@ namespace Gameplay.Common
         /// <summary>Item ids of the currencies and of the task activity points.</summary>
         public partial class DataConfig
         {
-            public int DiamondItemId = 1;
-            public int GoldItemId = 2;
+            public int DiamondItemId = 1001;
+            public int GoldItemId = 1002;
             public int DailyTaskActivityItem = 11;
             public int WeeklyTaskActivityItem = 12;
         }
