@@ -166,7 +166,11 @@ namespace Game.Tests
         public void AWinOpensTheSettleScreenWithWhatTheServerGrantedAndContinueLeaves()
         {
             var server = NetTests.LoggedIn("winner");
-            var level = StartFight(JumpToBeforeFight(Level2EditTeamStep.Create()));
+            var main = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult();
+            TestKit.Tap(main, "Button_Fight");
+            Frames(() => Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight)?.IsShow() == true);
+            var level = StartFight(Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight));
+            Assert.False(main.IsShow()); // the fight's windows alone
             Assert.NotNull(Window<UIFightTeamController>(UINameConst.UIFightTeam));
             var heads = LevelUIManager.Instance.Heads;
             Assert.Equal(new[] { 1, 2 }, heads.Select(h => h.unit.localId));
@@ -190,6 +194,8 @@ namespace Game.Tests
 
             Assert.Null(LevelManager.Instance.CurrentLevel);
             Assert.IsType<GameStateMainScene>(GameStateManager.Instance.GetCurState());
+            Frames(() => main.IsShow(), 5);
+            Assert.True(main.IsShow());
             Assert.Empty(LevelUIManager.Instance.Bars);
             server.Stop();
         }
@@ -265,6 +271,7 @@ namespace Game.Tests
         public void ASurviveLevelsFightOpensTheCountDownOfTheSecondsLeft()
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1002));
+            Frames(() => Window<UI_StartBtn_CMSBtnController>(UINameConst.UI_StartBtn_CMSBtn)?.IsShow() == true);
             LevelManager.Instance.CurrentLevel.BeginBattle();
             Frames(() => LevelManager.Instance.CurrentLevel.LevelTime >= 12.5f);
             var tip = Window<UI_CountDownTipController>(UINameConst.UI_CountDownTip);
