@@ -210,9 +210,11 @@ namespace GameServer
                     uint today = (uint)new DateTimeOffset(DateTimeOffset.FromUnixTimeSeconds(_server.NowSeconds).LocalDateTime.Date.AddHours(5)).ToUnixTimeSeconds(); // the sign-in day starts at 05:00; the client reads that time
                     if (a.Logic.TryGetValue((uint)LogicID.SignTime, out uint last) && last >= today) return OpResult.SignDone;
                     a.Logic[(uint)LogicID.SignTime] = today;
-                    a.Logic[(uint)LogicID.SignCount] = a.Logic.GetValueOrDefault((uint)LogicID.SignCount) + 1;
+                    uint count = a.Logic[(uint)LogicID.SignCount] = a.Logic.GetValueOrDefault((uint)LogicID.SignCount) + 1;
                     PushLogic((uint)LogicID.SignTime, (uint)LogicID.SignCount);
-                    return OpResult.Ok;
+                    var row = TableManager.Instance.Tables.SignCfg.DataList.ElementAtOrDefault((int)count / 10000); // the count packs the row as row*10000 + the days signed
+                    var reward = row?.Rewards.ElementAtOrDefault((int)count % 10000 - 1);
+                    return reward == null ? OpResult.Ok : Trade(ItemSource.Sign, (uint)row.ID, new (uint, uint)[0], ((uint)reward.Id, (uint)reward.Count));
                 }
                 case MSGID.CltMlMailRequest:
                 {

@@ -1,4 +1,4 @@
-// The item, gift-code and legion jobs through the client's own code and socket
+// The item, gift-code, sign-in and legion jobs through the client's own code and socket
 // against the game-server stand-in, in-process on a free port.
 using System;
 using Gameplay.Legion;
@@ -83,6 +83,29 @@ namespace Game.Tests
             awards.CloseWindow();
             Assert.Equal((100u, 5u), (Held(1002), Held(1001)));
             window.CloseWindow();
+            server.Stop();
+        }
+
+        [Fact]
+        public void ANewAccountsMainScreenListsTheSignInDaysGivesDayOnesRewardAndClosesOnATap()
+        {
+            SignUpManager.Instance.Init();
+            var server = LoggedIn("signer");
+            var days = TableManager.Instance.Tables.SignCfg.DataList[0].Rewards;
+            UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult();
+            SignUpManager.Instance.Release(); // the sign-in's push queues no popup for the tests after
+            Assert.True(Pump(() => Held(days[0].Id) == days[0].Count)); // the sign-in's day 1
+            var popup = UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_GetItemWindow);
+            Assert.Equal(days[0].Count.ToString(), popup.GetComponent<TMPro.TMP_Text>("Image_BG/Image_ItemPic/Image_Bar/Text_ItemNum").text);
+            var daily = UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_DailyBonus);
+            var cells = daily.FindObj("ImageBG/Reward/ScrollView_Reward/Viewport/Content").transform;
+            var shown = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < cells.childCount; i++)
+                if (cells.GetChild(i).gameObject.activeSelf) shown.Add(CommonUtils.GetComponent<TMPro.TMP_Text>(cells.GetChild(i).gameObject, "Text_Count").text);
+            Assert.Equal(days.ConvertAll(d => d.Count.ToString()), shown);
+            TestKit.Tap(daily, "");
+            Assert.False(daily.IsShow());
+            UIManager.Instance.CloseWindow(UINameConst.UI_MainPanel);
             server.Stop();
         }
 
