@@ -167,6 +167,8 @@ namespace Game.Tests
         {
             var server = NetTests.LoggedIn("winner");
             var main = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MainPanel).GetAwaiter().GetResult();
+            Assert.True(NetTests.Pump(() => { EngineLoop.Frame(0.05f); return Actor.Instance.Item.GetItemCount(1002) > 0; })); // the new account's daily sign-in
+            uint gold = Actor.Instance.Item.GetItemCount(1002);
             TestKit.Tap(main, "Button_Fight");
             Frames(() => Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight)?.IsShow() == true);
             var level = StartFight(Window<UI_BeforeFightController>(UINameConst.UI_BeforeFight));
@@ -188,7 +190,7 @@ namespace Game.Tests
             Assert.True(content.GetChild(1).Find("ImageYellow").gameObject.activeSelf);
             settle.Button_Continue.onClick.Invoke();
             Assert.Equal("10", Counts());
-            Assert.Equal(new uint[] { 94, 60, 120 }, new[] { 1003, 1002, 2005 }.Select(id => Actor.Instance.Item.GetItemCount(id)));
+            Assert.Equal(new uint[] { 94, gold + 60, 120 }, new[] { 1003, 1002, 2005 }.Select(id => Actor.Instance.Item.GetItemCount(id)));
             settle.Button_Continue.onClick.Invoke();
             Frames(() => !settle.IsShow());
 
