@@ -129,9 +129,9 @@ public class AttackArriveSkill : CommanderSkillBase
             {
                 break;
             }
-            // Ring i covers distances i-1 to i, e.g. step 1 covers rings 0 to 1, step 4 covers 3
-            // to 4, so adjacent steps overlap by one ring.
-            var minRing = i - 1;
+            // Step i covers only ring i, e.g. step 1 covers ring 1, step 4 covers ring 4, so
+            // adjacent steps never overlap and ring 0 stays with the first unit.
+            var minRing = i;
             var maxRing = i;
             var aroundCells = map.TerrainGridSystem.CellGetNeighboursWithinRange(cellIndex, minRing, maxRing,
                                             skipIfCellIsOccupied: -1,
