@@ -55,6 +55,7 @@ public class BTMoveAround : BehaviorDesigner.Runtime.Tasks.Action
 
         // Resetting _targetCellIndex to -1 makes HasTargetMoved true on the first tick, which
         // starts Stage1 from None.
+        _stage = EStage.None;
         _stageTargetCellIndex = -1;
         _targetCellIndex = -1;
     }
