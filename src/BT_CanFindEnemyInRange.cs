@@ -25,7 +25,7 @@ public class BT_CanFindEnemyInRange : Conditional
     
     public override TaskStatus OnUpdate()
     {
-        var enemys = AIUtils.FindNearestTarget(owner, -1, cfg.CharacterCfg.Ejob.Player);
+        var enemys = AIUtils.FindNearestTarget(owner, Range > 0 ? Range : -1, cfg.CharacterCfg.Ejob.Player);
         if (enemys == null)
             return TaskStatus.Failure;
         
