@@ -29,6 +29,8 @@ public class BT_IsInRange : Conditional
         // target skip the search.
         if(lastTarget == null || lastTarget.GetID() != BattleInfo.Value.targetID)
             lastTarget = GameUnitManager.instance.infightUnits.Search(BattleInfo.Value.targetID);
+        if (lastTarget == null)
+            return TaskStatus.Failure;
 
         // Distance in cells between target and owner. Range is inclusive, so a target exactly
         // Range cells away passes.
