@@ -26,6 +26,9 @@ namespace Code.Scripts.Gameplay.BT.Task
             _level = Singlenton<LevelManager>.Instance.CurrentLevel;
             if(_level != null) _map = _level.Map;
             
+            // Reset the last-issued point on every start so the first update always issues a move.
+            _lastTargetPointIndex = -1;
+            
             // -1 means no current patrol point. Start from the nearest point and set the
             // last-issued point to -1 so the first update always issues a move.
             if (SharedBattleInfo.Value.patrolPointIndex == -1)
