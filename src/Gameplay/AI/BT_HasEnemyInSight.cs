@@ -52,6 +52,7 @@ namespace Gameplay.AI
                 {
                     BattleInfo.Value.specialTargetID = 0;
                     BattleInfo.Value.lockSpecialTargetTime = 0;
+                    hasTimed = false;
                     return TaskStatus.Failure;
                 }
 
