@@ -223,6 +223,8 @@ namespace Gameplay.Area
                 {
                     _HideArea(); 
                 }
+                _lastCellIndex = -1;
+                _lastAttackDistance = -1;
             }
         }
 
