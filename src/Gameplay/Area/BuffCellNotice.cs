@@ -12,6 +12,7 @@ namespace Gameplay.Area
         public string loadPath;
 
         private GameObject _noticeObj;
+        private int _viewVersion;
 
         /// <summary>
         /// async void: callers cannot await it, so SetActive or Dispose may run before _noticeObj
@@ -19,8 +20,9 @@ namespace Gameplay.Area
         /// </summary>
         public async void CreateView(Transform parent)
         {
+            var version = _viewVersion;
             var sampleObj = await Singlenton<AssetManager>.Instance.LoadAssetAsync<GameObject>(loadPath);
-            if (sampleObj == null)
+            if (sampleObj == null || version != _viewVersion)
                 return;
             _noticeObj = GameObject.Instantiate(sampleObj, parent);
             var worldPos = AreaManager.instance.GetWorldPosByIndex(cellIndex);
@@ -38,6 +40,7 @@ namespace Gameplay.Area
 
         public void Dispose()
         {
+            _viewVersion++;
             GameObject.Destroy(_noticeObj);
             _noticeObj = null;
             // The asset is unloaded by path, so every Dispose pairs with the load done in
