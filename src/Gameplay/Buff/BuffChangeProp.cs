@@ -70,14 +70,30 @@ namespace Gameplay.Buff
                     break;
                 }
                 // Multiplicative rather than additive; removal divides by the same factor. A
-                // changeValue of -1 makes the factor 0, and the later division fails.
+                // changeValue of -1 makes the factor 0: the scale is kept aside while any such
+                // factor is on, and the other factors apply to the kept value.
                 case EPropType.BeDamageScale:
                 {
                     // 参考设计规则，防止除0
                     float beDamageScaleChange = 1f + changeValue;
                     // Example: 1.0 * 1.2 with changeValue 0.2 gives 1.2, and removal divides by
                     // 1.2 back to 1.0.
-                    owner.fightData.beDamageScale *= beDamageScaleChange;
+                    if (beDamageScaleChange == 0f)
+                    {
+                        if (owner.fightData.beDamageImmuneCount++ == 0)
+                        {
+                            owner.fightData.beDamageScaleBeforeImmune = owner.fightData.beDamageScale;
+                            owner.fightData.beDamageScale = 0f;
+                        }
+                    }
+                    else if (owner.fightData.beDamageImmuneCount > 0)
+                    {
+                        owner.fightData.beDamageScaleBeforeImmune *= beDamageScaleChange;
+                    }
+                    else
+                    {
+                        owner.fightData.beDamageScale *= beDamageScaleChange;
+                    }
                     _cacheValues.Enqueue(beDamageScaleChange);
                     break;
                 }
@@ -742,8 +758,22 @@ namespace Gameplay.Buff
                     {
                         float beDamageScaleChange = _cacheValues.Dequeue();
                         // Divides by the factor multiplied in on add, returning the product to its
-                        // earlier value.
-                        owner.fightData.beDamageScale /= beDamageScaleChange;
+                        // earlier value; the last zero factor off brings the kept value back.
+                        if (beDamageScaleChange == 0f)
+                        {
+                            if (--owner.fightData.beDamageImmuneCount == 0)
+                            {
+                                owner.fightData.beDamageScale = owner.fightData.beDamageScaleBeforeImmune;
+                            }
+                        }
+                        else if (owner.fightData.beDamageImmuneCount > 0)
+                        {
+                            owner.fightData.beDamageScaleBeforeImmune /= beDamageScaleChange;
+                        }
+                        else
+                        {
+                            owner.fightData.beDamageScale /= beDamageScaleChange;
+                        }
                         break;
                     }
                     case EPropType.DamageScale:

@@ -150,6 +150,9 @@ namespace Gameplay.Unit
         public float baseMoveSpeed;
         /// <summary>Multipliers on the damage and morale damage taken, on healing received.</summary>
         public float beDamageScale = 1, moraleBeDamageScale = 1, beCureScale = 1, baseBeCureScale = 1;
+        /// <summary>How many zero damage-taken factors (full immunity) are on, and the scale kept aside meanwhile.</summary>
+        internal int beDamageImmuneCount;
+        internal float beDamageScaleBeforeImmune;
         public float defenseFixAdd, baseDefense;
         /// <summary>Defense per hex side when supportDirectionalDefense is set.</summary>
         public bool supportDirectionalDefense;
