@@ -274,7 +274,7 @@ namespace Gameplay.Environment
         /// </summary>
         private void _AddBuffsToUnit(GameUnit unit)
         {
-            if(_enviormentBuffIds.Count == 0) return;
+            if(_enviormentBuffIds.Count == 0 && _globalBuffIdsForSelf.Count == 0 && _globalBuffIdsForEnemy.Count == 0) return;
             UnitBuffManager unitBuffManager = unit.buffManager;
             // 环境buff
             for (int j = 0; j < _enviormentBuffIds.Count; j++)
