@@ -39,7 +39,7 @@ namespace Gameplay.Level {
         /// </summary>
         public bool IsCover {
             get {
-                return SkillManager.instance.needSkillCover || skillPutWindow.IsShow();
+                return SkillManager.instance.needSkillCover || (skillPutWindow != null && skillPutWindow.IsShow());
             }
         }
         // 初始化方法，设置当前关卡并注册相关事件
