@@ -212,6 +212,7 @@ namespace Gameplay.ObjectDatabaseSearch
 
             // The search fails if the variable component cannot be read or the source has no team
             // type, so a searcher with no team never matches anything.
+            teamType = null;
             bool readFaction = _sourceObj.ExecuteReadOnly<ObjectVariableComponentModel>(item => {
                 Gameplay.PublicLua.LuaTableItem found;
                 if (item.ObjectVariables.TryGetValue("MobileTeamType", out found))
