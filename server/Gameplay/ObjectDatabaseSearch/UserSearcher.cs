@@ -21,11 +21,11 @@ namespace Gameplay.ObjectDatabaseSearch
         }
 
         /// <summary>
-        /// Equality ignores exclude, so including and excluding searchers compare as equal.
+        /// Equality takes exclude into account, so including and excluding searchers differ.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return (obj is UserSearcher);
+            return (obj is UserSearcher) && ((UserSearcher)obj).exclude == this.exclude;
         }
 
         public override int GetHashCode()
