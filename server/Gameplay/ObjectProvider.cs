@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
@@ -281,9 +282,9 @@ namespace Gameplay
 
                 // Apply optional DimensionScaler - Adjust the height of the object by % from default size.
                 Vec3 scale = _params.Scale;
-                // The multiplier is parsed culture-dependently, with no empty check. For example,
+                // The multiplier is parsed with the invariant culture, with no empty check. For example,
                 // a ScaleModifier of "1.5" turns a scale of (2,2,2) into (3,3,3).
-                scale *= template.ScaleModifier != null ? float.Parse(template.ScaleModifier) : 1;
+                scale *= template.ScaleModifier != null ? float.Parse(template.ScaleModifier, CultureInfo.InvariantCulture) : 1;
 
                 // Get the components and sub components
                 BaseComponentModel baseModel = new BaseComponentModel
@@ -328,27 +329,24 @@ namespace Gameplay
                             // Figure out the object shared state entry value type and send that to the client.
                             objectProperties[entry.name] = LuaTableItem.CreateDynamic(GetSharedObjectEntryValue(entry.type, entry.value));
                         }
+                    }
 
-
-                        // Allow overrides when seeding objects
-                        if (_params.SharedStateOverrides != null)
+                    // Allow overrides when seeding objects
+                    if (_params.SharedStateOverrides != null)
+                    {
+                        // Seed overrides follow the same rule: they only replace existing
+                        // properties, and they win over both tags and template.
+                        foreach (var entry in _params.SharedStateOverrides)
                         {
-                            // Seed overrides follow the same rule: they only replace existing
-                            // properties, and they win over both tags and template. They are read
-                            // only when the template has SharedStateEntry items. If it has none,
-                            // the overrides are ignored.
-                            foreach (var entry in _params.SharedStateOverrides)
+                            // Don't allow runtime properties, but only if you did set them to a client id
+                            if(!objectProperties.ContainsKey(entry.Key))
                             {
-                                // Don't allow runtime properties, but only if you did set them to a client id
-                                if(!objectProperties.ContainsKey(entry.Key))
-                                {
-                                    ShardEngineDebug.DebugLog(TraceEventType.Error, "Seed object attempts to override a non existent property template id: " + _params.TemplateId + ", property: " + entry.Key
-                                        + ", client id: " + template.ClientId + "custom asset bundle: " + template.CustomAssetBundle + " (ignored)");
-                                    continue;
-                                }
-
-                                objectProperties[entry.Key] = entry.Value;
+                                ShardEngineDebug.DebugLog(TraceEventType.Error, "Seed object attempts to override a non existent property template id: " + _params.TemplateId + ", property: " + entry.Key
+                                    + ", client id: " + template.ClientId + "custom asset bundle: " + template.CustomAssetBundle + " (ignored)");
+                                continue;
                             }
+
+                            objectProperties[entry.Key] = entry.Value;
                         }
                     }
 
@@ -393,7 +391,7 @@ namespace Gameplay
                     // back to the default speed.
                     if (template.MobileComponent[0].BaseRunSpeed != null && !template.MobileComponent[0].BaseRunSpeed.Equals(""))
                     {
-                        speed = float.Parse(template.MobileComponent[0].BaseRunSpeed);
+                        speed = float.Parse(template.MobileComponent[0].BaseRunSpeed, CultureInfo.InvariantCulture);
                     }
 
                     // Initial path elements stuff so that we have a position.
@@ -675,7 +673,7 @@ namespace Gameplay
                     {
                         if (doubleVar.Name == _variable)
                         {
-                            return Double.Parse(doubleVar.Value);
+                            return Double.Parse(doubleVar.Value, CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -849,7 +847,7 @@ namespace Gameplay
             }
 
             double result;
-            if (double.TryParse(objectTemplates[_templateId].ScaleModifier, out result))
+            if (double.TryParse(objectTemplates[_templateId].ScaleModifier, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
@@ -906,7 +904,7 @@ namespace Gameplay
                     return Boolean.Parse(_value);
 
                 case "double":
-                    return Double.Parse(_value);
+                    return Double.Parse(_value, CultureInfo.InvariantCulture);
 
                 case "int":
                     // Integers are returned as doubles, presumably because scripts see only one
