@@ -62,7 +62,7 @@ namespace Gameplay
             get
             {
                 if( RegenRate == 0.0f )
-                    return LastValue;
+                    return Math.Max( 0, Math.Min( MaxValue, LastValue ) );
 
                 ulong curTime = ShardsSimulationTime.TimeMS;
                 // A timestamp in the future counts as no elapsed time, so the unsigned subtraction
