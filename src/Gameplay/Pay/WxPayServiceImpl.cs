@@ -264,11 +264,13 @@ namespace Gameplay.Pay
         /// <param name="wxData"></param>
         private void BuyGoodsInWechat(WxData wxData)
         {
-            // When the server returns code 0 with no data, this returns without clearing starPay
-            // or the Pay wait event.
+            // When the server returns code 0 with no data, this clears starPay and the Pay wait
+            // event before returning.
             if (null == wxData)
             {
                 Debug.LogError($"请求支付数据为空");
+                starPay = false;
+                Singlenton<WaitingForServer>.Instance.EventDone(WaitingForServer.EventName.Pay);
                 return;
             }
 
