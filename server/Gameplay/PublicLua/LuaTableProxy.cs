@@ -50,7 +50,8 @@ namespace Gameplay.PublicLua
             else if (type.IsSubclassOf(typeof(LuaTableItem)))
             {
                 // Unwraps a typed item and checks the value it holds.
-                return IsLuaSerializableType(((LuaTableItem)_item).UntypedValue);
+                object untypedValue = ((LuaTableItem)_item).UntypedValue;
+                return untypedValue == null || IsLuaSerializableType(untypedValue);
             }
             else if (type == typeof(int) ||
                     type == typeof(double) ||
