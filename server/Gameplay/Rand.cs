@@ -41,7 +41,7 @@ namespace Gameplay
         /// <returns>int32</returns>
         public static int Next()
         {
-            return Instance.prng.Next();
+            lock (syncRoot) return Instance.prng.Next();
         }
         /// <summary>
         /// Returns a non-negative random integer between 0 and n (exclusive) with (n - 1) being the largest possible random value.
@@ -50,7 +50,7 @@ namespace Gameplay
         /// <returns>A non-negative random int. (int32)</returns>
         public static int Next(int n)
         {
-            return Instance.prng.Next(n);
+            lock (syncRoot) return Instance.prng.Next(n);
         }
         /// <summary>
         /// Returns a random integer between minValue and maxValue (exclusive if upper)
@@ -62,7 +62,7 @@ namespace Gameplay
         {
             // m must not exceed n, and n itself is never returned. For example, Next(1, 7) gives 1
             // to 6.
-            return Instance.prng.Next(m, n);
+            lock (syncRoot) return Instance.prng.Next(m, n);
         }
 
 
@@ -72,7 +72,7 @@ namespace Gameplay
         /// <param name="buffer">The array to fill.</param>
         public static void NextBytes(byte[] buffer)
         {
-            Instance.prng.NextBytes(buffer);
+            lock (syncRoot) Instance.prng.NextBytes(buffer);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Gameplay
         /// <returns>A random double.</returns>
         public static double NextDouble()
         {
-            return Instance.prng.NextDouble();
+            lock (syncRoot) return Instance.prng.NextDouble();
         }
     }
 }
