@@ -318,7 +318,7 @@ namespace Gameplay.Skill
                     int originalLayer = _FindOriginalLayer(unit, null);
                     if (originalLayer >= 0)
                     {
-                        unit.Node.GameObject.SetLayerEx(originalLayer, true);
+                        unit.Node.GameObject.SetLayerExceptObj(originalLayer, true, POINT_CHARACTER);
                     }
                     Singlenton<EventManager<EventName>>.Instance.Send(EventName.CancelSkillHighLight, unit);
                 }
