@@ -284,9 +284,9 @@ namespace Gameplay
         /// <param name="_object"></param>
         public void RemoveObject(ThreadSafeObjectHandle _object)
         {
-            // Only objects that were in the grid are queued for removal from mobileRefs.
+            // Objects that were in the grid or are tracked as mobile are queued for removal from mobileRefs.
             bool wasRemoved = RemoveFromGrid(_object, true);
-            if (wasRemoved)
+            if (wasRemoved || mobileRefs.Contains(_object) || pendingMobileRefAdds.Contains(_object))
             {
                 pendingMobileRefDeletes.Enqueue(_object);
             }
