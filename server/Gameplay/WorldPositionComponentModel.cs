@@ -310,7 +310,7 @@ namespace Gameplay
             var model = _componentModel as WorldPositionComponentModel;
 
             // A world position goes to the cache only when the new container id is 0.
-            SetPostUpdateData( model.IsEquipped, model.ContainerId, false, ContainerId, ContainerId == 0 ? null : (Vec3?)Position );
+            SetPostUpdateData( model.IsEquipped, model.ContainerId, false, ContainerId, ContainerId == 0 ? (Vec3?)Position : null );
 
             model.ContainerId = ContainerId;
             model.Position = Position;
