@@ -617,9 +617,9 @@ namespace Gameplay
                                                      WorldSyncBackup = true
                                                  }, 0);
 
-                                                 // Reset only after a successful send. On an
-                                                 // exception the partial bytes are left in the
-                                                 // stream, and the state falls back to WAITING.
+                                                 // Reset after a successful send. On an
+                                                 // exception the partial bytes are discarded in the
+                                                 // handler, and the state falls back to WAITING.
                                                  characterBackupStream.SetLength(0);
 
                                                  _currentActiveUserIndex++;
@@ -629,6 +629,11 @@ namespace Gameplay
                                         {
                                             ShardEngineDebug.DebugLog(TraceEventType.Critical, "Exception occurred during backup cycle.  Skipping this backup!!!");
                                             ShardEngineDebug.LogException(exc);
+                                            characterBackupStream.SetLength(0);
+                                            // Held character updates go back to the current list, as in COPY.
+                                            var heldUpdates = currentBackupUpdates;
+                                            currentBackupUpdates = previousBackupUpdates;
+                                            previousBackupUpdates = heldUpdates;
                                             backupState = BackupState.WAITING;
 
                                             if (ShutdownState.ShouldShutdown)
