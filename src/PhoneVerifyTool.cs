@@ -82,6 +82,13 @@ public class PhoneVerifyTool : Singlenton<PhoneVerifyTool>
         {
             var res = await HttpHelper.PostAsync(Singlenton<AppConfig>.Instance.PostURL + phoneCodeRequestUrl, sendData, headData);
             DebugUtil.Log("post result:" + res.message);
+            if (res.code == -1)
+            {
+                Singlenton<EventManager<Framework.EventManager.EventName>>.Instance.Send(Framework.EventManager.EventName.ErrorPhone,
+                    CommonUtils.GetLocalizeText("ui_http_request_error"));
+                callback?.Invoke(-1, res.message);
+                return;
+            }
             LoginWebRequestResult result = Newtonsoft.Json.JsonConvert.DeserializeObject<LoginWebRequestResult>(res.message);
             // Code 0 is success; any other code picks the localized text key "LoginError_" plus
             // that code, e.g. "LoginError_1001".
@@ -145,8 +152,7 @@ public class PhoneVerifyTool : Singlenton<PhoneVerifyTool>
         public CheckPhoneLoginRequestData(string phone, string code)
         {
             this.phone = phone;
-            // Throws on a non-numeric or empty code; this runs before the try, so that exception
-            // is not caught by PhoneCodeLoginRequest.
+            // Throws on a non-numeric or empty code; PhoneCodeLoginRequest catches that exception.
             this.sms_code = int.Parse(code);
         }
     }
@@ -154,19 +160,19 @@ public class PhoneVerifyTool : Singlenton<PhoneVerifyTool>
     public async void PhoneCodeLoginRequest(Action<int, string> callback=null)
     {
         DebugUtil.Log("注册登录请求");
-        CheckPhoneLoginRequestData sendData = new CheckPhoneLoginRequestData(PhoneNumber, HttpVerifyCode);
-        Dictionary<string,string> paramdata = new Dictionary<string, string>();
-        paramdata.Add("phone",sendData.phone);
-        paramdata.Add("timestamp",DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
-        paramdata.Add("sms_code",sendData.sms_code.ToString());
-        var headData = PostHeader.PostHeaderInfo(paramdata, 
-            Singlenton<AppConfig>.Instance.httpKey,
-            Singlenton<AppConfig>.Instance.httpAccessKey);
         // The spinner must be completed on every exit below; the failsafe timeout of 10 covers any
         // path that misses it.
         Singlenton<LoadingSpinnerManager>.Instance.StartWaitingFor(LoadingSpinnerManager.EventName.PhoneCodeRequest, minDuration: 1, blockUserInput: true, failsafeTimeout: 10);
         try
         {
+            CheckPhoneLoginRequestData sendData = new CheckPhoneLoginRequestData(PhoneNumber, HttpVerifyCode);
+            Dictionary<string,string> paramdata = new Dictionary<string, string>();
+            paramdata.Add("phone",sendData.phone);
+            paramdata.Add("timestamp",DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString());
+            paramdata.Add("sms_code",sendData.sms_code.ToString());
+            var headData = PostHeader.PostHeaderInfo(paramdata, 
+                Singlenton<AppConfig>.Instance.httpKey,
+                Singlenton<AppConfig>.Instance.httpAccessKey);
             var res=await HttpHelper.PostAsync(Singlenton<AppConfig>.Instance.PostURL + phoneCodeLoginUrl, sendData, headData);
             Singlenton<LoadingSpinnerManager>.Instance.CompleteWaiting(LoadingSpinnerManager.EventName.PhoneCodeRequest);
             // -1 marks a transport failure reported by the helper rather than a server response,
