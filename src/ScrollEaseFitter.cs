@@ -52,6 +52,11 @@ public class ScrollEaseFitter
 
         // Writing the exact target after the loop also covers a zero or negative duration, where
         // the loop body never runs.
+        if (token.IsCancellationRequested)
+        {
+            return;
+        }
+
         scrollingRt.ScrollToNormalizedPostion(targetPosY);
         completedCallback?.Invoke();
         scrollingRt = null;
