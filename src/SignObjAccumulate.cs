@@ -99,11 +99,11 @@ public class SignObjAccumulate : SignObjBase
         }
         else if (actorValue < todaySkipTime) // 第二天，跳过签到，重置计数
         {
-            // Anything after yesterday's 05:00 counts as already signed. A value exactly equal to
-            // yesterdayTime falls through and returns true.
+            // Anything after yesterday's 05:00 belongs to the previous sign-in day, so the reward is
+            // due again. A value exactly equal to yesterdayTime falls through and returns true.
             if (actorValue > yesterdayTime) //昨天已签到
             {
-                return false;
+                return true;
             }
 
             return true; //补签
