@@ -117,12 +117,13 @@ public class UICharacterRegionIntroducePanelController : UIWindow
     #region Private Method
     private void RefreshItem(GameObject cell, int index)
     {
-        // Wrappers are cached by row index, so a recycled cell that gets an index seen before
-        // reuses the wrapper made for that index, not one built on the cell it was given.
-        if (!_dicItem.TryGetValue(index, out var item))
+        // Wrappers are cached per cell instance, so a recycled cell always reuses the wrapper
+        // built on that same cell.
+        int cellKey = cell.GetInstanceID();
+        if (!_dicItem.TryGetValue(cellKey, out var item))
         {
             item = new IntroItem(cell);
-            _dicItem.Add(index, item);
+            _dicItem.Add(cellKey, item);
         }
 
         item.SetInfo(ShownFacList[index]);
