@@ -112,9 +112,9 @@ public class UICharacterStateBar : UIUnitStateBar
             m_totalHP = maxHp + maxShield;
         }
         // The widths are laid out again only when a maximum changes. _InitHpAndArmor stores the
-        // new maxima, so the checks against _maxHp and _maxShield below see them as unchanged in
-        // this same frame.
-        if(maxShield != _maxShield || maxHp != _maxHp) _InitHpAndArmor(maxHp,maxShield);
+        // new maxima, so the hp check below uses a flag taken before the call.
+        bool maxChanged = maxShield != _maxShield || maxHp != _maxHp;
+        if(maxChanged) _InitHpAndArmor(maxHp,maxShield);
         if (shield > maxShield)
         {
             m_totalHP = maxHp + shield;
@@ -123,7 +123,7 @@ public class UICharacterStateBar : UIUnitStateBar
         {
             m_totalHP = maxHp + maxShield;
         }
-        if (_curHp != hp || maxHp != _maxHp)
+        if (_curHp != hp || maxChanged)
         {
             if (maxHp > 0)
             {
@@ -226,13 +226,13 @@ public class UICharacterStateBar : UIUnitStateBar
         // An empty icon path creates and tracks nothing, so a later RemoveState for that buff
         // finds nothing to remove.
         if(iconPath == "") return;
+        if(_dicBuffObjs.ContainsKey(buff)) return;
         GameObject go = GameObject.Instantiate(BuffTemp, BuffRoot.transform);
         go.SetActiveEx(true);
         Image img = go.GetComponent<Image>();
         _AsyncSet(img,iconPath);
         
-        // TryAdd keeps the first object for a buff that is added twice. The second object is still
-        // added to the list but cannot be removed through the dictionary.
+        // A buff that is already tracked returns above, so each buff has a single icon object.
         _dicBuffObjs.TryAdd(buff, go);//防止位移buff导致的重复添加
         _buffObjList.Add(go);
     }
