@@ -145,8 +145,13 @@ public class UIDefeatGameController : UIWindow
 			if (costItems.Count > 0)
 			{
 				// If the level costs items but none is the energy point, Find returns null and
-				// reading Count throws.
+				// the count text is left empty.
 				var energyPointItem = costItems.Find(item => item.Id == GLConfig.Inst.data.EnergyPointID);
+				if (energyPointItem == null)
+				{
+					Text_PPNum.text = "";
+					return;
+				}
 				var currentEnergyPointCount = energyPointItem.Count;
 				Text_PPNum.text = $"x{currentEnergyPointCount}";
 			}
