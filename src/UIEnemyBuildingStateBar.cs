@@ -112,6 +112,7 @@ public class UIEnemyBuildingStateBar : UIUnitStateBar
     
     void _AddStateObj(Gameplay.Buff.BaseBuff buff,string iconPath)
     {
+        if (_dicBuffObjs.ContainsKey(buff)) return;
         GameObject go = GameObject.Instantiate(BuffTemp, BuffRoot.transform);
        
         go.SetActiveEx(true);
