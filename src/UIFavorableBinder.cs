@@ -10,7 +10,9 @@ using TMPro;
 using GamePlay.UIComper;
 using Cysharp.Threading.Tasks;
 using GameWrapper;
+#if UNITY_EDITOR
 using UnityEditor.PackageManager;
+#endif
 
 /// <summary>
 /// Copies references to the favorability screen's elements onto its controller, looking each one up
