@@ -252,6 +252,8 @@ public class UIFightCharacterHead : UIFightHeadBase
         // 此处是 npc or character 头像
         if (_isNpc)
         {
+            if (_npcData == null)
+                return;
             spritePath = CommonUtils.GetNPCHeadPicPath(_npcData.ConfigId);
         }
         else
