@@ -64,6 +64,8 @@ public class UIFightSkillCD : UIFightHeadBase
         }
 
         // Starts empty and hidden until the first update with a live unit and skill manager.
+        if (!_imgSkillCd)
+            return;
         _imgSkillCd.fillAmount = 0;
         _imgSkillReady.gameObject.SetActiveEx(false);
     }
