@@ -181,8 +181,14 @@ public class UI_ExchangePanelController : UIWindow
             string headPath = CommonUtils.GetDefaultHeadPathByUid((uint)characterId);
             textName.text = CommonUtils.GetCharacterName(characterAttri.RoleID);
             // The row becomes visible only after both sprites load.
-            imageHead.sprite = await LoadAssetAsync<Sprite>(headPath);
-            imageProfession.sprite = await LoadAssetAsync<Sprite>(jobPath);
+            var headSprite = await LoadAssetAsync<Sprite>(headPath);
+            if (this.index != index)
+                return;
+            imageHead.sprite = headSprite;
+            var jobSprite = await LoadAssetAsync<Sprite>(jobPath);
+            if (this.index != index)
+                return;
+            imageProfession.sprite = jobSprite;
             
             IsScaleShow = true;
         }
