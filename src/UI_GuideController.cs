@@ -917,6 +917,11 @@ public class UI_GuideController: UIWindow
             public void SetInfo(Transform tsTarger, cfg.GuideCfg.DataGuideCfg cfg)
             {
                 RectTransform rts = tsTarger as RectTransform;
+                if (rts == null)
+                {
+                    SetInfo(cfg);
+                    return;
+                }
                 textTip.text = CommonUtils.GetLocalizeText(E_LocalizePrefix.Guide, cfg.Id);
 
                 // The arrow is rotated to point from the centre of ButtonRoot toward the target.
