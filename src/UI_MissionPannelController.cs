@@ -370,6 +370,7 @@ public class UI_MissionPannelController : UIWindow
             {
                 _scrollView.gameObject.SetActiveEx(false);
                 _goAchievement.SetActive(true);
+                Image_NotMission.gameObject.SetActiveEx(false);
                 // The achievement tab hides the normal list and shows the filtered list plus the
                 // tag strip. The tags are redrawn so the selected tag and red points stay current.
                 _scrollAchievement.ShowList(GetCountFunc(),true);
