@@ -90,7 +90,8 @@ public class UI_NoticeController : UIWindow
 
     protected override void OnResume()
     {
-        noticeContent?.ShowWebView();
+        if (noticeDataForDisplays.Count > 0)
+            noticeContent?.ShowWebView();
     }
 
     protected override void OnPause()
@@ -170,11 +171,12 @@ public class UI_NoticeController : UIWindow
             //如果没选择过 或者 外部打开需要选择
             if ((inputData.Idx == -1 && curSelectTab == null )|| inputData.Idx==tab.Index)
             {
-                curSelectTab = tab;
+                inputData.Idx = -1;
                 OnNoticeTab(tab);
             }
-            else if (curSelectTab!=null&& curSelectTab.Index == tab.Index)
+            else if (curSelectTab!=null&& curSelectIndex == tab.Index)
             {
+                curSelectTab = tab;
                 tab.IsSelect = true;
             }
             else
@@ -220,6 +222,7 @@ public class UI_NoticeController : UIWindow
         // Cleared after the check above and before ShowList, so the rebuilt list can pick its own
         // default selection.
         curSelectTab = null;
+        curSelectIndex = -1;
         if(dicNoticeTypeTab.TryGetValue(curSelectNoticeType,out  var curTab))
         {
             curTab.IsSelect=true;
@@ -227,6 +230,7 @@ public class UI_NoticeController : UIWindow
         tabRecycleView.ShowList(GetShowTabCount(), true);
     }
     private NoticeTab curSelectTab;
+    private int curSelectIndex = -1;
     private ScrollRect contentScrollRect;
     private void OnNoticeTab(NoticeTab tab)
     {
@@ -235,6 +239,7 @@ public class UI_NoticeController : UIWindow
             curSelectTab.IsSelect = false;
         }
         curSelectTab = tab;
+        curSelectIndex = tab.Index;
         curSelectTab.IsSelect = true;
         // 1 is the top in Unity's normalized scroll, so each new notice starts scrolled to its
         // beginning.
