@@ -11,7 +11,9 @@ using GamePlay.UIComper;
 using Cysharp.Threading.Tasks;
 using GameWrapper;
 using System;
+#if UNITY_EDITOR
 using UnityEditor.PackageManager;
+#endif
 
 /// <summary>
 /// Binds the battle info tip, which has a Base panel and a GridInfo panel, each with its own state

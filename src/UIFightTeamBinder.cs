@@ -10,7 +10,9 @@ using TMPro;
 using GamePlay.UIComper;
 using Cysharp.Threading.Tasks;
 using GameWrapper;
+#if UNITY_EDITOR
 using UnityEditor.PackageManager;
+#endif
 
 /// <summary>
 /// Binds only the skills background, since the team screen takes nothing else by path.

@@ -10,7 +10,9 @@ using TMPro;
 using GamePlay.UIComper;
 using Cysharp.Threading.Tasks;
 using GameWrapper;
+#if UNITY_EDITOR
 using UnityEditor.PackageManager;
+#endif
 
 /// <summary>
 /// The body is empty, so no elements are bound for this controller.

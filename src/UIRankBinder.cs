@@ -10,7 +10,9 @@ using TMPro;
 using GamePlay.UIComper;
 using Cysharp.Threading.Tasks;
 using GameWrapper;
+#if UNITY_EDITOR
 using UnityEditor.PackageManager;
+#endif
 
 /// <summary>
 /// Binds the rank promotion screen, which sets current and promoted stats side by side.

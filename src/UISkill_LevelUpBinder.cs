@@ -10,7 +10,9 @@ using TMPro;
 using GamePlay.UIComper;
 using Cysharp.Threading.Tasks;
 using GameWrapper;
+#if UNITY_EDITOR
 using UnityEditor.PackageManager;
+#endif
 
 /// <summary>
 /// Binds the skill upgrade screen, whose detail texts are grouped under UI_After_SkillUp.

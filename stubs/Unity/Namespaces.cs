@@ -12,7 +12,6 @@ namespace SRF { internal static class Imported { } }
 namespace Sirenix.OdinInspector { internal static class Imported { } }
 namespace Sirenix.Utilities { internal static class Imported { } }
 namespace Unity.Mathematics { internal static class Imported { } }
-namespace UnityEditor.PackageManager { internal static class Imported { } }
 namespace UnityEngine.Assertions { internal static class Imported { } }
 namespace UnityEngine.Experimental.GlobalIllumination { internal static class Imported { } }
 namespace UnityEngine.Extension { internal static class Imported { } }
