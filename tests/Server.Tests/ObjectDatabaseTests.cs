@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using CoreUtil;
 using CoreUtil.ShardEngineMath;
 using Gameplay;
 using Gameplay.ObjectDatabaseSearch;
+using Gameplay.PublicLua;
 using Xunit;
 
 namespace Server.Tests
@@ -15,12 +17,12 @@ namespace Server.Tests
 
         public void Dispose() { Region.Stop(); }
 
-        static ThreadSafeObjectHandle Spawn(string _template, Vec3 _position, ulong _containerId = 0)
+        static ThreadSafeObjectHandle Spawn(string _template, Vec3 _position, ulong _containerId = 0, Dictionary<string, LuaTableItem> _sharedStateOverrides = null)
         {
             HashSet<ulong> before = new HashSet<ulong>(ObjectDatabase.Instance.Search(new TemplateSearcher(_template)).Select(h => h.ObjectId));
             ObjectDatabase.Instance.EnqueueMessage(new SpawnObjectRequest
             {
-                CreateParams = new DynamicObjectCreationParams { TemplateId = _template, Position = _position, ContainerId = _containerId }
+                CreateParams = new DynamicObjectCreationParams { TemplateId = _template, Position = _position, ContainerId = _containerId, SharedStateOverrides = _sharedStateOverrides }
             }, false);
             ThreadSafeObjectHandle spawned = null;
             Region.RunUntil(() => (spawned = ObjectDatabase.Instance.Search(new TemplateSearcher(_template)).FirstOrDefault(h => !before.Contains(h.ObjectId))) != null);
@@ -47,6 +49,15 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void SeedSharedStateOverrideAppliesToATemplateWithoutSharedStateEntries()
+        {
+            // As a seed file's <SharedStateEntry name="Weight" type="int" value="5" /> is read; item.xml has none, the tag gives Weight 1.
+            Dictionary<string, LuaTableItem> overrides = new Dictionary<string, LuaTableItem> { { "Weight", LuaTableItem.CreateDynamic(ObjectProvider.GetSharedObjectEntryValue("int", "5")) } };
+            ThreadSafeObjectHandle coin = Spawn("item", new Vec3(3, 0, 3), 0, overrides);
+            Assert.Equal(5.0, ObjectHelpers.GetSharedObjectProperty<double>(coin, "Weight"));
+        }
+
+        [Fact]
         public void SeedsAndPermanentsLoadAndSearchesFindByRangeAndTag()
         {
             ThreadSafeObjectHandle far = Spawn("item", new Vec3(25, 0, 25));
@@ -58,6 +69,20 @@ namespace Server.Tests
             Assert.Empty(ObjectDatabase.Instance.SearchTag("Nothing"));
             Assert.NotNull(ObjectDatabase.Instance.WorldDataManagerRef.GetRegion("Town"));
             Assert.Equal(new[] { -10f, 10f, 0f }, ObjectDatabase.Instance.WorldDataManagerRef.GetPath("Patrol").Select(p => p.X));
+        }
+
+        [Fact]
+        public void DestroyedMobileOffTheCacheGridLeavesTheMobileSet()
+        {
+            // Nothing public exposes the position cache's mobile set, so it is read by reflection.
+            object cache = typeof(ObjectDatabase).GetField("worldObjectPositionCache", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ObjectDatabase.Instance);
+            HashSet<ThreadSafeObjectHandle> mobiles = (HashSet<ThreadSafeObjectHandle>)cache.GetType().GetField("mobileRefs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cache);
+
+            // The 200-unit map has a 12-cell grid of 16 (192 units), so X 95 is inside the map but off the grid.
+            ThreadSafeObjectHandle guard = Spawn("guard", new Vec3(95, 0, 0));
+            Region.RunUntil(() => mobiles.Contains(guard));
+            ObjectDatabase.Instance.EnqueueMessage(new DestroyObjectRequest { ObjectId = guard.ObjectId }, false);
+            Region.RunUntil(() => !ObjectDatabase.Instance.TryGetObjectById(guard.ObjectId, out _) && !mobiles.Contains(guard));
         }
 
         [Fact]
