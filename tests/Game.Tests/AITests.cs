@@ -119,6 +119,25 @@ namespace Game.Tests
             Assert.Equal(new[] { 72, scout.transData.cellIndex }, orders[Unit(13)].GetRange(0, 2));
         });
 
+        [Fact]
+        public void SentryDrawnOffItsPatrolByAChaseGoesBackToPatrolling() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1101));
+            var (sentry, rifle) = (Unit(12), Unit(2));
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            var orders = Watch(12);
+            Frames(60, orders);
+            sentry.TakeDamage(rifle, 1, 0);
+            Frames(90, orders);
+            Assert.Equal(rifle.GetID(), AIManager.Instance.GetBattleInfo(sentry).targetID);
+            rifle.TakeDamage(sentry, rifle.aliveData.currentHp, 0);
+            orders[sentry].Clear();
+            Frames(600, orders);
+            Print(orders);
+            Assert.True(rifle.statusData.isDead);
+            Assert.Contains(orders[sentry], cell => cell is 21 or 23 or 45);
+        });
+
         /// <summary>An NPC four steps from an enemy that never shoots (a friendly truck near): its personality's tree decides what it does, hit or not.</summary>
         [Theory]
         [InlineData("BASIC", true, new[] { 50 })]
@@ -239,6 +258,11 @@ namespace Game.Tests
             Assert.All(cells, cell => Assert.InRange(AIUtils.GetDistance(62, cell), 0, 1));
             Assert.Equal(3, new HashSet<int>(cells).Count);
             Assert.False(skill.IsExecuting);
+            // On the top row too, each unit gets a cell of its own.
+            skill.Execute(5);
+            cells = Array.ConvertAll(squad, unit => unit.controlData.targetCellIndex);
+            Assert.Equal(5, cells[0]);
+            Assert.Equal(3, new HashSet<int>(cells).Count);
 
             var hold = new ActiveAttackSkill(new CommanderSkillInfo((int)CommanderSkillID.ActiveAttack));
             hold.Execute(-1);

@@ -120,6 +120,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NoMissionImageGoesWhenTheAchievementTabIsTapped()
+        {
+            Tasks(true, (301, TaskState.Uncompleted));
+            var window = (UI_MissionPannelController)OpenTasks(0);
+            Assert.True(window.Image_NotMission.gameObject.activeSelf);
+
+            window.Toggle_Tab2.OnPointerClick(new PointerEventData());
+            Assert.True(window.Toggle_Tab2.isOn);
+            Assert.False(window.Image_NotMission.gameObject.activeSelf);
+            window.CloseWindow();
+        }
+
+        [Fact]
         public void DueSignInOpensTheDailyBonusOnceADay()
         {
             var noon = new DateTimeOffset(DateTime.Today.AddHours(12));
