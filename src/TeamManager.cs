@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Gameplay.Character;
 using Gameplay.Level;
 using Gameplay.Unit;
 using Cysharp.Threading.Tasks;
@@ -79,7 +80,7 @@ public partial class TeamManager : Singlenton<TeamManager>
     public int SelectID { get; private set; }
     public bool IsPosterOpen { get; private set; }
 
-    public List<GameUnit> GetFightList() => GameUnitManager.instance.infightUnits.GetListByTroop(0);
+    public List<GameUnit> GetFightList() => GameUnitManager.instance.infightUnits.GetListByTroop(ETroopsId.Self);
 
     /// <summary>Selects the own unit with the id (0: none).</summary>
     public void SetSelectID(int id)

@@ -324,7 +324,7 @@ public class UICharacterStateBar : UIUnitStateBar
               
                 // The protected marker shows only for a unit with troopId 0 that cannot be
                 // controlled. Every other case falls through to hide it.
-                if (unit.commonData.troopId == 0&&!unit.commonData.canControl)//士兵buff回复阵地保卫
+                if (unit.commonData.troopId == ETroopsId.Self&&!unit.commonData.canControl)//士兵buff回复阵地保卫
                 {
                     _goProtected.SetActiveEx(true);
                     return;

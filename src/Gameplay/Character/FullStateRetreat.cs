@@ -55,7 +55,7 @@ namespace Gameplay.Character
             // Recomputed on every entry so the flag follows the current level's config rather than
             // a previous state.
             owner.statusData.isSpecialRetreat =
-                Singlenton<LevelManager>.Instance.CurrLevelInfo.Cfg.KeepEscape && (owner.commonData.troopId != 0);
+                Singlenton<LevelManager>.Instance.CurrLevelInfo.Cfg.KeepEscape && (owner.commonData.troopId != ETroopsId.Self);
 
             StatusBuffRetreat statusBuffRetreat = owner.buffManager.GetBuffByType(EBuffType.Retreat) as StatusBuffRetreat;
             // Without a retreat buff there is nothing to flee from, so the state ends at once and
@@ -101,11 +101,11 @@ namespace Gameplay.Character
             else
             {
                 // Troop 0 and troop 1 send different events; other troops send none here.
-                if (owner.commonData.troopId == 0)
+                if (owner.commonData.troopId == ETroopsId.Self)
                 {
                     Singlenton<EventManager<EventName>>.Instance.Send(EventName.Unit_Retreat_ByNormal, owner);
                 }
-                else if (owner.commonData.troopId == 1)
+                else if (owner.commonData.troopId == ETroopsId.Enemy)
                 {
                     if(owner.unitLevelData.LastDamageSender != null)
                     {

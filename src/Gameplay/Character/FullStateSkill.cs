@@ -80,7 +80,7 @@ namespace Gameplay.Character
 
             // Only troop 0 gets the screen highlight and skill cover; the ground effect also
             // depends on needSkillCover.
-            if (owner.commonData.troopId == 0)
+            if (owner.commonData.troopId == ETroopsId.Self)
             {
                 owner.statusData.needSkillCover = true;
                 SkillManager.instance.screenEffect.highLightManager.Add(owner, ESkillHighLightType.FromSkill, owner);

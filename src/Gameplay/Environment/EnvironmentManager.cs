@@ -5,6 +5,7 @@ using Cysharp.Threading.Tasks;
 using Framework;
 using Framework.EventManager;
 using Gameplay.Buff;
+using Gameplay.Character;
 using Gameplay.Common;
 using Gameplay.Effect;
 using Gameplay.Level;
@@ -285,7 +286,7 @@ namespace Gameplay.Environment
             }
             
             // 关卡节点携带的buff
-            if (unit.commonData.troopId == 0)
+            if (unit.commonData.troopId == ETroopsId.Self)
             {
                 var list = _globalBuffIdsForSelf;
                 for (int j = 0; j < list.Count; j++)
@@ -295,7 +296,7 @@ namespace Gameplay.Environment
                     unitBuffManager.AddBuffById(buffId);
                 }
             }
-            else if (unit.commonData.troopId == 1)
+            else if (unit.commonData.troopId == ETroopsId.Enemy)
             {
                 var list = _globalBuffIdsForEnemy;
                 for (int j = 0; j < list.Count; j++)

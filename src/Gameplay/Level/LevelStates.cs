@@ -1,4 +1,5 @@
 using Framework.EventManager;
+using Gameplay.Character;
 using Gameplay.Unit;
 using PhxhSDK;
 using TGS;
@@ -73,12 +74,12 @@ namespace Gameplay.Level
         {
             var data = _level.GetLevelData();
             var manager = GameUnitManager.instance;
-            var own = manager.infightUnits.GetListByTroop(0);
-            if (own.Count == 0 && manager.reserveUnits.GetListByTroop(0).Count == 0) return false;
+            var own = manager.infightUnits.GetListByTroop(ETroopsId.Self);
+            if (own.Count == 0 && manager.reserveUnits.GetListByTroop(ETroopsId.Self).Count == 0) return false;
             switch (data.winType)
             {
                 case LevelData.EWinType.KillAll:
-                    if (manager.infightUnits.GetListByTroop(1).Count == 0 && manager.reserveUnits.GetListByTroop(1).Count == 0) return true;
+                    if (manager.infightUnits.GetListByTroop(ETroopsId.Enemy).Count == 0 && manager.reserveUnits.GetListByTroop(ETroopsId.Enemy).Count == 0) return true;
                     break;
                 case LevelData.EWinType.Reach:
                     if (own.Exists(u => u.transData.cellIndex == data.winCell)) return true;

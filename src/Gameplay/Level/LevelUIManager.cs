@@ -71,7 +71,7 @@ namespace Gameplay.Level
         {
             UIManager.Instance.CloseAllNormalExcept(UINameConst.UI_StartBtn_CMSBtn);
             var team = TeamEditManager.Instance.GetSelectTeam();
-            foreach (var unit in GameUnitManager.instance.infightUnits.GetListByTroop(0))
+            foreach (var unit in GameUnitManager.instance.infightUnits.GetListByTroop(ETroopsId.Self))
             {
                 int index = team?.Characters.IndexOf((uint)unit.localId) ?? -1;
                 unit.unitUIData.uiIndex = index;
@@ -92,7 +92,7 @@ namespace Gameplay.Level
                 go.name = "StateBar_" + unit.GetID();
                 UIUnitStateBar bar = isBuild ? go.AddComponent<UIEnemyBuildingStateBar>() : go.AddComponent<UICharacterStateBar>();
                 bar.SetUid(unit.GetID());
-                if (bar is UIEnemyBuildingStateBar buildBar) buildBar.SetShow(unit.commonData.troopId != 0);
+                if (bar is UIEnemyBuildingStateBar buildBar) buildBar.SetShow(unit.commonData.troopId != ETroopsId.Self);
                 _bars[unit] = bar;
             }
             await AssetManager.Instance.PostPreload<GameObject>(HeadView);
@@ -106,7 +106,7 @@ namespace Gameplay.Level
             if (LevelManager.Instance.CurrentLevel?.GetLevelData().winType == LevelData.EWinType.Survive) UI_CountDownTipController.Open().Forget();
             var view = AssetManager.Instance.GetPreLoadResult<GameObject>(HeadView);
             if (_hudRoot == null || view == null) return;
-            var members = GameUnitManager.instance.infightUnits.GetListByTroop(0).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC
+            var members = GameUnitManager.instance.infightUnits.GetListByTroop(ETroopsId.Self).FindAll(u => u is UnitCharacter && !u.unitUIData.isNPC
                 && TeamManager.Instance.GetTeamUnitInfoByUid(u.GetID()).GetConfigInfo() != null);
             members.Sort((a, b) => a.unitUIData.uiIndex.CompareTo(b.unitUIData.uiIndex));
             foreach (var unit in members)

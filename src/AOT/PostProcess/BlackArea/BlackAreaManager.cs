@@ -1,4 +1,5 @@
 using Gameplay.Area;
+using Gameplay.Character;
 using Gameplay.Unit;
 
 namespace AOT.PostProcess.BlackArea
@@ -15,7 +16,7 @@ namespace AOT.PostProcess.BlackArea
         public bool CheckIsInLightArea(int cellIndex)
         {
             if (!isOpen) return true;
-            foreach (var unit in GameUnitManager.instance.infightUnits.GetListByTroop(0))
+            foreach (var unit in GameUnitManager.instance.infightUnits.GetListByTroop(ETroopsId.Self))
                 if (unit.statusData.isOnFloor && AreaManager.instance.GetDistance(unit.transData.cellIndex, cellIndex) <= unit.fightData.lightUpDistance)
                     return true;
             return false;

@@ -78,7 +78,7 @@ namespace Gameplay.Vehicle.State
             readySkillEnd = false;
             owner.statusData.isInSkilling = true;
             //添加技能遮罩 (怪物默认全体技能)
-            if (owner.commonData.troopId == 0)
+            if (owner.commonData.troopId == ETroopsId.Self)
             {
                 owner.statusData.needSkillCover = true;
                 SkillManager.instance.screenEffect.highLightManager.Add(owner, ESkillHighLightType.FromSkill , owner);
