@@ -34,8 +34,7 @@ public class BT_InToVehicle : Action
         }
         else
         {
-            GameUnit temp = AIUtils.FindFriendByMonsterID(SlotID);
-            this.targetVehicle = temp as NormalVehicle;
+            this.targetVehicle = AIUtils.FindFriendByMonsterID(SlotID) as NormalVehicle;
         }
         if(targetVehicle == null)
         {

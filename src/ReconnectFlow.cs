@@ -28,5 +28,5 @@ public sealed class ReconnectUIManager : Singlenton<ReconnectUIManager>, IInitab
 
     /// <summary>Tells the player the session is over; confirming goes back to the start.</summary>
     public void ShowLogoutNotice(string reason) =>
-        UITipsManager.ShowConfirmOne(CommonUtils.GetLocalizeText("ui_tip"), reason, (Action)ReconnectFlow.BackToStart);
+        UITipsManager.ShowConfirmOne(CommonUtils.GetLocalizeText("ui_tip"), reason, ReconnectFlow.BackToStart);
 }

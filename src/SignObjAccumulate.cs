@@ -77,8 +77,7 @@ public class SignObjAccumulate : SignObjBase
 
     public static SignObjAccumulate CreateObj()
     {
-        var temp = new SignObjAccumulate();
-        return temp;
+        return new SignObjAccumulate();
     }
 
     private bool _CheckIsTimeToday()

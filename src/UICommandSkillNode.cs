@@ -45,7 +45,7 @@ public class UICommandSkillNode : UINode
         var inputMgr = SingletonMono<InputManager>.Instance;
         // The handler is shared through the input manager; it must be removed in OnDestroy or a
         // destroyed node would still receive finger-up events.
-        inputMgr.OnFingerUpUI = (inputMgr.OnFingerUpUI + OnPointUp) as InputManager.OnFingerUpEvent;
+        inputMgr.OnFingerUpUI = inputMgr.OnFingerUpUI + OnPointUp;
         _isDraggingSkill = false;
     }
 
@@ -56,7 +56,7 @@ public class UICommandSkillNode : UINode
         if (SingletonMono<InputManager>.Instance)
         {
             var inputMgr = SingletonMono<InputManager>.Instance;
-            inputMgr.OnFingerUpUI = (inputMgr.OnFingerUpUI - OnPointUp) as InputManager.OnFingerUpEvent;
+            inputMgr.OnFingerUpUI = inputMgr.OnFingerUpUI - OnPointUp;
         }
         _bindWindow = null;
         _isDraggingSkill = false;

@@ -53,7 +53,7 @@ public partial class UI_CommonRuleController : UIWindow
     {
         Text_Rule.GetComponent<ContentSizeFitter>().SetLayoutVertical();
         await UniTask.Yield(); //需要等待一帧，让其居中布局先刷新一次.
-        ((VerticalLayoutGroup)ScrollView.content.GetComponent<VerticalLayoutGroup>()).SetLayoutVertical();
+        ScrollView.content.GetComponent<VerticalLayoutGroup>().SetLayoutVertical();
         await UniTask.Yield();
         DebugUtil.LogG($"ScrollView.viewport.rect.height: {ScrollView.viewport.rect.height}, ScrollView.content.rect.height: {ScrollView.content.rect.height}", "OnAfterShow");
         // Scrolling is allowed only when the content is taller than the viewport, so short rules

@@ -290,7 +290,7 @@ namespace Gameplay
                 BaseComponentModel baseModel = new BaseComponentModel
                 {
                     Color = template.Color != null && !template.Color.Equals("") ? GetColorFromString(template.Color) : GetColorFromString("FFFFFF"),
-                    Hue = template.Hue != null && !template.Hue.Equals("") ? UInt32.Parse(template.Hue) : (uint)0,
+                    Hue = template.Hue != null && !template.Hue.Equals("") ? UInt32.Parse(template.Hue) : 0,
                     ClientId = UInt32.Parse(template.ClientId),
                     CustomAssetBundle = template.CustomAssetBundle,
                     TemplateId = _params.TemplateId,

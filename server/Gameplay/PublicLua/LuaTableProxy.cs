@@ -123,7 +123,7 @@ namespace Gameplay.PublicLua
         {
             // Null is stored as a null LuaGameObj so it still has a serializable item type.
             if (value == null) //null compatible types.
-                return LuaTableItem.Create<LuaGameObj>((LuaGameObj)null);
+                return LuaTableItem.Create<LuaGameObj>(null);
 
             Type type = value.GetType();
             // Int32 stays int rather than becoming double, so an int key and a double key with the

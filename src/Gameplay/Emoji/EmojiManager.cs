@@ -28,8 +28,7 @@ namespace Gameplay.Emoji
         public UnitEmojiManager InitCharacter(UnitCharacter c)
         {
             var gobj = c.Node.GameObject;
-            var ret = new UnitEmojiManager(gobj, c.runtimeData.configData.eyesColor, c.runtimeData.configData.eyeBrowsType, c.runtimeData.configData.eyeBrowColor);
-            return ret;
+            return new UnitEmojiManager(gobj, c.runtimeData.configData.eyesColor, c.runtimeData.configData.eyeBrowsType, c.runtimeData.configData.eyeBrowColor);
         }
         
     }

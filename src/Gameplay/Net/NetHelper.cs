@@ -61,7 +61,7 @@ namespace Gameplay.Net
         {
             var m = Get<MSG_Clt_G_ExchangeItem>(MSGID.CltGExchangeItem);
             m.mPB.Id = itemId;
-            m.mPB.Count = (uint)count;
+            m.mPB.Count = count;
             m.mPB.TargetId = targetId;
             Send(m);
         }

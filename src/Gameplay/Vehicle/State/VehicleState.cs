@@ -63,7 +63,7 @@ namespace Gameplay.Vehicle.State
 
         public GameUnit GetOwner() => owner;
 
-        public VehicleStateSkill(NormalVehicle owner) : base(owner, (int)EVehicleState.Skill)
+        public VehicleStateSkill(NormalVehicle owner) : base(owner, EVehicleState.Skill)
         {
         }
 
@@ -272,7 +272,7 @@ namespace Gameplay.Vehicle.State
             if (owner.aliveData.currentShield <= 0)
             {
                 isFinished = true;
-                nextState = (int)EVehicleState.Destroy;
+                nextState = EVehicleState.Destroy;
                 return;
             }
 
@@ -301,7 +301,7 @@ namespace Gameplay.Vehicle.State
             if (_skillActions.Count <= 0 || readySkillEnd)
             {
                 isFinished = true;
-                nextState = (int)EVehicleState.Idle;
+                nextState = EVehicleState.Idle;
                 return;
             }
         }
@@ -331,7 +331,7 @@ namespace Gameplay.Vehicle.State
     //停止待机状态
     public class VehicleStateStop : BaseVehicleState
     {
-        public VehicleStateStop(NormalVehicle owner) : base(owner, (int) EVehicleState.Stop)
+        public VehicleStateStop(NormalVehicle owner) : base(owner, EVehicleState.Stop)
         {
         }
 
@@ -347,21 +347,21 @@ namespace Gameplay.Vehicle.State
             if (owner.aliveData.currentShield <= 0)
             {
                 isFinished = true;
-                nextState = (int) EVehicleState.Destroy;
+                nextState = EVehicleState.Destroy;
                 return;
             }
             // Leaves for Idle after 0.867 s of the stop animation.
             if (passTime > 0.867f)
             {
                 isFinished = true;
-                nextState = (int) EVehicleState.Idle;
+                nextState = EVehicleState.Idle;
             }
         }
     }
     //等待移除（用于下电的战车）
     public class VehicleStateWaitRemove : BaseVehicleState
     {
-        public VehicleStateWaitRemove(NormalVehicle vehicle) : base(vehicle, (int) EVehicleState.WaitRemove)
+        public VehicleStateWaitRemove(NormalVehicle vehicle) : base(vehicle, EVehicleState.WaitRemove)
         {
         }
 
