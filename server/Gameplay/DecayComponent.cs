@@ -1,50 +1,56 @@
 using System;
-using ProtoBuf;
+using MessageCore;
 using CoreUtil;
 using ShardsMessages;
 
 namespace Gameplay
 {
-    /// <summary>
-    /// Only the decay deadline in ticks is saved; the start time is runtime only and is zero after
-    /// loading.
-    /// </summary>
-    [ProtoContract]
-    [DynamicInstance]
-    class DecayComponentModel : ObjectComponentModel
-    {
-        override public ObjectComponentModel.Category ModelCategory { get { return ObjectComponentModel.Category.Decay; } }
+	class DecayComponent : ThreadedObjectComponent
+	{
+		/// <summary>
+		/// Expiry is checked once a second, so an object may outlive its decay time by up to about
+		/// a second.
+		/// </summary>
+		public override TimeSpan UpdateFrequency
+		{
+			get
+			{
+				return TimeSpan.FromSeconds(1);
+			}
+		}
 
-        [ProtoMember( 1 )]
-        public Int64 decayTime;
+		public DecayComponent(ThreadSafeObjectHandle _objectHandle, ThreadSafeComponentModelHandle _componentModelHandle, ObjectInstance _parentRef) : base(_objectHandle, _componentModelHandle, _parentRef)
+		{
 
-        [NonSerialized]
-        public Int64 decayTimeStart;
-        
-        public DecayComponentModel()
-        {
-            decayTimeStart = 0;
-        }
-    }
+		}
 
-    class UpdateDecayDelayRequest : ComponentModelUpdateRequest
-    {
-        public TimeSpan DecayDelay;
-        public bool RestartTimer;
+		public override void Update()
+		{
+			// Get the component model.
+			var handle = objectHandle.GetComponentModelHandleByCategory(ObjectComponentModel.Category.Decay);
+			if (handle == null)
+			{
+				return;
+			}
 
-        public override Type ComponentType { get { return typeof( DecayComponentModel ); } }
-        public override bool BroadcastToUsers { get { return false; } }
+			var componentModel = (handle.AquireReadLock() as DecayComponentModel);
+			// decayTime is compared with UTC ticks, so it must be stored as UTC ticks; an exact
+			// match does not yet expire.
+			var deathTime = componentModel.decayTime;
 
-        protected override void ExecuteComponentUpdate( ThreadSafeObjectHandle _objectHandle, ObjectComponentModel _componentModel, ref ComponentUpdateResponse _response )
-        {
-            var component = _componentModel as DecayComponentModel;
-            if( RestartTimer )
-            {
-                component.decayTimeStart = DateTime.UtcNow.Ticks;
-            }
-            // The unsigned cast lets the sum wrap around instead of throwing on overflow. Without
-            // RestartTimer the start may still be 0, so the deadline becomes just the delay.
-            component.decayTime = (Int64)((UInt64)component.decayTimeStart + (UInt64)DecayDelay.Ticks);
-        }
-    }
+			// Check current time with death time
+			if(DateTime.UtcNow.Ticks > deathTime)
+			{
+				// Remove the decay component.
+				objectHandle.RemoveComponent(ObjectComponentModel.Category.Decay);
+
+				// Destroy the object
+				var request = new DestroyObjectRequest();
+				request.ObjectId = objectHandle.ObjectId;
+
+				// Destroy
+				ObjectDatabase.Instance.EnqueueMessage(request, false);
+			}
+		}
+	}
 }
