@@ -1,10 +1,10 @@
-// Files brought in last (issue 21): the shop's display goods with their limits, prices and free red dots; the patio; a scroll view's static content.
+// The shop's display goods with their limits, prices and free red dots; the patio; a scroll view's static content; the faction introduction.
 using Xunit;
 
 namespace Game.Tests
 {
     [Collection("Engine")]
-    public class RestTests
+    public class ShopPatioAndFactionTests
     {
         static ShopItemForDisplay Good(uint id, uint bought) =>
             new ShopItemForDisplay(new ShopItem { id = id, PurchaseCount = bought, PriceCount = 7 }, 9001);
