@@ -21,7 +21,7 @@ namespace Gameplay.Level
         public Map Map { get; }
         readonly LevelData _data;
         readonly NFsm _fsm = new NFsm();
-        float _speed = 1f;
+        float _speed = ELevelSpeed.Level_1;
         bool _pause;
 
         public float LevelTime { get; internal set; }
