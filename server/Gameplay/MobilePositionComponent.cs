@@ -546,9 +546,8 @@ namespace Gameplay
 
                 objectHandle.ExecuteReadOnly<MobileComponentModel>((MobileComponentModel model) =>
                 {
-                    // This speed uses the modifier the client sent, before it is capped below, so
-                    // node times are computed with the uncapped speed.
-                    speedMFS = model.MoveSpeedFeetPerSecond * _speedModifier;
+                    // Node times use the modifier as capped below to the server's allowance.
+                    speedMFS = model.MoveSpeedFeetPerSecond * Math.Min(_speedModifier, model.MaxMoveSpeedModifier);
                     maxMoveSpeedModifier = model.MaxMoveSpeedModifier;
                 });
 

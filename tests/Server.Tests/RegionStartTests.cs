@@ -200,6 +200,22 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void AMoveFasterThanTheRegionAllowsTakesTheTimeOfTheAllowedSpeed()
+        {
+            using Peers peers = new Peers();
+            RegionClient.ClientModule client = Play(peers, true);
+            ThreadSafeObjectHandle bob = ObjectDatabase.Instance.Search(new Gameplay.ObjectDatabaseSearch.UserSearcher()).Single();
+            Assert.True(bob.Instance.ExecuteComponentUpdate(new MobileSetMaxMoveSpeedModifierRequest { MaxMoveSpeedModifier = 0.5f }));
+            // The client asks for its full speed (modifier 1): 4 feet at half of 5 feet a second take 1.6 s, not 0.8 s.
+            System.Diagnostics.Stopwatch walk = System.Diagnostics.Stopwatch.StartNew();
+            client.Send("move 0 4");
+            peers.WaitFor(() => ObjectHelpers.IsMoving(bob));
+            peers.WaitFor(() => !ObjectHelpers.IsMoving(bob));
+            Assert.True(walk.ElapsedMilliseconds >= 1590, walk.ElapsedMilliseconds + " ms");
+            peers.StopRegion();
+        }
+
+        [Fact]
         public void ScriptCommandsCreateThePrefabSpawnOpenTheWallKeepAGlobalVariableAndPatrol()
         {
             string stateDir = Path.Combine(Path.GetTempPath(), "region-" + Guid.NewGuid());
