@@ -404,7 +404,7 @@ namespace Gameplay
                 FileInfo seed_objects_file = GameplayModule.ServerInstance.Settings.GetMapDataFile(_fileName, _fileType);
                 if (seed_objects_file != null && seed_objects_file.Exists)
                 {
-                    using (XmlReader xml_reader = XmlReader.Create(seed_objects_file.OpenRead()))
+                    using (XmlReader xml_reader = XmlReader.Create(seed_objects_file.OpenRead(), new XmlReaderSettings { CloseInput = true }))
                     {
                         WorldTemplateObjects world_objects_node = xml_serializer.Deserialize(xml_reader) as WorldTemplateObjects;
 
@@ -707,7 +707,7 @@ namespace Gameplay
                 try
                 {
 
-                    using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead()))
+                    using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead(), new XmlReaderSettings { CloseInput = true }))
                     {
                         WorldTemplateObjects world_objects_node = xml_serializer.Deserialize(xml_reader) as WorldTemplateObjects;
                         if (world_objects_node.Items != null)
@@ -742,7 +742,7 @@ namespace Gameplay
                 try
                 {
 
-                    using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead()))
+                    using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead(), new XmlReaderSettings { CloseInput = true }))
                     {
                         WorldTemplateObjects world_objects_node = xml_serializer.Deserialize(xml_reader) as WorldTemplateObjects;
                         if (world_objects_node.Items != null)
@@ -768,7 +768,7 @@ namespace Gameplay
             private static bool CountSeedsFromFile(FileInfo _fileInfo, string _group, out int _count)
             {
                 XmlSerializer xml_serializer = new XmlSerializer(typeof(WorldTemplateObjects));
-                using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead()))
+                using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead(), new XmlReaderSettings { CloseInput = true }))
                 {
                     WorldTemplateObjects world_objects_node = xml_serializer.Deserialize(xml_reader) as WorldTemplateObjects;
                     if (world_objects_node.Items != null)
@@ -790,7 +790,7 @@ namespace Gameplay
             {
                 Dictionary<string, bool> namesDct = new Dictionary<string, bool>();
                 XmlSerializer xml_serializer = new XmlSerializer(typeof(WorldTemplateObjects));
-                using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead()))
+                using (XmlReader xml_reader = XmlReader.Create(_fileInfo.OpenRead(), new XmlReaderSettings { CloseInput = true }))
                 {
                     WorldTemplateObjects world_objects_node = xml_serializer.Deserialize(xml_reader) as WorldTemplateObjects;
                     if (world_objects_node.Items != null)
