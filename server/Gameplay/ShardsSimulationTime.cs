@@ -3,14 +3,15 @@ using System;
 namespace Gameplay
 {
     /// <summary>
-    /// Both values count whole units since the start of DateTime ticks, with any fraction dropped.
+    /// TimeSecs counts whole seconds since 1970 (Unix time, which a uint holds until 2106);
+    /// TimeMS counts whole milliseconds since the start of DateTime ticks.
     /// </summary>
     public static class ShardsSimulationTime
     {
         // A helper to read the current UTC time in seconds and milliseconds.
         public static uint TimeSecs
         {
-            get { return (uint)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond); }
+            get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
         }
         public static UInt64 TimeMS
         {
