@@ -88,7 +88,7 @@ public class BT_CastSpell : Action
             case ETargetType.EnemyUnitsInRange: // 对范围内随机敌军释放
                 // Same radius rule as the friendly case: 2 × 1.2 = 2.4 searches 2.
                 float enemyRange = skillHandle.runtimeData.configData.ReleaseArea * skillHandle.owner.fightData.skillReleaseDistanceScale;
-                GameUnit nearestTarget = AIUtils.FindNearestTarget(this.owner, (int)enemyRange, cfg.CharacterCfg.Ejob.Monster);
+                GameUnit nearestTarget = AIUtils.FindNearestTarget(this.owner, (int)enemyRange, cfg.CharacterCfg.Ejob.Player);
                 if(nearestTarget == null)
                 {
                     return TaskStatus.Failure;

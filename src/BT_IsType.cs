@@ -28,6 +28,6 @@ public class BT_IsType : Conditional
 
     public override TaskStatus OnUpdate()
     {
-        return checkTarget.commonData.job == Job ? TaskStatus.Success: TaskStatus.Failure;
+        return checkTarget?.commonData.job == Job ? TaskStatus.Success: TaskStatus.Failure;
     }
 }

@@ -19,11 +19,11 @@ public class BT_IsVehicleFull : Conditional
 
     public override TaskStatus OnUpdate()
     {
-        // A non-zero SlotID is looked up as a local ID. A unit that is not a NormalVehicle gives
-        // null, and the check fails.
+        // A non-zero SlotID is looked up as a local ID; SlotID 0 is the owner. A unit that is not
+        // a NormalVehicle gives null, and the check fails.
         NormalVehicle instance = SlotID != 0 ?
             GameUnitManager.instance.infightUnits.SearchByLocalId(SlotID) as NormalVehicle : 
-            AIUtils.FindFriendByMonsterID(SlotID) as NormalVehicle;
+            GameUnitManager.instance.infightUnits.Search(BattleInfo.Value.ownerID) as NormalVehicle;
         
         if(instance == null)
             return TaskStatus.Failure;

@@ -12,7 +12,7 @@ public class BT_MoveToHelp : Action
 {
     public SharedBattleInfo BattleInfo;
     private GameUnit owner;
-    private int lastPos;
+    private int lastPos = -1;
     public override void OnStart()
     {
         owner = GameUnitManager.instance.infightUnits.Search(BattleInfo.Value.ownerID);
@@ -34,7 +34,7 @@ public class BT_MoveToHelp : Action
             //单位离targetPos的距离小于20cm认为已经到达了
             if(Vector3.Distance(owner.transData.pos,targetPos) < 0.20f)
             {
-                owner.unitLevelData.CellHelpTargetPosition = -1;
+                owner.unitLevelData.CellHelpTargetPosition = lastPos = -1;
             }
         }
         

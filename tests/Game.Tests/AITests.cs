@@ -163,10 +163,10 @@ namespace Game.Tests
         });
 
         /// <summary>The unit's skill: cast at its enemy within 3 cells, over after half a second.</summary>
-        static void GiveSkill(GameUnit unit)
+        static void GiveSkill(GameUnit unit, cfg.SkillCfg.ETargetType targetType = cfg.SkillCfg.ETargetType.AssignObject)
         {
             var logic = new SkillLogicData { actionList = new List<SkillLogicActionData> { new SkillLogicActionData { actionType = ESkillActionType.SKILL_END, triggerTime = 0.5f } } };
-            var config = new cfg.SkillCfg.DataSkill { ID = 7, SkillActionId = 1, TargetType = cfg.SkillCfg.ETargetType.AssignObject, ReleaseArea = 3 };
+            var config = new cfg.SkillCfg.DataSkill { ID = 7, SkillActionId = 1, TargetType = targetType, ReleaseArea = 3 };
             var manager = SkillManager.instance.GetUnitSkillManager(unit);
             manager.handleDict[7] = manager.positiveSkill = new SkillHandle(unit, new SkillRuntimeData(config) { logicData = logic });
             ((UnitCharacter)unit).runtimeData.configData.skillId = 7;
@@ -228,12 +228,14 @@ namespace Game.Tests
             Assert.False(npc.statusData.isAttackActive);
         });
 
-        [Fact]
-        public void CastAtTheEnemyInReachPutsTheNpcInItsSkill() => WithClient(() =>
+        [Theory]
+        [InlineData(cfg.SkillCfg.ETargetType.AssignObject)]
+        [InlineData(cfg.SkillCfg.ETargetType.EnemyUnitsInRange)]
+        public void CastAtTheEnemyInReachPutsTheNpcInItsSkill(cfg.SkillCfg.ETargetType targetType) => WithClient(() =>
         {
             Assert.True(LevelManager.Instance.TryEnterLevel(1102));
             var npc = Unit(11);
-            GiveSkill(npc);
+            GiveSkill(npc, targetType);
             npc.transData.pos = AIUtils.GetCellPosFromIndex(51);
             AIManager.Instance.GetTree(npc).Parse("Sequence\n  BT_HasPower\n  BT_CanCastSpell\n  BT_CastSpell");
             LevelManager.Instance.CurrentLevel.BeginBattle();
@@ -241,6 +243,37 @@ namespace Game.Tests
             Assert.True(npc.statusData.isInSkilling);
             Assert.Same(npc, SkillManager.instance.inSkillingUnitAI);
             Assert.Equal(50, npc.controlData.skillCellIndex);
+        });
+
+        [Fact]
+        public void ACallForHelpToTheCellOfAnEarlierCallIsAnsweredAgain() => WithClient(() =>
+        {
+            Assert.True(LevelManager.Instance.TryEnterLevel(1102));
+            var npc = Unit(11);
+            int home = npc.transData.cellIndex, cell = home - 1;
+            AIManager.Instance.GetTree(npc).Parse("BT_MoveToHelp");
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            for (int call = 0; call < 2; call++)
+            {
+                AIUtils.MoveToOtherCell(npc, home, MoveCommandParam.MoveType.WorkingAI);
+                Frames(300, new Dictionary<GameUnit, List<int>>(), () => !npc.statusData.isMoving && npc.transData.cellIndex == home);
+                npc.unitLevelData.CellHelpTargetPosition = cell;
+                Frames(300, new Dictionary<GameUnit, List<int>>(), () => npc.unitLevelData.CellHelpTargetPosition == -1);
+                Assert.Equal((call, -1, cell), (call, npc.unitLevelData.CellHelpTargetPosition, npc.transData.cellIndex));
+            }
+        });
+
+        [Fact]
+        public void SlotZeroIsTheOwnerAndAMissingSlotFailsItsCondition() => WithClient(() =>
+        {
+            Work.Log.Clear();
+            Assert.True(LevelManager.Instance.TryEnterLevel(1105));
+            AIManager.Instance.GetTree(Unit(20)).Parse("Sequence\n  BT_IsVehicleFull\n  Work tag=full ticks=1");
+            AIManager.Instance.GetTree(Unit(11)).Parse("Selector\n  BT_IsType SlotID=99 Job=Player\n  Work tag=missing ticks=1");
+            LevelManager.Instance.CurrentLevel.BeginBattle();
+            Frames(600, new Dictionary<GameUnit, List<int>>(), () => Work.Log.Contains("full:start") && Work.Log.Contains("missing:start"));
+            Assert.Contains("full:start", Work.Log);
+            Assert.Contains("missing:start", Work.Log);
         });
 
         [Fact]
