@@ -59,7 +59,7 @@ public class UIGiftCodeAwardsController : UIWindow
                 // one starts, so the summary text is built in index order.
                 var item = await ItemObj.InitItemObjFromPrefab((int)mItems.Ids[i], CommonUtils.GetGameObject(itemParent, "item"));
 
-                allName +=   Singlenton<TableManager>.Instance.Tables.Item.Get((int)mItems.Ids[i]).ID+"X"+mItems.Counts[i].ToString();
+                allName +=   (i > 0 ? ", " : "") + CommonUtils.GetLocalizeText(Singlenton<TableManager>.Instance.Tables.Item.Get((int)mItems.Ids[i]).NameLocal)+"X"+mItems.Counts[i].ToString();
             }
             else
                 itemParent.SetActive(false);

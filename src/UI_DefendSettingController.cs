@@ -229,6 +229,7 @@ public class UI_DefendSettingController : UIWindow
         //已创建的载具
         _curVehicleIDs = new List<uint>(Singlenton<VehicleCultivateDataManager>.Instance.DataList.Select((data) => data.nID).ToList());
 
+        _allUnitInfos.Clear();
         // Empty team slots come back as ID 0 and are skipped, so 0 never appears as a list entry.
         List<uint> tempIDs = _team.GetAllCharacters();
         foreach (uint id in tempIDs)
@@ -353,6 +354,11 @@ public class UI_DefendSettingController : UIWindow
         Singlenton<PrepareTeamManager>.Instance.OnAddModel += _AddModel;
         Singlenton<PrepareTeamManager>.Instance.OnRemoveModel += _OnRemoveModel;
 
+        SingletonMono<InputManager>.Instance.OnFingerMove += _OnDragging;
+        SingletonMono<InputManager>.Instance.OnFingerMoveUI += _OnDragging;
+        SingletonMono<InputManager>.Instance.OnFingerUp += _OnDragEnd;
+        SingletonMono<InputManager>.Instance.OnFingerUpUI += _OnDragCancel;
+
         Singlenton<EventManager>.Instance.Register(EventName.OnUnSelectUnit, _OnUnSelectUnit);
         Singlenton<EventManager>.Instance.Register<uint>(EventName.OnSelectUnitCell, _OnSelectUnit);
         Singlenton<EventManager>.Instance.Register(EventName.OnDefenceUIRemoveCurrCell, _OnRemoveModel);
@@ -360,8 +366,7 @@ public class UI_DefendSettingController : UIWindow
     }
 
     /// <summary>
-    /// The input handlers are detached here as well. Detaching a handler that was never attached
-    /// leaves the C# event unchanged.
+    /// The input handlers are detached here as well.
     /// </summary>
     private void _UnRegisterEvents()
     {

@@ -203,6 +203,8 @@ public class UI_ItemDetailInfoController : UIWindow
 
                 itemCount.text = RenterelSDK.Singlenton<Gameplay.Net.Actor>.Instance.Item.GetItemCount(itemID).ToString();
                 itemFrom.SetActive(AcquisitionAmount() > 0);
+                var useType = (cfg.ActorCfg.ItemUseType)dataItem.Param1;
+                UpdateItemButtons(useType != cfg.ActorCfg.ItemUseType.None, useType != cfg.ActorCfg.ItemUseType.SelectChest && useType != cfg.ActorCfg.ItemUseType.JumpTo);
 
                 var introduction = CommonUtils.GetLocalizeText(dataItem.IntroductionKey);
                 itemInfoText.text = introduction;

@@ -230,7 +230,7 @@ public class UI_LegionSettingPanelController : UIWindow
         var imgNotSelect = CommonUtils.GetComponent<Image>(go, "ImageNotChoosen");
         var btn = CommonUtils.GetComponent<Button>(go, "Button");
 
-        string path = LegionManager.GetLegionHeadPath(index, false);
+        string path = LegionManager.GetLegionHeadPath(LegionManager.GetHeadIndex(index), false);
         img.sprite = await LoadAssetAsync<Sprite>(path);
         // The scroll row index is a position in the head icon list. GetHeadIndex maps it to the
         // stored head index, and GetHeadListIdx maps it back, so compare values only from the same
@@ -245,7 +245,7 @@ public class UI_LegionSettingPanelController : UIWindow
     //右侧大图标
     private async void _RefreshHeadRight()
     {
-        string path = LegionManager.GetLegionHeadPath(_curSelectHeadIdx, false);
+        string path = LegionManager.GetLegionHeadPath(LegionManager.GetHeadIndex(_curSelectHeadIdx), false);
         _imgHeadRight.sprite = await LoadAssetAsync<Sprite>(path);
     }
 

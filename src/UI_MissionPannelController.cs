@@ -753,14 +753,14 @@ public class UI_MissionPannelController : UIWindow
 
     private void _RefreshDisplayData()
     {
-        // Uncompleted tasks are dropped. On the achievement tab, tasks with subtype None or 五一庆典
+        // Invalid tasks are dropped. On the achievement tab, tasks with subtype None or 五一庆典
         // are also dropped. 五一庆典 tasks appear only in the side panel.
         List<TaskInfo> curDisplayTaskInfos = new List<TaskInfo>();
         List<TaskInfo> allTaskInfos = _curTaskMap.List;
         for (int i = 0; i < allTaskInfos.Count; i++)
         {
 
-            if (allTaskInfos[i].Status == TaskState.Uncompleted)
+            if (allTaskInfos[i].Status == TaskState.InValid)
             {
                 continue;
             }

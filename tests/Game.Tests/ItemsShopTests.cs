@@ -125,7 +125,7 @@ namespace Game.Tests
 
             Reward(ItemSource.GiftCode, 1001, 30);
             var awards = Open<UIGiftCodeAwardsController>(UINameConst.UIGiftCodeAwards);
-            Assert.Equal("1001X30", awards.GetComponent<TMPro.TMP_Text>("Text_AwardsText").text);
+            Assert.Equal("Item_DiamondX30", awards.GetComponent<TMPro.TMP_Text>("Text_AwardsText").text);
             awards.CloseWindow();
             window.CloseWindow();
         }

@@ -86,9 +86,12 @@ namespace Game.Tests
             Tasks(true, (101, TaskState.Available), (102, TaskState.Uncompleted), (103, TaskState.Claimed), (301, TaskState.Uncompleted));
             var window = OpenTasks();
             const string tabs = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/";
-            var first = window.GetComponent<Transform>(tabs + "PhxhScrollView/Viewport/Content").GetChild(1).gameObject;
+            var rows = window.GetComponent<Transform>(tabs + "PhxhScrollView/Viewport/Content");
+            var first = rows.GetChild(1).gameObject;
             var red = window.FindObj(tabs + "Toggle_Tab0/UI_RedPoint");
             Assert.Equal("1/1", CommonUtils.GetComponent<TMP_Text>(first, "Text_Progress").text);
+            // The task still in progress is listed after the finished one.
+            Assert.Equal("2/3", CommonUtils.GetComponent<TMP_Text>(rows.GetChild(2).gameObject, "Text_Progress").text);
             Assert.True(red.activeSelf);
 
             CommonUtils.GetComponent<Button>(first, "Button_Claim").OnPointerClick(new PointerEventData());
@@ -98,8 +101,9 @@ namespace Game.Tests
             Tasks(false, (101, TaskState.Claimed));
 
             Assert.Equal("<size=60><color=#E7EB06>20</color></size>/100", window.GetComponent<TMP_Text>("UI_LiuHaiRight/Image_MissionBG/Left/Text_Progress").text);
-            Assert.False(CommonUtils.GetGameObject(first, "Button_Claim").activeSelf);
-            Assert.True(CommonUtils.GetGameObject(first, "Image_Claimed").activeSelf);
+            // The claimed task goes after the one in progress.
+            Assert.False(CommonUtils.GetGameObject(rows.GetChild(2).gameObject, "Button_Claim").activeSelf);
+            Assert.True(CommonUtils.GetGameObject(rows.GetChild(2).gameObject, "Image_Claimed").activeSelf);
             Assert.False(red.activeSelf);
             window.CloseWindow();
         }

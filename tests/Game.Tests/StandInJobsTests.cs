@@ -1,6 +1,10 @@
 // The item, gift-code, sign-in and legion jobs through the client's own code and socket
 // against the game-server stand-in, in-process on a free port.
 using System;
+using System.Linq;
+using Gameplay;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Gameplay.Legion;
 using Gameplay.Net;
 using NORSANIX;
@@ -62,7 +66,11 @@ namespace Game.Tests
             const string row = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content/Item(Clone)/";
             TestKit.Tap(tasks, row + "Button_Claim"); // the day's login task: a supply box
             Assert.True(Pump(() => Held(2001) == 1));
-            TestKit.Tap(tasks, row + "GenericItem");
+            // Claimed, the login task's row goes below those still in progress.
+            var content = tasks.FindObj("UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content").transform;
+            var claimed = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).gameObject)
+                .First(r => r.activeSelf && CommonUtils.GetComponent<TMPro.TMP_Text>(r, "Text_Desc")?.text == "Task_Daily_Login");
+            CommonUtils.GetComponent<Button>(claimed, "GenericItem").OnPointerClick(new PointerEventData());
             TestKit.Tap(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_UsingItem), "MainNode/SourceNode/content/Button_Use");
             TestKit.Tap(UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_GiftItem), "MainNode/SpecialNode/Button_Use_Special");
             Assert.True(Pump(() => Held(1002) == 100 && Held(1001) == 5)); // the box's Rewards row
@@ -80,7 +88,7 @@ namespace Game.Tests
             TestKit.Tap(window, "bg/DuiHuanBtn");
             Assert.True(Pump(() => UIManager.Instance.GetLoadedWindowByPath(UINameConst.UIGiftCodeAwards) != null));
             var awards = UIManager.Instance.GetLoadedWindowByPath(UINameConst.UIGiftCodeAwards);
-            Assert.Equal("1002X1001001X5", awards.GetComponent<TMPro.TMP_Text>("Text_AwardsText").text);
+            Assert.Equal("Item_GoldX100, Item_DiamondX5", awards.GetComponent<TMPro.TMP_Text>("Text_AwardsText").text);
             awards.CloseWindow();
             Assert.Equal((100u, 5u), (Held(1002), Held(1001)));
             window.CloseWindow();
@@ -120,6 +128,14 @@ namespace Game.Tests
             Assert.Equal((1, actor), (LegionManager.Instance.MyLegion.MemberCount, LegionManager.Instance.MyLegion.CommanderID));
 
             var settings = UI_LegionSettingPanelController.Open().GetAwaiter().GetResult();
+            // The head picker shows the legion's own head, on its row and in the large icon, as the settings do.
+            const string left = "CorpsSetting/MainNode/Image_Bg/MainLeft/";
+            TestKit.Tap(settings, left + "Image_CorpsHead/Image_HeadBg/Image_HeadIcon");
+            string Head(string path) => settings.GetComponent<Image>(left + path).sprite.name;
+            var firstRow = settings.FindObj(left + "Image_ChooseNode/ScrollView_RoleChoose/Viewport/Content").transform.GetChild(1);
+            Assert.Equal(Head("Image_CorpsHead/Image_HeadBg/Image_HeadIcon"), firstRow.Find("ImageHeadBg/ImageHeadIcon").GetComponent<Image>().sprite.name);
+            firstRow.Find("Button").GetComponent<Button>().OnPointerClick(new PointerEventData());
+            Assert.Equal(Head("Image_CorpsHead/Image_HeadBg/Image_HeadIcon"), Head("Image_ChooseNode/HeadUsing/ImageHeadBg/ImageHeadIcon"));
             var name = settings.GetComponent<TMPro.TMP_InputField>("CorpsSetting/MainNode/Image_Bg/MainRight/Image_CorpsName/InputField_LegionName");
             name.text = "Hawks";
             name.onEndEdit.Invoke(name.text);

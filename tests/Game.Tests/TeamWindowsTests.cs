@@ -54,6 +54,25 @@ namespace Game.Tests
     
 
         [Fact]
+        public void DefendSettingShownAgainFromThePvpWindowListsEachTeamUnitOnce()
+        {
+            Actor.Instance.Character.Apply(new G_Clt_ActorCharacter { IsAll = true, Vehicles = { new MSG_VehicleInfo { Id = 2 } } });
+            FeedSavedDefence(2);
+            var listed = new int[2];
+            for (int round = 0; round < 2; round++)
+            {
+                var pvp = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_PVPMainNew).GetAwaiter().GetResult();
+                TestKit.Tap(pvp, "Image_PersonInfo/Button_Defend");
+                for (int i = 0; i < 20; i++) EngineLoop.Frame(0.05f);
+                var rows = UIManager.Instance.GetLoadedWindowByPath(UINameConst.UI_DefendSetting).FindObj("Image_BG/Image_DownBG/ScrollCharacter/Viewport/Content").transform;
+                listed[round] = Enumerable.Range(0, rows.childCount).Count(i => rows.GetChild(i).gameObject.activeSelf);
+                TestKit.Tap(pvp, "Button_Back/Button_Home");
+            }
+            Assert.Equal(listed[0], listed[1]);
+            PVPManager.Instance.ExitDefendPrepare();
+        }
+
+        [Fact]
         public void DefendSettingAutoFillsACellAndSavesTheLayout()
         {
             Actor.Instance.Character.Apply(new G_Clt_ActorCharacter { IsAll = true, Vehicles = { new MSG_VehicleInfo { Id = 2 } } });
@@ -66,6 +85,15 @@ namespace Game.Tests
             var placed = PrepareTeamManager.Instance.PvpUnitInfos.Single();
             Assert.Equal((2u, 0, UnitType.Vehicle), (placed.unitID, placed.cellIndex, placed.type));
             Assert.True(PrepareTeamManager.Instance.Models.ContainsKey(0));
+
+            // The placed unit's head dragged up, then the finger let go over the UI: the window and the camera's panning come back.
+            var head = window.FindObj("Image_BG/Image_DownBG/ScrollCharacter/Viewport/Content").transform.GetChild(1).Find("UIHeadItemNode");
+            head.GetComponent<ButtonUpDrag>().OnDrag(new UnityEngine.EventSystems.PointerEventData { delta = new Vector2(0, 1) });
+            Assert.False(CameraController.FingerMoveEnable);
+            Input.LiftFinger();
+            for (int i = 0; i < 2; i++) EngineLoop.Frame(0.05f);
+            Assert.True(CameraController.FingerMoveEnable);
+            Assert.True(window.gameObject.activeSelf);
 
             window.GetComponent<UnityEngine.UI.Button>("Image_BG/Image_DownBG/Image_SaveBG/Image_Save/Button").onClick.Invoke();
             var sent = ((MSG_Clt_G_SetDefenceTeamForPvp)NetManager.Instance.GetMessage(MSGID.CltGSetDefenceTeamForPvp)).mPB;
