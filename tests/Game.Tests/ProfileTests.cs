@@ -87,11 +87,11 @@ namespace Game.Tests
             var window = OpenTasks();
             const string tabs = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/";
             var rows = window.GetComponent<Transform>(tabs + "PhxhScrollView/Viewport/Content");
-            var first = rows.GetChild(1).gameObject;
+            GameObject first = rows.GetChild(1).gameObject, second = rows.GetChild(2).gameObject;
             var red = window.FindObj(tabs + "Toggle_Tab0/UI_RedPoint");
             Assert.Equal("1/1", CommonUtils.GetComponent<TMP_Text>(first, "Text_Progress").text);
             // The task still in progress is listed after the finished one.
-            Assert.Equal("2/3", CommonUtils.GetComponent<TMP_Text>(rows.GetChild(2).gameObject, "Text_Progress").text);
+            Assert.Equal("2/3", CommonUtils.GetComponent<TMP_Text>(second, "Text_Progress").text);
             Assert.True(red.activeSelf);
 
             CommonUtils.GetComponent<Button>(first, "Button_Claim").OnPointerClick(new PointerEventData());
@@ -102,8 +102,8 @@ namespace Game.Tests
 
             Assert.Equal("<size=60><color=#E7EB06>20</color></size>/100", window.GetComponent<TMP_Text>("UI_LiuHaiRight/Image_MissionBG/Left/Text_Progress").text);
             // The claimed task goes after the one in progress.
-            Assert.False(CommonUtils.GetGameObject(rows.GetChild(2).gameObject, "Button_Claim").activeSelf);
-            Assert.True(CommonUtils.GetGameObject(rows.GetChild(2).gameObject, "Image_Claimed").activeSelf);
+            Assert.False(CommonUtils.GetGameObject(second, "Button_Claim").activeSelf);
+            Assert.True(CommonUtils.GetGameObject(second, "Image_Claimed").activeSelf);
             Assert.False(red.activeSelf);
             window.CloseWindow();
         }

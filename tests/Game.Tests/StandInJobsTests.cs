@@ -63,11 +63,11 @@ namespace Game.Tests
             var server = LoggedIn("claimer");
             var tasks = UIManager.Instance.CreateAndOpenWindow(UINameConst.UI_MissionPannel).GetAwaiter().GetResult();
             for (int i = 0; i < 8; i++) UnityEngine.EngineLoop.Frame(0.1f); // the task window's OnShow waits half a second
-            const string row = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content/Item(Clone)/";
+            const string list = "UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content", row = list + "/Item(Clone)/";
             TestKit.Tap(tasks, row + "Button_Claim"); // the day's login task: a supply box
             Assert.True(Pump(() => Held(2001) == 1));
             // Claimed, the login task's row goes below those still in progress.
-            var content = tasks.FindObj("UI_LiuHaiRight/Image_MissionBG/Image_TopBtnBG/PhxhScrollView/Viewport/Content").transform;
+            var content = tasks.FindObj(list).transform;
             var claimed = Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).gameObject)
                 .First(r => r.activeSelf && CommonUtils.GetComponent<TMPro.TMP_Text>(r, "Text_Desc")?.text == "Task_Daily_Login");
             CommonUtils.GetComponent<Button>(claimed, "GenericItem").OnPointerClick(new PointerEventData());
